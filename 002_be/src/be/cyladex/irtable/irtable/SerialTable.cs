@@ -1,0 +1,41 @@
+using System.Collections.Generic;
+using be.cyladex.irtable.enums;
+
+namespace be.cyladex.irtable.irtable
+{
+    /// <summary>
+    /// Builds the output list from the controller type number; unlisted types get an empty list.
+    /// </summary>
+    public class SerialTable
+    {
+        public int mIntType;
+        public List<SerialOutput> mOutputs;
+
+        public SerialTable(int type)
+        {
+            mOutputs = new List<SerialOutput>();
+            mIntType = type;
+            switch (mIntType)
+            {
+                // Type 46 has the RS232 output first, then eight flashers numbered 1 to 8, so
+                // flasher n sits at list index n.
+                case 46:
+                    mOutputs.Add(new RS232());
+                    for (int i = 1; i <= 8; i++)
+                        mOutputs.Add(new Flasher(i, SerialOutputType.IR_TDS14042));
+                    break;
+                case 36:
+                    for (int i = 1; i <= 8; i++)
+                        mOutputs.Add(new Flasher(i, SerialOutputType.IR_TDS14042));
+                    break;
+                case 240:
+                    mOutputs.Add(new IPOutput(1));
+                    mOutputs.Add(new IPOutput(2));
+                    break;
+                case 60:
+                    mOutputs.Add(new Flasher(1, SerialOutputType.IR));
+                    break;
+            }
+        }
+    }
+}

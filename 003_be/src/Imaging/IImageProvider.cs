@@ -1,0 +1,17 @@
+using System.Drawing;
+using System.Windows.Forms;
+using System.Drawing.Imaging;
+
+using Resources;
+
+
+namespace Imaging
+{
+    /// <summary>
+    /// Implemented by anything that can supply a picture for the interface to show.
+    /// </summary>
+    internal interface IImageProvider
+    {
+        Image GetImage();
+    }
+}

@@ -1,0 +1,392 @@
+namespace be.cyladex.nbtfile.doip
+{
+    using be.cyladex.guitable.guitable;
+    using be.cyladex.nbtbase.classes;
+    using be.cyladex.nbtbase.interfaces;
+    using System;
+    using System.Collections.Generic;
+    using System.Drawing;
+    using System.IO;
+    using System.Runtime.CompilerServices;
+    using System.Windows.Forms;
+    using System.Xml;
+
+    public partial class IniReader : IPassWordRequester
+    {
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public DoipTable ReadGuiV2(DoipTable doipTable, DirectoryInfo dirinf)
+        {
+            MemoryStream stream = null;
+            try
+            {
+                XmlTextReader reader = null;
+                XmlDocument document = null;
+                stream = ReadXorFileStream(dirinf);
+                if (stream == null)
+                {
+                    return doipTable;
+                }
+                DoipGuiTable gui = new DoipGuiTable();
+                reader = new XmlTextReader(stream);
+                // With no resolver, the reader does not fetch external entities or DTDs named in
+                // the file.
+                reader.XmlResolver = null;
+                document = new XmlDocument();
+                document.Load(reader);
+                // Only the first element with this tag is read for panel settings. If there is
+                // none, Item(0) is null and the whole load falls into the outer catch.
+                XmlNodeList elementsByTagName = document.GetElementsByTagName(IniStringTable.Strings.w2UHOl9QbT(30190));
+                XmlNamedNodeMap attributes = elementsByTagName.Item(0).Attributes;
+                gui.TDS = int.Parse(GetAttributeOrDefault(attributes, IniStringTable.Strings.w2UHOl9QbT(30202), IniStringTable.Strings.w2UHOl9QbT(31010)));
+                gui.mPath = GetAttributeOrDefault(attributes, IniStringTable.Strings.w2UHOl9QbT(30220), "");
+                gui.mSavePath = dirinf.Name;
+                gui.mUseLocationIP = bool.Parse(GetAttributeOrDefault(attributes, IniStringTable.Strings.w2UHOl9QbT(30244), IniStringTable.Strings.w2UHOl9QbT(31024)));
+                gui.mIPAddress = GetAttributeOrDefault(attributes, IniStringTable.Strings.w2UHOl9QbT(30274), null);
+                gui.mSkin = int.Parse(GetAttributeOrDefault(attributes, IniStringTable.Strings.w2UHOl9QbT(30296), 1.ToString()));
+                gui.mKey = int.Parse(GetAttributeOrDefault(attributes, IniStringTable.Strings.w2UHOl9QbT(30308), IniStringTable.Strings.w2UHOl9QbT(8360)));
+                // From here on, attributes read with GetNamedItem are required. A missing one
+                // gives a null reference and the whole panel is dropped, while those read through
+                // GetAttributeOrDefault fall back to the given default.
+                gui.mPortNr = int.Parse(attributes.GetNamedItem(IniStringTable.Strings.w2UHOl9QbT(30318)).Value);
+                gui.mFullscreen = bool.Parse(attributes.GetNamedItem(IniStringTable.Strings.w2UHOl9QbT(30334)).Value);
+                gui.mGuiDescription.mWidth = int.Parse(attributes.GetNamedItem(IniStringTable.Strings.w2UHOl9QbT(30358)).Value);
+                gui.mGuiDescription.mHeight = int.Parse(attributes.GetNamedItem(IniStringTable.Strings.w2UHOl9QbT(30372)).Value);
+                // Three fallbacks in turn: an explicit type number, then either of two boolean
+                // flags, each of which sets type 10 when true. If all three are missing or
+                // unparsable, the type is left as the constructor set it.
+                try
+                {
+                    gui.mGuiDescription.SetMaiorType(int.Parse(attributes.GetNamedItem(IniStringTable.Strings.w2UHOl9QbT(31038)).Value));
+                }
+                catch (Exception)
+                {
+                    try
+                    {
+                        if (bool.Parse(attributes.GetNamedItem(IniStringTable.Strings.w2UHOl9QbT(31052)).Value))
+                        {
+                            gui.mGuiDescription.SetMaiorType(10);
+                        }
+                    }
+                    catch (Exception)
+                    {
+                        try
+                        {
+                            if (bool.Parse(attributes.GetNamedItem(IniStringTable.Strings.w2UHOl9QbT(31072)).Value))
+                            {
+                                gui.mGuiDescription.SetMaiorType(10);
+                            }
+                        }
+                        catch (Exception)
+                        {
+                        }
+                    }
+                }
+                try
+                {
+                    gui.SetProtectionID(int.Parse(attributes.GetNamedItem(IniStringTable.Strings.w2UHOl9QbT(31086)).Value));
+                    gui.mRegimeSettings.SetProtectionID(int.Parse(attributes.GetNamedItem(IniStringTable.Strings.w2UHOl9QbT(31106)).Value));
+                    gui.AutoGenerated = bool.Parse(attributes.GetNamedItem(IniStringTable.Strings.w2UHOl9QbT(31130)).Value);
+                }
+                catch (Exception)
+                {
+                }
+                gui.mAudio = bool.Parse(attributes.GetNamedItem(IniStringTable.Strings.w2UHOl9QbT(30388)).Value);
+                gui.SetName(attributes.GetNamedItem(IniStringTable.Strings.w2UHOl9QbT(11686)).Value);
+                elementsByTagName = document.GetElementsByTagName(IniStringTable.Strings.w2UHOl9QbT(30406));
+                for (int i = 0; i < elementsByTagName.Count; i++)
+                {
+                    attributes = elementsByTagName[i].Attributes;
+                    string licenseEmail = attributes.GetNamedItem(IniStringTable.Strings.w2UHOl9QbT(29228)).Value;
+                    string licenseVeraFbId = attributes.GetNamedItem(IniStringTable.Strings.w2UHOl9QbT(30424)).Value;
+                    string licenseVeraId = attributes.GetNamedItem(IniStringTable.Strings.w2UHOl9QbT(30432)).Value;
+                    string licenseLicensePlate = attributes.GetNamedItem(IniStringTable.Strings.w2UHOl9QbT(30442)).Value;
+                    GuiLicense item = new GuiLicense(licenseEmail, licenseVeraFbId, licenseVeraId, licenseLicensePlate);
+                    // Licences are merged into the table-wide list, and an equal licence already
+                    // present from another panel is not added again. Equality is whatever
+                    // GuiLicense defines.
+                    if (!doipTable.guilics.Contains(item))
+                    {
+                        doipTable.guilics.Add(item);
+                    }
+                }
+                elementsByTagName = document.GetElementsByTagName(IniStringTable.Strings.w2UHOl9QbT(30460));
+                for (int j = 0; j < elementsByTagName.Count; j++)
+                {
+                    attributes = elementsByTagName[j].Attributes;
+                    string title = attributes.GetNamedItem(IniStringTable.Strings.w2UHOl9QbT(30472)).Value;
+                    // Pages without an explicit index are numbered by position, starting at 1. For
+                    // example, the third page element gets index 3.
+                    int pageIndex = int.Parse(GetAttributeOrDefault(attributes, IniStringTable.Strings.w2UHOl9QbT(30484), (j + 1).ToString()));
+                    GuiPage item = new GuiPage(title, pageIndex);
+                    int red = int.Parse(attributes.GetNamedItem(IniStringTable.Strings.w2UHOl9QbT(30498)).Value);
+                    int green = int.Parse(attributes.GetNamedItem(IniStringTable.Strings.w2UHOl9QbT(30508)).Value);
+                    int blue = int.Parse(attributes.GetNamedItem(IniStringTable.Strings.w2UHOl9QbT(30522)).Value);
+                    item.mBackColor = Color.FromArgb(red, green, blue);
+                    // The stored value must contain a '/', and only the part after the first one
+                    // is kept, so "x/back.png" becomes "back.png". Without a '/', indexing [1]
+                    // throws and the panel is lost.
+                    string fileName = attributes.GetNamedItem(IniStringTable.Strings.w2UHOl9QbT(30534)).Value.Split(new char[] { '/' })[1];
+                    item.SetImage(dirinf.FullName + IniStringTable.Strings.w2UHOl9QbT(4362) + fileName);
+                    item.mVisible = bool.Parse(GetAttributeOrDefault(attributes, IniStringTable.Strings.w2UHOl9QbT(31160), IniStringTable.Strings.w2UHOl9QbT(31178)));
+                    gui.mPages.Add(item);
+                    // GetElementsByTagName on the page element finds descendants at any depth, not
+                    // only direct children.
+                    XmlNodeList nodes = ((XmlElement)elementsByTagName[j]).GetElementsByTagName(IniStringTable.Strings.w2UHOl9QbT(30544));
+                    for (int k = 0; k < nodes.Count; k++)
+                    {
+                        XmlNamedNodeMap buttonMap = nodes[k].Attributes;
+                        // A button with no id attribute gets id 1001.
+                        int id = int.Parse(GetAttributeOrDefault(buttonMap, IniStringTable.Strings.w2UHOl9QbT(30556), 0x3e9.ToString()));
+                        int central = int.Parse(GetAttributeOrDefault(buttonMap, IniStringTable.Strings.w2UHOl9QbT(30574), IniStringTable.Strings.w2UHOl9QbT(8360)));
+                        int value = int.Parse(buttonMap.GetNamedItem(IniStringTable.Strings.w2UHOl9QbT(30584)).Value);
+                        int load = int.Parse(buttonMap.GetNamedItem(IniStringTable.Strings.w2UHOl9QbT(30594)).Value);
+                        // Codes 20 and 21 are folded into 20, and both 20 and 31 force a
+                        // non-positive central to 1. Code 1004 only replaces a central of exactly
+                        // 0, so negative values pass through unchanged.
+                        switch (value)
+                        {
+                            case 0x14:
+                            case 0x15:
+                                value = 0x14;
+                                if (central <= 0)
+                                {
+                                    central = 1;
+                                }
+                                break;
+
+                            case 0x1f:
+                                value = 0x1f;
+                                if (central <= 0)
+                                {
+                                    central = 1;
+                                }
+                                break;
+
+                            case 0x3ec:
+                                if (central == 0)
+                                {
+                                    central = 1;
+                                }
+                                break;
+                        }
+                        int param1 = int.Parse(buttonMap.GetNamedItem(IniStringTable.Strings.w2UHOl9QbT(30602)).Value);
+                        int param2 = int.Parse(buttonMap.GetNamedItem(IniStringTable.Strings.w2UHOl9QbT(30612)).Value);
+                        int key = -1;
+                        List<byte> fncSets = new List<byte>();
+                        // The key and the numbered bytes come from one try block. Bytes are read
+                        // as name+0, name+1 and so on until the first missing or unparsable one
+                        // throws, which ends the loop. So the list holds the unbroken run from
+                        // index 0, and is empty if the key itself is missing, in which case the
+                        // key stays -1.
+                        try
+                        {
+                            key = int.Parse(buttonMap.GetNamedItem(IniStringTable.Strings.w2UHOl9QbT(30432)).Value);
+                            for (int m = 0; ; m++)
+                            {
+                                fncSets.Add(byte.Parse(buttonMap.GetNamedItem(IniStringTable.Strings.w2UHOl9QbT(31190) + m).Value));
+                            }
+                        }
+                        catch (Exception)
+                        {
+                        }
+                        int mFnc = int.Parse(buttonMap.GetNamedItem(IniStringTable.Strings.w2UHOl9QbT(30622)).Value);
+                        // The name is the text after the first '/', up to the last '-'. For
+                        // example, "a/lamp-on.png" gives name "lamp" and suffix "-on.png". With no
+                        // '-', LastIndexOf returns -1, Substring throws and the panel is lost.
+                        string nameExt = buttonMap.GetNamedItem(IniStringTable.Strings.w2UHOl9QbT(30634)).Value.Split(new char[] { '/' })[1];
+                        string name = nameExt.Substring(0, nameExt.LastIndexOf('-'));
+                        string suffix = nameExt.Substring(nameExt.LastIndexOf('-'));
+                        GuiButton button = null;
+                        if (gui.IsFloorPlanBased())
+                        {
+                            // On floor-plan panels, a suffix containing this marker builds the
+                            // button with key 0 and the flag true. Any other suffix carries the
+                            // parsed key, narrowed to a byte.
+                            if (suffix.Contains(IniStringTable.Strings.w2UHOl9QbT(30644)))
+                            {
+                                // The casts to byte and short keep only the low bits and do not
+                                // check range. For example, a load of 70000 becomes 4464 as a
+                                // short.
+                                button = new GuiButton(new TTFncSet((byte)value, (short)load, (byte)central, (byte)0, (byte)param1, (byte)param2), mFnc, true, name);
+                                button.mFncSet.CheckTTFncSet();
+                                ValidateImageFromFolder(button, dirinf);
+                            }
+                            else
+                            {
+                                button = new GuiButton(new TTFncSet((byte)value, (short)load, (byte)central, (byte)key, (byte)param1, (byte)param2), mFnc, false, name);
+                                button.mFncSet.CheckTTFncSet();
+                                ValidateImageFromFolder(button, dirinf);
+                            }
+                        }
+                        else
+                        {
+                            // Panels not based on a floor plan use one shared resource image for
+                            // every control button, and their key byte is always 0.
+                            button = new GuiButton((Image)this.ImageResources.GetObject(IniStringTable.Strings.w2UHOl9QbT(30678)), mFnc);
+                            button.mFncSet = new TTFncSet((byte)value, (short)load, (byte)central, 0, (byte)param1, (byte)param2);
+                            button.mFncSet.CheckTTFncSet();
+                        }
+                        // Function data is applied before the layout attributes are read.
+                        ApplyButtonFunction(button, id, key, fncSets, doipTable);
+                        button.mShowImage = bool.Parse(buttonMap.GetNamedItem(IniStringTable.Strings.w2UHOl9QbT(30690)).Value);
+                        button.mScaleImage = bool.Parse(buttonMap.GetNamedItem(IniStringTable.Strings.w2UHOl9QbT(30708)).Value);
+                        int width = int.Parse(buttonMap.GetNamedItem(IniStringTable.Strings.w2UHOl9QbT(30728)).Value);
+                        int height = int.Parse(buttonMap.GetNamedItem(IniStringTable.Strings.w2UHOl9QbT(30748)).Value);
+                        // Image size comes from its own attribute pair. Control size is set
+                        // separately from the shared width and height attribute names that the
+                        // panel root also uses.
+                        button.SetImage(width, height);
+                        ((Control)button).Left = int.Parse(buttonMap.GetNamedItem(IniStringTable.Strings.w2UHOl9QbT(30770)).Value);
+                        ((Control)button).Top = int.Parse(buttonMap.GetNamedItem(IniStringTable.Strings.w2UHOl9QbT(30782)).Value);
+                        ((Control)button).Width = int.Parse(buttonMap.GetNamedItem(IniStringTable.Strings.w2UHOl9QbT(30358)).Value);
+                        ((Control)button).Height = int.Parse(buttonMap.GetNamedItem(IniStringTable.Strings.w2UHOl9QbT(30372)).Value);
+                        button.Text = buttonMap.GetNamedItem(IniStringTable.Strings.w2UHOl9QbT(11686)).Value;
+                        button.mTextLoc = int.Parse(buttonMap.GetNamedItem(IniStringTable.Strings.w2UHOl9QbT(30794)).Value);
+                        button.mDefaultOpen = bool.Parse(buttonMap.GetNamedItem(IniStringTable.Strings.w2UHOl9QbT(30806)).Value);
+                        button.mAllDefaultOpen = bool.Parse(GetAttributeOrDefault(buttonMap, IniStringTable.Strings.w2UHOl9QbT(30824), IniStringTable.Strings.w2UHOl9QbT(31024)));
+                        button.SetDisplayRectWidth(int.Parse(buttonMap.GetNamedItem(IniStringTable.Strings.w2UHOl9QbT(30848)).Value));
+                        button.SetDisplayRectHeight(int.Parse(buttonMap.GetNamedItem(IniStringTable.Strings.w2UHOl9QbT(30870)).Value));
+                        button.SetDisplayRectX(int.Parse(buttonMap.GetNamedItem(IniStringTable.Strings.w2UHOl9QbT(30894)).Value));
+                        button.SetDisplayRectY(int.Parse(buttonMap.GetNamedItem(IniStringTable.Strings.w2UHOl9QbT(30908)).Value));
+                        button.mReadOnly = bool.Parse(buttonMap.GetNamedItem(IniStringTable.Strings.w2UHOl9QbT(30922)).Value);
+                        button.SetProtectionID(GetAttributeOrDefault(buttonMap, IniStringTable.Strings.w2UHOl9QbT(31202), IniStringTable.Strings.w2UHOl9QbT(8360)));
+                        button.SetVisible(bool.Parse(GetAttributeOrDefault(buttonMap, IniStringTable.Strings.w2UHOl9QbT(31160), IniStringTable.Strings.w2UHOl9QbT(31178))));
+                        button.mAngle = 0.0;
+                        button.mScale = 1.0;
+                        // Code 1004 marks an RGB button. A new dimmer is created at the next free
+                        // address for function 217, and its three channels take their loads from
+                        // load, param2 and param1, in that order, so green comes from param2 and
+                        // blue from param1. The button's function set is then replaced to point at
+                        // the dimmer. Because the dimmer is added to the table with the address as
+                        // its key, adding one whose address is already present throws and the
+                        // panel is lost.
+                        if (value == 0x3ec)
+                        {
+                            // This flag is only ever set here, never cleared, so it stays true
+                            // after any panel with an RGB button has been read.
+                            this.mRGB_GUI_RECALL = true;
+                            int nextFunctionAdress = doipTable.GetNextFunctionAdress(0xd9);
+                            TTRGBDimmer dimmer = new TTRGBDimmer(IniStringTable.Strings.w2UHOl9QbT(30942) + nextFunctionAdress, (short)nextFunctionAdress, 1);
+                            dimmer.mRood = new TTFncSet(2, (short)load, 1, 2, 100, 0x31);
+                            dimmer.mGroen = new TTFncSet(2, (short)param2, 1, 2, 100, 0x31);
+                            dimmer.mBlauw = new TTFncSet(2, (short)param1, 1, 2, 100, 0x31);
+                            doipTable.rgbDimmers.Add(nextFunctionAdress, dimmer);
+                            button.mFncSet = new TTFncSet(0xd9, (short)nextFunctionAdress, 1, 2, 0xff, 0);
+                        }
+                        item.mItems.Add(button);
+                    }
+                    nodes = ((XmlElement)elementsByTagName[j]).GetElementsByTagName(IniStringTable.Strings.w2UHOl9QbT(30972));
+                    for (int n = 0; n < nodes.Count; n++)
+                    {
+                        XmlNamedNodeMap linkMap = nodes[n].Attributes;
+                        int functionId = int.Parse(linkMap.GetNamedItem(IniStringTable.Strings.w2UHOl9QbT(30584)).Value);
+                        // For link buttons, the attribute name used for the control button's key
+                        // is read as an optional function value.
+                        int mFnct = int.Parse(GetAttributeOrDefault(linkMap, IniStringTable.Strings.w2UHOl9QbT(30432), IniStringTable.Strings.w2UHOl9QbT(31226)));
+                        string mTarget = linkMap.GetNamedItem(IniStringTable.Strings.w2UHOl9QbT(30982)).Value;
+                        int linkFnc = int.Parse(linkMap.GetNamedItem(IniStringTable.Strings.w2UHOl9QbT(30622)).Value);
+                        string linkNameExt = linkMap.GetNamedItem(IniStringTable.Strings.w2UHOl9QbT(30634)).Value.Split(new char[] { '/' })[1];
+                        string linkName = linkNameExt.Substring(0, linkNameExt.LastIndexOf('-'));
+                        GuiButton button2 = null;
+                        if (gui.IsFloorPlanBased())
+                        {
+                            button2 = new GuiButton(linkFnc, linkName);
+                            ValidateImageFromFolder(button2, dirinf);
+                        }
+                        else
+                        {
+                            button2 = new GuiButton((Image)this.ImageResources.GetObject(IniStringTable.Strings.w2UHOl9QbT(30678)), linkFnc);
+                        }
+                        // Link buttons never carry a central, and their load defaults when absent.
+                        button2.mFncSet.mCentrale = 0;
+                        button2.mFncSet.Load = short.Parse(GetAttributeOrDefault(linkMap, IniStringTable.Strings.w2UHOl9QbT(30594), IniStringTable.Strings.w2UHOl9QbT(31226)));
+                        button2.mTarget = mTarget;
+                        ApplyButtonFunction(button2, functionId, mFnct, null, doipTable);
+                        button2.mShowImage = bool.Parse(linkMap.GetNamedItem(IniStringTable.Strings.w2UHOl9QbT(30690)).Value);
+                        button2.mScaleImage = bool.Parse(linkMap.GetNamedItem(IniStringTable.Strings.w2UHOl9QbT(30708)).Value);
+                        int imageWidth = int.Parse(linkMap.GetNamedItem(IniStringTable.Strings.w2UHOl9QbT(30728)).Value);
+                        int imageHeight = int.Parse(linkMap.GetNamedItem(IniStringTable.Strings.w2UHOl9QbT(30748)).Value);
+                        button2.SetImage(imageWidth, imageHeight);
+                        ((Control)button2).Left = int.Parse(linkMap.GetNamedItem(IniStringTable.Strings.w2UHOl9QbT(30770)).Value);
+                        ((Control)button2).Top = int.Parse(linkMap.GetNamedItem(IniStringTable.Strings.w2UHOl9QbT(30782)).Value);
+                        ((Control)button2).Width = int.Parse(linkMap.GetNamedItem(IniStringTable.Strings.w2UHOl9QbT(30358)).Value);
+                        ((Control)button2).Height = int.Parse(linkMap.GetNamedItem(IniStringTable.Strings.w2UHOl9QbT(30372)).Value);
+                        button2.Text = linkMap.GetNamedItem(IniStringTable.Strings.w2UHOl9QbT(11686)).Value;
+                        button2.mTextLoc = int.Parse(linkMap.GetNamedItem(IniStringTable.Strings.w2UHOl9QbT(30794)).Value);
+                        button2.mDefaultOpen = bool.Parse(linkMap.GetNamedItem(IniStringTable.Strings.w2UHOl9QbT(30806)).Value);
+                        button2.mAllDefaultOpen = bool.Parse(GetAttributeOrDefault(linkMap, IniStringTable.Strings.w2UHOl9QbT(30824), IniStringTable.Strings.w2UHOl9QbT(31024)));
+                        button2.SetDisplayRectWidth(int.Parse(linkMap.GetNamedItem(IniStringTable.Strings.w2UHOl9QbT(30848)).Value));
+                        button2.SetDisplayRectHeight(int.Parse(linkMap.GetNamedItem(IniStringTable.Strings.w2UHOl9QbT(30870)).Value));
+                        button2.SetDisplayRectX(int.Parse(linkMap.GetNamedItem(IniStringTable.Strings.w2UHOl9QbT(30894)).Value));
+                        button2.SetDisplayRectY(int.Parse(linkMap.GetNamedItem(IniStringTable.Strings.w2UHOl9QbT(30908)).Value));
+                        button2.mReadOnly = bool.Parse(linkMap.GetNamedItem(IniStringTable.Strings.w2UHOl9QbT(30922)).Value);
+                        button2.SetProtectionID(GetAttributeOrDefault(linkMap, IniStringTable.Strings.w2UHOl9QbT(31202), IniStringTable.Strings.w2UHOl9QbT(8360)));
+                        button2.SetVisible(bool.Parse(GetAttributeOrDefault(linkMap, IniStringTable.Strings.w2UHOl9QbT(31160), IniStringTable.Strings.w2UHOl9QbT(31178))));
+                        button2.mAngle = 0.0;
+                        button2.mScale = 1.0;
+                        item.mItems.Add(button2);
+                    }
+                    nodes = ((XmlElement)elementsByTagName[j]).GetElementsByTagName(IniStringTable.Strings.w2UHOl9QbT(30998));
+                    for (int r = 0; r < nodes.Count; r++)
+                    {
+                        XmlNamedNodeMap pageMap = nodes[r].Attributes;
+                        // Every page button is applied with the fixed id 1002.
+                        int keyPort = 0x3ea;
+                        int pKey = int.Parse(GetAttributeOrDefault(pageMap, IniStringTable.Strings.w2UHOl9QbT(30432), IniStringTable.Strings.w2UHOl9QbT(31226)));
+                        int targetPage;
+                        // A page button uses its explicit page index if present. Otherwise it
+                        // falls back to a zero-based target attribute plus one, so target 0 points
+                        // to page 1.
+                        try
+                        {
+                            targetPage = int.Parse(pageMap.GetNamedItem(IniStringTable.Strings.w2UHOl9QbT(30484)).Value);
+                        }
+                        catch (Exception)
+                        {
+                            targetPage = int.Parse(pageMap.GetNamedItem(IniStringTable.Strings.w2UHOl9QbT(30982)).Value) + 1;
+                        }
+                        int pageFnc = int.Parse(pageMap.GetNamedItem(IniStringTable.Strings.w2UHOl9QbT(30622)).Value);
+                        string nameExt = pageMap.GetNamedItem(IniStringTable.Strings.w2UHOl9QbT(30634)).Value.Split(new char[] { '/' })[1];
+                        string name = nameExt.Substring(0, nameExt.LastIndexOf('-'));
+                        GuiButton button3 = new GuiButton(pageFnc, name);
+                        ValidateImageFromFolder(button3, dirinf);
+                        ApplyButtonFunction(button3, keyPort, pKey, null, doipTable);
+                        // The target is stored as text so that LinkPageTargets can resolve it
+                        // after all pages exist.
+                        button3.mTarget = "" + targetPage;
+                        button3.mShowImage = bool.Parse(pageMap.GetNamedItem(IniStringTable.Strings.w2UHOl9QbT(30690)).Value);
+                        button3.mScaleImage = bool.Parse(pageMap.GetNamedItem(IniStringTable.Strings.w2UHOl9QbT(30708)).Value);
+                        int width = int.Parse(pageMap.GetNamedItem(IniStringTable.Strings.w2UHOl9QbT(30728)).Value);
+                        int height = int.Parse(pageMap.GetNamedItem(IniStringTable.Strings.w2UHOl9QbT(30748)).Value);
+                        button3.SetImage(width, height);
+                        ((Control)button3).Left = int.Parse(pageMap.GetNamedItem(IniStringTable.Strings.w2UHOl9QbT(30770)).Value);
+                        ((Control)button3).Top = int.Parse(pageMap.GetNamedItem(IniStringTable.Strings.w2UHOl9QbT(30782)).Value);
+                        ((Control)button3).Width = int.Parse(pageMap.GetNamedItem(IniStringTable.Strings.w2UHOl9QbT(30358)).Value);
+                        ((Control)button3).Height = int.Parse(pageMap.GetNamedItem(IniStringTable.Strings.w2UHOl9QbT(30372)).Value);
+                        button3.Text = pageMap.GetNamedItem(IniStringTable.Strings.w2UHOl9QbT(11686)).Value;
+                        button3.mTextLoc = int.Parse(pageMap.GetNamedItem(IniStringTable.Strings.w2UHOl9QbT(30794)).Value);
+                        button3.mAngle = 0.0;
+                        button3.mScale = 1.0;
+                        item.mItems.Add(button3);
+                    }
+                }
+                // Targets can only be resolved after every page has been loaded, since a button
+                // may point to a page read later. The index check then runs over the full page
+                // list before the panel is added to the table.
+                LinkPageTargets(gui);
+                gui.CheckPageIndexen();
+                doipTable.AddGUI(gui);
+            }
+            catch (Exception)
+            {
+                // The stream is closed only on this failure path. On success it is left open.
+                if (stream != null)
+                {
+                    stream.Close();
+                }
+                return doipTable;
+            }
+            return doipTable;
+        }
+    }
+}

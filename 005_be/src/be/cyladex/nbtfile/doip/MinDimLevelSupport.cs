@@ -1,0 +1,21 @@
+namespace be.cyladex.nbtfile.doip
+{
+	/// <summary>
+	/// Summary description for MinDimLevelSupport.
+	/// </summary>
+	public enum MinDimLevelSupport
+	{
+		/// <summary>
+		/// No minimum dim level adjustment is possible
+		/// </summary>
+		NONE,
+		/// <summary>
+		/// Voltage supported
+		/// </summary>
+		VOLTAGE,
+		/// <summary>
+		/// Percentage
+		/// </summary>
+		PROCENT
+	}
+}

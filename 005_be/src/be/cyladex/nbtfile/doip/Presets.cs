@@ -1,0 +1,17 @@
+namespace be.cyladex.nbtfile.doip
+{
+    /// <summary>
+    /// Summary description for Presets.
+    /// </summary>
+    public enum Presets
+    {
+        /// <summary>
+        /// Numbering starts at 1, so a zeroed value is not a valid preset.
+        /// </summary>
+        DAY = 1,
+        NIGHT = 2,
+        STANDY = 3,
+        COOLNIGHT = 4,
+        COMPENSATION = 5,
+    }
+}

@@ -1,0 +1,15 @@
+using System.Collections.Generic;
+using be.cyladex.nbtfile.doip;
+
+namespace be.cyladex.nbtfile.interfaces
+{
+	/// <summary>
+	/// Adds lookup by id on top of the full list.
+	/// </summary>
+	public interface IHeatingSystemTypeService
+	{
+		List<HeatingSystemType> GetHeatingSystemTypes();
+
+		HeatingSystemType GetHeatingSystemType(int heatingSystemTypeId);
+	}
+}

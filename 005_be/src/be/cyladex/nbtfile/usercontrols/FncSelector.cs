@@ -1,0 +1,670 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Windows.Forms;
+using System.Runtime.CompilerServices;
+using be.cyladex.nbtbase.constants;
+using be.cyladex.nbtbase.classes;
+using be.cyladex.irtable.irtable;
+using be.cyladex.irtable.irtable.serialtype;
+using be.cyladex.nbtfile.doip;
+using be.cyladex.nbtfile.doip.interfaces;
+using be.cyladex.nbtfile.doip.service;
+
+namespace be.cyladex.nbtfile.usercontrols
+{
+    public partial class FncSelector : UserControl
+    {
+        /// <summary>
+        /// Fills l_Item with the choices for the selected function and returns true only when the
+        /// list was limited to the central unit passed in. Some cases replace the list and others
+        /// append to the one passed by ref, so a caller's existing items are kept only by the
+        /// appending cases.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private bool FillFunctionItems(ref List<SortItem> l_Item, int centrale, Views pViewForTT26)
+        {
+            // Stays false when centrale is 0, which callers get as "all central units".
+            bool centraleSelected = false;
+            try
+            {
+                this.HtoD21ps2f.GetFunctionSelectorFunction();
+                // The function code picks the case below. Most cases fill the SortItem with mFnc,
+                // but some use a fixed code (20, 52, 119, 129) whatever the selected function is.
+                byte b = this.HtoD21ps2f.GetFunctionSelectorFunction();
+                switch (b)
+                {
+                    case 0:
+                        this.Ki6Di55qfY.Text = "";
+                        this.Ki6Di55qfY.Enabled = false;
+                        break;
+                    case 1:
+                    case 2:
+                    case 6:
+                    case 55:
+                    case 103:
+                    {
+                        // A centrale of 0 means no unit was chosen. Mode 6 then falls back to the
+                        // unit stored in HtoD21ps2f, and every other mode walks all units.
+                        if (centrale == 0)
+                        {
+                            if (this.MA2Dwwi45N == 6)
+                            {
+                                l_Item = FillScenarioItems(l_Item, this.HtoD21ps2f.mCentrale);
+                            }
+                            else
+                            {
+                                // Central units are numbered from 1 to Count here, so a unit
+                                // numbered outside that range is never listed.
+                                for (int i = 1; i <= this.KShD8E7urh.centrales.Count; i++)
+                                {
+                                    l_Item = FillScenarioItems(l_Item, i);
+                                }
+                            }
+                        }
+                        else
+                        {
+                            l_Item = FillScenarioItems(l_Item, centrale);
+                            // Only this branch marks the result as limited to one unit for these
+                            // function codes.
+                            centraleSelected = true;
+                        }
+                        break;
+                    }
+                    case 22:
+                    {
+                        var tempFunctions = this.KShD8E7urh.fanCoilFunctions;
+                        // Mode 20 builds a separate filtered list so the project's fan coil
+                        // collection itself is not changed.
+                        if (this.MA2Dwwi45N == 20)
+                        {
+                            tempFunctions = new TTDeviceList<int, TTFanCoil>();
+                            foreach (var hPKeys3 in 
+                                    this.KShD8E7urh.fanCoilFunctions)
+                            {
+                                if (hPKeys3.Value.SupportsMode(this.DXcDNgiwv1))
+                                {
+                                    tempFunctions.Add(hPKeys3.Key, hPKeys3.Value);
+                                }
+                            }
+                        }
+                        l_Item = this.ListToSortItemConvertor(tempFunctions);
+                        break;
+                    }
+                    case 24:
+                        for (int i7 = 0; i7 < this.KShD8E7urh.sensors.Count; i7++)
+                        {
+                            TTSensor x9 = this.KShD8E7urh.sensors.Values[i7];
+                            // Only sensors of type 106 are offered here. They are stored under
+                            // function 20, not the selected code.
+                            if (x9.GetSensType() == 106)
+                            {
+                                l_Item.Add(new SortItem(20, (int)x9.Load, (int)x9.Centrale));
+                            }
+                        }
+                        break;
+                    case 217:
+                    {
+                        int i = 0;
+                        while (i < this.KShD8E7urh.rgbDimmers.Count)
+                        {
+                            l_Item.Add(new SortItem((int) this.HtoD21ps2f.mFnc, this.KShD8E7urh.rgbDimmers.Keys[i],
+                                this.KShD8E7urh.rgbDimmers.Values[i].Room, this.KShD8E7urh.rgbDimmers.Values[i].Icon,
+                                (int)this.KShD8E7urh.rgbDimmers.Values[i].Centrale));
+                            i++;
+                        }
+                        break;
+                    }
+                    case 10:
+                    {
+                        // Replaces the incoming list, so items added earlier are dropped for this
+                        // function.
+                        l_Item = new List<SortItem>();
+                        int i = 0;
+                        while (i < this.KShD8E7urh.generalmoods.Count)
+                        {
+                            TTGeneralMood s12 = this.KShD8E7urh.generalmoods.Values[i];
+                            l_Item.Add(new SortItem((int) this.HtoD21ps2f.mFnc, this.KShD8E7urh.generalmoods.Keys[i],
+                                s12.Room, s12.Icon, (int)s12.Centrale));
+                            i++;
+                        }
+                        break;
+                    }
+                    case 31:
+                    case 66:
+                    {
+                        for (int i = 0; i < this.KShD8E7urh.audiozones.Count; i++)
+                        {
+                            l_Item.Add(new SortItem((int) this.HtoD21ps2f.mFnc, (int)this.KShD8E7urh.audiozones.Values[i].Load,
+                                (int)this.KShD8E7urh.audiozones.Values[i].Centrale));
+                        }
+                        break;
+                    }
+                    case 119:
+                    case 129:
+                    {
+                        // Other devices come first, then audio sources, and both land in the same
+                        // list. A blank or whitespace-only name hides the entry.
+                        for (int i = 0; i < this.KShD8E7urh.otherdevices.Count; i++)
+                        {
+                            if (this.KShD8E7urh.otherdevices.Values[i].Name.Trim() != "")
+                            {
+                                bool IRtableknown = false;
+                                int key = this.KShD8E7urh.otherdevices.Keys[i];
+                                TTSerialDevice spd = null;
+                                // Only the first interface that owns the key is searched; the
+                                // break below stops the loop even when no serial device on it
+                                // matches.
+                                foreach (InputInterface ooLQ in this.KShD8E7urh.iinterfaces.Values)
+                                {
+                                    if (ooLQ.mOtherDevs.ContainsKey(key))
+                                    {
+                                        foreach (SerialOutput output in ooLQ.mIRtable.mOutputs)
+                                        {
+                                            foreach (TTSerialDevice dev in output.mDevices)
+                                            {
+                                                if (dev.mOtherDevice == key)
+                                                {
+                                                    spd = dev;
+                                                    break;
+                                                }
+                                            }
+                                            if (spd != null) break;
+                                        }
+                                        break;
+                                    }
+                                }
+                                // With no serial device found, IRtableknown stays false and the
+                                // device is not listed.
+                                if (spd != null)
+                                {
+                                    // Assumes the brand and type stored on the device exist in
+                                    // SerialLibrary; a missing key throws, and the catch then
+                                    // empties the whole list.
+                                    var serialType = SerialLibrary.mSerialBrands[spd.mBrand].mTypes[spd.mType];
+                                    // Actions 1 to 40 are tried in order and the first known one
+                                    // is enough to list the device.
+                                    for (int action = 1; action <= 40; action++)
+                                    {
+                                        IRtableknown = this.IsSerialActionKnown((Actions) action, serialType);
+                                        if (IRtableknown) break;
+                                    }
+                                }
+                                if (IRtableknown)
+                                {
+                                    // Added with code 129 even when the selected function is 119.
+                                    l_Item.Add(new SortItem(129,
+                                        (int)this.KShD8E7urh.otherdevices.Values[i].Load,
+                                        (int)this.KShD8E7urh.otherdevices.Values[i].Centrale));
+                                }
+                            }
+                        }
+                        for (int i = 0; i < this.KShD8E7urh.Audsources.Count; i++)
+                        {
+                            if (this.KShD8E7urh.Audsources.Values[i].Name.Trim() != "")
+                            {
+                                bool IRtableknown = false;
+                                int key = this.KShD8E7urh.Audsources.Keys[i];
+                                var audSource = this.KShD8E7urh.Audsources.Values[i];
+                                TTSerialDevice spd = null;
+                                foreach (InputInterface ooLQ in this.KShD8E7urh.iinterfaces.Values)
+                                {
+                                    // Audio sources are keyed on the interface by their hash code,
+                                    // not by the Audsources key used below.
+                                    if (ooLQ.mAudSources.ContainsKey(audSource.GetHashCode()))
+                                    {
+                                        foreach (SerialOutput output in ooLQ.mIRtable.mOutputs)
+                                        {
+                                            foreach (TTSerialDevice dev in output.mDevices)
+                                            {
+                                                if (dev.mSources.Contains(key))
+                                                {
+                                                    spd = dev;
+                                                    break;
+                                                }
+                                            }
+                                            if (spd != null) break;
+                                        }
+                                        break;
+                                    }
+                                }
+                                if (spd != null)
+                                {
+                                    var serialTypeSource =
+                                        SerialLibrary.mSerialBrands[spd.mBrand].mTypes[spd.mType] as SerialTypeSource;
+                                    // A type that is not a SerialTypeSource skips this source
+                                    // entirely, so it is never listed.
+                                    if (serialTypeSource == null) continue;
+                                    // The actions are tried in this fixed order and the chain
+                                    // stops at the first known one; the order changes only how
+                                    // many lookups run, not the result.
+                                    IRtableknown = this.IsSourceActionKnown((Actions) 88, audSource,
+                                        serialTypeSource);
+                                    if (!IRtableknown) IRtableknown = this.IsSourceActionKnown((Actions) 89, audSource, serialTypeSource);
+                                    if (!IRtableknown) IRtableknown = this.IsSourceActionKnown((Actions) 53, audSource, serialTypeSource);
+                                    if (!IRtableknown) IRtableknown = this.IsSourceActionKnown((Actions) 58, audSource, serialTypeSource);
+                                    if (!IRtableknown) IRtableknown = this.IsSourceActionKnown((Actions) 78, audSource, serialTypeSource);
+                                    if (!IRtableknown) IRtableknown = this.IsSourceActionKnown((Actions) 79, audSource, serialTypeSource);
+                                    if (!IRtableknown) IRtableknown = this.IsSourceActionKnown((Actions) 80, audSource, serialTypeSource);
+                                    if (!IRtableknown) IRtableknown = this.IsSourceActionKnown((Actions) 81, audSource, serialTypeSource);
+                                    if (!IRtableknown) IRtableknown = this.IsSourceActionKnown((Actions) 82, audSource, serialTypeSource);
+                                    if (!IRtableknown) IRtableknown = this.IsSourceActionKnown((Actions) 83, audSource, serialTypeSource);
+                                    if (!IRtableknown) IRtableknown = this.IsSourceActionKnown((Actions) 84, audSource, serialTypeSource);
+                                    if (!IRtableknown) IRtableknown = this.IsSourceActionKnown((Actions) 85, audSource, serialTypeSource);
+                                    if (!IRtableknown) IRtableknown = this.IsSourceActionKnown((Actions) 86, audSource, serialTypeSource);
+                                    if (!IRtableknown) IRtableknown = this.IsSourceActionKnown((Actions) 87, audSource, serialTypeSource);
+                                    if (!IRtableknown) IRtableknown = this.IsSourceActionKnown((Actions) 18, audSource, serialTypeSource);
+                                    if (!IRtableknown) IRtableknown = this.IsSourceActionKnown((Actions) 19, audSource, serialTypeSource);
+                                    if (!IRtableknown) IRtableknown = this.IsSourceActionKnown((Actions) 20, audSource, serialTypeSource);
+                                    if (!IRtableknown) IRtableknown = this.IsSourceActionKnown((Actions) 21, audSource, serialTypeSource);
+                                    if (!IRtableknown) IRtableknown = this.IsSourceActionKnown((Actions) 22, audSource, serialTypeSource);
+                                    if (!IRtableknown) IRtableknown = this.IsSourceActionKnown((Actions) 23, audSource, serialTypeSource);
+                                    if (!IRtableknown) IRtableknown = this.IsSourceActionKnown((Actions) 24, audSource, serialTypeSource);
+                                    if (!IRtableknown) IRtableknown = this.IsSourceActionKnown((Actions) 25, audSource, serialTypeSource);
+                                    if (!IRtableknown) IRtableknown = this.IsSourceActionKnown((Actions) 26, audSource, serialTypeSource);
+                                    if (!IRtableknown) IRtableknown = this.IsSourceActionKnown((Actions) 27, audSource, serialTypeSource);
+                                }
+                                if (IRtableknown)
+                                {
+                                    // Added with code 119 even when the selected function is 129.
+                                    l_Item.Add(new SortItem(119, (int)audSource.Load,
+                                        (int)audSource.Centrale));
+                                }
+                            }
+                        }
+                        break;
+                    }
+                    case 20:
+                    case 65:
+                    {
+                        // Replaces the incoming list; each branch below picks sensors by mode.
+                        l_Item = new List<SortItem>();
+                        // These modes list only thermostats on mCentrale, the field, not the
+                        // centrale parameter.
+                        if (this.MA2Dwwi45N == 14 || (this.MA2Dwwi45N == 69 && this.DXcDNgiwv1 == 1))
+                        {
+                            for (int i = 0; i < this.KShD8E7urh.sensors.Count; i++)
+                            {
+                                var sensor = this.KShD8E7urh.sensors.Values[i];
+                                if (sensor.IsThermostatOnCentralUnit(mCentrale))
+                                {
+                                    l_Item.Add(new SortItem((int) this.HtoD21ps2f.mFnc, this.KShD8E7urh.sensors.Keys[i],
+                                        (int)sensor.Centrale));
+                                }
+                            }
+                            // In mode 69 with sub-mode 1 the list is filled but the field stays
+                            // disabled.
+                            if (this.MA2Dwwi45N == 69 && this.DXcDNgiwv1 == 1) this.Ki6Di55qfY.Enabled = false;
+                        }
+                        else if (this.MA2Dwwi45N == 12 && this.V6hDToXBOA == 3)
+                        {
+                            foreach (var hPKeys8 in 
+                                    this.KShD8E7urh.sensors)
+                            {
+                                if (hPKeys8.Value.IsLightSensor())
+                                {
+                                    l_Item.Add(new SortItem(20, hPKeys8.Key,
+                                        (int)hPKeys8.Value.Centrale));
+                                }
+                            }
+                        }
+                        else if (this.MA2Dwwi45N == 23)
+                        {
+                            foreach (var hPKeys10 in 
+                                    this.KShD8E7urh.sensors)
+                            {
+                                if (hPKeys10.Value.IsTemperatureSensor())
+                                {
+                                    l_Item.Add(new SortItem(20, hPKeys10.Key,
+                                        (int)hPKeys10.Value.Centrale));
+                                }
+                            }
+                        }
+                        else
+                        {
+                            for (int i = 0; i < this.KShD8E7urh.sensors.Count; i++)
+                            {
+                                TTSensor x13 = this.KShD8E7urh.sensors.Values[i];
+                                // A sensor that is not controlled still shows in the slot machine
+                                // designer view, in mode 1000, and in mode 100 for the listed
+                                // sub-modes. Sub-mode 51 qualifies only in Short selector mode.
+                                if (x13.IsControlled() || pViewForTT26 == Views.DesigerSlotMachine ||
+                                    this.MA2Dwwi45N == 1000 ||
+                                    this.MA2Dwwi45N == 100 &&
+                                    ((this.DXcDNgiwv1 == 51 && this.FncSelectorMode == FncSelectorMode.Short) ||
+                                     this.DXcDNgiwv1 == 48 || this.DXcDNgiwv1 == 62))
+                                {
+                                    if (x13.Centrale == centrale || centrale == 0)
+                                    {
+                                        l_Item.Add(new SortItem(20,
+                                            this.KShD8E7urh.sensors.Keys[i], (int)x13.Centrale));
+                                    }
+                                }
+                                // Set once any sensor exists and a unit was given, even if none of
+                                // them matched that unit.
+                                if (centrale != 0)
+                                {
+                                    centraleSelected = true;
+                                }
+                            }
+                        }
+                        break;
+                    }
+                    case 14:
+                    {
+                        l_Item = new List<SortItem>();
+                        // Fixed entries 0 to 5, all tied to the given centrale, which may be 0.
+                        for (int i14 = 0; i14 < 6; i14++)
+                        {
+                            l_Item.Add(new SortItem((int) this.HtoD21ps2f.mFnc, i14, centrale));
+                        }
+                        // Mode 100 adds the fixed entries 121 and 122, plus 51 when the sub-mode
+                        // is 51.
+                        if (this.MA2Dwwi45N == 100)
+                        {
+                            l_Item.Add(new SortItem((int) this.HtoD21ps2f.mFnc, 121, centrale));
+                            l_Item.Add(new SortItem((int) this.HtoD21ps2f.mFnc, 122, centrale));
+                            if (this.DXcDNgiwv1 == 51)
+                            {
+                                l_Item.Add(new SortItem((int) this.HtoD21ps2f.mFnc, 51, centrale));
+                            }
+                        }
+                        break;
+                    }
+                    case 54:
+                    {
+                        // The designer view lists only messages of type 1, on unit 0. Other views
+                        // list all messages and then the motor actions.
+                        if (pViewForTT26 == Views.DesigerSlotMachine)
+                        {
+                            l_Item = new List<SortItem>();
+                            for (int i = 0; i < this.KShD8E7urh.messages.Count; i++)
+                            {
+                                if (this.KShD8E7urh.messages.Values[i].mMessageType == 1)
+                                {
+                                    l_Item.Add(new SortItem((int) this.HtoD21ps2f.mFnc, this.KShD8E7urh.messages.Keys[i], 0));
+                                }
+                            }
+                        }
+                        else
+                        {
+                            l_Item = this.ListToSortItemConvertor<TTMessage>(this.KShD8E7urh.messages);
+                            foreach (var kId in this.KShD8E7urh.GetMotorActions())
+                            {
+                                l_Item.Add(kId.Value.GetSortItem(kId.Key, kId.Value.Centrale));
+                            }
+                        }
+                        break;
+                    }
+                    case 53:
+                    {
+                        l_Item = this.ListToSortItemConvertor<ServiceDevice>(this.KShD8E7urh.GetAuxDevices());
+                        break;
+                    }
+                    case 30:
+                    {
+                        l_Item = new List<SortItem>();
+                        // The entries come from InputInterface for the current sub-mode, all on
+                        // the given centrale.
+                        foreach (var data in InputInterface.GetInputStart(this.DXcDNgiwv1))
+                        {
+                            l_Item.Add(new SortItem((int) this.HtoD21ps2f.mFnc, data, centrale));
+                        }
+                        break;
+                    }
+                    case 51:
+                    {
+                        l_Item = new List<SortItem>();
+                        for (int i = 0; i < this.KShD8E7urh.iinterfaces.Count; i++)
+                        {
+                            // Only interfaces with buttons are offered, each on its own central
+                            // unit.
+                            if (this.KShD8E7urh.iinterfaces.Values[i].HasButtons())
+                            {
+                                l_Item.Add(new SortItem((int) this.HtoD21ps2f.mFnc, this.KShD8E7urh.iinterfaces.Keys[i],
+                                    this.KShD8E7urh.iinterfaces.Values[i].Address.CentralUnit));
+                            }
+                        }
+                        break;
+                    }
+                    case 216:
+                    {
+                        l_Item = new List<SortItem>();
+
+                        if (this.MA2Dwwi45N == 100)
+                        {
+                            if (this.DXcDNgiwv1 == 51 || this.DXcDNgiwv1 == 48 || this.DXcDNgiwv1 == 62)
+                            {
+                                // When the interface at DsVDcisRwu is not in the project, the
+                                // callback gets a chance to supply it before the check below.
+                                if (this.KShD8E7urh.iinterfaces.ContainsKey(this.DsVDcisRwu.GetHashCode()) == false &&
+                                    this.ygQD7ZexvB != null)
+                                {
+                                    this.ygQD7ZexvB(this);
+                                }
+                                // When it exists, the function set is pointed at that one
+                                // interface. This break leaves the switch, so the list holds only
+                                // that item. Load is cut to short and the unit to byte.
+                                if (this.KShD8E7urh.iinterfaces.ContainsKey(this.DsVDcisRwu.GetHashCode()))
+                                {
+                                    this.HtoD21ps2f.Load = (short) this.DsVDcisRwu.GetHashCodeNC();
+                                    this.HtoD21ps2f.mCentrale = (byte) this.DsVDcisRwu.CentralUnit;
+                                    l_Item.Add(new SortItem((int) this.HtoD21ps2f.mFnc, (int) this.HtoD21ps2f.Load,
+                                        (int) this.HtoD21ps2f.mCentrale));
+                                    break;
+                                }
+                                else
+                                {
+                                    // Otherwise the function set is reset and the full list below
+                                    // is built instead.
+                                    this.setFncSet(new TTFncSet());
+                                }
+                            }
+                        }
+
+                        foreach (var oBuc in this.KShD8E7urh.iinterfaces.Values)
+                        {
+                            // Only AURUS_SWITCH_2 interfaces and AURUS_OLED_BASE descendants are
+                            // offered, plus GUIs whose TDS is 15105 on unit 0.
+                            if (oBuc.Kind == Interfaces.AURUS_SWITCH_2 || oBuc is AURUS_OLED_BASE)
+                            {
+                                l_Item.Add(new SortItem((int) this.HtoD21ps2f.mFnc, oBuc.Address.GetHashCodeNC(),
+                                    oBuc.Address.CentralUnit));
+                            }
+                        }
+                        for (int i = 0; i < this.KShD8E7urh.guis.Count; i++)
+                        {
+                            if (this.KShD8E7urh.guis.Values[i].TDS == 15105)
+                            {
+                                l_Item.Add(new SortItem((int) this.HtoD21ps2f.mFnc, this.KShD8E7urh.guis.Keys[i], 0));
+                            }
+                        }
+                        break;
+                    }
+                    case 218:
+                    {
+                        foreach (var hPKeys18 in 
+                                this.KShD8E7urh.videoDoorPhones)
+                        {
+                            // Only video door phones that have a camera are listed, all on unit 0.
+                            if (hPKeys18.Value.HasCamera)
+                            {
+                                l_Item.Add(new SortItem((int) this.HtoD21ps2f.mFnc, hPKeys18.Key, 0));
+                            }
+                        }
+                        break;
+                    }
+                    case 52:
+                    {
+                        // Appends to the current list instead of replacing it.
+                        FillDigitalInputItems(l_Item);
+                        break;
+                    }
+                    default:
+                    {
+                        // A null list means the project has nothing for this code. The function is
+                        // cleared and the field disabled, and whatever l_Item already held is
+                        // kept.
+                        var tempFunctions = this.KShD8E7urh.GetFunctionList(this.HtoD21ps2f.GetFunctionSelectorFunction());
+                        if (tempFunctions != null)
+                        {
+                            l_Item = this.ListToSortItemConvertor<TTDevice>(tempFunctions);
+                        }
+                        else
+                        {
+                            this.HtoD21ps2f.mFnc = 0;
+                            this.Ki6Di55qfY.Text = "";
+                            this.Ki6Di55qfY.Enabled = false;
+                        }
+                        break;
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                // Any failure in a case discards everything collected so far, so the user sees an
+                // empty list instead of a partial one.
+                l_Item = new List<SortItem>();
+            }
+            // Runs on every path, including after an exception, so the same filter always applies.
+            l_Item = this.FilterSortItems(l_Item);
+            return centraleSelected;
+        }
+
+        /// <summary>
+        /// Appends one item with code 52 for each digital input button on every interface. The
+        /// number is the interface's mInpStart plus the button key, so with mInpStart 32 and key 3
+        /// the item is 35.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private void FillDigitalInputItems(List<SortItem> l_Item)
+        {
+            foreach (var oBuc in this.KShD8E7urh.iinterfaces.Values)
+            {
+                foreach (var hPKeys22 in oBuc.GetButtons())
+                {
+                    // Button slots may be null and are skipped.
+                    if (hPKeys22.Value != null)
+                    {
+                        if (hPKeys22.Value.IsDigitalInput)
+                        {
+                            l_Item.Add(new SortItem(52, oBuc.mInpStart + hPKeys22.Key,
+                                oBuc.Address.CentralUnit));
+                        }
+                    }
+                }
+            }
+        }
+
+        /// <summary>
+        /// Appends relays, dimmers or motors that belong to one central unit and returns the same
+        /// list. An exception stops the scan and returns what was collected up to that point.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private List<SortItem> FillScenarioItems(List<SortItem> l_Item, int centrale)
+        {
+            try
+            {
+                byte b = this.HtoD21ps2f.GetFunctionSelectorFunction();
+                switch (b)
+                {
+                    case 1:
+                    {
+                        foreach (var oBuc in this.KShD8E7urh.ointerfaces.Values)
+                        {
+                            // Special relay interfaces are left out. Matching is on the
+                            // interface's own unit, so centrale 0 matches only interfaces on unit
+                            // 0.
+                            if (!oBuc.IsSpecialRelayInterface() && oBuc.Address.CentralUnit == centrale)
+                            {
+                                foreach (var hPKeys27 in oBuc.mRelays)
+                                {
+                                    // On VIRTUAL interfaces, relays with Option set are hidden.
+                                    if (oBuc.Kind == Interfaces.VIRTUAL && hPKeys27.Value.Option) continue;
+                                    {
+                                        if (hPKeys27.Value.Name.Trim() != "")
+                                        {
+                                            // Numbers are global: with mRelStart 16 and key 2, the
+                                            // item is 18.
+                                            l_Item.Add(new SortItem((int) b, oBuc.mRelStart + hPKeys27.Key,
+                                                hPKeys27.Value.Room, hPKeys27.Value.Icon, centrale));
+                                        }
+                                    }
+                                }
+                            }
+                        }
+                        break;
+                    }
+                    case 2:
+                    {
+                        foreach (var oBuc in this.KShD8E7urh.ointerfaces.Values)
+                        {
+                            if (oBuc.Address.CentralUnit == centrale)
+                            {
+                                foreach (var hPKeys29 in oBuc.mDimmers)
+                                {
+                                    if (hPKeys29.Value.Name.Trim() != "")
+                                    {
+                                        l_Item.Add(new SortItem((int) b, oBuc.mDimStart + hPKeys29.Key,
+                                            hPKeys29.Value.Room, hPKeys29.Value.Icon, centrale));
+                                    }
+                                }
+                            }
+                        }
+                        break;
+                    }
+                    case 6:
+                    case 55:
+                    case 103:
+                    {
+                        // Motor numbers are gathered first so they can be sorted across all
+                        // interfaces before being added.
+                        var temp = new List<int>();
+                        foreach (var oBuc in this.KShD8E7urh.ointerfaces.Values)
+                        {
+                            if (oBuc.mMotCount > 0 && oBuc.Address.CentralUnit == centrale)
+                            {
+                                for (int i = 0; i < oBuc.mMotCount; i++)
+                                {
+                                    // Motor slots can be null or unnamed within mMotCount and are
+                                    // skipped; the number stays mMotStart plus the slot index.
+                                    if (oBuc.mMotors[i] != null && oBuc.mMotors[i].Name.Trim() != "")
+                                    {
+                                        temp.Add(oBuc.mMotStart + i);
+                                    }
+                                }
+                            }
+                        }
+                        temp.Sort();
+                        foreach (var item in temp)
+                        {
+                            l_Item.Add(new SortItem((int) b, item, centrale));
+                        }
+                        var lstMFncs = new List<SortItem>();
+                        foreach (var hPKeys35 in this.KShD8E7urh.motorfncs)
+                        {
+                            // Bits 16 to 23 of the key hold the unit. For key 0x030005, (key &
+                            // 0xFF0000) >> 16 is 3. Centrale 0 takes every motor function.
+                            if (((hPKeys35.Key & 16711680) >> 16 == centrale) || centrale == 0)
+                            {
+                                lstMFncs.Add(new SortItem((int) b, hPKeys35.Key, centrale));
+                            }
+                        }
+                        // Motor functions go after all sorted motors, in the collection's own
+                        // order, and are not sorted.
+                        foreach (var item36 in lstMFncs)
+                        {
+                            l_Item.Add(item36);
+                        }
+                        break;
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+            }
+            // Returns the list passed in, with the new items appended to it.
+            return l_Item;
+        }
+    }
+}
