@@ -1,6 +1,4 @@
 using be.cyladex.nbtbase.classes 		;
-using be.cyladex.nbtbase.classes.types ;
-using be.cyladex.nbtbase.helper		;
 
 namespace Cyladex.SmartLogic
 {

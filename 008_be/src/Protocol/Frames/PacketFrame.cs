@@ -3,6 +3,7 @@ namespace Protocol.Frames {
 	using System.Collections.Generic;
 	using System.Linq;
 	using be.cyladex.nbtbase.classes;
+	using be.cyladex.communication.events;
 	
 	internal class PacketFrame
 	{

@@ -2,7 +2,6 @@ using System;
 using System.Text;
 using be.cyladex.communication.events;
 using be.cyladex.nbtbase.classes;
-using be.cyladex.nbtbase.connection;
 using System.Threading;
 using System.Collections.Generic;
 using Network.Transport;
@@ -402,15 +401,15 @@ namespace be.cyladex.communication.socket
 			{
 				if (this.mTp.HasHeader() && this.mActivated)
 				{
-					this.mTp.Add((byte)(data ^ this.crypt));
+					this.mTp.AddByte((byte)(data ^ this.crypt));
 				}
 				else
 				{
-					this.mTp.Add(data);
+					this.mTp.AddByte(data);
 				}
 				if (this.mTp.IsComplete() && this.mTp.ExceedsDeclaredLength())
 				{
-					if (!this.mTp.Verification())
+					if (!this.mTp.IsChecksumValid())
 					{
 						Console.WriteLine("----------------------");
 					}
@@ -467,7 +466,7 @@ namespace be.cyladex.communication.socket
 			{
 				Console.WriteLine();
 				this.mRetr = true;
-				this.mTp.Add(data);
+				this.mTp.AddByte(data);
 				return;
 			}
 			if (data == 10 || data == 13)
