@@ -1,0 +1,41 @@
+using System.Windows.Forms;
+
+namespace be.cyladex.nbtbase.usercontrols
+{
+	/// <summary>
+	/// The program's message box: a MessageBox with the program's name as its caption unless a
+	/// caption is given.
+	/// </summary>
+	public static class TTMessageBox
+	{
+		public static DialogResult Show(string text)
+		{
+			return Show(text, MessageBoxButtons.OK);
+		}
+
+		public static DialogResult Show(string text, MessageBoxButtons buttons)
+		{
+			return Show(text, buttons, MessageBoxIcon.None);
+		}
+
+		public static DialogResult Show(string text, MessageBoxButtons buttons, MessageBoxIcon icon)
+		{
+			return Show(text, buttons, icon, MessageBoxDefaultButton.Button1);
+		}
+
+		public static DialogResult Show(string text, MessageBoxButtons buttons, MessageBoxIcon icon, MessageBoxDefaultButton defaultButton)
+		{
+			return MessageBox.Show(text, Application.ProductName, buttons, icon, defaultButton);
+		}
+
+		public static DialogResult Show(string text, string caption, MessageBoxButtons buttons, MessageBoxIcon icon, MessageBoxDefaultButton defaultButton)
+		{
+			return MessageBox.Show(text, caption, buttons, icon, defaultButton);
+		}
+
+		public static DialogResult Show(IWin32Window owner, string text, MessageBoxButtons buttons, MessageBoxIcon icon, MessageBoxDefaultButton defaultButton)
+		{
+			return MessageBox.Show(owner, text, Application.ProductName, buttons, icon, defaultButton);
+		}
+	}
+}
