@@ -23,20 +23,33 @@ namespace be.cyladex.nbtbase.usercontrols
 			}
 		}
 
+		protected override void ValidateEditText()
+		{
+			RemoveTypedUnit();
+			base.ValidateEditText();
+		}
+
 		protected override void UpdateEditText()
 		{
-			// The unit is taken off a typed text before the base class parses it.
-			if (UserEdit && mUnit.Length > 0 && Text.EndsWith(mUnit))
-			{
-				ChangingText = true;
-				Text = Text.Substring(0, Text.Length - mUnit.Length).Trim();
-				UserEdit = true;
-			}
+			RemoveTypedUnit();
 			base.UpdateEditText();
 			if (mUnit.Length > 0 && Text.Length > 0 && !Text.EndsWith(mUnit))
 			{
 				ChangingText = true;
 				Text = Text + " " + mUnit;
+			}
+		}
+
+		/// <summary>
+		/// Takes the unit off a typed text before the base class parses it.
+		/// </summary>
+		private void RemoveTypedUnit()
+		{
+			if (UserEdit && mUnit.Length > 0 && Text.EndsWith(mUnit))
+			{
+				ChangingText = true;
+				Text = Text.Substring(0, Text.Length - mUnit.Length).Trim();
+				UserEdit = true;
 			}
 		}
 	}
