@@ -29,7 +29,7 @@ namespace be.cyladex.belvevik.forms
                     {
                         // Relays without a name are left out of the tree.
                         if(!entryRelay.Value.Name.Equals(""))
-                            if (interfac.Kind != DeviceKind.Logic || !entryRelay.Value.Option)
+                            if (interfac.Kind != Interfaces.LOGIC || !entryRelay.Value.Option)
                                 if (!interfac.IsSpecialRelayInterface())
                                 {
                                     TreeNode node = new TreeNode(DoiTablepManager.Instance.DoipTable.GetDisplayString(entryRelay.Value, true, true), 0, 0);

@@ -104,6 +104,16 @@ namespace be.cyladex.nbtbase.classes
         {
         }
 
+        public TTFncSet(TTAdres adres, byte act, byte lvl, byte opt)
+            : this(adres, act, lvl, opt, null)
+        {
+        }
+
+        public TTFncSet(TTAdres adres, byte act, byte lvl, byte opt, byte[] data)
+            : this(adres.mFnc, adres.mNr, adres.Centrale, act, lvl, opt, data)
+        {
+        }
+
         public TTFncSet(byte fnc, short ld, byte centrale, byte act, byte lvl, byte opt, byte[] data, bool autoFilled)
         {
             mCentrale = 1;

@@ -1,0 +1,32 @@
+namespace be.cyladex.nbtbase.constants
+{
+	/// <summary>
+	/// Which kind of input the input form edits (FormInputDef.SetActiveInput). The forms that open it
+	/// name the same kinds in several ways: a button, pin or input is a switch, a light or pulse sensor
+	/// is a sensor.
+	/// </summary>
+	public enum DefForm
+	{
+		DEFFORM_SWITCH = 0,
+		DEFFORM_SENSOR = 1,
+		DEFFORM_AUDIO = 2,
+		DEFFORM_IR_IN = 3,
+		DEFFORM_AURUS_SWITCH_8 = 4,
+		DEFFORM_AURUS_SWITCH_8_ALT = 5,
+		TWO_FNC = 6,
+		OUTPUT = 7,
+		NORMAL_INPUT = 8,
+		MIXED_INPUT = 9,
+		LINE_INPUT = 10,
+		INTERFACE_INPUT = 11,
+		Button = DEFFORM_SWITCH,
+		Input = DEFFORM_SWITCH,
+		PINCHANGE = DEFFORM_SWITCH,
+		INTERNSWITCH_DEFFORM = DEFFORM_SWITCH,
+		SENSOR = DEFFORM_SENSOR,
+		LightSensor = DEFFORM_SENSOR,
+		Pulse = DEFFORM_SENSOR,
+		INTERNSENSOR_DEFFORM = DEFFORM_SENSOR,
+		AUDIO = DEFFORM_AUDIO
+	}
+}
