@@ -1,4 +1,4 @@
-namespace be.cyladex.nbtbase.constants
+namespace be.cyladex.nbtbase.classes
 {
 	/// <summary>
 	/// The kinds of function the two-function form edits, by their function number (see Functions):
