@@ -1,7 +1,5 @@
 using be.cyladex.nbtbase.constants;
-using be.cyladex.irtable.enums;
 using be.cyladex.irtable.irtable;
-using Device = be.cyladex.nbtbase.constants.Device;
 using Sensors = be.cyladex.nbtbase.constants.Sensors;
 
 namespace SensorCodes

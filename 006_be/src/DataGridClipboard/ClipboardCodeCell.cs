@@ -7,6 +7,8 @@ namespace DataGridClipboard
 {
     class ClipboardCodeCell:DataGridViewTextBoxCell
     {
+        internal const string COPYCLIPBOARDDATAPREFIX = "cyladex";
+
         /// <summary>
         /// For text format, copies the row's code for the brand in the header tag as the prefix
         /// followed by each byte in decimal with a trailing comma, e.g. bytes {40, 12} give
@@ -24,7 +26,7 @@ namespace DataGridClipboard
                     if (sc != null && sc.HasCodeForNr(brand))
                     {
                         byte[] code = sc.GetCodeForNr(brand).GetCodeBytes();
-                        String Output = "cyladex";
+                        String Output = COPYCLIPBOARDDATAPREFIX;
                         foreach (byte b in code)
                         {
                             Output += b + ",";

@@ -332,7 +332,7 @@ namespace be.cyladex.belvevik.forms
             var hvac = ((IR_Cookie_HVAC)mIInterface).GetHVACDevice();
             var cookieBrand = be.cyladex.irtable.irtable.SerialLibrary.mSerialBrands[hvac.mBrand];
             var savedCookieType = cookieBrand.mTypes[hvac.mType];
-            var editSerialOutput = new be.cyladex.irtable.irtable.Flasher(1, be.cyladex.irtable.irtable.SerialOutputType.Cookie);
+            var editSerialOutput = new be.cyladex.irtable.irtable.Flasher(1, be.cyladex.irtable.irtable.SerialOutputType.IR);
             var frmRecord = new FrmRecord(savedCookieType, cookieBrand, false, editSerialOutput, this.FrmList.FrmMain.GetTdsPortList());
 
             frmRecord.SaveIRDBNeeded += (o, args) => { new be.cyladex.irtable.irtable.SerialLibrary().SaveIRDB("", false); };

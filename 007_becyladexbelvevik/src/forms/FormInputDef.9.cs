@@ -223,7 +223,7 @@ namespace be.cyladex.belvevik.forms
 		/// </summary>
 		private InputInterface GetOrCreateHVACDeviceAndCreateInterface(int InterfType)
 		{
-			SerialFunctionType serialFunctionType = SerialFunctionType.AIRCO;
+			SerialFunctionType serialFunctionType = SerialFunctionType.HVAC;
 			Flasher flasher = new Flasher(1, SerialOutputType.IR);
 			FrmSelectDevice frmSelectDevice = new FrmSelectDevice(flasher, 1, serialFunctionType, FrmList.FrmMain.GetTdsPortList(), DoiTablepManager.Instance);
 			frmSelectDevice.SaveIRDBNeeded += delegate(object o, EventArgs i)
@@ -243,7 +243,7 @@ namespace be.cyladex.belvevik.forms
 			}
 			else
 			{
-				if (serialType.SerialFunctionType != SerialFunctionType.AIRCO)
+				if (serialType.SerialFunctionType != SerialFunctionType.HVAC)
 				{
 					throw new CancelInterfaceCreationException();
 				}

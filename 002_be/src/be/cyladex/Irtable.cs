@@ -60,9 +60,14 @@ namespace be.cyladex.irtable.irtable.serialtype {
 	}
 
 	public enum DedicatedDriver {
+		/// <summary>
+		/// No dedicated driver: the type's own codes drive the device, whatever carries them.
+		/// </summary>
+		UNIVERSAL = 0,
 		NUVO_PX = 1,
 		DENON_HEOS = 2,
 		SONOS = 3,
+		DENON_AVR = 4,
 		/// <summary>
 		/// 255 sits apart from the numbered drivers, and ZoneLinkType has no matching value.
 		/// </summary>
@@ -72,6 +77,7 @@ namespace be.cyladex.irtable.irtable.serialtype {
 	public enum SerialFunctionType {
 		AV = 1,
 		HVAC = 2,
+		HEATER = 3,
 	}
 
 	public enum ZoneLinkType {

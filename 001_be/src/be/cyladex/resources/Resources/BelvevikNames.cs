@@ -536,5 +536,70 @@ namespace be.cyladex.resources.Resources {
                 return ResourceManager.GetString("ZONE_ON_OFF", resourceCulture);
             }
         }
+        
+        public static string ElectricalAutobus {
+            get {
+                return ResourceManager.GetString("ElectricalAutobus", resourceCulture);
+            }
+        }
+        
+        public static string FileNotFound {
+            get {
+                return ResourceManager.GetString("FileNotFound", resourceCulture);
+            }
+        }
+        
+        public static string HVAC {
+            get {
+                return ResourceManager.GetString("HVAC", resourceCulture);
+            }
+        }
+        
+        public static string IpDevices {
+            get {
+                return ResourceManager.GetString("IpDevices", resourceCulture);
+            }
+        }
+        
+        public static string ManualAdded {
+            get {
+                return ResourceManager.GetString("ManualAdded", resourceCulture);
+            }
+        }
+        
+        public static string TXT_PREDEFINED {
+            get {
+                return ResourceManager.GetString("TXT_PREDEFINED", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        /// The protocol of the types with a dedicated driver (SerialType.DEDICATED_PROTOCOL).
+        /// </summary>
+        public static string avtcp {
+            get {
+                return global::be.cyladex.irtable.irtable.serialtype.SerialType.DEDICATED_PROTOCOL;
+            }
+        }
+        
+        /// <summary>
+        /// The text of any key of this resource set.
+        /// </summary>
+        public static string GetString(string key) {
+            return ResourceManager.GetString(key, resourceCulture);
+        }
+        
+        // Keys of the connection texts, looked up in the resources of the IP session.
+        public const string ConnectionStatus_Connect = "ConnectionStatus_Connect";
+        public const string ConnectionStatus_Disconnect = "ConnectionStatus_Disconnect";
+        public const string IpConnectionStatus_Connected = "IpConnectionStatus_Connected";
+        public const string IpConnectionStatus_Connecting = "IpConnectionStatus_Connecting";
+        public const string IpConnectionStatus_NotConnected = "IpConnectionStatus_NotConnected";
+        
+        // Base names of other resource sets of the assembly: the IR forms (nsAlbeNor +
+        // RESNAME_BELVEVIK) and the texts of the new device form.
+        public const string nsAlbeNor = "be.cyladex.belvevik.albenor.";
+        public const string RESNAME_BELVEVIK = "Belvevik";
+        public const string Text = "be.cyladex.resources.Resources.Text";
     }
 }

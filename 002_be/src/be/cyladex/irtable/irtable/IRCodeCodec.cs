@@ -35,5 +35,17 @@ namespace be.cyladex.irtable.irtable
 			time = code;
 			return error;
 		}
+
+		/// <summary>
+		/// The time (µs) that a one-byte time code stands for.
+		/// </summary>
+		public static int ConvertCodeToTime(byte code)
+		{
+			if (code < 128)
+			{
+				return code * FINE_STEP;
+			}
+			return COARSE_START + (code - 128) * COARSE_STEP;
+		}
 	}
 }

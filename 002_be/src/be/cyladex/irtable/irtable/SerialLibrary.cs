@@ -2,16 +2,17 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using be.cyladex.irtable.basemodel;
 using be.cyladex.irtable.irtable.serialtype;
-using be.cyladex.irtable.cyladexclasses;
 using be.cyladex.nbtbase.constants;
 using be.cyladex.nbtbase.classes;
-using be.cyladex.irtable.classes;
 
 namespace be.cyladex.irtable.irtable
 {
     public class SerialLibrary {
+        /// <summary>
+        /// The brand of the general serial types, which the device lists show first.
+        /// </summary>
+        public const string GENERAL_SERIAL_NAME = "General";
         public event SaveIRDB_Completed_Handler SaveIRDB_Completed;
         public static SortedList<String, SerialBrand> mSerialBrands = new SortedList<string, SerialBrand>();
         /// <summary>
@@ -37,10 +38,10 @@ namespace be.cyladex.irtable.irtable
                 while (!strd.EndOfStream)
                 {
                     string data = strd.ReadLine();
-                    // Blank lines and lines starting with "//" are skipped here, so the "//"
-                    // comment branch below only matches a first field that is exactly "//" after a
-                    // split.
-                    if (data.Trim().Equals("") || data.StartsWith("//"))
+                    // Blank lines and lines starting with "//" are skipped here, except the
+                    // comment lines "//;text" that SaveIRDB writes: their first field is exactly
+                    // "//" after the split.
+                    if (data.Trim().Equals("") || (data.StartsWith("//") && !data.StartsWith("//;")))
                     {
                         continue;
                     }
@@ -130,13 +131,17 @@ namespace be.cyladex.irtable.irtable
             {
                 brand = mSerialBrands[args[1]];
             }
+            // The IP and RS232 protocols, those of the library files and the ones of SerialType.
+            bool ipProtocol = args[3] == "ALLMAN" || args[3] == "TT_AV" || args[3] == "TT_AV_IP" || args[3] == SerialType.ASCIITELNET_PROTOCOL
+                || args[3] == SerialType.HEXTELNET_PROTOCOL || args[3] == SerialType.DEDICATED_PROTOCOL;
+            bool serialProtocol = args[3] == "ALLMAN_RS232" || args[3] == "TT_AV_RS232" || args[3] == SerialType.ASCII_PROTOCOL || args[3] == SerialType.HEXICOM_PROTOCOL;
             byte[] extraValue1 = new byte[]{0x0};
             byte[] extraValue2 = new byte[]{0x0};
             try
             {
                 // The two extra bytes are read only for these output types and only when fields 23
                 // and 24 are present; a parse failure keeps the 0 defaults.
-                if (args[3] == "ALLMAN" || args[3] == "ALLMAN_RS232" || args[3] == "TT_AV" || args[3] == "TT_AV_RS232" || args[3] == "TT_AV_IP")
+                if (ipProtocol || serialProtocol)
                 {
                     if (args.Length >= 25)
                     {
@@ -151,13 +156,13 @@ namespace be.cyladex.irtable.irtable
 
             // ALLMAN_RS232 and TT_AV_RS232 get extra values above but are built by the last
             // branch, which uses a different field layout.
-            if (args[3] == "ALLMAN" || args[3] == "TT_AV" || args[3] == "TT_AV_IP")
+            if (ipProtocol)
             {
                 // Any missing or non-numeric field throws out of this method; ReadIrdbFile catches
                 // it per line, so the brand has already been added but no type is set.
                 type = SerialTypeAV.CreateSerialTypeAV(args[2], args[3], args[4], args[12], byte.Parse(args[13]), byte.Parse(args[14]), byte.Parse(args[17]), byte.Parse(args[18]), byte.Parse(args[20]), byte.Parse(args[21]), byte.Parse(args[22]), isCyladex, extraValue1, extraValue2);
             }
-            else if (args[4] == "HVAC_MEDION")
+            else if (args[4] == "HVAC_MEDION" || args[4] == SerialTypeHVAC.DEVICE_TYPE)
             {
                 type = new SerialTypeHVAC(args, isCyladex);
             }
@@ -166,6 +171,13 @@ namespace be.cyladex.irtable.irtable
                 type = SerialTypeAV.CreateSerialTypeAV(args[2], args[3], byte.Parse(args[11]), byte.Parse(args[12]), byte.Parse(args[13]), byte.Parse(args[14]), byte.Parse(args[15]), byte.Parse(args[17]), byte.Parse(args[18]), byte.Parse(args[19]), byte.Parse(args[20]), byte.Parse(args[21]), byte.Parse(args[22]), isCyladex, args[4], extraValue1[0], extraValue2[0]);
             }
 
+
+            // A device type the factories do not know gives no type: the line is skipped like a
+            // bad one.
+            if (type == null)
+            {
+                throw new FormatException();
+            }
 
             //add type to brand if it doesn't exist
             if (!brand.mTypes.ContainsKey(args[2]))
@@ -295,8 +307,10 @@ namespace be.cyladex.irtable.irtable
                 else
                 {
                     // With no export name the file goes to the shared application-data irtable
-                    // folder; the folder must already exist.
-                    fs = new FileStream(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData) + "/irtable/" + "TTIrTable.irdb", FileMode.Create, FileAccess.Write);
+                    // folder, which is made when it is missing.
+                    string folder = Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData) + "/irtable/";
+                    Directory.CreateDirectory(folder);
+                    fs = new FileStream(folder + "TTIrTable.irdb", FileMode.Create, FileAccess.Write);
                 }
                 strw = new StreamWriter(fs);
 
@@ -319,7 +333,7 @@ namespace be.cyladex.irtable.irtable
                             type.WriteSetup(strw, brand.mName, type.mName);
                             foreach (String comment in type.mComments)
                             {
-                                strw.WriteLine("//" + comment.Replace(';', ','));
+                                strw.WriteLine("//;" + comment.Replace(';', ','));
                             }
                             // The handler is added again on every save, so a type saved more than
                             // once raises Code_Written more than once per code.

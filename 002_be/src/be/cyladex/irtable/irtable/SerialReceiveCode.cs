@@ -1,8 +1,6 @@
 using System;
 using System.IO;
 using System.Collections.Generic;
-using be.cyladex.irtable.enums;
-using Device = be.cyladex.nbtbase.constants.Device;
 
 namespace be.cyladex.irtable.irtable
 {

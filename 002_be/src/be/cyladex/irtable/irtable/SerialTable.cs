@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using be.cyladex.irtable.enums;
 
 namespace be.cyladex.irtable.irtable
 {

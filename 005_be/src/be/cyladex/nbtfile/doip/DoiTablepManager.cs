@@ -131,7 +131,7 @@ namespace be.cyladex.nbtfile.doip
 
 
 
-            if (audioSource.mInternal || (audioSource.mControlled && serialType.mDriver != DedicatedDriver.DRIVER_NONE))
+            if (audioSource.mInternal || (audioSource.mControlled && serialType.mDriver != DedicatedDriver.UNCONTROLLED_SOURCE))
             {
                 for (int p = 0; p < audioInterface.mAudZones.Count; p++)
                 {
@@ -182,7 +182,7 @@ namespace be.cyladex.nbtfile.doip
             }
 
             List<TTAudioSource> list = new List<TTAudioSource>();
-            if (serialType.mDriver == be.cyladex.irtable.irtable.serialtype.DedicatedDriver.DRIVER_NONE)
+            if (serialType.mDriver == be.cyladex.irtable.irtable.serialtype.DedicatedDriver.UNCONTROLLED_SOURCE)
             {
 
                 string name = "FREE";
@@ -839,11 +839,11 @@ namespace be.cyladex.nbtfile.doip
         public IList<TTAudioZone> GetLinkableZones(TTAudioZone audioZone)
         {
             var linkType = GetLinkType(audioZone);
-            if (linkType == ZoneLinkType.NotLinkable)
+            if (linkType == ZoneLinkType.NONE)
             {
                 return new List<TTAudioZone>();
             }
-            if (linkType == ZoneLinkType.OnlyWithDevice)
+            if (linkType == ZoneLinkType.MULTI_ZONE)
             {
                 TTSerialDevice serialDevice = this.GetSerialDeviceForAudioZone(audioZone);
                 if (serialDevice == null)
@@ -868,14 +868,14 @@ namespace be.cyladex.nbtfile.doip
             SerialTypeAV serialTypeAV = (SerialTypeAV)SerialLibrary.GetSerialTypeForDevice(serialDevice);
             if (serialTypeAV == null)
             {
-                return ZoneLinkType.NotLinkable;
+                return ZoneLinkType.NONE;
             }
             if (serialTypeAV is SerialTypeAmplifier)
             {
                 return ((SerialTypeAmplifier)serialTypeAV).GetLinkType();
             }
 
-            return ZoneLinkType.NotLinkable;
+            return ZoneLinkType.NONE;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]

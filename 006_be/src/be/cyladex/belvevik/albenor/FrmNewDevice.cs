@@ -123,11 +123,11 @@ namespace be.cyladex.belvevik.albenor
 				}
 				else if (functionType == SerialFunctionType.AV)
 				{
-					SelectOutputType(SerialOutputType.NetworkControl, edit: false);
+					SelectOutputType(SerialOutputType.IP, edit: false);
 				}
 				else
 				{
-					SelectOutputType(SerialOutputType.Other232, edit: true);
+					SelectOutputType(SerialOutputType.IR, edit: true);
 				}
 			}
 			if (functionType == SerialFunctionType.AV)
@@ -155,7 +155,7 @@ namespace be.cyladex.belvevik.albenor
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void RestrictOutputTypeSelection()
 		{
-			if (templateType != null && templateType.SerialOutputType == SerialOutputType.Serial232 && serialOutput == null)
+			if (templateType != null && templateType.SerialOutputType == SerialOutputType.IR_TDS14042 && serialOutput == null)
 			{
 				grpOutputType.Enabled = true;
 				rbNetwork.Enabled = false;
@@ -170,7 +170,7 @@ namespace be.cyladex.belvevik.albenor
 			{
 				return false;
 			}
-			if (templateType.SerialOutputType != SerialOutputType.Serial232)
+			if (templateType.SerialOutputType != SerialOutputType.IR_TDS14042)
 			{
 				return false;
 			}
@@ -261,13 +261,13 @@ namespace be.cyladex.belvevik.albenor
 			grpOutputType.Enabled = !edit;
 			switch (outputType)
 			{
-			case SerialOutputType.Serial485:
+			case SerialOutputType.RS232:
 				rbSerial485.Checked = true;
 				break;
-			case SerialOutputType.NetworkControl:
+			case SerialOutputType.IP:
 				rbNetwork.Checked = true;
 				break;
-			case SerialOutputType.Other232:
+			case SerialOutputType.IR:
 				rbRs232Network.Checked = true;
 				break;
 			default:
@@ -319,15 +319,15 @@ namespace be.cyladex.belvevik.albenor
 				{
 					if (rbSerial485.Checked)
 					{
-						serialType = CreateSerialType(text2, CarrierType.Rs485);
+						serialType = CreateSerialType(text2, CarrierType.RS232);
 					}
 					else if (rbSerial232.Checked)
 					{
-						serialType = CreateSerialType(text2, CarrierType.Rs232);
+						serialType = CreateSerialType(text2, CarrierType.IR_36_TDS14042);
 					}
 					else if (rbRs232Network.Checked)
 					{
-						serialType = CreateSerialType(text2, CarrierType.Rs232Network);
+						serialType = CreateSerialType(text2, CarrierType.IR);
 					}
 					else
 					{
@@ -335,7 +335,7 @@ namespace be.cyladex.belvevik.albenor
 						{
 							return;
 						}
-						serialType = CreateSerialType(text2, CarrierType.Network);
+						serialType = CreateSerialType(text2, CarrierType.IP);
 					}
 					serialType.mComments = txbComments.GetComments();
 					// The new type is registered before FrmRecord opens, so FrmRecord works on the

@@ -150,7 +150,7 @@ namespace be.cyladex.belvevik.albenor
                 }
                 if (tabControl1.SelectedTab == tabPollingCodes)
                 {
-                    if (mDevice.CarrierType == CarrierType.Repeater && mBindedPollingCodes.Count > 4)
+                    if (mDevice.CarrierType == CarrierType.RS232 && mBindedPollingCodes.Count > 4)
                     {
                         TTMessageBox.Show(this, mLangTable.GetString("TxtMaxNumPollingRepeater"), MessageBoxButtons.OK, MessageBoxIcon.Information, MessageBoxDefaultButton.Button1);
                         return;
@@ -172,7 +172,7 @@ namespace be.cyladex.belvevik.albenor
                 }
                 else
                 {
-                    if (mDevice.CarrierType == CarrierType.Repeater && mBindedRcvCodes.Count > 5)
+                    if (mDevice.CarrierType == CarrierType.RS232 && mBindedRcvCodes.Count > 5)
                     {
                         TTMessageBox.Show(this, mLangTable.GetString("TxtMaxNumRcvCodesRepeater"), MessageBoxButtons.OK, MessageBoxIcon.Information, MessageBoxDefaultButton.Button1);
                         return;
@@ -197,7 +197,7 @@ namespace be.cyladex.belvevik.albenor
             {
                 return false;
             }
-            if (mDevice.mRecByteStart == 0 && mDevice.CarrierType == CarrierType.Repeater)
+            if (mDevice.mRecByteStart == 0 && mDevice.CarrierType == CarrierType.RS232)
             {
                 TTMessageBox.Show(this, mLangTable.GetString("TxtLength"), MessageBoxButtons.OK, MessageBoxIcon.Information, MessageBoxDefaultButton.Button1);
                 return false;
@@ -320,7 +320,7 @@ namespace be.cyladex.belvevik.albenor
 
                 if (mDevice.IsHexProtocol)
                 {
-                    byte result = CodeTextConverter.ConvertToByte(f);
+                    byte result = CodeTextConverter.ParseHex(f);
                     if (result == 0)
                     {
                         throw new HexParseException();
@@ -332,7 +332,7 @@ namespace be.cyladex.belvevik.albenor
                 {
                     if (f.Length > 1)
                     {
-                        return CodeTextConverter.ConvertToByte(f);
+                        return CodeTextConverter.ParseHex(f);
                     }
                     else
                     {

@@ -35,10 +35,10 @@ namespace be.cyladex.belvevik.albenor
         private EventHandler _refreshOutputsNeeded;
         private SerialTypeDeletedEventHandler _serialTypeDeleted;
         public ResourceManager resourceManager;
-        private SerialOutputType _serialOutputType = SerialOutputType.Device;
+        private SerialOutputType _serialOutputType = SerialOutputType.RS232;
         private int _index;
         private bool _add;
-        private SerialFunctionType _serialFunctionType = SerialFunctionType.Serial;
+        private SerialFunctionType _serialFunctionType = SerialFunctionType.AV;
         private SortedList<int, TdsPortWrapper> _connectionInfo;
 
         #endregion
@@ -57,16 +57,16 @@ namespace be.cyladex.belvevik.albenor
             _initialisation = true;
             // The caller's type fixes the mode: the opposite radio button is disabled so the user
             // cannot switch between serial and function-code types from this constructor.
-            if (type == SerialFunctionType.FunctionCodes)
+            if (type == SerialFunctionType.HVAC)
             {
                 rbtFnCodesLearning.Checked = true;
                 rbtnLearningSerial.Enabled = false;
-                _serialOutputType = SerialOutputType.FunctionCodes;
+                _serialOutputType = SerialOutputType.IR;
             } else
             {
                 rbtnLearningSerial.Checked = true;
                 rbtFnCodesLearning.Enabled = false;
-                _serialOutputType = SerialOutputType.Serial;
+                _serialOutputType = SerialOutputType.IR;
             }
             _initialisation = false;
 
@@ -141,7 +141,7 @@ namespace be.cyladex.belvevik.albenor
         {
             if (DialogResult == DialogResult.OK && _output != null)
             {
-                if (_serialOutputType == SerialOutputType.Device)
+                if (_serialOutputType == SerialOutputType.RS232)
                 {
                     if (_output.mDevices.Count == 0)
                     {
@@ -153,7 +153,7 @@ namespace be.cyladex.belvevik.albenor
                     // _output is set.
                     _output.mDevices[0].mBrand = lvSortie.SelectedItems[0].Group.Header;
                     _output.mDevices[0].mType = lvSortie.SelectedItems[0].Text;
-                } else if (_serialOutputType == SerialOutputType.FunctionCodes)
+                } else if (_serialOutputType == SerialOutputType.IR)
                 {
                     if (_add)
                     {
@@ -192,7 +192,7 @@ namespace be.cyladex.belvevik.albenor
                             // Duplicates are rejected only for non-Universal drivers: a
                             // Universal-driver type may be added to the same output several times
                             // with the same brand and type.
-                            if (dev.mBrand == device.mBrand && dev.mType == device.mType && serialType.mDriver != DedicatedDriver.Universal)
+                            if (dev.mBrand == device.mBrand && dev.mType == device.mType && serialType.mDriver != DedicatedDriver.UNIVERSAL)
                             {
                                 TTMessageBox.Show(string.Format(resourceManager.GetString("AlreadyIncluded"), device.mBrand + "/" + device.mType)); //avec universal your peut sélectionner plusieur fois la même
                                 e.Cancel = true;                                                                                        //sélection même type même marque
@@ -533,7 +533,7 @@ namespace be.cyladex.belvevik.albenor
         {
             if (rbtnLearningSerial.Checked)
             {
-                SerialFunctionType = SerialFunctionType.Serial;
+                SerialFunctionType = SerialFunctionType.AV;
             }
         }
 
@@ -541,7 +541,7 @@ namespace be.cyladex.belvevik.albenor
         {
             if (rbtFnCodesLearning.Checked)
             {
-                SerialFunctionType = SerialFunctionType.FunctionCodes;
+                SerialFunctionType = SerialFunctionType.HVAC;
             }
         }
 

@@ -173,7 +173,7 @@ namespace be.cyladex.belvevik.albenor
                 chkAttemptToReceiveCodes.Checked = true;
                 btnReceiveCodes.Enabled = true;
             }
-            if (mNewSerial.CarrierType == CarrierType.SERIAL)
+            if (mNewSerial.CarrierType == CarrierType.RS232)
             {
                 AddAutomaticTestTabs();
                 displaysTab.Text = rm.GetString("lblTabSerial"); // Serial Settings
@@ -195,7 +195,7 @@ namespace be.cyladex.belvevik.albenor
                     }
                 }
             }
-            else if (mNewSerial.CarrierType == CarrierType.TELNET)
+            else if (mNewSerial.CarrierType == CarrierType.IP)
             {
                 ConfigureForNetworkTest();
                 SetSerialSettingsVisibility(false);
@@ -227,7 +227,7 @@ namespace be.cyladex.belvevik.albenor
                 SetSerialSettingsVisibility(false);
                 SetIpSettingsVisibility(false);
                 SetAsciiTabVisibility(false);
-                if (at.SerialOutputType == SerialOutputType.GENERALPORT)
+                if (at.SerialOutputType == SerialOutputType.IR_TDS14042)
                 {
                     SetupForSerialTest(output);
                 }
@@ -286,7 +286,7 @@ namespace be.cyladex.belvevik.albenor
             if (e != null)
                 ucTestTDS14042General.SetRepeatCount(e.mIndex);
 
-            if (mNewSerial.CarrierType == CarrierType.HEXICOM)
+            if (mNewSerial.CarrierType == CarrierType.IR_36_TDS14042)
                 radioButtonHexProtocol.Checked = true;
             else 
                 radioButtonAsciiProtocol.Checked = true;
@@ -739,13 +739,13 @@ namespace be.cyladex.belvevik.albenor
 
             if (chkAddLineFeedAfterCodes.Checked) //LF
             {
-                if (buffer[index] == 16)
+                if (buffer[index] == 10)
                     index--;
             }
 
             if (chkAddCarriageReturnAfterCodes.Checked) //CR
             {
-                if (index >= 0 && buffer[index] == 19)
+                if (index >= 0 && buffer[index] == 13)
                     index--;
             }
 
@@ -813,9 +813,9 @@ namespace be.cyladex.belvevik.albenor
             
             if (radioButtonOwnProtocol.Checked)
             {
-                // On a serial carrier the choice maps to the ASCIITELNET and HEXTELNET protocol
+                // On an IP carrier the choice maps to the ASCIITELNET and HEXTELNET protocol
                 // strings. Other carriers get ASCII and HEXICOM.
-                if(mNewSerial.CarrierType == CarrierType.SERIAL)
+                if(mNewSerial.CarrierType == CarrierType.IP)
                     mNewSerial.mProtocolAsString = SerialType.ASCIITELNET_PROTOCOL;
                 else 
                     mNewSerial.mProtocolAsString = SerialType.ASCII_PROTOCOL;
@@ -831,7 +831,7 @@ namespace be.cyladex.belvevik.albenor
                 // current line-ending choice is applied to the codes before the protocol switches
                 // to hex.
                 FormSaveAsciiHexCodes();
-                if (mNewSerial.CarrierType == CarrierType.SERIAL)
+                if (mNewSerial.CarrierType == CarrierType.IP)
                     mNewSerial.mProtocolAsString = SerialType.HEXTELNET_PROTOCOL;
                 else 
                     mNewSerial.mProtocolAsString = SerialType.HEXICOM_PROTOCOL;
@@ -1127,15 +1127,14 @@ namespace be.cyladex.belvevik.albenor
 
                 List<byte> byteList = new List<byte>(); // Will hold all HexValues
 
-                if (textClipboard.StartsWith(ucGetRawIRCodesFromArm.COPYCLIPBOARDDATAPREFIX))
+                if (textClipboard.StartsWith(DataGridClipboard.ClipboardCodeCell.COPYCLIPBOARDDATAPREFIX))
                 {
-                    // The prefix is removed by a fixed count of ten characters. That count has to
-                    // match the length of COPYCLIPBOARDDATAPREFIX.
-                    textClipboard = textClipboard.Substring(10);
+                    // The prefix that ClipboardCodeCell copies is removed.
+                    textClipboard = textClipboard.Substring(DataGridClipboard.ClipboardCodeCell.COPYCLIPBOARDDATAPREFIX.Length);
                     
-                    // After the prefix the data is decimal byte values separated by ';'. Empty
-                    // entries, such as a trailing ';', are skipped.
-                    foreach (string numberAsString in textClipboard.Split(new char[] {';'}, StringSplitOptions.RemoveEmptyEntries))
+                    // After the prefix the data is decimal byte values separated by ','. Empty
+                    // entries, such as a trailing ',', are skipped.
+                    foreach (string numberAsString in textClipboard.Split(new char[] {','}, StringSplitOptions.RemoveEmptyEntries))
                     {
                         byteList.Add(byte.Parse(numberAsString));
                     }
@@ -1154,10 +1153,9 @@ namespace be.cyladex.belvevik.albenor
                     catch (Exception) { }
                 }
                 
-                if (mNewSerial.SerialOutputType == SerialOutputType.GENERALPORT ||
-                    mNewSerial.SerialOutputType == SerialOutputType.GENERALPORT_IRUE_STALK)
-                { //GENERAL_PORT and IRUE_STALK have a protocol limit.
-                    // General-port outputs, including the stalk variant, accept at most 253 bytes
+                if (mNewSerial.SerialOutputType == SerialOutputType.IR_TDS14042)
+                { //The flasher has a protocol limit.
+                    // Flasher outputs accept at most 253 bytes
                     // per code part. Longer pastes are refused before anything is stored.
                     if (byteList.Count > 253)
                     {

@@ -9,7 +9,6 @@ using System.Reflection;
 using System.Runtime.CompilerServices;
 using be.cyladex.nbtbase.constants;
 using be.cyladex.resources.Resources;
-using Resources2;
 
 namespace be.cyladex.irtable.irtable.serialtype
 {
@@ -28,6 +27,12 @@ namespace be.cyladex.irtable.irtable.serialtype
         public const int BAUD_115200 = 8;
 
         public static string IPPORTNR_PROPERTY = StringTable.gJ6dloXjtM(2728);
+        // The protocols of RS232 and IP types (ASCII or hex), and the one of the dedicated drivers.
+        public static readonly string ASCII_PROTOCOL = StringTable.gJ6dloXjtM(1790);
+        public static readonly string HEXICOM_PROTOCOL = StringTable.gJ6dloXjtM(2154);
+        public static readonly string ASCIITELNET_PROTOCOL = StringTable.gJ6dloXjtM(1772);
+        public static readonly string HEXTELNET_PROTOCOL = StringTable.gJ6dloXjtM(2140);
+        public static readonly string DEDICATED_PROTOCOL = StringTable.gJ6dloXjtM(2164);
         public event Serial_Code_Written_Handler Code_Written;
 
         public List<SerialCode> mSerialCodes;
@@ -305,6 +310,7 @@ namespace be.cyladex.irtable.irtable.serialtype
             // This must run after the carrier is decided, otherwise the setter would drop the
             // value.
             mProtocolAsString = ProtocolAsString;
+            mDataFileEncoding = 4;
             mBaudRate = baud;
             mResendCycles = resend;
             mQuerryCount = querry;
@@ -334,6 +340,10 @@ namespace be.cyladex.irtable.irtable.serialtype
             IPPortNr = portNr;
             mDriver = (DedicatedDriver) driver;
             mOption = option;
+            // The communication defaults of the other constructors; an IP type writes none of them.
+            mDataFileEncoding = 4;
+            mBaudRate = BAUD_19200;
+            mResendCycles = 1;
 
             // The carrier is forced to IP before the protocol is assigned, so the setter accepts
             // the protocol string.

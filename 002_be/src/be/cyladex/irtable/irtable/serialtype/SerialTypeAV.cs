@@ -7,7 +7,6 @@ using System.Runtime.CompilerServices;
 using be.cyladex.irtable;
 using be.cyladex.resources.Resources;
 using be.cyladex.nbtbase.constants;
-using be.cyladex.nbtbase.functions;
 using be.cyladex.nbtbase.classes;
 
 namespace be.cyladex.irtable.irtable.serialtype
@@ -18,6 +17,11 @@ namespace be.cyladex.irtable.irtable.serialtype
     /// </summary>
     public abstract class SerialTypeAV : SerialType
     {	// this abstract class forces implementation on children for following methods
+        // The field separator of a code library line, and the separators around the unused "others"
+        // count that an amplifier writes between its source count and its source control.
+        protected const string SETUPFILE_DELIM = ";";
+        protected const string SETUPFILE_IP_DELIM = ";0;";
+        protected const string SETUPFILE_OTHER_DELIM = ";0;";
         public abstract void SetCounts(byte ampCount, byte sourceCount, byte otherCount);
         protected abstract string GetDeviceType();
         protected abstract string GetSetupStringCounts();
@@ -107,19 +111,19 @@ namespace be.cyladex.irtable.irtable.serialtype
                 // The "SEChannel" resource text must contain a {0} placeholder to receive the
                 // source number.
                 CodeCollection codeCollection = new CodeCollection(string.Format(pManager.GetString("SEChannel"), sourceNr), sourceNr);
-                codeCollection.AddCodeDescription("SOURCEV", "$");
-                codeCollection.AddCodeDescription("SOURCEA", "$");
-                codeCollection.AddCodeDescription("SOURCEU", "$");
-                codeCollection.AddCodeDescription("SOURCELCN", "$");
+                codeCollection.AddCodeDescription("SOURCEV", DeviceTypeNames.GenericAudioSource);
+                codeCollection.AddCodeDescription("SOURCEA", DeviceTypeNames.GenericAudioSource);
+                codeCollection.AddCodeDescription("SOURCEU", DeviceTypeNames.GenericAudioSource);
+                codeCollection.AddCodeDescription("SOURCELCN", DeviceTypeNames.GenericAudioSource);
                 for (int digit = 0; digit < 10; digit++)
                 {
-                    codeCollection.AddCodeDescription("SOURCED" + digit, "$");
+                    codeCollection.AddCodeDescription("SOURCED" + digit, DeviceTypeNames.GenericAudioSource);
                 }
                 // Presets run from 1 to 10, but the scenario actions in GetCodeForSourceAction
                 // count from 0, so PRESETSRC1 is scenario 0.
                 for (int preset = 1; preset <= 10; preset++)
                 {
-                    codeCollection.AddCodeDescription("PRESETSRC" + preset, "$");
+                    codeCollection.AddCodeDescription("PRESETSRC" + preset, DeviceTypeNames.GenericAudioSource);
                 }
                 codeCollectionList.Add(codeCollection);
             }
@@ -191,20 +195,23 @@ namespace be.cyladex.irtable.irtable.serialtype
         }
 
         /// <summary>
-        /// Writes a single comma-separated SETUP line. The field order is the file format, so
-        /// reordering, adding or removing fields changes what a reader of the export sees.
+        /// Writes the single BRAND line of the type, in the field layout SerialLibrary.ReadIrdbFile
+        /// reads: BRAND;brand;type;protocol;device type, six unused fields, then from field 11 the
+        /// communication (6 fields), the counts (zones, sources, others, source control), the query
+        /// and receive code counts and the start and stop bytes. The field order is the file format.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
         public override void WriteSetup(StreamWriter w, string brandName, string typeName)
         {
-            w.WriteLine("SETUP:" + brandName + "," + typeName + "," + mProtocolAsString + "," + GetDeviceType() + "," +
-                GetSetupStringCommunication() + "," + GetSetupStringCounts() + "," + (byte)GetQueryCount() + "," + (byte)GetSerialRcvCodesCount() + "," +
-                mRecByteStart + "," + mRecByteStop);
+            w.WriteLine("BRAND;" + brandName + ";" + typeName + ";" + mProtocolAsString + ";" + GetDeviceType() + ";;;;;;;" +
+                GetSetupStringCommunication() + ";" + GetSetupStringCounts() + ";" + (byte)GetQueryCount() + ";" + (byte)GetSerialRcvCodesCount() + ";" +
+                mRecByteStart + ";" + mRecByteStop);
         }
 
         /// <summary>
         /// The first field selects the carrier: 0 for IP, 5 for IR, 4 for all others. IP writes the
-        /// port, driver and option; the others write baud rate and resend cycles.
+        /// port, driver and option; the others write baud rate, two unused fields (link and all
+        /// off of an amplifier) and resend cycles.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
         protected virtual string GetSetupStringCommunication()
@@ -212,24 +219,24 @@ namespace be.cyladex.irtable.irtable.serialtype
             switch (this.CarrierType)
             {
                 case CarrierType.IP:
-                    return 0 + "," + IPPortNr + "," + (byte)mDriver + "," + mOption + ",CRLF,0";
+                    return 0 + ";" + IPPortNr + ";" + (byte)mDriver + ";" + mOption + ";CRLF;0";
                 case CarrierType.IR:
-                    return 5 + "," + mBaudRate + ",PW," + mResendCycles + "," + 0;
+                    return 5 + ";" + mBaudRate + ";0;0;" + mResendCycles + ";" + 0;
                 default:
-                    return 4 + "," + mBaudRate + ",PW," + mResendCycles + "," + 0;
+                    return 4 + ";" + mBaudRate + ";0;0;" + mResendCycles + ";" + 0;
             }
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public SerialCodePart GetSerialCodePartSRC(string codeName, int srcNr, int partNr)
         {
-            return GetSerialCodePart(codeName, srcNr, partNr, "SRC");
+            return GetSerialCodePart(codeName, srcNr, partNr, DeviceTypeNames.GenericAudioSource);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public SerialCodePart GetSerialCodePartAMP(string codeName, int zoneNr, int partNr)
         {
-            return GetSerialCodePart(codeName, zoneNr, partNr, "AMP");
+            return GetSerialCodePart(codeName, zoneNr, partNr, DeviceTypeNames.Amplifier);
         }
 
         /// <summary>

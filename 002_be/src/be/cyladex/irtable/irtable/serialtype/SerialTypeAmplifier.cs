@@ -4,11 +4,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Resources;
 using System.Text;
-using be.cyladex.nbtbase.basecode;
-using be.cyladex.nbtbase.beinterface;
 using be.cyladex.nbtbase.constants;
-using be.cyladex.nbtbase.exceptions;
-using be.cyladex.nbtbase.utils;
 using be.cyladex.resources.Resources;
 using System.Linq;
 using System;
@@ -206,7 +202,7 @@ namespace be.cyladex.irtable.irtable.serialtype
             }
 
             // zone toevoegen indien nodig
-            if (direction.Equals(Constants.CODETYPE_CMND) && !znNr.Equals(""))
+            if (direction.Equals(ProtocolDirection.OUTPUT) && !znNr.Equals(""))
             {
                 UpdateZoneList(znNr, DeviceType);
             }
@@ -255,14 +251,14 @@ namespace be.cyladex.irtable.irtable.serialtype
                 // A zone number that does not parse is ignored; any other device type adds
                 // nothing.
                 int zn = int.Parse(zone);
-                if (type.Equals(Constants.SERIALDEVICETYPE_AMPLIFIER))
+                if (type.Equals(DeviceTypeNames.Amplifier))
                 {
                     if (!mAmplifiers.Contains(zn))
                     {
                         mAmplifiers.Add(zn);
                     }
                 }
-                else if (type.Equals(Constants.SERIALDEVICETYPE_INTERNALSOURCE) && !mInternalSources.Keys.Contains(zn))
+                else if (type.Equals(DeviceTypeNames.GenericAudioSource) && !mInternalSources.Keys.Contains(zn))
                 {
                     mInternalSources.Add(zn, false);
                 }
@@ -403,7 +399,7 @@ namespace be.cyladex.irtable.irtable.serialtype
         [MethodImpl(MethodImplOptions.NoInlining)]
         protected override string GetDeviceType()
         {
-            return Constants.SERIALDEVICETYPE_AMPLIFIER;
+            return DeviceTypeNames.Amplifier;
         }
 
         //Uart setup
@@ -415,11 +411,11 @@ namespace be.cyladex.irtable.irtable.serialtype
                 // IP and other carriers use a different delimiter before the source control byte.
                 // With 4 zones, 2 sources and control 1 this gives 4, 2 and 1 joined by those
                 // delimiters.
-                return mZoneCount + Constants.SETUPFILE_DELIM + mInternalSourceCount + Constants.SETUPFILE_IP_DELIM + mSourceControl;
+                return mZoneCount + SETUPFILE_DELIM + mInternalSourceCount + SETUPFILE_IP_DELIM + mSourceControl;
             }
             else
             {
-                return mZoneCount + Constants.SETUPFILE_DELIM + mInternalSourceCount + Constants.SETUPFILE_OTHER_DELIM + mSourceControl;
+                return mZoneCount + SETUPFILE_DELIM + mInternalSourceCount + SETUPFILE_OTHER_DELIM + mSourceControl;
             }
         }
 
@@ -433,10 +429,10 @@ namespace be.cyladex.irtable.irtable.serialtype
                 case CarrierType.RS232:
                     // For IR and RS232 the string starts with the fixed value 4 and ends with a
                     // fixed 0; other carriers use the base format.
-                    return 4 + Constants.SETUPFILE_DELIM + mBaudRate + Constants.SETUPFILE_DELIM + mUseLink
-                        + Constants.SETUPFILE_DELIM + mAllOff
-                        + Constants.SETUPFILE_DELIM + mResendCycles
-                        + Constants.SETUPFILE_DELIM + 0;
+                    return 4 + SETUPFILE_DELIM + mBaudRate + SETUPFILE_DELIM + mUseLink
+                        + SETUPFILE_DELIM + mAllOff
+                        + SETUPFILE_DELIM + mResendCycles
+                        + SETUPFILE_DELIM + 0;
                 default:
                     return base.GetSetupStringCommunication();
             }
@@ -450,12 +446,12 @@ namespace be.cyladex.irtable.irtable.serialtype
             foreach (SerialCode sc in mSerialCodes)
             {
                 //Zones
-                if (sc.mDevType == Constants.SERIALDEVICETYPE_AMPLIFIER && (sc.mZoneSourceNr > mZoneCount))
+                if (sc.mDevType == DeviceTypeNames.Amplifier && (sc.mZoneSourceNr > mZoneCount))
                 {
                     lijst.Add(sc);
                 }
                 //Bronnen
-                else if (sc.mDevType == Constants.SERIALDEVICETYPE_INTERNALSOURCE && (sc.mZoneSourceNr > mInternalSourceCount))
+                else if (sc.mDevType == DeviceTypeNames.GenericAudioSource && (sc.mZoneSourceNr > mInternalSourceCount))
                 {
                     lijst.Add(sc);
                 }
@@ -539,7 +535,7 @@ namespace be.cyladex.irtable.irtable.serialtype
         {
             Boolean ret = false;
             base.SetDisplayNameForCode(code, displayName);
-            if (code.mDevType == Constants.SERIALDEVICETYPE_AMPLIFIER)
+            if (code.mDevType == DeviceTypeNames.Amplifier)
             {
                 // Every other amplifier code with the same name gets the new display name too, so
                 // a rename in one zone applies to all zones. The return value is true only when at
@@ -550,7 +546,7 @@ namespace be.cyladex.irtable.irtable.serialtype
                     {
                         if (sc.mName.Equals(code.mName))
                         {
-                            sc.SetDispName(displayName);
+                            sc.SetDisplayName(displayName);
                             ret = true;
                         }
                     }
@@ -695,11 +691,11 @@ namespace be.cyladex.irtable.irtable.serialtype
                 // only once.
                 if (mAllOff != 0)
                 {
-                    col.AddAction(Actions.ALLOFF.ToString(), Constants.SERIALDEVICETYPE_AMPLIFIER);
+                    col.AddCodeDescription(Actions.ALLOFF.ToString(), DeviceTypeNames.Amplifier);
                 }
                 foreach (string s in SerialLibrary.GetAmplifierActions(AmplifierControlsSources).Values)
                 {
-                    col.AddAction(s, Constants.SERIALDEVICETYPE_AMPLIFIER);
+                    col.AddCodeDescription(s, DeviceTypeNames.Amplifier);
                 }
                 if (CarrierType == CarrierType.IP)
                 {
@@ -707,7 +703,7 @@ namespace be.cyladex.irtable.irtable.serialtype
                     // matching the 0 to 100 search in GetZoneCodeFor.
                     for (int n = 0; n <= 100; n++)
                     {
-                        col.AddAction(Constants.CODENAME_POLLWHATSON + n, Constants.SERIALDEVICETYPE_AMPLIFIER);
+                        col.AddCodeDescription(Constants.CODENAME_POLLWHATSON + n, DeviceTypeNames.Amplifier);
                     }
                 }
             }

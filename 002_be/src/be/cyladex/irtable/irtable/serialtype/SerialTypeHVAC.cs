@@ -7,7 +7,6 @@ using System.Runtime.CompilerServices;
 using be.cyladex.nbtbase.classes;
 using be.cyladex.nbtbase.constants;
 using be.cyladex.irtable;
-using be.cyladex.nbtbase.functions;
 using be.cyladex.resources.Resources;
 
 namespace be.cyladex.irtable.irtable.serialtype
@@ -18,12 +17,16 @@ namespace be.cyladex.irtable.irtable.serialtype
     /// </summary>
     public class SerialTypeHVAC : SerialType
     {
-        #region Fields (1) 
+        #region Fields (2) 
 
+        /// <summary>
+        /// The device type field of an HVAC line in the code library.
+        /// </summary>
+        public const string DEVICE_TYPE = "10005";
         private HvacModeAndSpeedProperties mModeAndSpeed;
         #endregion Fields 
 
-        #region Constructors (1) 
+        #region Constructors (2) 
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public SerialTypeHVAC(string name, CarrierType type)
@@ -33,6 +36,25 @@ namespace be.cyladex.irtable.irtable.serialtype
             // flags without a null check.
             ModeAndSpeed = new HvacModeAndSpeedProperties();
         } 
+
+        /// <summary>
+        /// Builds the type from the fields of its BRAND line in the code library (see WriteSetup):
+        /// type name 2, protocol 3, then from field 5 heating, cooling, ventilation, dry, swing,
+        /// speed count and auto speed. An IR protocol gives the IR cookie carrier.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public SerialTypeHVAC(string[] args, bool cyladex)
+            : base(args[2], args[3], 5, BAUD_19200, 1, 0, 0, cyladex, 0, 0)
+        {
+            ModeAndSpeed = new HvacModeAndSpeedProperties();
+            ModeAndSpeed.SetMode(Sensors.NO, bool.Parse(args[5]));
+            ModeAndSpeed.SetMode(Sensors.TEMP, bool.Parse(args[6]));
+            ModeAndSpeed.SetMode(Sensors.VOCHT, bool.Parse(args[7]));
+            ModeAndSpeed.SetMode(Sensors.DARK, bool.Parse(args[8]));
+            ModeAndSpeed.HasSwing = bool.Parse(args[9]);
+            ModeAndSpeed.SpeedCount = (SensorSpeeds)int.Parse(args[10]);
+            ModeAndSpeed.HasAutoSpeed = bool.Parse(args[11]);
+        }
         #endregion Constructors 
 
         #region Properties (2) 
@@ -60,11 +82,11 @@ namespace be.cyladex.irtable.irtable.serialtype
         [MethodImpl(MethodImplOptions.NoInlining)]
         public override void WriteSetup(StreamWriter w, string brandName, string typeName)
         {
-            // The HVAC SETUP line uses the fixed type field 10005, followed by the seven mode and
-            // speed values in the order GetHvacModeSettingsAsStringForSetup writes them.
-            w.WriteLine("SETUP:" + brandName + "," +
-                typeName + "," +
-                mProtocolAsString + ",10005," + GetHvacModeSettingsAsStringForSetup());
+            // The HVAC BRAND line uses the fixed device type field 10005, followed by the seven
+            // mode and speed values in the order GetHvacModeSettingsAsStringForSetup writes them.
+            w.WriteLine("BRAND;" + brandName + ";" +
+                typeName + ";" +
+                mProtocolAsString + ";" + DEVICE_TYPE + ";" + GetHvacModeSettingsAsStringForSetup());
         }
 
         /// <summary>
@@ -77,17 +99,17 @@ namespace be.cyladex.irtable.irtable.serialtype
         {
             StringBuilder sbModeSetting = new StringBuilder();
             sbModeSetting.Append(ModeAndSpeed.HasHeating);
-            sbModeSetting.Append(",");
+            sbModeSetting.Append(";");
             sbModeSetting.Append(ModeAndSpeed.HasCooling);
-            sbModeSetting.Append(",");
+            sbModeSetting.Append(";");
             sbModeSetting.Append(ModeAndSpeed.HasVentilation);
-            sbModeSetting.Append(",");
+            sbModeSetting.Append(";");
             sbModeSetting.Append(ModeAndSpeed.HasDry);
-            sbModeSetting.Append(",");
+            sbModeSetting.Append(";");
             sbModeSetting.Append(ModeAndSpeed.HasSwing);
-            sbModeSetting.Append(",");
+            sbModeSetting.Append(";");
             sbModeSetting.Append((int)ModeAndSpeed.SpeedCount);
-            sbModeSetting.Append(",");
+            sbModeSetting.Append(";");
             sbModeSetting.Append(ModeAndSpeed.HasAutoSpeed);
             return sbModeSetting.ToString();
         }

@@ -1,4 +1,3 @@
-using be.cyladex.irtable.Properties;
 using be.cyladex.nbtbase.classes;
 using be.cyladex.resources.Resources;
 using System;
@@ -39,7 +38,7 @@ namespace be.cyladex.irtable.irtable.serialtype
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        protected override string GetDeviceType() => nameof(SerialOutputType.OTHER);
+        protected override string GetDeviceType() => DeviceTypeNames.Other;
 
         /// <summary>
         /// Only the other count applies to this type; the amplifier and source counts are ignored.
@@ -53,14 +52,9 @@ namespace be.cyladex.irtable.irtable.serialtype
         [MethodImpl(MethodImplOptions.NoInlining)]
         protected override string GetSetupStringCounts()
         {
-            // Over IP the counts line is fixed and does not include mOtherCount, so changing the
-            // count has no effect on it.
-            if (this.CarrierType == CarrierType.IP)
-            {
-                return "PV0102 0079 0000";
-            }
-            // The count is written in decimal without padding, e.g. 12 gives "PV0103 12 0000".
-            return "PV0103 " + this.mOtherCount + " 0000";
+            // Zones, sources, others and source control: the other count in decimal, e.g. 12 gives
+            // "0;0;12;0".
+            return "0;0;" + this.mOtherCount + ";0";
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -115,7 +109,7 @@ namespace be.cyladex.irtable.irtable.serialtype
             // Always 40 entries, named "OTHER 1" to "OTHER 40", whatever mOtherCount holds.
             for (var _i = 1; _i <= 40; _i++)
             {
-                _cc1.AddCode("OTHER " + _i, nameof(SerialOutputType.OTHER));
+                _cc1.AddCodeDescription("OTHER " + _i, DeviceTypeNames.Other);
             }
             return _collections;
         }

@@ -1,4 +1,3 @@
-using be.cyladex.irtable.Properties;
 using be.cyladex.nbtbase.classes;
 using be.cyladex.resources.Resources;
 using System;
@@ -10,7 +9,6 @@ namespace be.cyladex.irtable.irtable.serialtype
 {
     using System.Collections.Generic;
     using System.Text;
-    using be.cyladex.irtable.Properties;
     using be.cyladex.nbtbase.classes;
 
     /// <summary>
@@ -121,18 +119,13 @@ namespace be.cyladex.irtable.irtable.serialtype
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        protected override string GetDeviceType() => nameof(SerialOutputType.SOURCE);
+        protected override string GetDeviceType() => DeviceTypeNames.GenericAudioSource;
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         protected override string GetSetupStringCounts()
         {
-            // The IP line pads with "0000" and the others with "00"; both write the count in
-            // decimal.
-            if (this.CarrierType == CarrierType.IP)
-            {
-                return "PV0105 " + this.mSourceCount + " 0000";
-            }
-            return "PV0105 " + this.mSourceCount + " 00";
+            // Zones, sources, others and source control; a source has only its source count.
+            return "0;" + this.mSourceCount + ";0;0";
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -143,7 +136,7 @@ namespace be.cyladex.irtable.irtable.serialtype
             {
                 // Source codes whose number lies above the current count are removed, e.g. with a
                 // count of 3 the codes for source 4 and up.
-                if (code.mDevType == nameof(SerialOutputType.SOURCE) && code.mZoneSourceNr > this.mSourceCount)
+                if (code.mDevType == DeviceTypeNames.GenericAudioSource && code.mZoneSourceNr > this.mSourceCount)
                 {
                     _deletecodes.Add(code);
                 }

@@ -26,7 +26,7 @@ namespace be.cyladex.nbtfile.doip.Extensions
                                   from device in output.mDevices
                                   let serialBrand = SerialLibrary.mSerialBrands[device.mBrand]
                                   let serialType = (SerialTypeAV)serialBrand.mTypes[device.mType]
-                                  where serialType.mDriver == DedicatedDriver.Infrared
+                                  where serialType.mDriver == DedicatedDriver.UNIVERSAL
                                   select output;
 
             // The target needs at least one output device with an infrared driver. Any() stops at

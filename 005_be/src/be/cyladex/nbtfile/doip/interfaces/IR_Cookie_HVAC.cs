@@ -91,7 +91,7 @@ namespace be.cyladex.nbtfile.doip.interfaces
 		{
 			// The placeholder type keeps the capability properties usable before SetHVAC is
 			// called.
-			hvacType = new SerialTypeHVAC("", CarrierType.Hvac);
+			hvacType = new SerialTypeHVAC("", CarrierType.IR);
 			hvacDevice = new TTSerialDevice();
 		}
 

@@ -691,7 +691,7 @@ namespace be.cyladex.belvevik.albenor.albenor
 							txtPowerOn.Text = powerCodes[1];
 						}
 					}
-					else if (serialType.CarrierType == CarrierType.ALT)
+					else if (serialType.CarrierType == CarrierType.IP)
 					{
 						bool offCodeFound = false;
 						for (byte index = 0; index < ReceiveCodeStore.GetPwrLength(); index = (byte)(index + 1))

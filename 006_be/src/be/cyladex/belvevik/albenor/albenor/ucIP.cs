@@ -63,7 +63,7 @@ namespace be.cyladex.belvevik.albenor.albenor
             btnAddDevice.Enabled = false;
 
             //UPNP DISCOVERY
-            if (sType.mProtocolAsString.Equals(BelvevikNames.avtcp) && sType.mDriver == DedicatedDriver.Denon)
+            if (sType.mProtocolAsString.Equals(BelvevikNames.avtcp) && sType.mDriver == DedicatedDriver.DENON_HEOS)
             {
                 // Passing remove=true makes a cancelled discovery drop the device just appended,
                 // so the count check below detects the cancel.
@@ -103,7 +103,7 @@ namespace be.cyladex.belvevik.albenor.albenor
             //CONFIG FORMS for denon and sonos
             if (sType.mProtocolAsString.Equals(BelvevikNames.avtcp))
             {
-                if (sType.mDriver == DedicatedDriver.DenonAVR || sType.mDriver == DedicatedDriver.Sonos)
+                if (sType.mDriver == DedicatedDriver.DENON_AVR || sType.mDriver == DedicatedDriver.SONOS)
                 {
                     ShowConfigForm(ref iInterface, sType.mDriver);
                 }
@@ -167,12 +167,12 @@ namespace be.cyladex.belvevik.albenor.albenor
         /// </summary>
         private void ShowConfigForm(ref InputInterface iInterface, DedicatedDriver driver)
         {
-            if (driver == DedicatedDriver.DenonAVR)
+            if (driver == DedicatedDriver.DENON_AVR)
             {
                 FrmDenonConfig frmDenonConfig = new FrmDenonConfig(iInterface.Address);
                 frmDenonConfig.ShowDialog();
             }
-            else if (driver == DedicatedDriver.Sonos)
+            else if (driver == DedicatedDriver.SONOS)
             {
                 FrmSonosConfig frmSonosConfig = new FrmSonosConfig(iInterface.Address);
                 frmSonosConfig.ShowDialog();
@@ -221,7 +221,7 @@ namespace be.cyladex.belvevik.albenor.albenor
                                 c.SearchBtnClicked += new EventHandler(ucAmpDevice_SearchBtnClicked);
 
                                 //update search button txt
-                                if (sType.mDriver == DedicatedDriver.DenonAVR || sType.mDriver == DedicatedDriver.Sonos)
+                                if (sType.mDriver == DedicatedDriver.DENON_AVR || sType.mDriver == DedicatedDriver.SONOS)
                                 {
                                     ResourceManager rm = new System.Resources.ResourceManager("twWU10vIpbirbcDRNL.GvWOR8qc8FLwlToaKp", typeof(be.cyladex.resources.Resources.BelvevikNames).Assembly);
                                     c.SearchButton.Text = rm.GetString("BtnIpAdvanced_txt");
@@ -281,7 +281,7 @@ namespace be.cyladex.belvevik.albenor.albenor
             // it assumes something is selected.
             InputInterface iInterface = formAV_Soft.DoIpTable.iinterfaces[((CmbObject)formAV_Soft.lsbAudInterfaces.SelectedItem).Index];
 
-            if (sType.mDriver == DedicatedDriver.DenonAVR || sType.mDriver == DedicatedDriver.Sonos)
+            if (sType.mDriver == DedicatedDriver.DENON_AVR || sType.mDriver == DedicatedDriver.SONOS)
             {
                 ShowConfigForm(ref iInterface, sType.mDriver);
             }
