@@ -91,7 +91,7 @@ namespace IrCodeRecorder
         /// Records one IR code of the given carrier type and raises either CodeRecorded or a reply
         /// describing why nothing usable came back.
         /// </summary>
-        override internal void RecordCode(CarrierType ToRecord)
+        override internal void RecordIr(CarrierType ToRecord)
         {
             if (!mClsCom.PortOK)
             {
@@ -129,9 +129,7 @@ namespace IrCodeRecorder
                 }
                 else
                 {
-                    // The list holds no 255, since the copy loop stops there, and a count of at
-                    // least 8 is tested first; with exactly 8 bytes, index 8 throws and lands in
-                    // the generic UnknownError catch.
+                    // The count of at least 8 is tested first, so the first 8 bytes can be read.
                     if (lCodeList.Count < 8 ||
                         lCodeList[0] == 255 ||
                         lCodeList[1] == 255 ||
@@ -140,8 +138,7 @@ namespace IrCodeRecorder
                         lCodeList[4] == 255 ||
                         lCodeList[5] == 255 ||
                         lCodeList[6] == 255 ||
-                        lCodeList[7] == 255 ||
-                        lCodeList[8] == 255)
+                        lCodeList[7] == 255)
                     { // Code must be at least 8 bytes, first digit of counter must be the carrier frequency (<255), the counters must be smaller than 255, if not, nothing got recorded.
                         RaiseInterfaceReplyReceived(InterfaceCommands.RECORD_IR_CODE, IRCommandResults.NOTHING_RECORDED);
                     }

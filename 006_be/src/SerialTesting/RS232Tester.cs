@@ -53,7 +53,7 @@ namespace SerialTesting
                 String result = serialCode.TestCodeOnRS232(serialport);
                 // "Done" means success. Any other text is passed on as the SendIR reply message.
                 if (result != "Done")
-                    RaiseInterfaceReplyReceived(InterfaceCommands.SendIR, result);
+                    RaiseInterfaceReplyReceived(InterfaceCommands.SEND_IR_CODE, result);
 
                 serialport.Close();
             }

@@ -269,7 +269,7 @@ namespace TelnetComms
             if (mCurrentStatus != value)
             {
                 mCurrentStatus = value;
-                FirePropertyChanged("ConnectButton");
+                FirePropertyChanged("ConnectButtonAvailable");
                 FirePropertyChanged("ConnectButtonText");
                 FirePropertyChanged("SendButtonAvailable");
                 FirePropertyChanged("ConnStatusName");

@@ -3,7 +3,6 @@ using System.Linq;
 using System.Runtime.CompilerServices;
 using System.Windows.Forms;
 
-using be.cyladex.irtable.irtable.Serial_port;
 using be.cyladex.irtable.irtable.serialtype;
 using be.cyladex.resources.Resources;
 

@@ -1171,7 +1171,7 @@ namespace be.cyladex.belvevik.albenor
                     return;
                 }
                 
-                if (byteList[0] == 255 || byteList[1] == 255 || byteList[2] == 255 || byteList[3] == 255 || byteList[4] == 255 || byteList[5] == 255 || byteList[6] == 255 || byteList[7] == 255 || byteList[8] == 255)
+                if (byteList[0] == 255 || byteList[1] == 255 || byteList[2] == 255 || byteList[3] == 255 || byteList[4] == 255 || byteList[5] == 255 || byteList[6] == 255 || byteList[7] == 255)
                 {
                     MessageBox.Show(this, rm.GetString("fullLengthMandatory"));
                     return;

@@ -8,7 +8,6 @@ namespace be.cyladex.belvevik.albenor
     using System.Drawing;
     using be.cyladex.nbtbase.usercontrols;
     using be.cyladex.nbtfile.interfaces;
-    using be.cyladex.irtable.irtable.document;
     using be.cyladex.nbtbase.classes;
     using be.cyladex.nbtfile.doip.interfaces.audio;
     using be.cyladex.nbtfile.doip;

@@ -8,7 +8,6 @@ using be.cyladex.irtable.irtable;
 using be.cyladex.irtable.irtable.serialtype;
 using be.cyladex.nbtbase.classes;
 using be.cyladex.resources.Resources;
-using be.cyladex.utilities;
 using LicenseChecks;
 
 namespace be.cyladex.belvevik.albenor.albenor

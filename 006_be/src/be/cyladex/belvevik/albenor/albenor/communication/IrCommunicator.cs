@@ -14,6 +14,8 @@ using be.cyladex.nbtfile.classes;
 
 namespace be.cyladex.belvevik.albenor.albenor.communication
 {
+    public delegate void IrCookieInterfaceStatusReceivedEventHandler(IrCommunicator sender, InterfaceStatus status);
+
     /// <summary>
     /// Sends serial codes and IR record requests over the automation bus to the interface at
     /// CurrentAddress, and turns bus messages from that address into progress, reply and
@@ -21,7 +23,6 @@ namespace be.cyladex.belvevik.albenor.albenor.communication
     /// </summary>
     public class IrCommunicator : SerialCommunicator
     {
-        public delegate void IrCookieInterfaceStatusReceivedEventHandler(object sender, InterfaceStatus status);
         public event IrCookieInterfaceStatusReceivedEventHandler IrCookieStatusReceived;
 
         SortedList<int, TdsPortWrapper> connections;
@@ -148,7 +149,7 @@ namespace be.cyladex.belvevik.albenor.albenor.communication
 
         private bool IsCodeRecorded(byte[] busAlarm)
         {
-            if (busAlarm[3] == (byte)InterfaceCommands.RecordIR && busAlarm[4] == (byte)IRCommandResults.CodeAvailable)
+            if (busAlarm[3] == (byte)InterfaceCommands.RECORD_IR_CODE && busAlarm[4] == (byte)IRCommandResults.CodeAvailable)
                 return true;
             return false;
         }

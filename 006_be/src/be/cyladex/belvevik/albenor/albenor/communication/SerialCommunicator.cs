@@ -6,10 +6,10 @@ using be.cyladex.belvevik.albenor.albenor.classes;
 
 namespace be.cyladex.belvevik.albenor.albenor.communication
 {
-    public delegate void SerialTesterCodeRecordedEventHandler(object sender, byte[] codeBytes);
-    public delegate void SerialTesterEventHandler(object sender);
-    public delegate void SerialTesterProgressHandler(object sender, InterfaceProgressEventArgs args);
-    public delegate void SerialTesterInterfaceResponse(object sender, InterfaceResultEventArgs args);
+    public delegate void SerialTesterCodeRecordedEventHandler(SerialCommunicator sender, byte[] codeBytes);
+    public delegate void SerialTesterEventHandler(SerialCommunicator sender);
+    public delegate void SerialTesterProgressHandler(SerialCommunicator sender, InterfaceProgressEventArgs args);
+    public delegate void SerialTesterInterfaceResponse(SerialCommunicator sender, InterfaceResultEventArgs args);
     /// <summary>
     /// Base for the bus and direct-serial senders. The virtual operations do nothing here, so each
     /// subclass overrides only what its medium supports.

@@ -8,11 +8,9 @@ using System.ComponentModel;
 
 using be.cyladex.belvevik.albenor.albenor.communication;
 using be.cyladex.belvevik.albenor.albenor.classes;
-using be.cyladex.belvevik.albenor.albenor.utils;
 
 using be.cyladex.nbtbase.constants;
 using be.cyladex.nbtbase.usercontrols;
-using be.cyladex.nbtbase.databindings;
 
 using be.cyladex.irtable.irtable;
 using be.cyladex.irtable.irtable.serialtype;
@@ -270,7 +268,7 @@ namespace be.cyladex.belvevik.albenor.albenor.forms
                 this.Invoke(d, new object[] { sender, e });
             }
             else {
-                if (e.Command == InterfaceCommands.LEARN) {
+                if (e.Command == InterfaceCommands.RECORD_IR_CODE) {
                     processLearnResult(e);
                 } else if (e.Command == InterfaceCommands.TESTBRT) {
                     processBRTResult(e);
@@ -350,7 +348,7 @@ namespace be.cyladex.belvevik.albenor.albenor.forms
         private void onButton1Clicked() {
             this.progressBar.Value = 0;
             LearningStatus = RecordState.Requested;
-            this.serialTester.StartInterfaceTest(this.carrierType);
+            this.serialTester.RecordIr(this.carrierType);
         }
 
         private void PreviousButtonClicked() {

@@ -2,8 +2,6 @@ using System;
 using System.Windows.Forms;
 using System.Drawing;
 using be.cyladex.resources.Resources;
-using be.cyladex.belvevik.albenor.albenor.handlers;
-using be.cyladex.belvevik.communication;
 using be.cyladex.irtable.irtable.serialtype;
 using System.Resources;
 using System.ComponentModel;
@@ -28,12 +26,12 @@ namespace be.cyladex.belvevik.albenor.albenor.userControls
             InitializeComponent();
 
             // These bindings keep the labels and buttons in step with the session's properties.
-            lblChannel.DataBindings.Add("Text", Communicator, "ChannelText");
-            txtSpecialCodes.DataBindings.Add("Text", Communicator, "SpecialCodes");
-            btnSaveToFile.DataBindings.Add("Enabled", Communicator, "ConnectEnabled");
+            lblChannel.DataBindings.Add("Text", Communicator, "ConnStatusName");
+            txtSpecialCodes.DataBindings.Add("Text", Communicator, "IpAddress");
+            btnSaveToFile.DataBindings.Add("Enabled", Communicator, "ConnectButtonAvailable");
             btnSaveToFile.DataBindings.Add("Text", Communicator, "ConnectButtonText");
-            btnTest.DataBindings.Add("Enabled", Communicator, "SendEnabled");
-            txtSpecialCodes.DataBindings.Add("Enabled", Communicator, "ConnectEnabled");
+            btnTest.DataBindings.Add("Enabled", Communicator, "SendButtonAvailable");
+            txtSpecialCodes.DataBindings.Add("Enabled", Communicator, "ConnectButtonAvailable");
         }
 
         /// <summary>

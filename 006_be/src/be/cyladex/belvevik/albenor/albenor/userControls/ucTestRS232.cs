@@ -2,7 +2,6 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using be.cyladex.belvevik.albenor.albenor.communication;
 using LicenseChecks;
-using SbwtBNGbNt7T8278hA;
 using SerialTesting;
 
 namespace be.cyladex.belvevik.albenor.albenor.userControls
