@@ -23,12 +23,12 @@ namespace be.cyladex.belvevik.albenor
         /// The base constructor already runs ReCalChilds, which calls GetInterface, so an interface
         /// must be selected in lsbAudInterfaces before construction.
         /// </summary>
-        public ucFlasher(Flasher f, FrmALBENOR parent, IDoipTableManager doipTableManager)
+        public ucFlasher(SerialOutput f, FrmALBENOR parent, IDoipTableManager doipTableManager)
             : base(f, parent)
         {
             _pDoipTableManager = doipTableManager;
 
-            lblEmitter.Text = "Flasher " + f.mIndex;
+            lblEmitter.Text = f is Flasher ? "Flasher " + f.mIndex : "RS232";
 
             btnAdd.Click += new EventHandler(btnAdd_Click);
         }
