@@ -20,7 +20,7 @@ namespace be.cyladex.belvevik.albenor.albenor
 			line1Field1Bytes[0] = ReadCodeFromTextBox(txtLine1Field1);
 			if (e != null)
 			{
-				SetCodeButtonsEnabled(isEnable: false);
+				UpdateStateFive(isEnable: false);
 			}
 		}
 
@@ -30,38 +30,38 @@ namespace be.cyladex.belvevik.albenor.albenor
 			line1Field2Bytes[0] = ReadCodeFromTextBox(txtLine1Field2);
 			if (e != null)
 			{
-				SetCodeButtonsEnabled(isEnable: false);
+				UpdateStateFive(isEnable: false);
 			}
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void OnCode3Changed(object sender, EventArgs e)
 		{
-			SetCodeButtonsEnabled(isEnable: false);
+			UpdateStateFive(isEnable: false);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void OnCode4Changed(object sender, EventArgs e)
 		{
-			SetCodeButtonsEnabled(isEnable: false);
+			UpdateStateFive(isEnable: false);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void OnCode5Changed(object sender, EventArgs e)
 		{
-			SetCodeButtonsEnabled(isEnable: false);
+			UpdateStateFive(isEnable: false);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void OnCode6Changed(object sender, EventArgs e)
 		{
-			SetCodeButtonsEnabled(isEnable: false);
+			UpdateStateFive(isEnable: false);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void OnCode7Changed(object sender, EventArgs e)
 		{
-			SetCodeButtonsEnabled(isEnable: false);
+			UpdateStateFive(isEnable: false);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -70,7 +70,7 @@ namespace be.cyladex.belvevik.albenor.albenor
 			line2Field1Bytes[0] = ReadCodeFromTextBox(txtLine2Field1);
 			if (e != null)
 			{
-				SetLineButtonsEnabled(isEnable: false);
+				UpdateStateSix(isEnable: false);
 			}
 		}
 
@@ -80,38 +80,38 @@ namespace be.cyladex.belvevik.albenor.albenor
 			line2Field2Bytes[0] = ReadCodeFromTextBox(txtLine2Field2);
 			if (e != null)
 			{
-				SetLineButtonsEnabled(isEnable: false);
+				UpdateStateSix(isEnable: false);
 			}
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void OnLine1CodeChanged(object sender, EventArgs e)
 		{
-			SetLineButtonsEnabled(isEnable: false);
+			UpdateStateSix(isEnable: false);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void OnLine2CodeChanged(object sender, EventArgs e)
 		{
-			SetLineButtonsEnabled(isEnable: false);
+			UpdateStateSix(isEnable: false);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void OnLine3CodeChanged(object sender, EventArgs e)
 		{
-			SetLineButtonsEnabled(isEnable: false);
+			UpdateStateSix(isEnable: false);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void OnLine4CodeChanged(object sender, EventArgs e)
 		{
-			SetLineButtonsEnabled(isEnable: false);
+			UpdateStateSix(isEnable: false);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void OnLine5CodeChanged(object sender, EventArgs e)
 		{
-			SetLineButtonsEnabled(isEnable: false);
+			UpdateStateSix(isEnable: false);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -221,14 +221,12 @@ namespace be.cyladex.belvevik.albenor.albenor
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private string[] DecodeMappedCodes(int count, byte[] code, string encoding)
 		{
-			int offset = 10;
+			// Byte 10 follows the 10-byte header and holds the number of entries; entry i is
+			// read from code[11 + i]. The loop stops at count or at the end of the code.
+			int offset = 11;
 			string[] result = new string[count];
-			// Each iteration increments offset before reading, so entry i is read from code[i + 11
-			// + i], not code[10 + i]. The loop stops at count or when i reaches the bytes left
-			// after offset 10.
 			for (int i = 0; i < code.Length - offset && i < count; i++)
 			{
-				offset++;
 				result[i] = CodeTextConverter.ToHexText(code[i + offset]);
 			}
 			return result;

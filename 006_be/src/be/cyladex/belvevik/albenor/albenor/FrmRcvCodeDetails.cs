@@ -1,5 +1,10 @@
 using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.Globalization;
+using System.Resources;
 using System.Runtime.CompilerServices;
+using System.Text;
 using System.Windows.Forms;
 using be.cyladex.irtable.irtable;
 using be.cyladex.irtable.irtable.serialtype;
@@ -11,6 +16,513 @@ namespace be.cyladex.belvevik.albenor.albenor
 {
 	public partial class FrmRcvCodeDetails : Form
 	{
+		private SerialTypeAV serialType;
+		private ResourceManager resourceManager;
+		/// <summary>
+		/// The receive code the form edits: a copy of the caller's, so that Cancel leaves that one
+		/// as it was. OK puts the parts built from the controls in it.
+		/// </summary>
+		private SerialReceiveCode ReceiveCodeStore;
+		private string deviceType;
+		// The parts in SerialReceiveCode's order: string, sample, zone, source, power, volume, end
+		// of line 1 and end of line 2.
+		private ReceiveCodePart rcvPart1;
+		private ReceiveCodePart rcvPart2;
+		private ReceiveCodePart rcvPart3;
+		private ReceiveCodePart rcvPart4;
+		private ReceiveCodePart rcvPart5;
+		private ReceiveCodePart rcvPart6;
+		private ReceiveCodePart rcvPart7;
+		private ReceiveCodePart rcvPart8;
+		// The start and end code bytes of each part, as their text boxes were last read.
+		private byte[] zoneField1Bytes = new byte[1];
+		private byte[] zoneField2Bytes = new byte[1];
+		private byte[] sourceField1Bytes = new byte[1];
+		private byte[] sourceField2Bytes = new byte[1];
+		private byte[] powerField1Bytes = new byte[1];
+		private byte[] powerField2Bytes = new byte[1];
+		private byte[] volumeField1Bytes = new byte[1];
+		private byte[] volumeField2Bytes = new byte[1];
+		private byte[] line1Field1Bytes = new byte[1];
+		private byte[] line1Field2Bytes = new byte[1];
+		private byte[] line2Field1Bytes = new byte[1];
+		private byte[] line2Field2Bytes = new byte[1];
+		private byte[] powerOnBytes = new byte[1];
+		private byte[] powerOffBytes = new byte[1];
+		private byte[][] sourceCodeBytes;
+		private byte[][] zoneCodeBytes;
+		private bool isLoadingSample;
+		private bool cellsChanged;
+		private Color highlightColor = Color.LightGreen;
+		private Color normalColor = Color.White;
+		// Per part (zone, source, power, volume, line 1, line 2): its type combo box, its six
+		// fields (start code, end code, occurrence, offset, length, text), its code bytes and its
+		// Apply button.
+		private TTComboBox[] partTypes;
+		private TextBox[][] partFields;
+		private byte[][][] partBytes;
+		private Button[] applyButtons;
+
+		public FrmRcvCodeDetails(SerialReceiveCode code, SerialTypeAV device, int number)
+		{
+			serialType = device;
+			resourceManager = new ResourceManager(typeof(ResourceStrings).FullName, typeof(ResourceStrings).Assembly);
+			ReceiveCodeStore = code.Clone();
+			ReceiveCodeStore.VolgNr = number;
+			deviceType = device is SerialTypeAmplifier ? DeviceTypeNames.Amplifier : device is SerialTypeSource ? DeviceTypeNames.GenericAudioSource : DeviceTypeNames.Other;
+			rcvPart1 = ReceiveCodeStore.GetStringPart();
+			rcvPart2 = ReceiveCodeStore.GetSamplePart();
+			rcvPart3 = ReceiveCodeStore.GetZonePart();
+			rcvPart4 = ReceiveCodeStore.GetSrcPart();
+			rcvPart5 = ReceiveCodeStore.GetPwrPart();
+			rcvPart6 = ReceiveCodeStore.GetVolPart();
+			rcvPart7 = ReceiveCodeStore.GetLine1Part();
+			rcvPart8 = ReceiveCodeStore.GetLine2Part();
+			InitializeComponent();
+			AcceptButton = okCancelPanel.OKButton;
+			CancelButton = okCancelPanel.CancelButton;
+			okCancelPanel.OKButton.Click += OnOkClick;
+
+			partTypes = new TTComboBox[] { cmbZoneType, cmbSourceType, cmbPowerType, cmbVolumeType, cmbLine1Type, cmbLine2Type };
+			partFields = new TextBox[][]
+			{
+				new TextBox[] { txtZoneField1, txtZoneField2, txtZoneField3, txtZoneField4, txtZoneField5, txtZoneField6 },
+				new TextBox[] { txtSourceField1, txtSourceField2, txtSourceField3, txtSourceField4, txtSourceField5, txtSourceField6 },
+				new TextBox[] { txtPowerField1, txtPowerField2, txtPowerField3, txtPowerField4, txtPowerField5, txtPowerField6 },
+				new TextBox[] { txtVolumeField1, txtVolumeField2, txtVolumeField3, txtVolumeField4, txtVolumeField5, txtVolumeField6 },
+				new TextBox[] { txtLine1Field1, txtLine1Field2, txtLine1Field3, txtLine1Field4, txtLine1Field5, txtLine1Field6 },
+				new TextBox[] { txtLine2Field1, txtLine2Field2, txtLine2Field3, txtLine2Field4, txtLine2Field5, txtLine2Field6 }
+			};
+			partBytes = new byte[][][]
+			{
+				new byte[][] { zoneField1Bytes, zoneField2Bytes },
+				new byte[][] { sourceField1Bytes, sourceField2Bytes },
+				new byte[][] { powerField1Bytes, powerField2Bytes },
+				new byte[][] { volumeField1Bytes, volumeField2Bytes },
+				new byte[][] { line1Field1Bytes, line1Field2Bytes },
+				new byte[][] { line2Field1Bytes, line2Field2Bytes }
+			};
+			applyButtons = new Button[] { btnApplyZone, btnApplySource, btnApplyPower, btnApplyVolume, btnApplyLine1, btnApplyLine2 };
+			for (int i = 0; i < 4; i++)
+			{
+				partTypes[i].AddItem(new CmbObject(0, "None"));
+				partTypes[i].AddItem(new CmbObject(1, "Position in the code"));
+				partTypes[i].AddItem(new CmbObject(2, "Between start and end code"));
+				partTypes[i].AddItem(new CmbObject(3, "Fixed value"));
+			}
+			FillProtocolOptions(cmbLine1Type);
+			FillProtocolOptions(cmbLine2Type);
+			// Hex protocols build the code grid in ResetFormDefaults; the others use the designer's
+			// columns with one row of unused cells.
+			dgvCode.Rows.Add();
+			foreach (DataGridViewCell cell in dgvCode.Rows[0].Cells)
+			{
+				cell.Tag = 1;
+			}
+			ResetFormDefaults();
+			LoadCodeDisplay();
+		}
+
+		public SerialReceiveCode GetResult()
+		{
+			return ReceiveCodeStore;
+		}
+
+		/// <summary>
+		/// Builds the parts from the controls and puts them in the receive code; a grid cell that
+		/// holds no code keeps the dialog open.
+		/// </summary>
+		private void OnOkClick(object sender, EventArgs e)
+		{
+			try
+			{
+				ReadCodeBytesFromGrid(dgvZones, zoneCodeBytes);
+				ReadCodeBytesFromGrid(dgvSources, sourceCodeBytes);
+			}
+			catch (CodeFormatException)
+			{
+				DialogResult = DialogResult.None;
+				return;
+			}
+			OnFirstTextEditStoreBytes(txtPowerOn, null);
+			OnSecondTextEditStoreBytes(txtPowerOff, null);
+
+			BuildStringParts();
+			rcvPart3 = BuildTablePart("zone", rcvPart3, 0, zoneCodeBytes, cmbZone);
+			rcvPart4 = BuildTablePart("source", rcvPart4, 1, sourceCodeBytes, cmbSource);
+			rcvPart5 = BuildPowerPart();
+			rcvPart6 = BuildVolumePart();
+			rcvPart7 = BuildLinePart("endofline", rcvPart7, 4, txtLine1Ascii);
+			rcvPart8 = BuildLinePart("endofline2", rcvPart8, 5, txtLine2Ascii);
+			ReceiveCodeStore.DeleteAllCodeParts();
+			RegisterReceiveCodeParts();
+			DialogResult = DialogResult.OK;
+			Close();
+		}
+
+		/// <summary>
+		/// The string part holds the sample with 255 in the cells that carry a value (Tag 1); the
+		/// sample part holds the sample as entered.
+		/// </summary>
+		private void BuildStringParts()
+		{
+			List<byte> sample = new List<byte>();
+			List<byte> mask = new List<byte>();
+			foreach (DataGridViewCell cell in dgvCode.Rows[0].Cells)
+			{
+				string text = cell.Value == null ? "" : cell.Value.ToString();
+				if (text == "")
+				{
+					break;
+				}
+				byte value = text == LicenseGuard.GetString(2270) ? byte.MaxValue : serialType.IsAsciiProtocol ? Convert.ToByte(text[0]) : CodeTextConverter.ParseHexOrDefault(text, byte.MaxValue);
+				sample.Add(value);
+				mask.Add((int)cell.Tag == 2 ? value : byte.MaxValue);
+			}
+			rcvPart1 = NewPart("string", rcvPart1, rcvPart1 == null ? "" : rcvPart1.mPayloadEncoding, mask.ToArray());
+			rcvPart2 = sample.Count == 0 ? null : NewPart("sample", rcvPart2, "", sample.ToArray());
+		}
+
+		private ReceiveCodePart NewPart(string name, ReceiveCodePart old, string payloadEncoding, byte[] code)
+		{
+			ReceiveCodePart part = old != null ? old.Clone() : new ReceiveCodePart(name, null, deviceType, null, null, null, null, null, null, null, 0, null);
+			part.mDispname = txtDisplayName.Text;
+			part.mPayloadEncoding = payloadEncoding;
+			part.Code = code;
+			part.mLength = code.Length;
+			return part;
+		}
+
+		/// <summary>
+		/// The structured encoding the part had, where it had one of the two, else the first.
+		/// </summary>
+		private string KeepEncoding(ReceiveCodePart old, string encoding, string other)
+		{
+			return old != null && old.mPayloadEncoding == other ? other : encoding;
+		}
+
+		/// <summary>
+		/// The 10-byte head of a part's code (see BuildCommandBytes) from its fields; the start and
+		/// end code are read again, as a field is validated only when it loses the focus.
+		/// </summary>
+		private byte[] BuildHeader(int part)
+		{
+			TextBox[] fields = partFields[part];
+			partBytes[part][0][0] = ReadCodeFromTextBox(fields[0]);
+			partBytes[part][1][0] = ReadCodeFromTextBox(fields[1]);
+			return BuildCommandBytes(10, partBytes[part][0][0], fields[2].Text, partBytes[part][1][0], 0, 0, fields[3].Text, fields[4].Text);
+		}
+
+		private byte[] Join(byte[] header, params byte[] data)
+		{
+			List<byte> code = new List<byte>(header);
+			code.AddRange(data);
+			return code.ToArray();
+		}
+
+		private ReceiveCodePart BuildTablePart(string name, ReceiveCodePart old, int part, byte[][] codes, TTComboBox cmbList)
+		{
+			switch (partTypes[part].SelectedKey)
+			{
+				case 1:
+					return NewPart(name, old, partFields[part][5].Text, EncodeReceiveCodes(BuildHeader(part), codes));
+				case 2:
+					return NewPart(name, old, KeepEncoding(old, LicenseGuard.GetString(10788), LicenseGuard.GetString(10798)), EncodeReceiveCodes(BuildHeader(part), codes));
+				case 3:
+					return NewPart(name, old, LicenseGuard.GetString(10808), Join(BuildHeader(part), (byte)cmbList.SelectedKey));
+			}
+			return null;
+		}
+
+		/// <summary>
+		/// The codes of the zone or source rows after the head, as DecodeReceiveCodes reads them
+		/// per protocol: a table whose place for each received byte holds the row number, texts
+		/// each after its length, or a count followed by one byte a row.
+		/// </summary>
+		private byte[] EncodeReceiveCodes(byte[] header, byte[][] codes)
+		{
+			List<byte> code = new List<byte>(header);
+			string protocol = serialType.mProtocolAsString;
+			if (codes == null)
+			{
+				return code.ToArray();
+			}
+			if (protocol == LicenseGuard.GetString(4736) || protocol == LicenseGuard.GetString(4768))
+			{
+				while (code.Count < 256)
+				{
+					code.Add(0);
+				}
+				for (int i = 0; i < codes.Length; i++)
+				{
+					if (codes[i].Length > 0 && codes[i][0] != byte.MaxValue)
+					{
+						code[codes[i][0]] = (byte)(i + 1);
+					}
+				}
+			}
+			else if (protocol == LicenseGuard.GetString(4750))
+			{
+				foreach (byte[] text in codes)
+				{
+					code.Add((byte)text.Length);
+					code.AddRange(text);
+				}
+			}
+			else if (protocol == LicenseGuard.GetString(4778))
+			{
+				code.Add((byte)codes.Length);
+				foreach (byte[] value in codes)
+				{
+					code.Add(value.Length > 0 ? value[0] : byte.MaxValue);
+				}
+			}
+			return code.ToArray();
+		}
+
+		/// <summary>
+		/// The power part as LoadCodeDisplay reads it: off and on codes after the head, as texts
+		/// for the string protocol; without a head for the position type, where an IP device's
+		/// code is a table holding 0 at the off code's place and 1 at the on code's.
+		/// </summary>
+		private ReceiveCodePart BuildPowerPart()
+		{
+			byte off = powerOffBytes.Length > 0 ? powerOffBytes[0] : byte.MaxValue;
+			byte on = powerOnBytes.Length > 0 ? powerOnBytes[0] : byte.MaxValue;
+			switch (cmbPowerType.SelectedKey)
+			{
+				case 1:
+					if (serialType.CarrierType != CarrierType.IP)
+					{
+						return NewPart("power", rcvPart5, txtPowerField6.Text, new byte[] { off, on });
+					}
+					byte[] table = new byte[Math.Max(off == byte.MaxValue ? 0 : off, on == byte.MaxValue ? 0 : on) + 1];
+					for (int i = 0; i < table.Length; i++)
+					{
+						table[i] = byte.MaxValue;
+					}
+					if (off != byte.MaxValue)
+					{
+						table[off] = 0;
+					}
+					if (on != byte.MaxValue)
+					{
+						table[on] = 1;
+					}
+					return NewPart("power", rcvPart5, txtPowerField6.Text, table);
+				case 2:
+					if (serialType.mProtocolAsString == LicenseGuard.GetString(4750))
+					{
+						byte[] code = Join(BuildHeader(2), (byte)powerOffBytes.Length);
+						code = Join(Join(code, powerOffBytes), (byte)powerOnBytes.Length);
+						return NewPart("power", rcvPart5, LicenseGuard.GetString(10798), Join(code, powerOnBytes));
+					}
+					return NewPart("power", rcvPart5, LicenseGuard.GetString(10798), Join(BuildHeader(2), off, on));
+				case 3:
+					return NewPart("power", rcvPart5, LicenseGuard.GetString(10808), Join(BuildHeader(2), (byte)cmbPower.SelectedKey));
+			}
+			return null;
+		}
+
+		/// <summary>
+		/// The volume part as LoadCodeDisplay reads it: the steps after the head, or for the
+		/// structured type the minimum and maximum as two floats after a length byte of 8; the
+		/// fixed value keeps the direction in the head's first byte (0 is down).
+		/// </summary>
+		private ReceiveCodePart BuildVolumePart()
+		{
+			byte[] header = BuildHeader(3);
+			switch (cmbVolumeType.SelectedKey)
+			{
+				case 1:
+					return NewPart("volume", rcvPart6, txtVolumeField6.Text, Join(header, BuildVolumeSteps()));
+				case 2:
+					string encoding = KeepEncoding(rcvPart6, LicenseGuard.GetString(10798), LicenseGuard.GetString(10788));
+					if (encoding == LicenseGuard.GetString(10788))
+					{
+						return NewPart("volume", rcvPart6, encoding, Join(header, BuildVolumeSteps()));
+					}
+					byte[] code = Join(Join(header, 8), BitConverter.GetBytes(ParseVolume(txtVolumeMin.Text)));
+					return NewPart("volume", rcvPart6, encoding, Join(code, BitConverter.GetBytes(ParseVolume(txtVolumeMax.Text))));
+				case 3:
+					header[0] = (byte)(cmbVolumeDirection.SelectedIndex == 1 ? 0 : 1);
+					return NewPart("volume", rcvPart6, LicenseGuard.GetString(10808), header);
+			}
+			return null;
+		}
+
+		/// <summary>
+		/// One byte a step from the minimum to the maximum: 1, 2, ... n rising, n ... 1 falling.
+		/// </summary>
+		private byte[] BuildVolumeSteps()
+		{
+			int min = (int)ParseVolume(txtVolumeMin.Text);
+			int max = (int)ParseVolume(txtVolumeMax.Text);
+			int count = Math.Min(Math.Abs(max - min), 245);
+			byte[] steps = new byte[count];
+			for (int i = 0; i < count; i++)
+			{
+				steps[i] = (byte)(min < max ? i + 1 : count - i);
+			}
+			return steps;
+		}
+
+		private float ParseVolume(string text)
+		{
+			float value;
+			return float.TryParse(text, NumberStyles.Float, CultureInfo.InvariantCulture, out value) ? value : 0;
+		}
+
+		/// <summary>
+		/// Shows volume steps (see BuildVolumeSteps) as their minimum and maximum.
+		/// </summary>
+		private void ShowVolumeSteps(byte[] code, int offset)
+		{
+			int count = code.Length - offset;
+			bool rising = count > 1 && code[offset] < code[code.Length - 1];
+			txtVolumeMin.Text = (rising ? 0 : count).ToString();
+			txtVolumeMax.Text = (rising ? count : 0).ToString();
+		}
+
+		private ReceiveCodePart BuildLinePart(string name, ReceiveCodePart old, int part, TextBox txtAscii)
+		{
+			switch (partTypes[part].SelectedKey)
+			{
+				case 2:
+					return NewPart(name, old, KeepEncoding(old, LicenseGuard.GetString(10788), LicenseGuard.GetString(10798)), BuildHeader(part));
+				case 4:
+					return NewPart(name, old, partFields[part][5].Text, BuildHeader(part));
+				case 5:
+					return NewPart(name, old, LicenseGuard.GetString(10808), Encoding.ASCII.GetBytes(txtAscii.Text));
+			}
+			return null;
+		}
+
+		/// <summary>
+		/// The text ParseCodeByte reads back: a printable character for an ASCII protocol, else
+		/// hex; 255 (no code) is empty.
+		/// </summary>
+		private string FormatCodeByte(byte value)
+		{
+			if (value == byte.MaxValue)
+			{
+				return "";
+			}
+			if (serialType.IsAsciiProtocol && value > 32 && value < 127)
+			{
+				return Convert.ToChar(value).ToString();
+			}
+			return CodeTextConverter.ToHexString(value);
+		}
+
+		/// <summary>
+		/// Shows in yellow the cells of the sample that the part reads (Show), or makes them value
+		/// cells of the string code (Apply): between the start and end code for the structured
+		/// type, else at the position in the part's text, one cell or all cells from there.
+		/// </summary>
+		private void MarkPart(int part, bool apply)
+		{
+			if (partTypes[part].SelectedKey == 2)
+			{
+				ApplyCodeToRow(BuildHeader(part), apply);
+			}
+			else if (rbnOptionA.Checked)
+			{
+				MarkSingleCell(partFields[part][5].Text, apply);
+			}
+			else
+			{
+				MarkCellsFrom(partFields[part][5].Text, apply);
+			}
+		}
+
+		private void OnShowPartClick(object sender, EventArgs e)
+		{
+			int part = (int)((Control)sender).Tag;
+			MarkPart(part, false);
+			applyButtons[part].Enabled = true;
+		}
+
+		private void OnApplyPartClick(object sender, EventArgs e)
+		{
+			int part = (int)((Control)sender).Tag;
+			MarkPart(part, true);
+			applyButtons[part].Enabled = false;
+		}
+
+		// A part's Apply button is enabled by Show and disabled again by any change of the part.
+		private void UpdateStateOne(bool isEnable)
+		{
+			btnApplyZone.Enabled = isEnable;
+		}
+
+		private void UpdateStateTwo(bool isEnable)
+		{
+			btnApplySource.Enabled = isEnable;
+		}
+
+		private void UpdateStateThree(bool isEnable)
+		{
+			btnApplyPower.Enabled = isEnable;
+		}
+
+		private void UpdateStateFour(bool isEnable)
+		{
+			btnApplyVolume.Enabled = isEnable;
+		}
+
+		private void UpdateStateFive(bool isEnable)
+		{
+			btnApplyLine1.Enabled = isEnable;
+		}
+
+		private void UpdateStateSix(bool isEnable)
+		{
+			btnApplyLine2.Enabled = isEnable;
+		}
+
+		/// <summary>
+		/// Hex bytes are typed in capitals, as the grid shows them.
+		/// </summary>
+		private void OnCodeGridEditingControlShowing(object sender, DataGridViewEditingControlShowingEventArgs e)
+		{
+			TextBox box = e.Control as TextBox;
+			if (box != null)
+			{
+				box.CharacterCasing = CharacterCasing.Upper;
+			}
+		}
+
+		/// <summary>
+		/// A cell the user fills is a used cell (Tag 2); an emptied or wildcard cell is unused.
+		/// </summary>
+		private void OnCodeCellEndEdit(object sender, DataGridViewCellEventArgs e)
+		{
+			DataGridViewCell cell = dgvCode.Rows[e.RowIndex].Cells[e.ColumnIndex];
+			bool used = cell.Value != null && cell.Value.ToString() != "" && cell.Value.ToString() != LicenseGuard.GetString(2270);
+			cell.Tag = used ? 2 : 1;
+			cell.Style.BackColor = used ? highlightColor : normalColor;
+		}
+
+		/// <summary>
+		/// For ASCII protocols the sample is typed as text: each character fills a used cell.
+		/// </summary>
+		private void OnSampleCodeChanged(object sender, EventArgs e)
+		{
+			if (isLoadingSample || !serialType.IsAsciiProtocol || dgvCode.Rows.Count == 0)
+			{
+				return;
+			}
+			for (int i = 0; i < dgvCode.Rows[0].Cells.Count; i++)
+			{
+				DataGridViewCell cell = dgvCode.Rows[0].Cells[i];
+				bool used = i < txtSampleCode.Text.Length;
+				cell.Value = used ? (object)txtSampleCode.Text[i] : null;
+				cell.Tag = used ? 2 : 1;
+				cell.Style.BackColor = used ? highlightColor : normalColor;
+			}
+		}
+
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void FillProtocolOptions(TTComboBox comboBox)
 		{
@@ -36,26 +548,26 @@ namespace be.cyladex.belvevik.albenor.albenor
 		{
 			try
 			{
-				cmbCodeType1.SelectedKey = 0;
-				cmbCodeType2.SelectedKey = 0;
-				cmbCodeType3.SelectedKey = 0;
-				cmbCodeType4.SelectedKey = 0;
-				cmbCodeType5.SelectedKey = 0;
-				cmbCodeType6.SelectedKey = 0;
-				txbInitialText1.Text = LicenseGuard.GetString(294);
-				txbInitialText2.Text = LicenseGuard.GetString(10778);
-				txbSecondText.Text = LicenseGuard.GetString(294);
-				txbFirstText.Text = LicenseGuard.GetString(648);
+				cmbZoneType.SelectedKey = 0;
+				cmbSourceType.SelectedKey = 0;
+				cmbPowerType.SelectedKey = 0;
+				cmbVolumeType.SelectedKey = 0;
+				cmbLine1Type.SelectedKey = 0;
+				cmbLine2Type.SelectedKey = 0;
+				txtVolumeMin.Text = LicenseGuard.GetString(294);
+				txtVolumeMax.Text = LicenseGuard.GetString(10778);
+				txtPowerOff.Text = LicenseGuard.GetString(294);
+				txtPowerOn.Text = LicenseGuard.GetString(648);
 				rbnOptionA.Checked = true;
 				rbnOptionB.Checked = false;
-				txbSampleCode.Visible = false;
+				txtSampleCode.Visible = false;
 				lblSampleCode.Visible = false;
 				dgvCode.ReadOnly = false;
 				// For ASCII protocols the grid is read-only and the sample text box is shown, so
 				// the code is entered as text rather than cell by cell.
 				if (((SerialType)serialType).IsAsciiProtocol)
 				{
-					txbSampleCode.Visible = true;
+					txtSampleCode.Visible = true;
 					lblSampleCode.Visible = true;
 					dgvCode.ReadOnly = true;
 				}
@@ -106,7 +618,7 @@ namespace be.cyladex.belvevik.albenor.albenor
 					// Tag 1 marks an unused cell and Tag 2 a used one; the loading code relies on
 					// these values.
 					dgvCode.Rows[0].Cells[j].Tag = 1;
-					dgvCode.Rows[0].Cells[j].Style.BackColor = unusedCellColor;
+					dgvCode.Rows[0].Cells[j].Style.BackColor = normalColor;
 				}
 			}
 		}
@@ -116,11 +628,11 @@ namespace be.cyladex.belvevik.albenor.albenor
 		{
 			try
 			{
-				txbDisplayName.Text = ReceiveCodeStore.GetStringDispName();
+				txtDisplayName.Text = ReceiveCodeStore.GetStringDispName();
 				if (ReceiveCodeStore.GetStringPart() != null)
 				{
 					byte[] stringCodebytes = ReceiveCodeStore.GetStringCodebytes();
-					txbSampleCode.Text = System.Text.Encoding.ASCII.GetString(stringCodebytes);
+					txtSampleCode.Text = System.Text.Encoding.ASCII.GetString(stringCodebytes);
 					// The loop runs to GetStringLength(), not to the byte array's length, and
 					// indexes grid cells directly; a length above 200, or above the array size,
 					// throws and is swallowed by the empty catch, leaving the grid part-filled.
@@ -133,18 +645,18 @@ namespace be.cyladex.belvevik.albenor.albenor
 						{
 							dgvCode.Rows[0].Cells[i].Tag = 1;
 							dgvCode.Rows[0].Cells[i].Value = LicenseGuard.GetString(2270);
-							dgvCode.Rows[0].Cells[i].Style.BackColor = unusedCellColor;
+							dgvCode.Rows[0].Cells[i].Style.BackColor = normalColor;
 						}
 						else
 						{
 							dgvCode.Rows[0].Cells[i].Tag = 2;
-							dgvCode.Rows[0].Cells[i].Style.BackColor = usedCellColor;
+							dgvCode.Rows[0].Cells[i].Style.BackColor = highlightColor;
 							// For the two protocols named by these strings the used cell keeps its
 							// Tag and colour but gets no hex text, so only the other protocols
 							// show hex values here.
 							if (((SerialType)serialType).mProtocolAsString != LicenseGuard.GetString(4736) && ((SerialType)serialType).mProtocolAsString != LicenseGuard.GetString(4750))
 							{
-								dgvCode.Rows[0].Cells[i].Value = ByteToHex(stringCodebytes[i]);
+								dgvCode.Rows[0].Cells[i].Value = CodeTextConverter.ToHexText(stringCodebytes[i]);
 							}
 						}
 					}
@@ -173,12 +685,12 @@ namespace be.cyladex.belvevik.albenor.albenor
 						}
 						else
 						{
-							dgvCode.Rows[0].Cells[j].Value = ByteToHex(sampleCodebytes[j]);
+							dgvCode.Rows[0].Cells[j].Value = CodeTextConverter.ToHexText(sampleCodebytes[j]);
 						}
 					}
 					// The sample text box is set after the grid, so both always show the same
 					// bytes.
-					txbSampleCode.Text = System.Text.Encoding.ASCII.GetString(sampleCodebytes);
+					txtSampleCode.Text = System.Text.Encoding.ASCII.GetString(sampleCodebytes);
 					isLoadingSample = false;
 				}
 			}
@@ -201,14 +713,14 @@ namespace be.cyladex.belvevik.albenor.albenor
 					if (codePart.mPayloadEncoding == LicenseGuard.GetString(10788) || codePart.mPayloadEncoding == LicenseGuard.GetString(10798))
 					{
 						cmbCodeType.SelectedKey = 2;
-						txbStartCode.Text = ByteToCode(codePart.Code[2]);
+						txbStartCode.Text = FormatCodeByte(codePart.Code[2]);
 						if (codePart.Code[4] == 255)
 						{
 							txbEndCode.Text = "";
 						}
 						else
 						{
-							txbEndCode.Text = ByteToCode(codePart.Code[4]);
+							txbEndCode.Text = FormatCodeByte(codePart.Code[4]);
 						}
 						if (codePart.Code[3] == 255)
 						{
@@ -274,10 +786,9 @@ namespace be.cyladex.belvevik.albenor.albenor
 					}
 					else if (codePart.mPayloadEncoding == LicenseGuard.GetString(10808))
 					{
-						// This branch always writes to the sixth part's controls, whatever
-						// controls were passed in, and decodes the whole code as ASCII.
-						cmbCodeType6.SelectedKey = 5;
-						txbAsciiCode6.Text = System.Text.Encoding.ASCII.GetString(codePart.Code);
+						// The whole code is decoded as ASCII into the ASCII box of the part shown.
+						cmbCodeType.SelectedKey = 5;
+						(cmbCodeType == cmbLine1Type ? txtLine1Ascii : txtLine2Ascii).Text = System.Text.Encoding.ASCII.GetString(codePart.Code);
 					}
 					else
 					{
@@ -296,21 +807,22 @@ namespace be.cyladex.belvevik.albenor.albenor
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void OnFirstCodeSelectionChanged(object sender, EventArgs args)
 		{
-			UpdateGroupBoxVisibility(codePart1, cmbCodeType1.SelectedKey, grpPayload1, grpStructured1, grpOptions1, grpList1, null, null);
+			UpdateGroupBoxVisibility(rcvPart3, cmbZoneType.SelectedKey, grpZonePayload, grpZoneStructured, grpZoneOptions, grpZoneList, null, null);
 			// Choosing the structured type (key 2) resets fields A and B to their defaults and
-			// shows the serial type's receive stop byte as a single ASCII character.
-			if (cmbCodeType1.SelectedKey == 2)
+			// puts the serial type's receive stop byte, as a single ASCII character, in the
+			// part's end-code box.
+			if (cmbZoneType.SelectedKey == 2)
 			{
-				txbFieldA1.Text = LicenseGuard.GetString(648);
-				txbFieldB1.Text = LicenseGuard.GetString(294);
-				txbStopByte.Text = System.Text.Encoding.ASCII.GetString(new byte[]
+				txtZoneField3.Text = LicenseGuard.GetString(648);
+				txtZoneField4.Text = LicenseGuard.GetString(294);
+				txtZoneField2.Text = System.Text.Encoding.ASCII.GetString(new byte[]
 				{
 					((SerialType)serialType).mRecByteStop
 				});
 				OnFifthEditHideOne(sender, args);
 				return;
 			}
-			if (cmbCodeType1.SelectedKey == 1)
+			if (cmbZoneType.SelectedKey == 1)
 			{
 				OnFifthEditHideOne(sender, args);
 			}
@@ -319,19 +831,19 @@ namespace be.cyladex.belvevik.albenor.albenor
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void OnSecondCodeSelectionChanged(object sender, EventArgs args)
 		{
-			UpdateGroupBoxVisibility(codePart2, cmbCodeType2.SelectedKey, grpPayload2, grpStructured2, grpOptions2, grpList2, null, null);
-			if (cmbCodeType2.SelectedKey == 2)
+			UpdateGroupBoxVisibility(rcvPart4, cmbSourceType.SelectedKey, grpSourcePayload, grpSourceStructured, grpSourceOptions, grpSourceList, null, null);
+			if (cmbSourceType.SelectedKey == 2)
 			{
-				txbFieldA2.Text = LicenseGuard.GetString(648);
-				txbFieldB2.Text = LicenseGuard.GetString(294);
-				txbStopByte.Text = System.Text.Encoding.ASCII.GetString(new byte[]
+				txtSourceField3.Text = LicenseGuard.GetString(648);
+				txtSourceField4.Text = LicenseGuard.GetString(294);
+				txtSourceField2.Text = System.Text.Encoding.ASCII.GetString(new byte[]
 				{
 					((SerialType)serialType).mRecByteStop
 				});
 				OnSixthChangeHideTwo(sender, args);
 				return;
 			}
-			if (cmbCodeType2.SelectedKey == 1)
+			if (cmbSourceType.SelectedKey == 1)
 			{
 				OnSixthChangeHideTwo(sender, args);
 			}
@@ -340,19 +852,19 @@ namespace be.cyladex.belvevik.albenor.albenor
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void OnThirdCodeSelectionChanged(object sender, EventArgs args)
 		{
-			UpdateGroupBoxVisibility(codePart3, cmbCodeType3.SelectedKey, grpPayload3, grpStructured3, null, grpList3, grpExtra3, null);
-			if (cmbCodeType3.SelectedKey == 2)
+			UpdateGroupBoxVisibility(rcvPart5, cmbPowerType.SelectedKey, grpPowerPayload, grpPowerStructured, null, grpPowerList, grpPowerExtra, null);
+			if (cmbPowerType.SelectedKey == 2)
 			{
-				txbFieldA3.Text = LicenseGuard.GetString(648);
-				txbFieldB3.Text = LicenseGuard.GetString(294);
-				txbStopByte.Text = System.Text.Encoding.ASCII.GetString(new byte[]
+				txtPowerField3.Text = LicenseGuard.GetString(648);
+				txtPowerField4.Text = LicenseGuard.GetString(294);
+				txtPowerField2.Text = System.Text.Encoding.ASCII.GetString(new byte[]
 				{
 					((SerialType)serialType).mRecByteStop
 				});
 				OnSixthChangeHideThree(sender, args);
 				return;
 			}
-			if (cmbCodeType3.SelectedKey == 1 || cmbCodeType3.SelectedKey == 3)
+			if (cmbPowerType.SelectedKey == 1 || cmbPowerType.SelectedKey == 3)
 			{
 				OnSixthChangeHideThree(sender, args);
 			}
@@ -361,19 +873,19 @@ namespace be.cyladex.belvevik.albenor.albenor
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void OnFourthCodeSelectionChanged(object sender, EventArgs args)
 		{
-			UpdateGroupBoxVisibility(codePart4, cmbCodeType4.SelectedKey, grpPayload4, grpStructured4, null, grpList4, grpExtra4, null);
-			if (cmbCodeType4.SelectedKey == 2)
+			UpdateGroupBoxVisibility(rcvPart6, cmbVolumeType.SelectedKey, grpVolumePayload, grpVolumeStructured, null, grpVolumeList, grpVolumeExtra, null);
+			if (cmbVolumeType.SelectedKey == 2)
 			{
-				txbFieldA4.Text = LicenseGuard.GetString(648);
-				txbFieldB4.Text = LicenseGuard.GetString(294);
-				txbStopByte.Text = System.Text.Encoding.ASCII.GetString(new byte[]
+				txtVolumeField3.Text = LicenseGuard.GetString(648);
+				txtVolumeField4.Text = LicenseGuard.GetString(294);
+				txtVolumeField2.Text = System.Text.Encoding.ASCII.GetString(new byte[]
 				{
 					((SerialType)serialType).mRecByteStop
 				});
 				OnFifthChangeHideFour(sender, args);
 				return;
 			}
-			if (cmbCodeType4.SelectedKey == 1 || cmbCodeType4.SelectedKey == 3)
+			if (cmbVolumeType.SelectedKey == 1 || cmbVolumeType.SelectedKey == 3)
 			{
 				OnFifthChangeHideFour(sender, args);
 			}
@@ -382,19 +894,19 @@ namespace be.cyladex.belvevik.albenor.albenor
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void OnFifthCodeSelectionChanged(object sender, EventArgs args)
 		{
-			UpdateGroupBoxVisibility(codePart5, cmbCodeType5.SelectedKey, grpPayload5, grpStructured5, null, null, null, grpAscii5);
-			if (cmbCodeType5.SelectedKey == 2)
+			UpdateGroupBoxVisibility(rcvPart7, cmbLine1Type.SelectedKey, grpLine1Payload, grpLine1Structured, null, null, null, grpLine1Ascii);
+			if (cmbLine1Type.SelectedKey == 2)
 			{
-				txbFieldA5.Text = LicenseGuard.GetString(648);
-				txbFieldB5.Text = LicenseGuard.GetString(294);
-				txbStopByte.Text = System.Text.Encoding.ASCII.GetString(new byte[]
+				txtLine1Field3.Text = LicenseGuard.GetString(648);
+				txtLine1Field4.Text = LicenseGuard.GetString(294);
+				txtLine1Field2.Text = System.Text.Encoding.ASCII.GetString(new byte[]
 				{
 					((SerialType)serialType).mRecByteStop
 				});
 				OnCode5Changed(sender, args);
 				return;
 			}
-			if (cmbCodeType5.SelectedKey == 4 || cmbCodeType5.SelectedKey == 5)
+			if (cmbLine1Type.SelectedKey == 4 || cmbLine1Type.SelectedKey == 5)
 			{
 				OnCode5Changed(sender, args);
 			}
@@ -403,19 +915,19 @@ namespace be.cyladex.belvevik.albenor.albenor
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void OnSixthCodeSelectionChanged(object sender, EventArgs args)
 		{
-			UpdateGroupBoxVisibility(codePart6, cmbCodeType6.SelectedKey, grpPayload6, grpStructured6, null, null, null, grpAscii6);
-			if (cmbCodeType6.SelectedKey == 2)
+			UpdateGroupBoxVisibility(rcvPart8, cmbLine2Type.SelectedKey, grpLine2Payload, grpLine2Structured, null, null, null, grpLine2Ascii);
+			if (cmbLine2Type.SelectedKey == 2)
 			{
-				txbFieldA6.Text = LicenseGuard.GetString(648);
-				txbFieldB6.Text = LicenseGuard.GetString(294);
-				txbStopByte.Text = System.Text.Encoding.ASCII.GetString(new byte[]
+				txtLine2Field3.Text = LicenseGuard.GetString(648);
+				txtLine2Field4.Text = LicenseGuard.GetString(294);
+				txtLine2Field2.Text = System.Text.Encoding.ASCII.GetString(new byte[]
 				{
 					((SerialType)serialType).mRecByteStop
 				});
 				OnLine3CodeChanged(sender, args);
 				return;
 			}
-			if (cmbCodeType6.SelectedKey == 4 || cmbCodeType6.SelectedKey == 5)
+			if (cmbLine2Type.SelectedKey == 4 || cmbLine2Type.SelectedKey == 5)
 			{
 				OnLine3CodeChanged(sender, args);
 			}
@@ -536,7 +1048,7 @@ namespace be.cyladex.belvevik.albenor.albenor
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void OnFirstEditStoreAndHide(object sender, EventArgs args)
 		{
-			codeBytes1A[0] = ReadCodeFromTextBox(txbCodeByte1A);
+			zoneField1Bytes[0] = ReadCodeFromTextBox(txtZoneField1);
 			// These handlers are also called with null args to store the byte alone; only a real
 			// event resets the state flag.
 			if (args != null)
@@ -548,7 +1060,7 @@ namespace be.cyladex.belvevik.albenor.albenor
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void OnSecondEditStoreAndHide(object sender, EventArgs args)
 		{
-			codeBytes1B[0] = ReadCodeFromTextBox(txbCodeByte1B);
+			zoneField2Bytes[0] = ReadCodeFromTextBox(txtZoneField2);
 			if (args != null)
 			{
 				UpdateStateOne(false);
@@ -588,7 +1100,7 @@ namespace be.cyladex.belvevik.albenor.albenor
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void OnSecondChangeStoreAndHideTwo(object sender, EventArgs args)
 		{
-			codeBytes2A[0] = ReadCodeFromTextBox(txbCodeByte2A);
+			sourceField1Bytes[0] = ReadCodeFromTextBox(txtSourceField1);
 			if (args != null)
 			{
 				UpdateStateTwo(false);
@@ -598,7 +1110,7 @@ namespace be.cyladex.belvevik.albenor.albenor
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void OnThirdChangeStoreAndHideTwo(object sender, EventArgs args)
 		{
-			codeBytes2B[0] = ReadCodeFromTextBox(txbCodeByte2B);
+			sourceField2Bytes[0] = ReadCodeFromTextBox(txtSourceField2);
 			if (args != null)
 			{
 				UpdateStateTwo(false);
@@ -638,7 +1150,7 @@ namespace be.cyladex.belvevik.albenor.albenor
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void OnSecondChangeStoreAndHideThree(object sender, EventArgs args)
 		{
-			codeBytes3A[0] = ReadCodeFromTextBox(txbCodeByte3A);
+			powerField1Bytes[0] = ReadCodeFromTextBox(txtPowerField1);
 			if (args != null)
 			{
 				UpdateStateThree(false);
@@ -648,7 +1160,7 @@ namespace be.cyladex.belvevik.albenor.albenor
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void OnThirdChangeStoreAndHideThree(object sender, EventArgs args)
 		{
-			codeBytes3B[0] = ReadCodeFromTextBox(txbCodeByte3B);
+			powerField2Bytes[0] = ReadCodeFromTextBox(txtPowerField2);
 			if (args != null)
 			{
 				UpdateStateThree(false);
@@ -683,11 +1195,11 @@ namespace be.cyladex.belvevik.albenor.albenor
 				// array is overwritten, so that array must already hold at least one element.
 				if (((SerialType)serialType).mProtocolAsString == LicenseGuard.GetString(4750))
 				{
-					firstTextBytes = System.Text.Encoding.ASCII.GetBytes((sender as System.Windows.Forms.TextBox).Text);
+					powerOnBytes = System.Text.Encoding.ASCII.GetBytes((sender as System.Windows.Forms.TextBox).Text);
 				}
 				else
 				{
-					firstTextBytes[0] = ReadCodeFromTextBox(txbFirstText);
+					powerOnBytes[0] = ReadCodeFromTextBox(txtPowerOn);
 				}
 			}
 			catch (Exception)
@@ -706,11 +1218,11 @@ namespace be.cyladex.belvevik.albenor.albenor
 			{
 				if (((SerialType)serialType).mProtocolAsString == LicenseGuard.GetString(4750))
 				{
-					secondTextBytes = System.Text.Encoding.ASCII.GetBytes((sender as System.Windows.Forms.TextBox).Text);
+					powerOffBytes = System.Text.Encoding.ASCII.GetBytes((sender as System.Windows.Forms.TextBox).Text);
 				}
 				else
 				{
-					secondTextBytes[0] = ReadCodeFromTextBox(txbSecondText);
+					powerOffBytes[0] = ReadCodeFromTextBox(txtPowerOff);
 				}
 			}
 			catch (Exception)
@@ -732,7 +1244,7 @@ namespace be.cyladex.belvevik.albenor.albenor
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void OnFirstEditStoreAndHideFour(object sender, EventArgs args)
 		{
-			codeBytes4A[0] = ReadCodeFromTextBox(txbCodeByte4A);
+			volumeField1Bytes[0] = ReadCodeFromTextBox(txtVolumeField1);
 			if (args != null)
 			{
 				UpdateStateFour(false);
@@ -742,7 +1254,7 @@ namespace be.cyladex.belvevik.albenor.albenor
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void OnSecondEditStoreAndHideFour(object sender, EventArgs args)
 		{
-			stopBytes[0] = ReadCodeFromTextBox(txbStopByte);
+			volumeField2Bytes[0] = ReadCodeFromTextBox(txtVolumeField2);
 			if (args != null)
 			{
 				UpdateStateFour(false);
