@@ -1,10 +1,13 @@
-/// <summary>
-/// Values are explicit, so code that stores or compares them as numbers keeps working if members
-/// are reordered.
-/// </summary>
-public enum CloudRoles
+namespace be.cyladex.nbtfile.users
 {
-	NoAccess = 0,
-	Owner = 1,
-	User = 2
+	/// <summary>
+	/// Values are explicit, so code that stores or compares them as numbers keeps working if members
+	/// are reordered.
+	/// </summary>
+	public enum CloudRoles
+	{
+		NoAccess = 0,
+		Owner = 1,
+		User = 2
+	}
 }

@@ -1,3 +1,4 @@
+using be.cyladex.nbtfile.users;
 using be.cyladex.nbtfile.users.cloud;
 
 namespace UserRoles

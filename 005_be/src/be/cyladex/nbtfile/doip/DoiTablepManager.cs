@@ -30,6 +30,17 @@ namespace be.cyladex.nbtfile.doip
         private bool m_syncingPresetNames;
         public static DoiTablepManager Instance = null;
 
+        /// <summary>
+        /// The actions with which a clock line selects a preset of a temperature sensor: the
+        /// night (25), day (26) and standby (93) temperatures that the thermostat clock draws.
+        /// </summary>
+        public enum CommandType : byte
+        {
+            SELECT_SENSOR_PRESET = 25,
+            SELECT_PRESET4 = 26,
+            SCREENSAVER_PRESET = 93
+        }
+
         public DoipTable DoipTable
         {
             get { return m_doipTable; }

@@ -57,7 +57,7 @@ namespace be.cyladex.nbtfile.doip
                 }
                 for (int I = 0; I < oTable.videoDoorPhones.Count; I++)
                 {
-                    VideoDoorPhoneIni phoneini2 = oTable.videoDoorPhones.Values[I];
+                    TTVideoDoorPhone phoneini2 = oTable.videoDoorPhones.Values[I];
                     phoneini2.WriteToNbt(writer, oTable);
                 }
                 writer.zXEHXkD6Z8();

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.ComponentModel;
-using be.cyladex.nbtbase.tables;
 
 namespace be.cyladex.nbtfile.users
 {
@@ -59,7 +58,7 @@ namespace be.cyladex.nbtfile.users
         }
 
         /// <summary>
-        /// Returns the UserGroup of the first item with this id, or null when none matches.
+        /// Returns the user or group of the first item with this id, or null when none matches.
         /// </summary>
         internal TGroup GetGroupById<TGroup>(int id) where TGroup : UserGroupBase
         {
@@ -69,7 +68,7 @@ namespace be.cyladex.nbtfile.users
                 {
                     // The cast goes through object because the compiler cannot relate TGroup to
                     // the item's group type.
-                    return (TGroup)(object)item.UserGroup;
+                    return (TGroup)(object)item.ModelObject;
                 }
             }
             return null;
@@ -86,7 +85,7 @@ namespace be.cyladex.nbtfile.users
                     // wins.
                     if (name.Equals(item.Name))
                     {
-                        return (TGroup)(object)item.UserGroup;
+                        return (TGroup)(object)item.ModelObject;
                     }
                 }
             }

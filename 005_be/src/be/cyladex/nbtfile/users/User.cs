@@ -1,10 +1,7 @@
 using System;
-using be.cyladex.onair.wrappers;
-using be.cyladex.onair.core.logging;
 using System.Text.RegularExpressions;
 using be.cyladex.nbtfile.doip;
 using be.cyladex.nbtbase;
-using be.cyladex.nbtfile.group;
 using be.cyladex.nbtfile.classes;
 using be.cyladex.nbtfile.users.cloud;
 

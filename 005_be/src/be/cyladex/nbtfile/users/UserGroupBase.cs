@@ -1,15 +1,6 @@
 using System;
-using be.cyladex.core.exceptions;
-using be.cyladex.doip.core.processors;
-using be.cyladex.nbtbase.tables;
-using be.cyladex.nbtbase.nbttable;
-using be.cyladex.nbtbase.processors;
 using be.cyladex.nbtfile.doip;
 using be.cyladex.nbtfile.exceptions;
-using be.cyladex.nbtfile.xml;
-using AurusTFT;
-using be.cyladex.nbtfile.group;
-using be.cyladex.nbtbase.global;
 using be.cyladex.nbtfile.classes;
 using be.cyladex.nbtbase.interfaces;
 using be.cyladex.print.print;

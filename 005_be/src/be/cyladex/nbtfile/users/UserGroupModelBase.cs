@@ -59,6 +59,14 @@ namespace be.cyladex.nbtfile.users
 			get { return m_DataObject.AccessRules; }
 		}
 
+		/// <summary>
+		/// The user or group this model edits.
+		/// </summary>
+		internal UserGroupBase ModelObject
+		{
+			get { return m_DataObject; }
+		}
+
 		public UserGroupModelBase(UserGroupBase data)
 			: base(data) { m_DataObject = data; }
 
