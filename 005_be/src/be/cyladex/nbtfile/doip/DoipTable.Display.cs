@@ -1,5 +1,4 @@
 using System;
-using System.Resources;
 using be.cyladex.nbtbase.classes;
 using be.cyladex.nbtbase.constants;
 using be.cyladex.resources.Resources;
@@ -174,15 +173,7 @@ namespace be.cyladex.nbtfile.doip
 			{
 				return icon.ToString();
 			}
-			try
-			{
-				string text = RsmPro.GetString(name);
-				return string.IsNullOrEmpty(text) ? name : text;
-			}
-			catch (MissingManifestResourceException)
-			{
-				return name;
-			}
+			return GetText(name);
 		}
 
 		/// <summary>

@@ -75,10 +75,20 @@ namespace be.cyladex.nbtfile.doip
 		}
 
 		/// <summary>
-		/// The first free address from start on, on one bus of one central unit, or null.
+		/// The first free address from start on, on one bus of one central unit, or null. The
+		/// range (input or output addresses) is the one start lies in; output chooses it only when
+		/// start is below both.
 		/// </summary>
 		public BusAdres GetNextIOAdress(int cen, bool output, int bus, int start)
 		{
+			if (start > INPUT_LAST_ADDRESS)
+			{
+				output = true;
+			}
+			else if (start >= INPUT_FIRST_ADDRESS)
+			{
+				output = false;
+			}
 			int first = Math.Max(start, output ? OUTPUT_FIRST_ADDRESS : INPUT_FIRST_ADDRESS);
 			for (int address = first; address <= GetLastAddress(output, bus); address++)
 			{

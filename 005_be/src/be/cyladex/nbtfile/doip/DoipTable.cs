@@ -116,11 +116,26 @@ namespace be.cyladex.nbtfile.doip
 			switch (type)
 			{
 				case 5:
-					return RsmPro.GetString("NANOS");
+					return GetText("NANOS");
 				case 6:
-					return RsmPro.GetString("PICOS");
+					return GetText("PICOS");
 				default:
-					return RsmPro.GetString("MICROS+");
+					return GetText("MICROS+");
+			}
+		}
+
+		/// <summary>
+		/// The BelvevikNames text of a key, or the key itself while the texts are not there.
+		/// </summary>
+		internal string GetText(string key)
+		{
+			try
+			{
+				return RsmPro.GetString(key) ?? key;
+			}
+			catch (MissingManifestResourceException)
+			{
+				return key;
 			}
 		}
 

@@ -11,21 +11,36 @@ namespace be.cyladex.nbtfile.users
 		private static readonly ResourceManager mResources = new ResourceManager(NameSpaceManager.GENERIC, typeof(BelvevikNames).Assembly);
 
 		/// <summary>
+		/// The text of a key, or the key itself while the texts are not there.
+		/// </summary>
+		internal static string Get(string key)
+		{
+			try
+			{
+				return mResources.GetString(key) ?? key;
+			}
+			catch (MissingManifestResourceException)
+			{
+				return key;
+			}
+		}
+
+		/// <summary>
 		/// The name of the default group 1, which no other group may take.
 		/// </summary>
 		public static string UserGroupDumber
 		{
-			get { return mResources.GetString("UserGroupDumber"); }
+			get { return Get("UserGroupDumber"); }
 		}
 
 		public static string AllowLoggingEnabledMessage
 		{
-			get { return mResources.GetString("AllowLoggingEnabledMessage"); }
+			get { return Get("AllowLoggingEnabledMessage"); }
 		}
 
 		public static string AllowLoggingEnabledMessageCaption
 		{
-			get { return mResources.GetString("AllowLoggingEnabledMessageCaption"); }
+			get { return Get("AllowLoggingEnabledMessageCaption"); }
 		}
 	}
 }

@@ -149,16 +149,14 @@ namespace be.cyladex.nbtfile.users
 		/// </summary>
 		public void SetPassWordForGroup(int groupId, string password)
 		{
-			if (password == null || password.Length < MIN_PASSWORD_LENGTH || password.Length > MAX_PASSWORD_LENGTH)
+			bool valid = password != null && password.Length >= MIN_PASSWORD_LENGTH && password.Length <= MAX_PASSWORD_LENGTH;
+			for (int i = 0; valid && i < password.Length; i++)
 			{
-				throw new InvalidPassWordException(string.Format(Rsm.GetString("InvalidPasswordLength"), MIN_PASSWORD_LENGTH, MAX_PASSWORD_LENGTH));
+				valid = char.IsDigit(password[i]);
 			}
-			foreach (char c in password)
+			if (!valid)
 			{
-				if (!char.IsDigit(c))
-				{
-					throw new InvalidPassWordException(Rsm.GetString("InvalidPasswordDigits"));
-				}
+				throw new InvalidPassWordException(Strings.Get("InvalidPassword"));
 			}
 			mPasswords[groupId] = GetEncrypted(password);
 		}
