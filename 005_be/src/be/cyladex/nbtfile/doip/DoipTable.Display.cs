@@ -168,7 +168,7 @@ namespace be.cyladex.nbtfile.doip
 		/// </summary>
 		public string GetIconName(int icon)
 		{
-			string name = Enum.IsDefined(typeof(Icons), icon) ? Enum.GetName(typeof(Icons), icon) : null;
+			string name = typeof(Icons).IsEnum && Enum.IsDefined(typeof(Icons), icon) ? Enum.GetName(typeof(Icons), icon) : null;
 			if (name == null)
 			{
 				return icon.ToString();
