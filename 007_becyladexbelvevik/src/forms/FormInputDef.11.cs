@@ -105,12 +105,12 @@ namespace be.cyladex.belvevik.forms
                     TBC_functions.TabPages.Add(tab_galaxy);
                 }
 
-                if (availableFunctions.Contains(ConfigurableInputFunctions.AURUS_SENSE))
+                if (availableFunctions.Contains(ConfigurableInputFunctions.MOTION))
                 {
                     TBC_functions.TabPages.Add(tabAURUS_SENSE);
                 }
                 
-                if (availableFunctions.Contains(ConfigurableInputFunctions.FUNCTIONS))
+                if (availableFunctions.Contains(ConfigurableInputFunctions.BUTTON))
                 {
                     TBC_functions.TabPages.Add(tab_buttonFncs);
                 }

@@ -230,7 +230,7 @@ namespace be.cyladex.nbtfile.doip
                                     BusAdres busAddress = new BusAdres(centralUnit, autobus, autobusAddress);
                                     if (Interface.GetIOType(type) == Interface.INPUT)
                                     {
-                                        @interface = InputInterface.oy30G2ImeP(text, type, busAddress, latch1, latch2, latch3, latch4, 0);
+                                        @interface = InputInterface.CreateInterface(text, type, busAddress, latch1, latch2, latch3, latch4, 0);
 
                                         // Interfaces are keyed by the bus address hash. A second
                                         // line with the same address throws on Add, and only that
@@ -458,7 +458,7 @@ namespace be.cyladex.nbtfile.doip
                                                 ttsensor.SetType(sensorType);
                                                 int hashCode = ttsensor.GetHashCode();
                                                 table.sensors.Add(hashCode, ttsensor);
-                                                ((InputInterface)@interface).aSps50DT8M(ttsensor, interfaceNbr);
+                                                ((InputInterface)@interface).AddSensor(ttsensor, interfaceNbr);
                                                 break;
                                             }
                                         case 61:
@@ -469,7 +469,7 @@ namespace be.cyladex.nbtfile.doip
                                                 string zoneName = items[8];
                                                 ttoutput = null;
                                                 ttsensor = null;
-                                                ttbutton = ((InputInterface)@interface).sGoPhLL7Mw(interfaceNbr, new TTFncSet(), new TTFncSet(), new TTFncSet(), new TTFncSet(), text, "", "", false, true, flag17, flag16);
+                                                ttbutton = ((InputInterface)@interface).CreateButton(interfaceNbr, new TTFncSet(), new TTFncSet(), new TTFncSet(), new TTFncSet(), text, "", "", false, true, flag17, flag16);
                                                 // Zone numbers above 256 map to function 189 with
                                                 // the low byte. Numbers from 1 to 256 use function
                                                 // 61 directly, and 0 or less gets no long action.

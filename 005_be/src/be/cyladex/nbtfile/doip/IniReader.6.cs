@@ -608,7 +608,7 @@ namespace be.cyladex.nbtfile.doip
                                                 sensor.ChartIndex = Int32.Parse(par[6]);
 
                                             ((InputInterface)inter).
-                                                AddSensorToDeviceTypeList(sensor,
+                                                AddSensor(sensor,
                                                                           func);
                                             break;
                                         }
@@ -622,7 +622,7 @@ namespace be.cyladex.nbtfile.doip
                                             sensor = null;
                                             audZone = null;
                                             audSource = null;
-                                            button = ((InputInterface) inter).GetAutoButtonWithWaitTimes(func,
+                                            button = ((InputInterface) inter).CreateButton(func,
                                                                                                    new TTFncSet(), new TTFncSet(),
                                                                                                    new TTFncSet(),
                                                                                                    new TTFncSet(), omsch,

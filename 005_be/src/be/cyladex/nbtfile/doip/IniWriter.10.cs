@@ -475,7 +475,7 @@ namespace be.cyladex.nbtfile.doip
             SortedList<string, List<string>> sortedList2 = new SortedList<string, List<string>>();
             foreach (InputInterface inputInterface in table.iinterfaces.Values)
             {
-                inputInterface.IsFs3XSQ7J(sortedList, sortedList2);
+                inputInterface.CollectSerialDevices(sortedList, sortedList2);
             }
             new SerialLibrary().SaveIRDB(this.EnsureDataDirectory() + "Irdb.irdb", false, sortedList, false);
             if (exportMode == 3)

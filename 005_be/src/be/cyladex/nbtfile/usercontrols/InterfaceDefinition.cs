@@ -1,6 +1,5 @@
 using be.cyladex.nbtfile.doip;
 using be.cyladex.nbtfile.usercontrols;
-using be.cyladex.irtable.xtable;
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -8,11 +7,10 @@ using System.Drawing;
 using System.Linq;
 using System.Text;
 using System.Windows.Forms;
-using be.cyladex.nbtfile.doip.deviceselection;
 using be.cyladex.resources.Resources;
-using be.cyladex.nbtfile.datamodel;
 using be.cyladex.irtable.irtable;
 using be.cyladex.nbtbase.classes;
+using be.cyladex.nbtbase.constants;
 
 namespace be.cyladex.nbtfile.userControls
 {
@@ -142,7 +140,7 @@ namespace be.cyladex.nbtfile.userControls
                 uuidTxtBx.SetForeGroundColor(Color.Black);
                 uuidTxtBx.Visible = ipLbl.Visible = true;
                 // Aurus interfaces do not show a port box.
-                portTxtBx.Visible = (!(activeInterface.Kind == doip.deviceselection.Kind.Aurus));
+                portTxtBx.Visible = (!(activeInterface.Kind == Interfaces.AURUS));
                 autobusCmbBx.Visible =
                 busAddressTxtBx.Visible =
                 autobusLbl.Visible = false;

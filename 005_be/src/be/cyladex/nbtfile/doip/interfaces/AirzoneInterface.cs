@@ -1,5 +1,3 @@
-using be.cyladex.nbtfile.doip.measurements;
-using be.cyladex.nbtfile.doip.tabel;
 using System.Runtime.CompilerServices;
 
 namespace be.cyladex.nbtfile.doip.interfaces

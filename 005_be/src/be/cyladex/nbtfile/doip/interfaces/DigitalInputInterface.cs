@@ -89,7 +89,7 @@ namespace be.cyladex.nbtfile.doip.interfaces {
                     if (((a != Interfaces.GEN_I8DI_PB) 
                                 && ((a != Interfaces.DALI_DALI_8) 
                                 && (a != Interfaces.BS4_4DI)))) {
-                        return new QlhCPBHgog1pD9eq24N.f5VexEHu6hUE6WmAKL7();
+                        return new InputButtons.InputButton();
                     }
                     return new PulseCounterButtons.PulseCounterButton();
                 }
@@ -365,8 +365,8 @@ namespace be.cyladex.nbtfile.doip.interfaces {
         public override List<ConfigurableInputFunctions> ConfigurableFunctionsForInput(int inputNr, DefForm inputType) {
             // This list is the same for every input and input type; the arguments are ignored.
             List<ConfigurableInputFunctions> a = new List<ConfigurableInputFunctions>();
-            a.Add(ConfigurableInputFunctions.None);
-            a.Add(ConfigurableInputFunctions.PulseCounter);
+            a.Add(ConfigurableInputFunctions.BUTTON);
+            a.Add(ConfigurableInputFunctions.PULSE);
             return a;
         }
 

@@ -2,7 +2,6 @@ using be.cyladex.irtable.irtable;
 using be.cyladex.irtable.irtable.serialtype;
 using be.cyladex.irtable.irtable.convertors;
 using be.cyladex.nbtfile.classes;
-using be.cyladex.nbtfile.doip.actions;
 
 using System.Collections.Generic;
 using System.Resources;
@@ -129,7 +128,7 @@ namespace be.cyladex.nbtfile.doip.interfaces
 		}
 
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-		internal override void AddToBackupList(SortedList<string, List<string>> backupList, SortedList<string, List<string>> centralUnitList)
+		internal override void CollectSerialDevices(SortedList<string, List<string>> backupList, SortedList<string, List<string>> centralUnitList)
 		{
 			if (hvacType != null)
 			{
