@@ -729,10 +729,9 @@ namespace be.cyladex.nbtfile.doip
         /// Writes the interface line, the settings line and the lines of its inputs, in the form
         /// IniReader.ReadFileV3 reads.
         /// </summary>
-        public void WriteToNbt(NbtStreamWriter writer, DoipTable table)
+        public override void WriteToNbt(NbtStreamWriter writer, DoipTable table)
         {
-            writer.WriteValues("INTERFACE", GetKind(), writer.EscapeText(Name, ""), Address.CentralUnit, Address.Autobus, Address.AutobusAddress,
-                mRelStart, mDimStart, mMotStart, mInpStart, mSensStart, AudZoneStart, AudSourceStart, OtherDeviceStart, mFanStart);
+            base.WriteToNbt(writer, table);
             string options = GetOptionLine();
             if (options != null)
             {
@@ -754,7 +753,7 @@ namespace be.cyladex.nbtfile.doip
         /// A settings line of the interface. The address of a network interface is read here; the
         /// other settings go to ProcesOptionLineFromNbt.
         /// </summary>
-        public void ProcesLineFromNbt(string line, int version, bool fixAudioZoneLoad = false)
+        public override void ProcesLineFromNbt(string line, int version, bool fixAudioZoneLoad = false)
         {
             string[] sets = line.Split(';');
             if (sets.Length > 1 && (sets[1].StartsWith("UUID,") || sets[1].StartsWith("IPAdr,")))

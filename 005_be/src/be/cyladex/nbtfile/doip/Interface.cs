@@ -5,6 +5,7 @@ using System.Text;
 using System.Xml;
 using be.cyladex.nbtbase.constants;
 using be.cyladex.nbtbase.interfaces;
+using be.cyladex.nbtfile.classes;
 using be.cyladex.nbtfile.doip.motors;
 
 namespace be.cyladex.nbtfile.doip
@@ -14,9 +15,9 @@ namespace be.cyladex.nbtfile.doip
     /// blocks their channels take in the central unit, and the channels themselves. All
     /// collections are keyed by the channel index on the interface (0 up), except mSensors,
     /// mAudZones, mAudSources and mOtherDevs, which map the table key of the sensor, zone, source
-    /// or device to its input index.
+    /// or device to its input index. As an NbtObject it reads and writes its interface line.
     /// </summary>
-    public abstract class Interface : ICloneable
+    public abstract class Interface : NbtObject
     {
         /// <summary>
         /// The results of GetIOType.
@@ -25,7 +26,6 @@ namespace be.cyladex.nbtfile.doip
         public const int INPUT = 1;
         public const int OUTPUT = 2;
 
-        public String Name { get; set; }
         public Interfaces Kind { get; protected set; }
         public BusAdres Address { get; set; }
         public int mOption;
@@ -109,7 +109,46 @@ namespace be.cyladex.nbtfile.doip
             mButtons[key] = button;
         }
 
-        public abstract Object Clone();
+        public abstract override Object Clone();
+
+        /// <summary>
+        /// The interface line: kind, name, address and the start numbers of all blocks, in the
+        /// order IniReader.ReadFileV3 and InitFromNbt read them.
+        /// </summary>
+        public override void WriteToNbt(NbtStreamWriter writer, DoipTable table)
+        {
+            writer.WriteValues("INTERFACE", GetKind(), writer.EscapeText(Name, ""), Address.CentralUnit, Address.Autobus, Address.AutobusAddress,
+                mRelStart, mDimStart, mMotStart, mInpStart, mSensStart, AudZoneStart, AudSourceStart, OtherDeviceStart, mFanStart);
+        }
+
+        public override void InitFromNbt(string line, int version)
+        {
+            string[] fields = line.Split(';');
+            Kind = (Interfaces)int.Parse(fields[1]);
+            Name = fields[2];
+            Address = new BusAdres(fields, 3);
+            mRelStart = int.Parse(fields[6]);
+            mDimStart = int.Parse(fields[7]);
+            mMotStart = int.Parse(fields[8]);
+            mInpStart = int.Parse(fields[9]);
+            mSensStart = int.Parse(fields[10]);
+            AudZoneStart = int.Parse(fields[11]);
+            AudSourceStart = int.Parse(fields[12]);
+            OtherDeviceStart = int.Parse(fields[13]);
+            if (fields.Length > 14)
+                mFanStart = int.Parse(fields[14]);
+        }
+
+        /// <summary>
+        /// The option line after the interface line carries mOption.
+        /// </summary>
+        public override void ProcesLineFromNbt(string line, int version, bool fixAudioZoneLoad = false)
+        {
+            string[] sets = line.Split(';');
+            int option;
+            if (sets.Length > 1 && int.TryParse(sets[1], out option))
+                mOption = option;
+        }
 
         /// <summary>
         /// A clone of this interface at another address.

@@ -4,10 +4,8 @@ namespace be.cyladex.nbtfile.doip.interfaces {
     using System.Text;
     using System.Drawing;
     using be.cyladex.print.print;
-    using be.cyladex.nbtbase.common;
     using be.cyladex.nbtbase.constants;
     using be.cyladex.nbtfile.classes;
-    using be.cyladex.nbtbase.common.helpers;
     using System.Resources;
 
     public class DigitalInputInterface : InputInterface {
