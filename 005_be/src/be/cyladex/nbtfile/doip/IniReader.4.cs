@@ -301,7 +301,7 @@ namespace be.cyladex.nbtfile.doip
                                                 }
                                                 ttbutton = null;
                                                 ttsensor = null;
-                                                ttoutput = TTMotor.RAHXiJejbA((Interfaces)@interface.GetKind(), text, parameter, delay, (byte)@interface.Address.CentralUnit, (short)(@interface.mMotStart + interfaceNbr), updown, motorSetting1, motorSetting2);
+                                                ttoutput = TTMotor.CreateTTMotor((Interfaces)@interface.GetKind(), text, parameter, delay, (byte)@interface.Address.CentralUnit, (short)(@interface.mMotStart + interfaceNbr), updown, motorSetting1, motorSetting2);
                                                 // Entries with this literal name are built but not
                                                 // registered on the interface.
                                                 if (!text.Equals("1NU Page 2"))
@@ -892,7 +892,7 @@ namespace be.cyladex.nbtfile.doip
                                             if (items2[1].Equals(IniStringTable.Strings.w2UHOl9QbT(8528)))
                                             {
                                                 tTMotorFnc.Centrale = fncSet.mCentrale;
-                                                tTMotorFnc.RvLXsA4rY1(fncSet);
+                                                tTMotorFnc.SetMotor(fncSet);
                                                 // The motor function takes room and icon from its
                                                 // relay when that relay exists.
                                                 TTRelay tTRelay = table.GetRelay(fncSet.Load, fncSet.mCentrale);
@@ -904,7 +904,7 @@ namespace be.cyladex.nbtfile.doip
                                             }
                                             else
                                             {
-                                                tTMotorFnc.JtVXfePq4Z(fncSet);
+                                                tTMotorFnc.SetLight(fncSet);
                                             }
                                         }
                                         else if (ttfunction.GetType() == typeof(TTFanFnc))
@@ -1148,9 +1148,9 @@ namespace be.cyladex.nbtfile.doip
                                         else if (ttfunction.GetType() == typeof(TTMotorFnc))
                                         {
                                             TTMotorFnc tTMotorFnc = (TTMotorFnc)ttfunction;
-                                            tTMotorFnc.vMyXRWegS4 = int.Parse(items3[1]);
+                                            tTMotorFnc.mAfwOmlaag = int.Parse(items3[1]);
                                             // Both members take field 1.
-                                            tTMotorFnc.mACXQGfWtg = int.Parse(items3[1]);
+                                            tTMotorFnc.mAfwOmhoog = int.Parse(items3[1]);
                                         }
                                         else if (ttfunction.GetType() == typeof(TTFanFnc))
                                         {

@@ -16,6 +16,12 @@ namespace be.cyladex.nbtfile.doip
 		/// <summary>
 		/// Percentage
 		/// </summary>
-		PROCENT
+		PROCENT,
+		/// <summary>
+		/// The names the option screens use for the same three values.
+		/// </summary>
+		None = NONE,
+		Voltage = VOLTAGE,
+		LightPercent = PROCENT
 	}
 }

@@ -13,5 +13,13 @@ namespace be.cyladex.nbtfile.doip
         STANDY = 3,
         COOLNIGHT = 4,
         COMPENSATION = 5,
+        /// <summary>
+        /// The names the sensor screen uses; the standby value is the hysteresis.
+        /// </summary>
+        day = DAY,
+        night = NIGHT,
+        hysteris = STANDY,
+        cooling_night = COOLNIGHT,
+        compensation = COMPENSATION,
     }
 }

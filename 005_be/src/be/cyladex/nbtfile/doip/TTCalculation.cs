@@ -37,6 +37,15 @@ namespace be.cyladex.nbtfile.doip {
         public TTCalculation()
             : this("", 0) {
         }
+
+        /// <summary>
+        /// A calculation (function 23) with the given name and number and no function sets.
+        /// </summary>
+        public TTCalculation(string name, int nr)
+            : base(name, 0, 23, (short) nr) {
+            fncsets = new List<TTFncSet>();
+            operators = new List<MathOperators>();
+        }
         #endregion
 
         #region public methods

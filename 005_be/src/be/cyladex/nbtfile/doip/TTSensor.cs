@@ -7,6 +7,7 @@ using System.Resources;
 using System.Windows.Forms;
 using be.cyladex.nbtbase.classes;
 using be.cyladex.nbtbase.constants;
+using be.cyladex.nbtbase.usercontrols;
 using be.cyladex.nbtfile.classes;
 using be.cyladex.nbtfile.exceptions;
 using be.cyladex.nbtfile.doip.interfaces;
@@ -79,6 +80,41 @@ namespace be.cyladex.nbtfile.doip
         private bool _tempAllowCooling;
         private bool _tempAllowVentilation;
         private bool _tempAllowDry;
+
+        #endregion
+
+        #region Constructors
+
+        /// <summary>
+        /// A new sensor of type 0 with empty function sets; the reader sets the type afterwards.
+        /// </summary>
+        public TTSensor(string name, int centrale, short nr)
+            : this(0, 0f, 0f, 0f, 0f, 0f, new int[2], new int[2], new int[2], new int[2], name, (byte)centrale, nr, 0, "", 0f, 0f, 0, "")
+        {
+        }
+
+        public TTSensor(int type, float compensation, float day, float night, float standby, float coolingNight,
+            int[] function, int[] loadDay, int[] loadXchangeDay, int[] loadNight, string name, byte centrale, short nr,
+            int signalType, string unit, float minimum, float maximum, int decimals, string rtUnit)
+            : base(name, centrale, 20, nr, 0)
+        {
+            _tempCompensation = compensation;
+            _tempDay = day;
+            _tempNight = night;
+            _tempStandby = standby;
+            _tempCoolingNight = coolingNight;
+            _tempFunction = function;
+            _tempLoadDay = loadDay;
+            _tempLoadXchangeDay = loadXchangeDay;
+            _tempLoadNight = loadNight;
+            mSignalType = signalType;
+            mUnit = unit ?? "";
+            mMinimum = minimum;
+            mMaximum = maximum;
+            mDecimals = decimals;
+            mRTUnit = rtUnit ?? "";
+            SetType(type);
+        }
 
         #endregion
 
@@ -1946,13 +1982,13 @@ namespace be.cyladex.nbtfile.doip
                     {
                         //find the additonal data on the empty fillzones
                         var tempFanCoil = table.fanCoilFunctions[_tempLoadDay[0]];
-                        _tempSpeedCount = tempFanCoil.RemRKMVxf3();
+                        _tempSpeedCount = (int)tempFanCoil.SupportedFanSpeeds;
                     }
                     else if (_tempFunction[1] == 22)
                     {
                         //find the additonal data on the empty fillzones
                         var tempFanCoil = table.fanCoilFunctions[_tempLoadDay[1]];
-                        _tempSpeedCount = tempFanCoil.RemRKMVxf3();
+                        _tempSpeedCount = (int)tempFanCoil.SupportedFanSpeeds;
                     }
                 }
                 catch (Exception)

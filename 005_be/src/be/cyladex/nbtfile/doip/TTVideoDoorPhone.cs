@@ -256,6 +256,23 @@ namespace be.cyladex.nbtfile.doip
         private string mUsername = "";
         private string mPassword = "";
 
+        /// <summary>
+        /// An empty door phone, to be filled by InitFromNbt.
+        /// </summary>
+        public TTVideoDoorPhone()
+            : this("", 0)
+        {
+        }
+
+        /// <summary>
+        /// A door phone or IP camera (function 218) without camera, phone or function.
+        /// </summary>
+        public TTVideoDoorPhone(string name, short nr)
+            : base(name, 0, 218, nr, 0)
+        {
+            mFncSet = new TTFncSet();
+        }
+
         public event PropertyChangedEventHandler PropertyChanged;
         public void OnPropertyChanged(string property)
         {
@@ -554,6 +571,25 @@ namespace be.cyladex.nbtfile.doip
             if (argline.Length > 10) DTMFStop = argline[10].Trim();
             if (argline.Length > 11) CloudPort = argline[11].Trim();
             CheckUrl();
+        }
+
+        /// <summary>
+        /// Reads the lines after the door phone's own: the room list and its function set.
+        /// </summary>
+        public void ProcesLineFromNbt(string line, int version, bool fixAudioZoneLoad = false)
+        {
+            if (line.StartsWith("º"))
+            {
+                ParseRooms(line.Split(','));
+            }
+            else if (line.StartsWith("\t"))
+            {
+                mFncSet = new TTFncSet(line.Split('\t'));
+            }
+            else if (line.StartsWith(Nbt.tsfLogFnc))
+            {
+                mFncSet = new TTFncSet(line.Split(';'));
+            }
         }
         #endregion
         #region XmlWritable Members

@@ -19,6 +19,21 @@ namespace be.cyladex.nbtfile.doip
         public int mNrOnDev;
         private SortedList<int, String> m_PresetNames = new SortedList<int, string>();
 
+        /// <summary>
+        /// An audio source (function 119) on an audio interface: whether it is controlled by the
+        /// serial device, whether it is internal to it, its number on that device and the serial
+        /// brand and type of the device.
+        /// </summary>
+        public TTAudioSource(string name, int load, int centrale, bool controlled, bool isInternal, int nrOnDev, string serialBrand, string serialType)
+            : base(name, (byte)centrale, (byte)device.AudioSource, (short)load)
+        {
+            mControlled = controlled;
+            mInternal = isInternal;
+            mNrOnDev = nrOnDev;
+            mSerialBrand = serialBrand;
+            mSerialType = serialType;
+        }
+
         public override object Clone()
         {
             // Preset names are copied into a new list, so editing the clone's names never changes

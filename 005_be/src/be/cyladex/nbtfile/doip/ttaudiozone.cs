@@ -13,6 +13,31 @@ namespace be.cyladex.nbtfile.doip
         public int mParam;
         public TTAudZoneInput[] mInputs;
 
+        /// <summary>
+        /// The number of inputs (audio sources) a zone can choose from.
+        /// </summary>
+        public const int INPUT_COUNT = 8;
+
+        public TTAudioZone(string name, int centrale, short nr)
+            : this(0, 0, name, centrale, nr)
+        {
+        }
+
+        /// <summary>
+        /// An audio zone (function 31) of the given kind and parameter with no inputs chosen.
+        /// </summary>
+        public TTAudioZone(int kind, int param, string name, int centrale, short nr)
+            : base(name, (byte)centrale, (byte)doip.device.AudioZone, nr, 0)
+        {
+            mKind = kind;
+            mParam = param;
+            mInputs = new TTAudZoneInput[INPUT_COUNT];
+            for (int i = 0; i < INPUT_COUNT; i++)
+            {
+                mInputs[i] = new TTAudZoneInput(0, false, -1);
+            }
+        }
+
 
         /// <summary>
         /// A zone summary always fits on one printed page.

@@ -29,6 +29,15 @@ namespace be.cyladex.nbtfile.doip
         private bool p_enable;
         private bool invert;
         private bool isBistable;
+
+        /// <summary>
+        /// A button without functions, comment or engravings; enabled and remotely enabled.
+        /// </summary>
+        protected TTButton()
+            : this(new TTFncSet(), new TTFncSet(), new TTFncSet(), new TTFncSet(), "", "", "", true, true, false, false)
+        {
+        }
+
         public TTButton(TTFncSet shortFnc, TTFncSet longFnc, TTFncSet shortExtra, TTFncSet longExtra, String comment, String engravingTop, String engravingBtm,
             bool enableRemote, bool enableBtn, bool invert, bool isBistable)
         {
