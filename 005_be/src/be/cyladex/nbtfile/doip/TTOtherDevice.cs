@@ -26,7 +26,7 @@ namespace be.cyladex.nbtfile.doip
 
         public override int GetHashCode()
         {
-            return Centrale << 24 | Fnc << 16 | Load;
+            return Centrale << 24 | Fnc << 16 | (ushort)Load;
         }
 
         public override object Clone()
