@@ -10,11 +10,631 @@ using be.cyladex.irtable.irtable.serialtype;
 using be.cyladex.nbtfile.doip;
 using be.cyladex.nbtfile.doip.interfaces;
 using be.cyladex.nbtfile.doip.service;
+using be.cyladex.nbtfile.interfaces;
+using be.cyladex.nbtbase.usercontrols;
 
 namespace be.cyladex.nbtfile.usercontrols
 {
+    /// <summary>
+    /// Chooses one function set: a function (kind of device or function), the item of that kind
+    /// (load and central unit), its action and level. The items offered for a function are
+    /// collected by FillFunctionItems; the parent function, option and index say what the set is
+    /// chosen for. LayOut picks which parts are shown: "normal" (two rows), "SingleLine",
+    /// "LoadOnly", "LoadOnlyFill" (only the item list), "Condition" and "Condition_Like" (with the
+    /// condition), "Service" (no level), "GMD" and "SensorLevel" (item and level only).
+    /// </summary>
     public partial class FncSelector : UserControl
     {
+        private const int ROW_HEIGHT = 25;
+
+        /// <summary>
+        /// The table manager the selectors of the program share.
+        /// </summary>
+        public static IDoipTableManager DoipTableManager;
+
+        /// <summary>
+        /// The central unit shown in the main window; thermostats are listed for this unit.
+        /// </summary>
+        public static int mCentrale = 1;
+
+        /// <summary>
+        /// The function being edited by the form that hosts this selector. It is left out of the
+        /// items, so a function cannot point at itself.
+        /// </summary>
+        public TTDevice mFunction;
+
+        public event FncSelectorHandler Changed;
+        public event FncSelectorHandler TableChanged;
+        public event FncSelectorHandler New_Button_Clicked;
+        public event FncSelectorHandler Edit_Button_Clicked;
+
+        /// <summary>
+        /// Raised when the parent interface is not in the table yet while a set for it is asked.
+        /// </summary>
+        internal event FncSelectorHandler ygQD7ZexvB;
+
+        /// <summary>The table the items come from.</summary>
+        internal DoipTable KShD8E7urh;
+        /// <summary>The function set shown and edited.</summary>
+        internal TTFncSet HtoD21ps2f = new TTFncSet();
+        /// <summary>The list of items (loads) of the chosen function.</summary>
+        internal ComboBox Ki6Di55qfY;
+        /// <summary>The parent function.</summary>
+        internal int MA2Dwwi45N;
+        /// <summary>The parent option.</summary>
+        internal int DXcDNgiwv1;
+        /// <summary>The parent index: which part of the parent function this selector sets.</summary>
+        internal int V6hDToXBOA;
+        /// <summary>The bus address of the parent interface.</summary>
+        internal BusAdres DsVDcisRwu;
+
+        private ComboBox cmbFunction;
+        private NumericUpDown nudAction;
+        private NumericUpDown nudLevel;
+        private Button btnCondition;
+        private Button btnNew;
+        private Button btnEdit;
+        private ToolTip toolTip;
+
+        private string mLayOut = "normal";
+        private bool mLevelVisible = true;
+        private bool mDelayVisible = true;
+        private bool mColorVisible = true;
+        private bool mFadeEnabled = true;
+        private FncSelectorMode mFncSelectorMode;
+        // Set while the controls are filled from code, so no Changed event is raised.
+        private bool mFilling;
+
+        public FncSelector()
+        {
+            InitializeComponent();
+            ArrangeControls();
+        }
+
+        #region public properties
+
+        public string LayOut
+        {
+            get { return mLayOut; }
+            set
+            {
+                mLayOut = value == null ? "normal" : value;
+                ArrangeControls();
+            }
+        }
+
+        public bool LevelVisible
+        {
+            get { return mLevelVisible; }
+            set
+            {
+                mLevelVisible = value;
+                ArrangeControls();
+            }
+        }
+
+        /// <summary>
+        /// The level box also serves as the time (delay) for functions that are not dimmed; this
+        /// shows it for those functions.
+        /// </summary>
+        public bool DelayVisible
+        {
+            get { return mDelayVisible; }
+            set
+            {
+                mDelayVisible = value;
+                ArrangeControls();
+            }
+        }
+
+        /// <summary>
+        /// Offers the colour (RGB) functions in the function list.
+        /// </summary>
+        public bool ColorVisible
+        {
+            get { return mColorVisible; }
+            set
+            {
+                mColorVisible = value;
+                FillFunctions();
+            }
+        }
+
+        /// <summary>
+        /// Lets the level (fade level) of dimmed functions be changed.
+        /// </summary>
+        public bool FadeEnabled
+        {
+            get { return mFadeEnabled; }
+            set
+            {
+                mFadeEnabled = value;
+                ShowFncSet();
+            }
+        }
+
+        /// <summary>
+        /// Whether this selector sets the short or the long press of a button.
+        /// </summary>
+        public FncSelectorMode FncSelectorMode
+        {
+            get { return mFncSelectorMode; }
+            set { mFncSelectorMode = value; }
+        }
+
+        #endregion
+
+        #region public methods
+
+        public void setTables(DoipTable table)
+        {
+            KShD8E7urh = table;
+            FillFunctions();
+        }
+
+        public void setFncSet(TTFncSet fncSet)
+        {
+            HtoD21ps2f = fncSet == null ? new TTFncSet() : fncSet;
+            FillFunctions();
+        }
+
+        public void setFncSet(FncSet fncSet)
+        {
+            TTFncSet set = new TTFncSet((byte)fncSet.GetFnc(), (short)fncSet.GetLd(), (byte)fncSet.mCen);
+            set.mOpt = (byte)fncSet.GetOpt();
+            setFncSet(set);
+        }
+
+        public TTFncSet GetTTFncSet()
+        {
+            return HtoD21ps2f;
+        }
+
+        public FncSet GetFncSet()
+        {
+            FncSet fncSet = new FncSet(HtoD21ps2f.mFnc, HtoD21ps2f.Load, HtoD21ps2f.mCentrale);
+            fncSet.SetOpt(HtoD21ps2f.mOpt);
+            return fncSet;
+        }
+
+        public void setParentFnc(int fnc)
+        {
+            MA2Dwwi45N = fnc;
+            FillItems();
+        }
+
+        public void setParentOpt(int opt)
+        {
+            DXcDNgiwv1 = opt;
+            FillItems();
+        }
+
+        public void setParentIndex(int index)
+        {
+            V6hDToXBOA = index;
+            FillItems();
+        }
+
+        /// <summary>
+        /// True when the serial type has a code for the action.
+        /// </summary>
+        public bool IsSerialActionKnown(Actions action, SerialType serialType)
+        {
+            return serialType != null && serialType.GetOtherCodeForAction(action) != null;
+        }
+
+        /// <summary>
+        /// True when the source type has a code for the action on this source's number.
+        /// </summary>
+        public bool IsSourceActionKnown(Actions action, TTAudioSource source, SerialTypeSource serialTypeSource)
+        {
+            return serialTypeSource != null && serialTypeSource.GetSourceCodeForAction(action, source.mNrOnDev, false) != null;
+        }
+
+        /// <summary>
+        /// One item per entry of the list, with the chosen function and the entry's key as load;
+        /// devices bring their room, icon and central unit along.
+        /// </summary>
+        public List<SortItem> ListToSortItemConvertor<T>(IEnumerable<KeyValuePair<int, T>> list)
+        {
+            List<SortItem> items = new List<SortItem>();
+            if (list == null)
+            {
+                return items;
+            }
+            foreach (KeyValuePair<int, T> entry in list)
+            {
+                TTDevice device = entry.Value as TTDevice;
+                SortItem item = device == null
+                    ? new SortItem((int)this.HtoD21ps2f.mFnc, entry.Key, 0)
+                    : new SortItem((int)this.HtoD21ps2f.mFnc, entry.Key, (int)device.Room, (int)device.Icon, (int)device.Centrale);
+                item.Device = device;
+                items.Add(item);
+            }
+            return items;
+        }
+
+        /// <summary>
+        /// Leaves out the function being edited and items that occur twice.
+        /// </summary>
+        public List<SortItem> FilterSortItems(List<SortItem> items)
+        {
+            List<SortItem> result = new List<SortItem>();
+            foreach (SortItem item in items)
+            {
+                if (mFunction != null && ReferenceEquals(item.Device, mFunction))
+                {
+                    continue;
+                }
+                if (result.Exists(x => x.Fnc == item.Fnc && x.Load == item.Load && x.Centrale == item.Centrale))
+                {
+                    continue;
+                }
+                result.Add(item);
+            }
+            return result;
+        }
+
+        #endregion
+
+        #region filling and showing
+
+        /// <summary>
+        /// Function 0 (none) first, then every function the selector handles itself and every one
+        /// the table holds a list for.
+        /// </summary>
+        private void FillFunctions()
+        {
+            mFilling = true;
+            try
+            {
+                cmbFunction.Items.Clear();
+                cmbFunction.Items.Add(new CmbObject(0, "-"));
+                ShortNames names = new ShortNames();
+                for (int fnc = 1; fnc < 255; fnc++)
+                {
+                    if (fnc == 217 && !mColorVisible)
+                    {
+                        continue;
+                    }
+                    bool known = Array.IndexOf(mOwnFunctions, fnc) >= 0;
+                    if (!known && KShD8E7urh != null)
+                    {
+                        try
+                        {
+                            known = KShD8E7urh.GetFunctionList((byte)fnc) != null;
+                        }
+                        catch (Exception)
+                        {
+                            known = false;
+                        }
+                    }
+                    if (known)
+                    {
+                        cmbFunction.Items.Add(new CmbObject(fnc, GetFunctionName(names, fnc)));
+                    }
+                }
+            }
+            finally
+            {
+                mFilling = false;
+            }
+            ShowFncSet();
+        }
+
+        /// <summary>
+        /// The functions FillFunctionItems and FillScenarioItems fill themselves.
+        /// </summary>
+        private static readonly int[] mOwnFunctions = { 1, 2, 6, 10, 14, 20, 22, 24, 30, 31, 51, 52, 53, 54, 55, 65, 66, 103, 119, 129, 216, 217, 218 };
+
+        private static string GetFunctionName(ShortNames names, int fnc)
+        {
+            try
+            {
+                string name = names.FncShort[fnc];
+                if (!string.IsNullOrEmpty(name))
+                {
+                    return name;
+                }
+            }
+            catch (Exception)
+            {
+            }
+            return fnc.ToString();
+        }
+
+        /// <summary>
+        /// Shows the function set in the controls.
+        /// </summary>
+        private void ShowFncSet()
+        {
+            mFilling = true;
+            try
+            {
+                int fnc = HtoD21ps2f.GetFunctionSelectorFunction();
+                cmbFunction.SelectedIndex = -1;
+                for (int i = 0; i < cmbFunction.Items.Count; i++)
+                {
+                    if (((CmbObject)cmbFunction.Items[i]).Index == fnc)
+                    {
+                        cmbFunction.SelectedIndex = i;
+                        break;
+                    }
+                }
+                nudAction.Value = HtoD21ps2f.Act;
+                nudLevel.Value = HtoD21ps2f.Lvl;
+                btnCondition.Text = HtoD21ps2f.ConditionString;
+            }
+            finally
+            {
+                mFilling = false;
+            }
+            FillItems();
+            ArrangeControls();
+        }
+
+        /// <summary>
+        /// Fills the item list for the chosen function and selects the set's own item.
+        /// </summary>
+        private void FillItems()
+        {
+            if (Ki6Di55qfY == null)
+            {
+                return;
+            }
+            mFilling = true;
+            try
+            {
+                Ki6Di55qfY.Items.Clear();
+                Ki6Di55qfY.Enabled = true;
+                if (KShD8E7urh == null)
+                {
+                    return;
+                }
+                List<SortItem> items = new List<SortItem>();
+                FillFunctionItems(ref items, 0, Views.Normal);
+                foreach (SortItem item in items)
+                {
+                    try
+                    {
+                        item.Text = KShD8E7urh.MakeString(item.Fnc, item.Load, item.Centrale);
+                    }
+                    catch (Exception)
+                    {
+                        item.Text = item.Load.ToString();
+                    }
+                    Ki6Di55qfY.Items.Add(item);
+                }
+                foreach (SortItem item in items)
+                {
+                    if (item.Load == HtoD21ps2f.Load && (item.Centrale == HtoD21ps2f.mCentrale || item.Centrale == 0))
+                    {
+                        Ki6Di55qfY.SelectedItem = item;
+                        break;
+                    }
+                }
+                btnEdit.Enabled = HtoD21ps2f.Load != -1 && Ki6Di55qfY.SelectedItem != null;
+            }
+            finally
+            {
+                mFilling = false;
+            }
+        }
+
+        /// <summary>
+        /// Places the parts the layout shows from left to right, in one or two rows; the item list
+        /// takes the width that is left.
+        /// </summary>
+        private void ArrangeControls()
+        {
+            if (cmbFunction == null)
+            {
+                return;
+            }
+            bool dimmed = HtoD21ps2f.mFnc == 2 || HtoD21ps2f.mFnc == 217;
+            bool level = dimmed ? mLevelVisible : mDelayVisible;
+            bool showFunction = true, showAction = true, showCondition = false, showButtons = true, twoRows = false;
+            switch (mLayOut)
+            {
+                case "SingleLine":
+                case "GMD":
+                    break;
+                case "LoadOnly":
+                    showAction = false;
+                    level = false;
+                    break;
+                case "LoadOnlyFill":
+                    showFunction = false;
+                    showAction = false;
+                    level = false;
+                    break;
+                case "Condition":
+                    showCondition = HtoD21ps2f.EnableCondition;
+                    break;
+                case "Condition_Like":
+                    break;
+                case "Service":
+                    level = false;
+                    break;
+                case "SensorLevel":
+                    showFunction = false;
+                    showAction = false;
+                    showButtons = false;
+                    level = true;
+                    break;
+                default:
+                    twoRows = true;
+                    break;
+            }
+            cmbFunction.Visible = showFunction;
+            nudAction.Visible = showAction;
+            nudLevel.Visible = level;
+            nudLevel.Enabled = !dimmed || mFadeEnabled;
+            btnCondition.Visible = showCondition;
+            btnNew.Visible = showButtons;
+            btnEdit.Visible = showButtons;
+
+            int x = 0;
+            if (showFunction)
+            {
+                cmbFunction.SetBounds(x, 0, 110, ROW_HEIGHT);
+                x += 113;
+            }
+            int right = Width;
+            if (showButtons)
+            {
+                right -= 2 * 27;
+                btnNew.SetBounds(right, 0, 25, 23);
+                btnEdit.SetBounds(right + 27, 0, 25, 23);
+            }
+            int y = 0, x2 = x;
+            if (twoRows)
+            {
+                y = ROW_HEIGHT + 2;
+                x2 = 0;
+            }
+            else
+            {
+                if (level)
+                {
+                    right -= 53;
+                    nudLevel.SetBounds(right, 0, 50, ROW_HEIGHT);
+                }
+                if (showAction)
+                {
+                    right -= 53;
+                    nudAction.SetBounds(right, 0, 50, ROW_HEIGHT);
+                }
+                if (showCondition)
+                {
+                    right -= 83;
+                    btnCondition.SetBounds(right, 0, 80, 23);
+                }
+            }
+            Ki6Di55qfY.SetBounds(x, 0, Math.Max(40, right - x - 3), ROW_HEIGHT);
+            if (twoRows)
+            {
+                if (showAction)
+                {
+                    nudAction.SetBounds(x2, y, 50, ROW_HEIGHT);
+                    x2 += 53;
+                }
+                if (level)
+                {
+                    nudLevel.SetBounds(x2, y, 50, ROW_HEIGHT);
+                    x2 += 53;
+                }
+                btnCondition.SetBounds(x2, y, 80, 23);
+            }
+        }
+
+        protected override void OnResize(EventArgs e)
+        {
+            base.OnResize(e);
+            ArrangeControls();
+        }
+
+        private void RaiseChanged()
+        {
+            if (!mFilling)
+            {
+                Changed?.Invoke(this);
+            }
+        }
+
+        #endregion
+
+        #region control events
+
+        private void cmbFunction_SelectedIndexChanged(object sender, EventArgs e)
+        {
+            if (mFilling || cmbFunction.SelectedItem == null)
+            {
+                return;
+            }
+            byte fnc = (byte)((CmbObject)cmbFunction.SelectedItem).Index;
+            if (fnc == HtoD21ps2f.GetFunctionSelectorFunction())
+            {
+                return;
+            }
+            HtoD21ps2f.mFnc = fnc;
+            HtoD21ps2f.Load = -1;
+            ShowFncSet();
+            RaiseChanged();
+        }
+
+        private void Ki6Di55qfY_SelectedIndexChanged(object sender, EventArgs e)
+        {
+            SortItem item = Ki6Di55qfY.SelectedItem as SortItem;
+            if (mFilling || item == null)
+            {
+                return;
+            }
+            // Some functions list their items under another code (a sensor as 20, a source as
+            // 119); the set takes the item's code.
+            if (item.Fnc != HtoD21ps2f.mFnc && item.Fnc != HtoD21ps2f.GetFunctionSelectorFunction())
+            {
+                HtoD21ps2f.mFnc = (byte)item.Fnc;
+            }
+            HtoD21ps2f.Load = (short)item.Load;
+            HtoD21ps2f.mCentrale = (byte)item.Centrale;
+            btnEdit.Enabled = true;
+            RaiseChanged();
+        }
+
+        private void nudAction_ValueChanged(object sender, EventArgs e)
+        {
+            if (mFilling)
+            {
+                return;
+            }
+            HtoD21ps2f.Act = (byte)nudAction.Value;
+            btnCondition.Text = HtoD21ps2f.ConditionString;
+            ArrangeControls();
+            RaiseChanged();
+        }
+
+        private void nudLevel_ValueChanged(object sender, EventArgs e)
+        {
+            if (mFilling)
+            {
+                return;
+            }
+            HtoD21ps2f.Lvl = (byte)nudLevel.Value;
+            RaiseChanged();
+        }
+
+        private void btnCondition_Click(object sender, EventArgs e)
+        {
+            HtoD21ps2f.NextCondtion();
+            btnCondition.Text = HtoD21ps2f.ConditionString;
+            RaiseChanged();
+        }
+
+        /// <summary>
+        /// The host makes the new function; the lists are then filled again and the other
+        /// selectors are told through TableChanged.
+        /// </summary>
+        private void btnNew_Click(object sender, EventArgs e)
+        {
+            New_Button_Clicked?.Invoke(this);
+            setTables(KShD8E7urh);
+            TableChanged?.Invoke(this);
+        }
+
+        private void btnEdit_Click(object sender, EventArgs e)
+        {
+            if (HtoD21ps2f.Load == -1)
+            {
+                return;
+            }
+            Edit_Button_Clicked?.Invoke(this);
+            setTables(KShD8E7urh);
+            TableChanged?.Invoke(this);
+        }
+
+        #endregion
+
         /// <summary>
         /// Fills l_Item with the choices for the selected function and returns true only when the
         /// list was limited to the central unit passed in. Some cases replace the list and others
