@@ -13,7 +13,6 @@ namespace be.cyladex.nbtfile.usercontrols
             this.btnCondition = new Button();
             this.btnNew = new Button();
             this.btnEdit = new Button();
-            this.toolTip = new ToolTip();
             ((System.ComponentModel.ISupportInitialize)(this.nudAction)).BeginInit();
             ((System.ComponentModel.ISupportInitialize)(this.nudLevel)).BeginInit();
             this.SuspendLayout();

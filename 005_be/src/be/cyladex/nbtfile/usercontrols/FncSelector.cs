@@ -74,7 +74,6 @@ namespace be.cyladex.nbtfile.usercontrols
         private Button btnCondition;
         private Button btnNew;
         private Button btnEdit;
-        private ToolTip toolTip;
 
         private string mLayOut = "normal";
         private bool mLevelVisible = true;
