@@ -189,15 +189,16 @@ namespace be.cyladex.nbtfile.doip {
 		}
 
 		/// <summary>
-		/// Returns a stream over the DOIP file with every byte XOR-ed with 255 and the last three
-		/// bytes dropped, positioned at 0; returns null on any read failure. A file shorter than
-		/// three bytes makes the array size negative and lands in the catch.
+		/// Returns a stream over the gui.nbt file IniWriter.WriteGui writes, with every byte XOR-ed
+		/// with 255 and the last three bytes dropped, positioned at 0; returns null on any read
+		/// failure. A file shorter than three bytes makes the array size negative and lands in the
+		/// catch.
 		/// </summary>
 		MemoryStream ReadXorFileStream(DirectoryInfo inDir) {
 			FileStream file = null;
 			MemoryStream ms = null;
 			try {
-				file = new FileStream(inDir.FullName + "/DOIP", FileMode.Open, FileAccess.Read);
+				file = new FileStream(inDir.FullName + "/gui.nbt", FileMode.Open, FileAccess.Read);
 
 				ms = new MemoryStream();
 				byte[] b = new byte[file.Length - 3];

@@ -20,7 +20,7 @@ namespace be.cyladex.nbtfile.doip
     public partial class IniReader : IPassWordRequester
     {
         /// <summary>
-        /// Reads the upgrade.ini manifest into one format number per part, then loads each part
+        /// Reads the manifest into one format number per part, then loads each part
         /// with the reader for that number and deletes its source files along the way. Returns null
         /// when a part fails, and returns null with no message when any exception is thrown.
         /// </summary>
@@ -45,97 +45,47 @@ namespace be.cyladex.nbtfile.doip
 
             try
             {
-                // The manifest is read as UTF-16, and its first line must be exactly "/Upgrade".
-                StreamReader stream = new StreamReader(dataFolder + "upgrade.ini", Encoding.Unicode);
-                if (!stream.ReadLine().Equals("/Upgrade"))
+                // The manifest IniWriter.WriteSettingsFile writes is read as UTF-16, and its first
+                // line must be its marker.
+                StreamReader stream = new StreamReader(dataFolder + IniStringTable.Strings.Get(29092), Encoding.Unicode);
+                if (!stream.ReadLine().Equals(IniStringTable.Strings.Get(29128)))
                 {
                     MessageBox.Show(messageResources.GetString(""));
                     return null;
                 }
 
-                // This is set only when "/Upgrade" appears again after the first line, so a
+                // This is set only when the marker appears again after the first line, so a
                 // manifest without that closing line is rejected.
                 bool versionok = false;
                 while (!stream.EndOfStream)
                 {
-                    // Lines have the form "key;number". Unknown keys are ignored. A known key
-                    // whose value is missing or not a number makes int.Parse throw, which ends the
-                    // whole import with null.
-                    string[] elements = stream.ReadLine().Split(';');
-                    if (elements[0].Equals("/Upgrade"))
+                    // Each line is one key of the writer directly followed by its number. Unknown
+                    // keys are ignored. A known key whose value is missing or not a number makes
+                    // int.Parse throw, which ends the whole import with null.
+                    string line = stream.ReadLine();
+                    if (line.Equals(IniStringTable.Strings.Get(29128)))
                     {
                         versionok = true;
                     }
                     else
                     {
-                        switch (elements[0])
-                        {
-                            case "settings":
-                                {
-                                    settings = int.Parse(elements[1]);
-                                    break;
-                                }
-                            case "irdb":
-                                {
-                                    irdb = int.Parse(elements[1]);
-                                    break;
-                                }
-                            case "clock":
-                                {
-                                    clock = int.Parse(elements[1]);
-                                    break;
-                                }
-                            case "card":
-                                {
-                                    card = int.Parse(elements[1]);
-                                    break;
-                                }
-                            case "sens":
-                                {
-                                    sens = int.Parse(elements[1]);
-                                    break;
-                                }
-                            case "servus":
-                                {
-                                    servus = int.Parse(elements[1]);
-                                    break;
-                                }
-                            case "gui":
-                                {
-                                    gui = int.Parse(elements[1]);
-                                    break;
-                                }
-                            case "boza":
-                                {
-                                    boza = int.Parse(elements[1]);
-                                    break;
-                                }
-                            case "oled":
-                                {
-                                    oled = int.Parse(elements[1]);
-                                    break;
-                                }
-                            case "oledit":
-                                {
-                                    oledit = int.Parse(elements[1]);
-                                    break;
-                                }
-                            case "ln934v":
-                                {
-                                    ln934v = int.Parse(elements[1]);
-                                    break;
-                                }
-                            default:
-                                {
-                                    break;
-                                }
-                        }
+                        settings = ReadManifestValue(line, 32026, settings);
+                        irdb = ReadManifestValue(line, 32042, irdb);
+                        clock = ReadManifestValue(line, 32064, clock);
+                        card = ReadManifestValue(line, 32080, card);
+                        sens = ReadManifestValue(line, 32096, sens);
+                        servus = ReadManifestValue(line, 32110, servus);
+                        gui = ReadManifestValue(line, 32128, gui);
+                        boza = ReadManifestValue(line, 32140, boza);
+                        oled = ReadManifestValue(line, 32152, oled);
+                        oledit = ReadManifestValue(line, 32166, oledit);
+                        ln934v = ReadManifestValue(line, 32180, ln934v);
                     }
                 }
                 stream.Close();
                 // The manifest is deleted before the closing line is checked, so it is gone even
                 // when it is rejected.
-                File.Delete(dataFolder + "upgrade.ini");
+                File.Delete(dataFolder + IniStringTable.Strings.Get(29092));
                 if (!versionok)
                 {
                     MessageBox.Show(messageResources.GetString("Upgradefil is corrupt! Noodzakelijke gegevens kunnen niet worden ingeladen."), "mistake" + captionResources.GetString("Error"));
@@ -421,9 +371,9 @@ namespace be.cyladex.nbtfile.doip
 
                 table = LoadMitsubishiSpeeds(table);
 
-                // Every subfolder whose name starts with "gui" is read, in the order
-                // Directory.GetDirectories returns them. That order is not guaranteed to be
-                // sorted.
+                // Every subfolder whose name starts with the GUI folder name IniWriter.WriteGui
+                // gives is read, in the order Directory.GetDirectories returns them. That order is
+                // not guaranteed to be sorted.
                 switch (gui)
                 {
                     case 1:
@@ -431,7 +381,7 @@ namespace be.cyladex.nbtfile.doip
                             foreach (string d in Directory.GetDirectories(dataFolder))
                             {
                                 DirectoryInfo info2 = new DirectoryInfo(d);
-                                if (info2.Name.StartsWith("gui"))
+                                if (info2.Name.StartsWith(IniStringTable.Strings.Get(31272)))
                                 {
                                     table = ReadGuiV1(table, info2);
                                     if (table == null)
@@ -448,7 +398,7 @@ namespace be.cyladex.nbtfile.doip
                             foreach (string d in Directory.GetDirectories(dataFolder))
                             {
                                 DirectoryInfo info2 = new DirectoryInfo(d);
-                                if (info2.Name.StartsWith("gui"))
+                                if (info2.Name.StartsWith(IniStringTable.Strings.Get(31272)))
                                 {
                                     table = ReadGuiV2(table, info2);
                                     if (table == null)
@@ -511,6 +461,19 @@ namespace be.cyladex.nbtfile.doip
             table = GConvertor.RecalTable(table);
 
             return table;
+        }
+
+        /// <summary>
+        /// The number of a manifest line that starts with the key of the given id, else current.
+        /// </summary>
+        private static int ReadManifestValue(string line, int keyId, int current)
+        {
+            string key = IniStringTable.Strings.Get(keyId);
+            if (!line.StartsWith(key))
+            {
+                return current;
+            }
+            return int.Parse(line.Substring(key.Length));
         }
 
         /// <summary>

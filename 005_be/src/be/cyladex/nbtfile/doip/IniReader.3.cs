@@ -8,11 +8,9 @@ namespace be.cyladex.nbtfile.doip
 
     public partial class IniReader : IPassWordRequester
     {
-        private string dataFolder;
-
         /// <summary>
-        /// Reads settings.txt from the data folder as UTF-16 text. The first line must be "table",
-        /// the second "totaalInstellingen;count", and a later line starting with "table" must end
+        /// Reads the settings file from the data folder as UTF-16 text. The first line must be the
+        /// file marker, the second "totaalInstellingen;count", and a later marker line must end
         /// the records. Any parse or read exception gives null, so one bad field discards the whole
         /// file.
         /// </summary>
@@ -21,7 +19,7 @@ namespace be.cyladex.nbtfile.doip
             StreamReader reader = null;
             try
             {
-                reader = new StreamReader(this.dataFolder + @"\" + "settings.txt", Encoding.Unicode);
+                reader = new StreamReader(this.dataFolder + IniStringTable.Strings.Get(29338), Encoding.Unicode);
                 string str = reader.ReadLine();
                 DoipTable table = null;
                 // Read before the header check, so a file with fewer than two lines throws here
@@ -33,7 +31,7 @@ namespace be.cyladex.nbtfile.doip
                     // Empties the central unit list so that only units from the file remain.
                     table.centrales.Clear();
                 }
-                if (!str.Equals("table") || (table == null))
+                if (!str.Equals(IniStringTable.Strings.Get(12822)) || (table == null))
                 {
                     return null;
                 }
@@ -41,7 +39,7 @@ namespace be.cyladex.nbtfile.doip
                 string str3 = null;
                 string str4 = null;
                 bool flag = false;
-                // Holds the most recent videodoorV8 entry. Following "fncs" and "oldcentral" lines
+                // Holds the most recent videodoorphone entry. The room list and function set lines
                 // attach to it, and any other record type clears it.
                 TTVideoDoorPhone item = null;
                 while (!reader.EndOfStream)
@@ -49,12 +47,24 @@ namespace be.cyladex.nbtfile.doip
                     int num;
                     string str5 = reader.ReadLine();
                     strArray = str5.Split(new char[] { ';' });
-                    // The closing "table" line ends reading and anything after it is ignored.
+                    // The closing marker line ends reading and anything after it is ignored.
                     // Without this line the method returns null.
-                    if (strArray[0].Equals("table"))
+                    if (strArray[0].Equals(IniStringTable.Strings.Get(12822)))
                     {
                         flag = true;
                         break;
+                    }
+                    // A door phone record is followed by its room list and its function set, in
+                    // the forms TTVideoDoorPhone.WriteToNbt writes them.
+                    if (item != null && str5.StartsWith("º"))
+                    {
+                        item.ParseRooms(str5.Split(','));
+                        continue;
+                    }
+                    if (item != null && str5.StartsWith("\t"))
+                    {
+                        item.mFncSet = this.ReadTTFncSet(str5.Split('\t'));
+                        continue;
                     }
                     string key = strArray[0];
                     // Record types not listed here are skipped.
@@ -198,7 +208,7 @@ namespace be.cyladex.nbtfile.doip
                             }
                             continue;
 
-                        case "videodoorV8":
+                        case "videodoorphone":
                             item = new TTVideoDoorPhone();
                             item.InitFromNbt(str5, 1);
                             // Door phones are keyed by their Load value.

@@ -43,7 +43,7 @@ namespace be.cyladex.nbtfile.doip
                 // Waits up to 30 seconds, one second per try, for the settings file to appear. If
                 // it is still missing, OpenAndValidate is called anyway and its failure falls to
                 // the outer catch, which returns null.
-                while (!File.Exists(dataFolder + "NbtSettings.ini") && num < 30)
+                while (!File.Exists(dataFolder + mNbtPath) && num < 30)
                 {
                     num++;
                     Thread.Sleep(1000);

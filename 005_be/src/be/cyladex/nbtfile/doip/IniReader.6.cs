@@ -52,7 +52,7 @@ namespace be.cyladex.nbtfile.doip
             {
                 bool success = false;
                 int counter = 0;
-                while (!File.Exists(dataFolder + Constants.SetupPath) && counter < 30)
+                while (!File.Exists(dataFolder + mNbtPath) && counter < 30)
                 {
                     counter++;
                     Thread.Sleep(1000);

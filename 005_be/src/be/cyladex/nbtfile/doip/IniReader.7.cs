@@ -28,7 +28,7 @@ namespace be.cyladex.nbtfile.doip
                 // caller owns it and must close it. An empty file makes ReadLine return null, and
                 // the NullReferenceException that follows is turned into IniFormatException by the
                 // general catch below.
-                StreamReader sr = new StreamReader(dataFolder + IniStringTable.Strings.Get(29412), Encoding.Unicode);
+                StreamReader sr = new StreamReader(dataFolder + mNbtPath, Encoding.Unicode);
                 // The first line must equal the marker string. The same marker is reused elsewhere
                 // as the end-of-data line, so a file that does not start with it is rejected
                 // before any metadata is read.
@@ -180,7 +180,7 @@ namespace be.cyladex.nbtfile.doip
                 }
 
                 // Version 2 keeps the version line and records it in the metadata.
-                table.NbtMetaData.SetVersion(FileVersionTypes.Clocks, sr2.ReadLine());
+                table.NbtMetaData.SetVersionSafe(FileVersionTypes.Clocks, sr2.ReadLine());
                 var flag = false;
                 while (!sr2.EndOfStream)
                 {
@@ -570,7 +570,7 @@ namespace be.cyladex.nbtfile.doip
                     return table;
                 }
                 // The version line is recorded for sensors, the same way as for clocks.
-                table.NbtMetaData.SetVersion(FileVersionTypes.Sensors, sr2.ReadLine());
+                table.NbtMetaData.SetVersionSafe(FileVersionTypes.Sensors, sr2.ReadLine());
                 var flag = false;
                 while (!sr2.EndOfStream)
                 {
@@ -728,7 +728,7 @@ namespace be.cyladex.nbtfile.doip
                 }
                 if (b > 1)
                 {
-                    a.NbtMetaData.SetVersion(FileVersionTypes.Users, sr.ReadLine());
+                    a.NbtMetaData.SetVersionSafe(FileVersionTypes.Users, sr.ReadLine());
                 }
                 // UserTable.Read consumes the rest of the stream. When it throws
                 // IncompleteIniFileException, it may carry a partly read table in mObject.

@@ -8,7 +8,7 @@ using be.cyladex.nbtbase.extra;
 using System.Windows.Forms;
 using be.cyladex.nbtfile.doip;
 using be.cyladex.nbtbase.classes;
-using ICSharpCode.SharpZipLib.Checksums;
+using ICSharpCode.SharpZipLib.Checksum;
 using OledTable;
 using be.cyladex.nbtbase.interfaces;
 using be.cyladex.nbtfile.interfaces;
@@ -25,6 +25,11 @@ namespace be.cyladex.nbtfile.doip
         public bool changedAudioZoneLoad = false;
         public bool mRGB_GUI_RECALL = false;
         private string dataFolder;
+
+        /// <summary>
+        /// The settings file of the archive, the one IniWriter.WriteConfiguration writes.
+        /// </summary>
+        private static readonly string mNbtPath = IniStringTable.Strings.Get(29412);
 
         public IniReader(string dir)
         {
@@ -78,7 +83,7 @@ namespace be.cyladex.nbtfile.doip
                     bool newXml = false;
                     while ((entry = s.GetNextEntry()) != null)
                     {
-                        if (entry.Name == "data.xml")
+                        if (entry.Name == StringTable.StringTable.Get(29294))
                         {
                             newXml = true;
                             break;
@@ -119,10 +124,11 @@ namespace be.cyladex.nbtfile.doip
                             }
                             while ((entry = s.GetNextEntry()) != null)
                             {
-                                string filenaam = entry.Name;
+                                // Files of a folder are packed as folder name, separator, file name.
+                                string filenaam = entry.Name.Replace(StringTable.StringTable.Get(4362), "\\");
                                 if (!import || filenaam == "Language Setup.txt" || filenaam == "Output Metersettings_import.xml")
                                 {
-                                    if (filenaam != "data.xml")
+                                    if (filenaam != StringTable.StringTable.Get(29294))
                                     {
                                         if (!IsWithinFolder(dataFolder, dataFolder + "\\" + filenaam))
                                         {

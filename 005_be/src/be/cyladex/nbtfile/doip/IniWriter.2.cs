@@ -15,16 +15,22 @@ namespace be.cyladex.nbtfile.doip
             String filename = null;
             try
             {
-                filename = EnsureDataDirectory() + "doip.nbt";
+                filename = EnsureDataDirectory() + StringTable.StringTable.Get(29338);
                 be.cyladex.nbtfile.classes.NbtStreamWriter writer = new be.cyladex.nbtfile.classes.NbtStreamWriter(filename);
-                writer.dwkH0ac5Ht("system", "" + oTable.mSystem);
+                // Each record is one line of the fields IniReader.ReadSettingsV1 reads, in its
+                // order.
+                writer.dwkH0ac5Ht("totaalInstellingen", "" + oTable.mSystem);
                 writer.yW6HPs3Clt(new object[]{
-                    "centralunit", oTable.mOldCentral, oTable.mOldCentralBus});
+                    "oldcentral", oTable.mOldCentral, oTable.mOldCentralBus});
                 for (int i = 0; i < oTable.centrales.Count; i++)
                 {
                     CentralUnit unit = oTable.centrales.Values[i];
                     // The key at index i is passed with the unit at the same index.
-                    writer.WriteLine(unit.ToDebugString(oTable.centrales.Keys[i]));
+                    writer.yW6HPs3Clt(new object[]{
+                        "centralv2", oTable.centrales.Keys[i], unit.mName, unit.mNr, unit.mSerialNr, unit.mType, unit.mMacAdres, unit.mIpAdres, unit.mPortNr,
+                        unit.HasExtention() ? CentralUnit.AUTO_2 : CentralUnit.NO_EXT, unit.mUSBAdres, unit.mUSBCom,
+                        unit.mBaudRates[0], unit.mBaudRates[1], unit.mBaudRates[2], unit.mBaudRates[3], unit.mBaudRates[4]
+                    });
                 }
                 for (int j = 0; j < oTable.licenties.Count; j++)
                 {
@@ -41,23 +47,23 @@ namespace be.cyladex.nbtfile.doip
                 // index.
                 for (int k = 0; k < oTable.tvs.frequentie.Length; k++)
                 {
-                    writer.WriteLine("tvstation " + k + " " + oTable.tvs.GetName(k) + " " + oTable.tvs.frequentie[k]);
+                    writer.yW6HPs3Clt(new object[]{ "tv", k, oTable.tvs.GetName(k), oTable.tvs.frequentie[k] });
                 }
                 for (int m = 0; m < oTable.radios.frequentie.Length; m++)
                 {
-                    writer.WriteLine("radiostation " + m + " " + oTable.radios.GetName(m) + " " + oTable.radios.frequentie[m]);
+                    writer.yW6HPs3Clt(new object[]{ "radio", m, oTable.radios.GetName(m), oTable.radios.frequentie[m] });
                 }
                 // The cam, fnc, ld and dtmf arrays are read at each frequentie index, so they must
                 // be at least as long.
                 for (int n = 0; n < oTable.cameras.frequentie.Length; n++)
                 {
-                    writer.WriteLine(string.Concat(new object[]{
-                        "camera ", n, " ", oTable.cameras.GetName(n), " ", oTable.cameras.frequentie[n], " ", oTable.cameras.cen[n], " ", oTable.cameras.fnc[n], " ", oTable.cameras.ld[n], " ", oTable.cameras.dtmfdoor[n], " ", oTable.cameras.dtmftalk[n]
-                    }));
+                    writer.yW6HPs3Clt(new object[]{
+                        "cam", n, oTable.cameras.GetName(n), oTable.cameras.frequentie[n], oTable.cameras.cen[n], oTable.cameras.fnc[n], oTable.cameras.ld[n], oTable.cameras.dtmfdoor[n], oTable.cameras.dtmftalk[n]
+                    });
                 }
                 for (int I = 0; I < oTable.videoDoorPhones.Count; I++)
                 {
-                    VideoDoorPhoneIni phoneini2 = oTable.videoDoorPhones.Values[I];
+                    TTVideoDoorPhone phoneini2 = oTable.videoDoorPhones.Values[I];
                     phoneini2.WriteToNbt(writer, oTable);
                 }
                 writer.zXEHXkD6Z8();

@@ -26,8 +26,8 @@ namespace be.cyladex.nbtfile.doip
            Color color;
            try
            {
-               writer = new NbtStreamWriter(GetExportPath() + StringResources.Text2.GetString(29412));
-               doipTable.NbtMetaData.WriteHeader(writer, description);
+               writer = new NbtStreamWriter(EnsureDataDirectory() + StringResources.Text2.GetString(29412));
+               doipTable.NbtMetaData.WriteMetaData(writer, description);
                globals = doipTable.glbVar;
                workdays = new List<object>();
                // All seven workdays are copied into the list; globals.workdays must hold at least

@@ -24,28 +24,27 @@ namespace be.cyladex.nbtfile.doip
 			try
 			{
 				text = new StringBuilder(200);
-				text.AppendLine("[CLOCKS]");
-				text.AppendLine(table.NbtMetaData.GetVersionNumber(FileVersionTypes.Clocks).ToString());
+				text.AppendLine(StringTable.StringTable.Get(12822));
+				text.AppendLine(table.NbtMetaData.GetFileVersion(FileVersionTypes.Clocks).ToString());
 				if (table.clocks != null)
 				{
-					int j = 1;
 					foreach (TTClockLine cla in table.clocks.Values)
 					{
 						TTFncSet fset = cla.mOutput.CheckTTFncSetForWrite();
 						// Date parts are not zero-padded, so 5 March 2024 at 09:07 becomes
-						// "5-3-2024_9:7".
-						string dateString = cla.Date.Day + "-" + cla.Date.Month + "-" + cla.Date.Year + "_" + cla.Date.Hour + ":" + cla.Date.Minute;
-						// One line per clock, fields joined by "_&_"; j is a 1-based sequence
-						// number in enumeration order, not a key of the clocks table.
-						text.AppendLine(cla.mAdres.Centrale + "_&_" + j + "_&_" + dateString + "_&_" + cla.ClockList + "_&_" + cla.repCount + "_&_" + cla.repInterval + "_&_" + fset.mFnc + "_&_" + fset.mCentrale + "_&_" + fset.Load + "_&_" + fset.Act + "_&_" + fset.Lvl + "_&_" + fset.mOpt + "_&_" + cla.ExtendedParameterString() + "_&_" + cla.AllowUserChanges.ToString() + "_&_" + cla.Name);
-						j++;
+						// "5/3/2024 9:7:0", the day/month/year hour:minute:second IniReader.ReadClockV2
+						// splits.
+						string dateString = cla.Date.Day + "/" + cla.Date.Month + "/" + cla.Date.Year + " " + cla.Date.Hour + ":" + cla.Date.Minute + ":" + cla.Date.Second;
+						// One line per clock, fields joined by ';' in the order ReadClockV2 reads
+						// them, the clock address after the central unit.
+						text.AppendLine(StringTable.StringTable.Get(8426) + ";" + cla.mAdres.Centrale + ";" + cla.mAdres.mNr + ";" + dateString + ";" + cla.ClockList + ";" + cla.repCount + ";" + cla.repInterval + ";" + fset.mFnc + ";" + fset.mCentrale + ";" + fset.Load + ";" + fset.Act + ";" + fset.Lvl + ";" + fset.mOpt + ";" + cla.ExtendedParameterString() + ";" + cla.AllowUserChanges.ToString() + ";" + cla.Name);
 					}
 				}
-				text.AppendLine("[END]");
+				text.AppendLine(StringTable.StringTable.Get(12822));
 				// UTF8Encoding(false) writes no byte order mark, so the file starts directly with
-				// "[CLOCKS]".
+				// the marker.
 				UTF8Encoding utf8 = new UTF8Encoding(false);
-				File.WriteAllText(GetExportDatabasePath() + "\\clocks.csv", text.ToString(), utf8);
+				File.WriteAllText(EnsureDataDirectory() + StringTable.StringTable.Get(29458), text.ToString(), utf8);
 			}
 			catch (IOException)
 			{
@@ -61,9 +60,9 @@ namespace be.cyladex.nbtfile.doip
 		{
 			try
 			{
-				StreamWriter sw = new StreamWriter(GetExportDatabasePath() + "\\sensors.csv", false, Encoding.ASCII);
-				sw.WriteLine("[SENSORS]");
-				sw.WriteLine(table.NbtMetaData.GetVersionNumber(FileVersionTypes.Sensors));
+				StreamWriter sw = new StreamWriter(EnsureDataDirectory() + StringTable.StringTable.Get(29552), false, Encoding.ASCII);
+				sw.WriteLine(StringTable.StringTable.Get(12822));
+				sw.WriteLine(table.NbtMetaData.GetFileVersion(FileVersionTypes.Sensors));
 				// Keys and Values are read by the same index so each line pairs a sensor with its
 				// own key.
 				for (int index = 0; index < table.sensors.Count; index++)
@@ -74,7 +73,7 @@ namespace be.cyladex.nbtfile.doip
 					// night); other sensors carry only day and night.
 					if (sensor.IsTemperatureSensor())
 					{
-						sw.WriteLine(table.sensors.Keys[index] + "_&_" + sensor.GetDayShort() + "_&_" + sensor.GetStandbyShort() + "_&_" + sensor.GetNightShort() + "_&_" + sensor.GetCoolingNightShort());
+						sw.WriteLine(StringTable.StringTable.Get(4476) + ";" + table.sensors.Keys[index] + ";" + sensor.GetDayShort() + ";" + sensor.GetStandbyShort() + ";" + sensor.GetNightShort() + ";" + sensor.GetCoolingNightShort());
 					}
 					else
 					{
@@ -86,15 +85,15 @@ namespace be.cyladex.nbtfile.doip
 							case 7:
 							case 8:
 							case 9:
-								sw.WriteLine(table.sensors.Keys[index] + "_&_" + sensor.GetDayShort() + "_&_" + sensor.GetNightShort());
+								sw.WriteLine(StringTable.StringTable.Get(4476) + ";" + table.sensors.Keys[index] + ";" + sensor.GetDayShort() + ";" + sensor.GetNightShort());
 								break;
 							default:
-								sw.WriteLine(table.sensors.Keys[index] + "_&_" + sensor.GetDayByte() + "_&_" + sensor.GetNightByte());
+								sw.WriteLine(StringTable.StringTable.Get(4476) + ";" + table.sensors.Keys[index] + ";" + sensor.GetDayByte() + ";" + sensor.GetNightByte());
 								break;
 						}
 					}
 				}
-				sw.WriteLine("[END]");
+				sw.WriteLine(StringTable.StringTable.Get(12822));
 				sw.Flush();
 				sw.Close();
 			}
@@ -112,7 +111,7 @@ namespace be.cyladex.nbtfile.doip
 		{
 			try
 			{
-				NbtStreamWriter sw = new NbtStreamWriter(GetExportDatabasePath() + "\\licences.csv", Encoding.ASCII);
+				NbtStreamWriter sw = new NbtStreamWriter(EnsureDataDirectory() + StringTable.StringTable.Get(29602), Encoding.ASCII);
 				foreach (TTLicense license in table.licenties)
 				{
 					// Encrypted licences are written only when onlyEncrypted is true; all other
@@ -145,7 +144,9 @@ namespace be.cyladex.nbtfile.doip
 			NbtStreamWriter sw = null;
 			try
 			{
-				sw = new NbtStreamWriter(GetExportDatabasePath() + "\\users.csv", new UTF8Encoding(false));
+				sw = new NbtStreamWriter(EnsureDataDirectory() + StringTable.StringTable.Get(29646), new UTF8Encoding(false));
+				// The version line follows the marker, as IniReader.ReadUsers reads it.
+				sw.WriteLine(table.NbtMetaData.GetFileVersion(FileVersionTypes.Users));
 				table.users.WriteToNbt(sw, table);
 				sw.Close();
 			}
@@ -170,7 +171,7 @@ namespace be.cyladex.nbtfile.doip
 			StreamWriter sw = null;
 			try
 			{
-				sw = new StreamWriter(GetExportDatabasePath() + "\\ac.csv", false, Encoding.ASCII);
+				sw = new StreamWriter(EnsureDataDirectory() + StringTable.StringTable.Get(29294), false, Encoding.ASCII);
 				sw.WriteLine("[ACCESSCONTROL]");
 				sw.WriteLine(Resources.Resources.ACINI_SECPASSWD + UserTable.GetEncrypted(mPwd));
 				sw.WriteLine("[END]");

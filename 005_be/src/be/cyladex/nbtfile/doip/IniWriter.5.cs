@@ -302,8 +302,7 @@ namespace be.cyladex.nbtfile.doip
                 xmlTextWriter.WriteAttributeString("personality", "Flow");
                 xmlTextWriter.WriteAttributeString("id", "");
                 // Each Flow list is written through a helper with its own outputAction type code,
-                // in this order. Ventilation and fan coil functions use WriteCentralDeviceEntries
-                // instead.
+                // in this order.
                 this.WriteDeviceEntries<TTLocalMood>(tabel.localmoods, 8, xmlTextWriter, tabel);
                 this.WriteDeviceEntries<TTLocalMood>(tabel.timedlmoods, 9, xmlTextWriter, tabel);
                 // General moods are read by index from the sorted Keys and Values, so the key
@@ -328,8 +327,8 @@ namespace be.cyladex.nbtfile.doip
                 this.WriteDeviceEntries<TTIfElseFnc>(tabel.ifelsefncs, 4, xmlTextWriter, tabel);
                 this.WriteDeviceEntries<TTProcesFnc>(tabel.procesfncs, 3, xmlTextWriter, tabel);
                 this.WriteDeviceEntries<TTFanFnc>(tabel.fanfncs, 7, xmlTextWriter, tabel);
-                this.WriteCentralDeviceEntries<TTVentilation>(tabel.ventfncs, 19, xmlTextWriter, tabel);
-                this.WriteCentralDeviceEntries<TTFanCoil>(tabel.fanCoilFunctions, 22, xmlTextWriter, tabel);
+                this.WriteDeviceEntries<TTVentilation>(tabel.ventfncs, 19, xmlTextWriter, tabel);
+                this.WriteDeviceEntries<TTFanCoil>(tabel.fanCoilFunctions, 22, xmlTextWriter, tabel);
                 this.WriteDeviceEntries<TTMessage>(tabel.messages, 54, xmlTextWriter, tabel);
                 this.WriteDeviceEntries<TTCalculation>(tabel.calculations, 23, xmlTextWriter, tabel);
                 xmlTextWriter.WriteEndElement();
@@ -431,7 +430,7 @@ namespace be.cyladex.nbtfile.doip
                 xmlTextWriter.WriteFullEndElement();
                 xmlTextWriter.WriteEndDocument();
                 xmlTextWriter.Flush();
-                FileStream fileStream = new FileStream(this.GetOutputFolder() + "/message 6 " + centrale + ".evt", FileMode.Create);
+                FileStream fileStream = new FileStream(this.EnsureDataDirectory() + "/message 6 " + centrale + ".evt", FileMode.Create);
                 memoryStream.Position = 0L;
                 // Each byte is written XOR 0xFF, so '<' (0x3C) becomes 0xC3. A reader reverses
                 // this by inverting every byte again.

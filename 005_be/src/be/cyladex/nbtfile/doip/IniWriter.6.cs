@@ -114,6 +114,29 @@ namespace be.cyladex.nbtfile.doip
         }
 
         /// <summary>
+        /// Writes one outputAction element per device, numbered by its key, on the device's own
+        /// central unit, with the same attributes as the other outputAction elements.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private void WriteDeviceEntries<TDevice>(TTDeviceList<int, TDevice> aList, int Id, XmlTextWriter writer, DoipTable pTable)
+            where TDevice : TTDevice
+        {
+            for (int i = 0; i < aList.Count; i++)
+            {
+                writer.WriteStartElement("outputAction");
+                writer.WriteAttributeString("centralUnit", string.Concat(aList.Values[i].Centrale));
+                writer.WriteAttributeString("outputAction", string.Concat(Id));
+                writer.WriteAttributeString("number", string.Concat(aList.Keys[i]));
+                writer.WriteAttributeString("oldIuil", "00000");
+                writer.WriteAttributeString("oldLabel", "00000");
+                writer.WriteAttributeString("oldStatus", "00000");
+                writer.WriteAttributeString("iuil", pTable.MakeString(Id, aList.Keys[i], true, (int)aList.Values[i].Centrale));
+                writer.WriteAttributeString("enableCapabilities", "11111111111111");
+                writer.WriteEndElement();
+            }
+        }
+
+        /// <summary>
         /// Same as writeModuleNames, except that Ss carries each device's own Centrale value, so
         /// entries stay tied to their central unit.
         /// </summary>
@@ -165,7 +188,7 @@ namespace be.cyladex.nbtfile.doip
                 }
                 // Picks a placeholder icon name that is not already in the library, for example
                 // No_Icon, then No_Icon0, No_Icon1 and so on. It is registered so that
-                // CollectIconItems can refer to it, and removed again once the export ends.
+                // ExportButtonPages can refer to it, and removed again once the export ends.
                 string name = "No_Icon";
                 if (!cleanIfNoIcon)
                 {
@@ -199,7 +222,7 @@ namespace be.cyladex.nbtfile.doip
                         {
                             Directory.CreateDirectory(CFile.TempDir + @"DTSOLEDPICSFOLDER\");
                         }
-                        if (!this.CollectUsedIcons((AURUS_OLED_Interface)inputInterface, usedIcons))
+                        if (!this.WriteOledTableFile((AURUS_OLED_Interface)inputInterface, usedIcons))
                         {
                             result = false;
                         }
@@ -207,7 +230,7 @@ namespace be.cyladex.nbtfile.doip
                         {
                             try
                             {
-                                if (!this.CollectIconItems((AURUS_OLED_Interface)inputInterface, iconItems, name, pTable, cleanIfNoIcon))
+                                if (!this.ExportButtonPages((AURUS_OLED_Interface)inputInterface, iconItems, name, pTable, cleanIfNoIcon))
                                 {
                                     result = false;
                                 }
@@ -334,11 +357,11 @@ namespace be.cyladex.nbtfile.doip
                             Image image = null;
                             // When an arrow lookup throws, image stays null and no file is
                             // written. Later images then take the lower numbers.
-                            if (iconItem.IsArrow)
+                            if (iconItem.UsesAlternateForm)
                             {
                                 try
                                 {
-                                    image = OLEDLibrary.getArrow(iconItem.IconName, iconItem.Rotated).mImage;
+                                    image = OLEDLibrary.getArrow(iconItem.Label, iconItem.IsSelected).mImage;
                                 }
                                 catch (Exception)
                                 {
@@ -346,8 +369,8 @@ namespace be.cyladex.nbtfile.doip
                             }
                             else
                             {
-                                OLEDIcon libraryIcon = OLEDLibrary.mOledIcons[iconItem.IconName];
-                                if (iconItem.IsOn)
+                                OLEDIcon libraryIcon = OLEDLibrary.mOledIcons[iconItem.Label];
+                                if (iconItem.IsEnabled)
                                 {
                                     image = libraryIcon.mOnImage;
                                 }
@@ -361,7 +384,7 @@ namespace be.cyladex.nbtfile.doip
                                 // The image is copied to a Bitmap so it can be rotated without
                                 // changing the image held in the library.
                                 Bitmap bmp = new Bitmap(image);
-                                if (iconItem.Rotated)
+                                if (iconItem.IsSelected)
                                 {
                                     bmp.RotateFlip(RotateFlipType.Rotate270FlipNone);
                                 }
@@ -457,6 +480,16 @@ namespace be.cyladex.nbtfile.doip
                 }
                 return false;
             }
+        }
+
+        /// <summary>
+        /// Adds one text of the system block in a slot of its own: 16 bytes of UTF-16, cut or
+        /// zero-filled. A text that is missing takes an empty slot.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private void AppendText(List<byte> data, string text)
+        {
+            data.AddRange(EncodeFixedText(text ?? ""));
         }
 
         /// <summary>

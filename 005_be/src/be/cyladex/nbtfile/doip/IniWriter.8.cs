@@ -12,13 +12,13 @@ namespace be.cyladex.nbtfile.doip {
         {
             // Both folders are deleted recursively before writing, so nothing from an earlier
             // export remains.
-            if (Directory.Exists(GetOutputPath() + StringResources.Text2.GetString(34204)))
+            if (Directory.Exists(EnsureDataDirectory() + StringResources.Text2.GetString(34204)))
             {
-                Directory.Delete(GetOutputPath() + StringResources.Text2.GetString(34204), true);
+                Directory.Delete(EnsureDataDirectory() + StringResources.Text2.GetString(34204), true);
             }
-            if (Directory.Exists(GetOutputPath() + StringResources.Text2.GetString(34220)))
+            if (Directory.Exists(EnsureDataDirectory() + StringResources.Text2.GetString(34220)))
             {
-                Directory.Delete(GetOutputPath() + StringResources.Text2.GetString(34220), true);
+                Directory.Delete(EnsureDataDirectory() + StringResources.Text2.GetString(34220), true);
             }
             foreach (be.cyladex.guitable.guitable.DoipGuiTable tbl in doipTable.guis.Values)
             {

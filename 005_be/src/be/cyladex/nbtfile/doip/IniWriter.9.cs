@@ -8,7 +8,7 @@ using System.Runtime.CompilerServices;
 using System.Threading;
 using System.Drawing.Imaging;
 using ICSharpCode.SharpZipLib.Zip;
-using ICSharpCode.SharpZipLib.Checksums;
+using ICSharpCode.SharpZipLib.Checksum;
 using be.cyladex.nbtbase.classes;
 using be.cyladex.nbtbase.constants;
 using be.cyladex.nbtfile.doip.motors;
@@ -39,11 +39,11 @@ namespace be.cyladex.nbtfile.doip
                             Directory.Delete(pa + @"\" + ss, true);
                         break;
                     case 1:
-                        pa = autoPath();
-                        ss = "screennr" + tabel.guis.IndexOfValue(gt);
+                        pa = EnsureDataDirectory();
+                        ss = StringTable.StringTable.Get(31272) + tabel.guis.IndexOfValue(gt);
                         break;
                     case 3:
-                        pa = autoPath();
+                        pa = EnsureDataDirectory();
                         if (Directory.Exists(pa + @"\" + ss))
                             Directory.Delete(pa + @"\" + ss, true);
                         break;
@@ -310,7 +310,7 @@ namespace be.cyladex.nbtfile.doip
 
                 foreach (GuiPage gp in gt.mPages)
                 {
-                    if (!IsValid2Write(gp, gt, WriteAction))
+                    if (!IsPageVisibleForExport(gp, gt, WriteAction))
                         continue;
                     xW.WriteStartElement("PAGE");
                     xW.WriteAttributeString("ID", gp.GetIndex() + "");
@@ -373,11 +373,11 @@ namespace be.cyladex.nbtfile.doip
                         }
                     }
 
-                    WriteGuiButtons(xW, ctrlbuts, WriteAction, gp, gt, tabel, sensorKeys, audioZoneKeys, motorKeys);
+                    WriteFunctionButtons(xW, ctrlbuts, WriteAction, gp, gt, tabel, sensorKeys, audioZoneKeys, motorKeys);
 
-                    WriteGuiMetaButtons(xW, mussicbuts, WriteAction, gp, gt, tabel);
+                    WriteActionButtons(xW, mussicbuts, WriteAction, gp, gt, tabel);
 
-                    WriteGuiAvPageContainerControls(xW, mslbuts);
+                    WritePageLinks(xW, mslbuts);
                     xW.WriteEndElement();
                 }
                 xW.WriteEndElement();
@@ -759,42 +759,42 @@ namespace be.cyladex.nbtfile.doip
                 {
                     if (gt.TDS == 15101)
                     {
-                        if (File.Exists(autoPath() + @"\active.nbt" + @"\doip_" + gt.GetName() + ".nbt"))
-                            File.Delete(autoPath() + @"\active.nbt" + @"\doip_" + gt.GetName() + ".nbt");
-                        if (File.Exists(autoPath() + @"\active.nbt" + @"\phone_" + gt.GetName() + ".nbt"))
-                            File.Delete(autoPath() + @"\active.nbt" + @"\phone_" + gt.GetName() + ".nbt");
+                        if (File.Exists(EnsureDataDirectory() + @"\active.nbt" + @"\doip_" + gt.GetName() + ".nbt"))
+                            File.Delete(EnsureDataDirectory() + @"\active.nbt" + @"\doip_" + gt.GetName() + ".nbt");
+                        if (File.Exists(EnsureDataDirectory() + @"\active.nbt" + @"\phone_" + gt.GetName() + ".nbt"))
+                            File.Delete(EnsureDataDirectory() + @"\active.nbt" + @"\phone_" + gt.GetName() + ".nbt");
 
                         if (gt.GetProtectionID() == 0)
                         {
-                            if (!Directory.Exists(autoPath() + @"\unlocked.nbt"))
-                                Directory.CreateDirectory(autoPath() + @"\unlocked.nbt");
-                            File.Copy(pa + @"\" + ss + @"\gui.nbt", autoPath() + @"\unlocked.nbt" + @"\doip_" + gt.GetName() + ".nbt");
+                            if (!Directory.Exists(EnsureDataDirectory() + @"\unlocked.nbt"))
+                                Directory.CreateDirectory(EnsureDataDirectory() + @"\unlocked.nbt");
+                            File.Copy(pa + @"\" + ss + @"\gui.nbt", EnsureDataDirectory() + @"\unlocked.nbt" + @"\doip_" + gt.GetName() + ".nbt");
                         }
                         else
                         {
-                            if (!Directory.Exists(autoPath() + @"\locked.nbt"))
-                                Directory.CreateDirectory(autoPath() + @"\locked.nbt");
-                            File.Copy(pa + @"\" + ss + @"\gui.nbt", autoPath() + @"\locked.nbt" + @"\doip_" + gt.GetName() + ".nbt");
+                            if (!Directory.Exists(EnsureDataDirectory() + @"\locked.nbt"))
+                                Directory.CreateDirectory(EnsureDataDirectory() + @"\locked.nbt");
+                            File.Copy(pa + @"\" + ss + @"\gui.nbt", EnsureDataDirectory() + @"\locked.nbt" + @"\doip_" + gt.GetName() + ".nbt");
                         }
                     }
                     else if (gt.TDS == 15105)
                     {
-                        if (!Directory.Exists(autoPath() + @"\active.nbt"))
-                            Directory.CreateDirectory(autoPath() + @"\active.nbt");
-                        ZipOutputStream zipStream = new ZipOutputStream(File.Create(autoPath() + @"\active.nbt" + @"\phone_" + gt.GetName() + ".nbt"));
+                        if (!Directory.Exists(EnsureDataDirectory() + @"\active.nbt"))
+                            Directory.CreateDirectory(EnsureDataDirectory() + @"\active.nbt");
+                        ZipOutputStream zipStream = new ZipOutputStream(File.Create(EnsureDataDirectory() + @"\active.nbt" + @"\phone_" + gt.GetName() + ".nbt"));
                         zipStream.SetLevel(5);
                         Crc32 crc32 = new Crc32();
-                        ZipDir(crc32, zipStream, new DirectoryInfo(pa + @"\" + ss));
+                        AddDirectoryToArchive(crc32, zipStream, new DirectoryInfo(pa + @"\" + ss));
                         zipStream.Close();
                     }
                     else if (gt.TDS == 15111)
                     {
-                        if (!Directory.Exists(autoPath() + @"\wearables"))
-                            Directory.CreateDirectory(autoPath() + @"\wearables");
-                        ZipOutputStream zipStream = new ZipOutputStream(File.Create(autoPath() + @"\wearables\wearable.nbt"));
+                        if (!Directory.Exists(EnsureDataDirectory() + @"\wearables"))
+                            Directory.CreateDirectory(EnsureDataDirectory() + @"\wearables");
+                        ZipOutputStream zipStream = new ZipOutputStream(File.Create(EnsureDataDirectory() + @"\wearables\wearable.nbt"));
                         zipStream.SetLevel(5);
                         Crc32 crc32 = new Crc32();
-                        ZipDir(crc32, zipStream, new DirectoryInfo(pa + @"\" + ss));
+                        AddDirectoryToArchive(crc32, zipStream, new DirectoryInfo(pa + @"\" + ss));
                         zipStream.Close();
                     }
                 }
@@ -807,7 +807,7 @@ namespace be.cyladex.nbtfile.doip
             {
                 try
                 {
-                    Directory.Delete(autoPath() + @"\" + gt.mSavePath, true);
+                    Directory.Delete(EnsureDataDirectory() + @"\" + gt.mSavePath, true);
                 }
                 catch (Exception)
                 {

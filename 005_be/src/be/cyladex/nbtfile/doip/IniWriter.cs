@@ -8,7 +8,7 @@ using be.cyladex.resources;
 
 using Aurus.CylaDex24;
 using be.cyladex.nbtfile.offlineinstaller;
-using ICSharpCode.SharpZipLib.Checksums;
+using ICSharpCode.SharpZipLib.Checksum;
 using ICSharpCode.SharpZipLib.Zip;
 
 namespace be.cyladex.nbtfile.doip
@@ -559,6 +559,16 @@ namespace be.cyladex.nbtfile.doip
             [MethodImpl(MethodImplOptions.NoInlining)]
             private get { return password; }
             [MethodImpl(MethodImplOptions.NoInlining)]
+            set { password = value; }
+        }
+
+        /// <summary>
+        /// The project password under the name the main form sets it by: the same password that
+        /// protects the archive, and that the access control file holds.
+        /// </summary>
+        public string mPwd
+        {
+            get { return password; }
             set { password = value; }
         }
 
