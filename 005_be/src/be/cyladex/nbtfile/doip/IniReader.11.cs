@@ -6,17 +6,12 @@ using System.IO;
 using System.Windows.Forms;
 using System.Xml;
 using be.cyladex.irtable.irtable;
-using be.cyladex.nbtbase.csharp;
-using NbtFile;
-using CylaDex.NBTDatabase.Read.NBT;
 using be.cyladex.nbtfile.doip.interfaces;
 using be.cyladex.guitable.guitable;
 using be.cyladex.oledtable.oledtable;
 using be.cyladex.nbtbase.classes;
 using be.cyladex.nbtbase.interfaces;
-using be.cyladex.nbtfile.library;
 using System.Collections;
-using DoipXmlFile;
 
 namespace be.cyladex.nbtfile.doip {
 	public partial class IniReader : IPassWordRequester {

@@ -1,19 +1,14 @@
 using System;
 using System.Windows.Forms;
 using System.IO;
-using be.cyladex.nbtfile.guitable;
 using System.Text;
 using be.cyladex.nbtbase.interfaces;
 using be.cyladex.nbtbase.usercontrols;
 using be.cyladex.nbtbase;
 using be.cyladex.nbtfile.interfaces;
 using System.Resources;
-using be.cyladex.nbtfile.corelib.bus;
-using be.cyladex.nbtbase.board;
-using be.cyladex.helpers.controls;
 using System.Runtime.CompilerServices;
 
-using be.controls;
 
 namespace be.cyladex.nbtfile.doip
 {

@@ -8,7 +8,6 @@ using System.Threading;
 using System.Windows.Forms;
 using be.cyladex.nbtbase.classes;
 using be.cyladex.nbtbase.constants;
-using be.cyladex.nbtfile.@interface;
 using be.cyladex.nbtfile.doip.interfaces.audio;
 using be.cyladex.nbtfile.doip.motors;
 using be.cyladex.nbtfile.exceptions;

@@ -10,7 +10,6 @@ using be.cyladex.nbtfile.doip.interfaces.audio;
 using be.cyladex.nbtfile.doip.motors;
 using be.cyladex.nbtfile.exceptions;
 using be.cyladex.nbtfile.interfaces;
-using be.cyladex.nbtfile.util;
 using be.cyladex.nbtbase;
 using be.cyladex.nbtbase.classes;
 using be.cyladex.nbtbase.constants;

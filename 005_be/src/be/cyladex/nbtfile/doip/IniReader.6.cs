@@ -8,36 +8,20 @@ using System.Security;
 using System.Text;
 using System.Threading;
 using System.Xml.Serialization;
-using Be.Cyladex.Adcom.Library;
 using Microsoft.Win32;
 using NBTTABLE;
 using Nbt.Serialization;
-using Newtonsoft.Json;
-using TTKERNEL;
-using be.cyladex.IRtable.Irtable;
-using be.cyladex.adcomprograms.adcom;
-using be.cyladex.adcomprograms.adcom.temperatureandenergy;
-using be.cyladex.adcomprograms.aurusconverter;
 using be.cyladex.irtable.irtable;
 using be.cyladex.nbtbase;
 using be.cyladex.nbtbase.classes;
 using be.cyladex.nbtbase.constants;
 using be.cyladex.nbtbase.interfaces;
-using be.cyladex.nbtfile.designers.dimming;
-using be.cyladex.nbtfile.doip.dipswitch;
 using be.cyladex.nbtfile.doip.interfaces;
 using be.cyladex.nbtfile.doip.interfaces.audio;
 using be.cyladex.nbtfile.doip.motors;
 using be.cyladex.nbtfile.energy;
 using be.cyladex.nbtfile.interfaces;
-using be.cyladex.nbtfile.language;
-using be.cyladex.nbtfile.logs;
-using be.cyladex.nbtfile.setup;
-using be.cyladex.nbtfile.tablecontrols;
 using System.Windows.Forms;
-using be.cyladex.csoidcrypt.constants;
-using be.cyladex.csoidcrypt.crypto;
-using NbtBase.Helpers;
 
 namespace be.cyladex.nbtfile.doip
 {

@@ -3,12 +3,6 @@ namespace be.cyladex.nbtfile.doip
     using be.cyladex.nbtbase;
     using be.cyladex.nbtbase.interfaces;
     using be.cyladex.nbtfile.doip;
-    using be.cyladex.nbtfile.irtable;
-    using be.cyladex.nbtfile.irtable.administration;
-    using be.cyladex.nbtfile.rs232.peinter;
-    using be.cyladex.nbtfile.rs232.servus;
-    using be.cyladex.nbtfile.irtable.loadkey;
-    using be.cyladex.nbtfile.guitable;
     using NBTTABLE;
     
     using System;

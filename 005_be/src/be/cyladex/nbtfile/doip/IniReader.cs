@@ -3,13 +3,10 @@ using System.Collections.Generic;
 using System.Text;
 using System.IO;
 using ICSharpCode.SharpZipLib.Zip;
-using be.cyladex.nbtbase.Properties;
-using be.cyladex.nbtbase.extra;
 using System.Windows.Forms;
 using be.cyladex.nbtfile.doip;
 using be.cyladex.nbtbase.classes;
 using ICSharpCode.SharpZipLib.Checksum;
-using OledTable;
 using be.cyladex.nbtbase.interfaces;
 using be.cyladex.nbtfile.interfaces;
 

@@ -9,10 +9,6 @@ using be.cyladex.nbtbase.utils;
 using be.cyladex.guitable.guitable;
 using be.cyladex.nbtbase.classes;
 using be.cyladex.irtable.irtable;
-using be.cyladex.OledTable.OledTable;
-using be.cyladex.aurustft.aurusTFT;
-using be.cyladex.CZ.cZcomp;
-using be.cyladex.daliTable;
 
 namespace be.cyladex.nbtfile.doip
 {

@@ -6,7 +6,6 @@ using be.cyladex.nbtbase.classes;
 using System.Windows.Forms;
 using be.cyladex.nbtfile.doip.motors;
 using System.Drawing;
-using be.cyladex.nbtfile.doip.comofresources;
 using be.cyladex.nbtfile.doip;
 
 namespace be.cyladex.nbtfile.doip

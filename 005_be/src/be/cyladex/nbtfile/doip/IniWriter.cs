@@ -6,8 +6,6 @@ using System.Windows.Forms;
 
 using be.cyladex.resources;
 
-using Aurus.CylaDex24;
-using be.cyladex.nbtfile.offlineinstaller;
 using ICSharpCode.SharpZipLib.Checksum;
 using ICSharpCode.SharpZipLib.Zip;
 
