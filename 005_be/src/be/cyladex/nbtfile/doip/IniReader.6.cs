@@ -66,7 +66,7 @@ namespace be.cyladex.nbtfile.doip
                             case "GENERAL ID":
                                 finished = true; // crc is included
                                 break;
-                            case "GLOBAL VARS":
+                            case string recordTag when recordTag == IniStringTable.Strings.Get(1864):
                                 glob = new TTGlobalVar();
                                 int heatingId = 0;
                                 Int32.TryParse(par[1], out heatingId);
@@ -194,7 +194,7 @@ namespace be.cyladex.nbtfile.doip
 
                                 table.glbVar.mColors.Add(color);
                                 break;
-                            case "INTERFACE":
+                            case string recordTag when recordTag == IniStringTable.Strings.Get(1876):
                                 output = null;
                                 button = null;
                                 sensor = null;
@@ -259,7 +259,7 @@ namespace be.cyladex.nbtfile.doip
                                         audZone = null;
                                         audSource = null;
                                         sensor = null;
-                                        if (!omsch.Equals("EMPTY"))
+                                        if (!omsch.Equals(IniStringTable.Strings.Get(29948)))
                                         {
                                             if (inter.mMotors.ContainsKey(func))
                                             {
@@ -292,7 +292,7 @@ namespace be.cyladex.nbtfile.doip
                                                                     (byte)inter.Address.CentralUnit,
                                                                     (short)(inter.mRelStart + func), hidden);
 
-                                            if (output.Name.Equals("EMPTY"))
+                                            if (output.Name.Equals(IniStringTable.Strings.Get(29948)))
                                                 output.Name = "";
                                             inter.mRelays[func] = (TTRelay)output;
                                             break;
@@ -344,7 +344,7 @@ namespace be.cyladex.nbtfile.doip
                                                                   (byte)inter.Address.CentralUnit,
                                                                   (short)(inter.mDimStart + func), hidden, true, showType);
                                             }
-                                            if (output.Name.Equals("EMPTY"))
+                                            if (output.Name.Equals(IniStringTable.Strings.Get(29948)))
                                                 output.Name = "";
                                             inter.mDimmers[func] = (TTDimmer)output;
                                             break;
@@ -643,7 +643,7 @@ namespace be.cyladex.nbtfile.doip
                                         break;
                                 }
                                 break;
-                            case "FUNCTION":
+                            case string recordTag when recordTag == IniStringTable.Strings.Get(1858):
                                 inter = null;
                                 output = null;
                                 button = null;
@@ -834,10 +834,10 @@ namespace be.cyladex.nbtfile.doip
                             case "GENERAL ID":
                                 finished = true; // crc is included
                                 break;
-                            case "GLOBAL VARS":
+                            case string recordTag when recordTag == IniStringTable.Strings.Get(1864):
                                 glob = new TTGlobalVar();
                                 break;
-                            case "INTERFACE":
+                            case string recordTag when recordTag == IniStringTable.Strings.Get(1876):
                                 {
                                     output = null;
                                     button = null;
@@ -966,7 +966,7 @@ namespace be.cyladex.nbtfile.doip
                                     }
                                     break;
                                 }
-                            case "FUNCTION":
+                            case string recordTag when recordTag == IniStringTable.Strings.Get(1858):
                                 {
                                     inter = null;
                                     output = null;
@@ -1003,7 +1003,7 @@ namespace be.cyladex.nbtfile.doip
                                     }
                                     break;
                                 }
-                            case "DIMMER ITEM":
+                            case string recordTag when recordTag == IniStringTable.Strings.Get(8420):
                                 if ((sensor == null) && (glob == null))
                                 {
                                     if (button != null)
@@ -1040,7 +1040,7 @@ namespace be.cyladex.nbtfile.doip
                                                 ((TTDimGroup)dev).Dimmers.
                                                                   Add(item1);
                                             }
-                                            if (par[1].Equals("OUTPUT") & par[2].Equals("13"))
+                                            if (par[1].Equals(IniStringTable.Strings.Get(8528)) & par[2].Equals("13"))
                                             {
                                                 int number = Int32.Parse(par[4]);
                                                 TTDimGroup device = (TTDimGroup)table.dimmerGroups[number];
@@ -1049,7 +1049,7 @@ namespace be.cyladex.nbtfile.doip
                                         }
                                         else if (dev.GetType() == typeof(TTLocalMood))
                                         {
-                                            if ((!((par[1].Equals("OUTPUT")) & (par[2].Equals("13")))))
+                                            if ((!((par[1].Equals(IniStringTable.Strings.Get(8528))) & (par[2].Equals("13")))))
                                             {
                                                 TTFncSet item = ReadTTFncSet(par);
                                                 for (int x = 0; x < 10; x++)
@@ -1068,7 +1068,7 @@ namespace be.cyladex.nbtfile.doip
                                             {
                                                 mood.SetRlvl(item.Load, item.Lvl, item.mCentrale);
                                             }
-                                            else if (par[1].Equals("OUTPUT") || item.mFnc == 2)
+                                            else if (par[1].Equals(IniStringTable.Strings.Get(8528)) || item.mFnc == 2)
                                             {
                                                 mood.SetDlvl(item.Load, item.Lvl, item.mCentrale);
                                             }
@@ -1219,7 +1219,7 @@ namespace be.cyladex.nbtfile.doip
                     {
                         switch (par[0])
                         {
-                            case "INTERFACE":
+                            case string recordTag when recordTag == IniStringTable.Strings.Get(1876):
                                 {
                                     output = null;
                                     button = null;
@@ -1334,7 +1334,7 @@ namespace be.cyladex.nbtfile.doip
                                     }
                                     break;
                                 }
-                            case "FUNCTION":
+                            case string recordTag when recordTag == IniStringTable.Strings.Get(1858):
                                 {
                                     inter = null;
                                     output = null;
@@ -1693,7 +1693,7 @@ namespace be.cyladex.nbtfile.doip
                                     return null;
                                 }
                                 break;
-                            case "DIMMER ITEM":
+                            case string recordTag when recordTag == IniStringTable.Strings.Get(8420):
                                 if (sensor != null)
                                 {
                                     ReadTTFncSet(par);

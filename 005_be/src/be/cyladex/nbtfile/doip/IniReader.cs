@@ -114,7 +114,7 @@ namespace be.cyladex.nbtfile.doip
                             List<string> overlay_NL = new List<string>();
                             for (int i = 0; i < allDirs.Length; i++)
                             {
-                                if (allDirs[i].Name.StartsWith("Overlay"))
+                                if (allDirs[i].Name.StartsWith(StringTable.StringTable.Get(29020)))
                                 {
                                     overlay_NL.Add(allDirs[i].Name);
                                 }
@@ -209,7 +209,8 @@ namespace be.cyladex.nbtfile.doip
         {
 
             ZipInputStream s = null;
-            string ApplicationDataPath = Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData) + "\\";
+            // The settings folder IniWriter.ExportSettings packs from.
+            string ApplicationDataPath = Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData) + StringTable.StringTable.Get(28766);
 
             try
             {
@@ -220,29 +221,30 @@ namespace be.cyladex.nbtfile.doip
                     ZipEntry entry;
                     while ((entry = s.GetNextEntry()) != null)
                     {
-                        string filenaam = entry.Name;
+                        // Files of a folder are packed as folder name, separator, file name.
+                        string filenaam = entry.Name.Replace(StringTable.StringTable.Get(4362), @"\");
                         filenaam = filenaam.Replace(@"/", @"\");
                         filenaam = filenaam.TrimEnd(new char[] { '\\' });
 
-                        if (filenaam.Equals("defConf.info"))
+                        if (filenaam.Equals(StringTable.StringTable.Get(28806)))
                         {
                             ExtractFile(crc, s, entry, ApplicationDataPath + filenaam, true);
                         }
-                        else if (filenaam.Equals("IRDB\\BelvevikIr.irdb"))
+                        else if (filenaam.Equals(StringTable.StringTable.Get(28834)))
                         {
                             if (ExtractFile(crc, s, entry, dataFolder + "irdb\\prosoftirdb.irdb", true))
                             {
                                 ReadIrdb(dataFolder + "irdb\\prosoftirdb.irdb", table);
                             }
                         }
-                        else if (filenaam.Equals("IRDB\\BelvevikCustomIr.irdb"))
+                        else if (filenaam.Equals(StringTable.StringTable.Get(28900)))
                         {
                             if (ExtractFile(crc, s, entry, dataFolder + "irdb\\prosoftcustomirdb.irdb", true))
                             {
                                 ReadIrdb(dataFolder + "irdb\\prosoftcustomirdb.irdb", table);
                             }
                         }
-                        else if (filenaam.Equals("IRDB\\UserIr.irdb"))
+                        else if (filenaam.Equals(StringTable.StringTable.Get(28966)))
                         {
                             if (ExtractFile(crc, s, entry, dataFolder + "irdb\\userirdb.irdb", true))
                             {
@@ -252,7 +254,7 @@ namespace be.cyladex.nbtfile.doip
                         else if (filenaam.Contains("\\") && entry.IsFile)
                         {
 
-                            if (filenaam.StartsWith("Overlay") && IsWithinFolder(dataFolder, dataFolder + "\\" + filenaam))
+                            if (filenaam.StartsWith(StringTable.StringTable.Get(29020)) && IsWithinFolder(dataFolder, dataFolder + "\\" + filenaam))
                             {
                                 FileInfo nfile = new FileInfo(dataFolder + "\\" + filenaam);
                                 if (!Directory.Exists(nfile.DirectoryName))
@@ -261,7 +263,7 @@ namespace be.cyladex.nbtfile.doip
                                 }
                                 ExtractFile(crc, s, entry, dataFolder + "\\" + filenaam, false);
                             }
-                            else if (filenaam.StartsWith("pictures") && IsWithinFolder(ApplicationDataPath, ApplicationDataPath + filenaam))
+                            else if (filenaam.StartsWith(StringTable.StringTable.Get(29044)) && IsWithinFolder(ApplicationDataPath, ApplicationDataPath + filenaam))
                             {
 
                                 if (!File.Exists(ApplicationDataPath + filenaam))
