@@ -6,17 +6,12 @@ using System.IO;
 using System.Windows.Forms;
 using System.Xml;
 using be.cyladex.irtable.irtable;
-using be.cyladex.nbtbase.csharp;
-using NbtFile;
-using CylaDex.NBTDatabase.Read.NBT;
 using be.cyladex.nbtfile.doip.interfaces;
 using be.cyladex.guitable.guitable;
 using be.cyladex.oledtable.oledtable;
 using be.cyladex.nbtbase.classes;
 using be.cyladex.nbtbase.interfaces;
-using be.cyladex.nbtfile.library;
 using System.Collections;
-using DoipXmlFile;
 
 namespace be.cyladex.nbtfile.doip {
 	public partial class IniReader : IPassWordRequester {
@@ -189,15 +184,16 @@ namespace be.cyladex.nbtfile.doip {
 		}
 
 		/// <summary>
-		/// Returns a stream over the DOIP file with every byte XOR-ed with 255 and the last three
-		/// bytes dropped, positioned at 0; returns null on any read failure. A file shorter than
-		/// three bytes makes the array size negative and lands in the catch.
+		/// Returns a stream over the gui.nbt file IniWriter.WriteGui writes, with every byte XOR-ed
+		/// with 255 and the last three bytes dropped, positioned at 0; returns null on any read
+		/// failure. A file shorter than three bytes makes the array size negative and lands in the
+		/// catch.
 		/// </summary>
 		MemoryStream ReadXorFileStream(DirectoryInfo inDir) {
 			FileStream file = null;
 			MemoryStream ms = null;
 			try {
-				file = new FileStream(inDir.FullName + "/DOIP", FileMode.Open, FileAccess.Read);
+				file = new FileStream(inDir.FullName + "/gui.nbt", FileMode.Open, FileAccess.Read);
 
 				ms = new MemoryStream();
 				byte[] b = new byte[file.Length - 3];

@@ -8,36 +8,20 @@ using System.Security;
 using System.Text;
 using System.Threading;
 using System.Xml.Serialization;
-using Be.Cyladex.Adcom.Library;
 using Microsoft.Win32;
 using NBTTABLE;
 using Nbt.Serialization;
-using Newtonsoft.Json;
-using TTKERNEL;
-using be.cyladex.IRtable.Irtable;
-using be.cyladex.adcomprograms.adcom;
-using be.cyladex.adcomprograms.adcom.temperatureandenergy;
-using be.cyladex.adcomprograms.aurusconverter;
 using be.cyladex.irtable.irtable;
 using be.cyladex.nbtbase;
 using be.cyladex.nbtbase.classes;
 using be.cyladex.nbtbase.constants;
 using be.cyladex.nbtbase.interfaces;
-using be.cyladex.nbtfile.designers.dimming;
-using be.cyladex.nbtfile.doip.dipswitch;
 using be.cyladex.nbtfile.doip.interfaces;
 using be.cyladex.nbtfile.doip.interfaces.audio;
 using be.cyladex.nbtfile.doip.motors;
 using be.cyladex.nbtfile.energy;
 using be.cyladex.nbtfile.interfaces;
-using be.cyladex.nbtfile.language;
-using be.cyladex.nbtfile.logs;
-using be.cyladex.nbtfile.setup;
-using be.cyladex.nbtfile.tablecontrols;
 using System.Windows.Forms;
-using be.cyladex.csoidcrypt.constants;
-using be.cyladex.csoidcrypt.crypto;
-using NbtBase.Helpers;
 
 namespace be.cyladex.nbtfile.doip
 {
@@ -52,7 +36,7 @@ namespace be.cyladex.nbtfile.doip
             {
                 bool success = false;
                 int counter = 0;
-                while (!File.Exists(dataFolder + Constants.SetupPath) && counter < 30)
+                while (!File.Exists(dataFolder + mNbtPath) && counter < 30)
                 {
                     counter++;
                     Thread.Sleep(1000);
@@ -82,7 +66,7 @@ namespace be.cyladex.nbtfile.doip
                             case "GENERAL ID":
                                 finished = true; // crc is included
                                 break;
-                            case "GLOBAL VARS":
+                            case string recordTag when recordTag == IniStringTable.Strings.Get(1864):
                                 glob = new TTGlobalVar();
                                 int heatingId = 0;
                                 Int32.TryParse(par[1], out heatingId);
@@ -210,7 +194,7 @@ namespace be.cyladex.nbtfile.doip
 
                                 table.glbVar.mColors.Add(color);
                                 break;
-                            case "INTERFACE":
+                            case string recordTag when recordTag == IniStringTable.Strings.Get(1876):
                                 output = null;
                                 button = null;
                                 sensor = null;
@@ -275,7 +259,7 @@ namespace be.cyladex.nbtfile.doip
                                         audZone = null;
                                         audSource = null;
                                         sensor = null;
-                                        if (!omsch.Equals("EMPTY"))
+                                        if (!omsch.Equals(IniStringTable.Strings.Get(29948)))
                                         {
                                             if (inter.mMotors.ContainsKey(func))
                                             {
@@ -308,7 +292,7 @@ namespace be.cyladex.nbtfile.doip
                                                                     (byte)inter.Address.CentralUnit,
                                                                     (short)(inter.mRelStart + func), hidden);
 
-                                            if (output.Name.Equals("EMPTY"))
+                                            if (output.Name.Equals(IniStringTable.Strings.Get(29948)))
                                                 output.Name = "";
                                             inter.mRelays[func] = (TTRelay)output;
                                             break;
@@ -360,7 +344,7 @@ namespace be.cyladex.nbtfile.doip
                                                                   (byte)inter.Address.CentralUnit,
                                                                   (short)(inter.mDimStart + func), hidden, true, showType);
                                             }
-                                            if (output.Name.Equals("EMPTY"))
+                                            if (output.Name.Equals(IniStringTable.Strings.Get(29948)))
                                                 output.Name = "";
                                             inter.mDimmers[func] = (TTDimmer)output;
                                             break;
@@ -659,7 +643,7 @@ namespace be.cyladex.nbtfile.doip
                                         break;
                                 }
                                 break;
-                            case "FUNCTION":
+                            case string recordTag when recordTag == IniStringTable.Strings.Get(1858):
                                 inter = null;
                                 output = null;
                                 button = null;
@@ -850,10 +834,10 @@ namespace be.cyladex.nbtfile.doip
                             case "GENERAL ID":
                                 finished = true; // crc is included
                                 break;
-                            case "GLOBAL VARS":
+                            case string recordTag when recordTag == IniStringTable.Strings.Get(1864):
                                 glob = new TTGlobalVar();
                                 break;
-                            case "INTERFACE":
+                            case string recordTag when recordTag == IniStringTable.Strings.Get(1876):
                                 {
                                     output = null;
                                     button = null;
@@ -982,7 +966,7 @@ namespace be.cyladex.nbtfile.doip
                                     }
                                     break;
                                 }
-                            case "FUNCTION":
+                            case string recordTag when recordTag == IniStringTable.Strings.Get(1858):
                                 {
                                     inter = null;
                                     output = null;
@@ -1019,7 +1003,7 @@ namespace be.cyladex.nbtfile.doip
                                     }
                                     break;
                                 }
-                            case "DIMMER ITEM":
+                            case string recordTag when recordTag == IniStringTable.Strings.Get(8420):
                                 if ((sensor == null) && (glob == null))
                                 {
                                     if (button != null)
@@ -1056,7 +1040,7 @@ namespace be.cyladex.nbtfile.doip
                                                 ((TTDimGroup)dev).Dimmers.
                                                                   Add(item1);
                                             }
-                                            if (par[1].Equals("OUTPUT") & par[2].Equals("13"))
+                                            if (par[1].Equals(IniStringTable.Strings.Get(8528)) & par[2].Equals("13"))
                                             {
                                                 int number = Int32.Parse(par[4]);
                                                 TTDimGroup device = (TTDimGroup)table.dimmerGroups[number];
@@ -1065,7 +1049,7 @@ namespace be.cyladex.nbtfile.doip
                                         }
                                         else if (dev.GetType() == typeof(TTLocalMood))
                                         {
-                                            if ((!((par[1].Equals("OUTPUT")) & (par[2].Equals("13")))))
+                                            if ((!((par[1].Equals(IniStringTable.Strings.Get(8528))) & (par[2].Equals("13")))))
                                             {
                                                 TTFncSet item = ReadTTFncSet(par);
                                                 for (int x = 0; x < 10; x++)
@@ -1084,7 +1068,7 @@ namespace be.cyladex.nbtfile.doip
                                             {
                                                 mood.SetRlvl(item.Load, item.Lvl, item.mCentrale);
                                             }
-                                            else if (par[1].Equals("OUTPUT") || item.mFnc == 2)
+                                            else if (par[1].Equals(IniStringTable.Strings.Get(8528)) || item.mFnc == 2)
                                             {
                                                 mood.SetDlvl(item.Load, item.Lvl, item.mCentrale);
                                             }
@@ -1235,7 +1219,7 @@ namespace be.cyladex.nbtfile.doip
                     {
                         switch (par[0])
                         {
-                            case "INTERFACE":
+                            case string recordTag when recordTag == IniStringTable.Strings.Get(1876):
                                 {
                                     output = null;
                                     button = null;
@@ -1350,7 +1334,7 @@ namespace be.cyladex.nbtfile.doip
                                     }
                                     break;
                                 }
-                            case "FUNCTION":
+                            case string recordTag when recordTag == IniStringTable.Strings.Get(1858):
                                 {
                                     inter = null;
                                     output = null;
@@ -1709,7 +1693,7 @@ namespace be.cyladex.nbtfile.doip
                                     return null;
                                 }
                                 break;
-                            case "DIMMER ITEM":
+                            case string recordTag when recordTag == IniStringTable.Strings.Get(8420):
                                 if (sensor != null)
                                 {
                                     ReadTTFncSet(par);
