@@ -2,6 +2,8 @@ using System;
 using System.Collections.Generic;
 using be.cyladex.nbtbase.classes;
 using be.cyladex.nbtbase.constants;
+using be.cyladex.guitable.guitable;
+using be.cyladex.nbtfile.doip.service;
 using NBTTABLE;
 
 namespace be.cyladex.nbtfile.doip
@@ -510,6 +512,59 @@ namespace be.cyladex.nbtfile.doip
 				group.SubDimGroups.Remove(key);
 			}
 			return true;
+		}
+
+		/// <summary>
+		/// The beepers that functions can sound (function Bel): one of every input interface, under
+		/// its key, and one of every screen of TDS 0x3B01, under the key of its GUI.
+		/// </summary>
+		public List<KeyValuePair<int, ServiceDevice>> GetAuxDevices()
+		{
+			List<KeyValuePair<int, ServiceDevice>> devices = new List<KeyValuePair<int, ServiceDevice>>();
+			foreach (KeyValuePair<int, InputInterface> entry in iinterfaces)
+			{
+				devices.Add(new KeyValuePair<int, ServiceDevice>(entry.Key, new ServiceDevice(entry.Value.Name, entry.Value.Address.CentralUnit)));
+			}
+			foreach (KeyValuePair<int, DoipGuiTable> entry in guis)
+			{
+				if (entry.Value.TDS == 0x3B01)
+				{
+					devices.Add(new KeyValuePair<int, ServiceDevice>(entry.Key, new ServiceDevice(entry.Value.GetName(), 0)));
+				}
+			}
+			return devices;
+		}
+
+		/// <summary>
+		/// The motor functions, by key, as a function can act on them besides its messages.
+		/// </summary>
+		public IEnumerable<KeyValuePair<int, TTMotorFnc>> GetMotorActions()
+		{
+			return motorfncs;
+		}
+
+		/// <summary>
+		/// Every device a touch panel can show: the outputs of the output interfaces and the
+		/// functions of every list.
+		/// </summary>
+		internal IEnumerable<TTDevice> GetScreenDevices()
+		{
+			List<TTDevice> devices = new List<TTDevice>();
+			foreach (OutputInterface output in ointerfaces.Values)
+			{
+				devices.AddRange(output.mRelays.Values);
+				devices.AddRange(output.mDimmers.Values);
+				devices.AddRange(output.mMotors.Values);
+			}
+			int[] lists = { FNC_PROCES, FNC_IFELSE, FNC_TIMED, FNC_MOTOR, FNC_FAN, FNC_LOCALMOOD, FNC_TIMEDMOOD, FNC_GENERALMOOD, FNC_TRANS, FNC_MOTIONDETECTOR, FNC_DIMGROUP, FNC_FLAG, FNC_VENTILATION, FNC_SENSOR, FNC_FANCOIL, FNC_CALCULATION, FNC_AUDIOZONE, FNC_MESSAGE, FNC_CONDITION, FNC_STEP, FNC_AUDIOSOURCE, FNC_OTHERDEVICE, FNC_RGB, FNC_VIDEODOORPHONE };
+			foreach (int fnc in lists)
+			{
+				foreach (KeyValuePair<int, TTDevice> entry in GetFunctionEntries(fnc))
+				{
+					devices.Add(entry.Value);
+				}
+			}
+			return devices.FindAll(device => device.IsScreenAble());
 		}
 	}
 }

@@ -86,14 +86,14 @@ namespace be.cyladex.nbtfile.doip
                                     ttglobalVar.verwarming = heatingSystemTypes.GetHeatingSystemTypes().FirstOrDefault((HeatingSystemType ovt) => ovt.Value == heatingvalue);
                                     if (ttglobalVar.verwarming == null)
                                     {
-                                        ttglobalVar.verwarming = heatingSystemTypes.GetHeatingSystemTypes().FirstOrDefault((HeatingSystemType ovt) => ovt.Default);
+                                        ttglobalVar.verwarming = heatingSystemTypes.GetHeatingSystemTypes().FirstOrDefault((HeatingSystemType ovt) => ovt.IsDefault);
                                     }
                                     int coolingvalue = 0;
                                     int.TryParse(items[2], out coolingvalue);
                                     ttglobalVar.koeling = coolingSystemTypes.GetCoolingSystemTypes().FirstOrDefault((CoolingSystemType odt) => odt.Value == coolingvalue);
                                     if (ttglobalVar.koeling == null)
                                     {
-                                        ttglobalVar.koeling = coolingSystemTypes.GetCoolingSystemTypes().FirstOrDefault((CoolingSystemType odt) => odt.Default);
+                                        ttglobalVar.koeling = coolingSystemTypes.GetCoolingSystemTypes().FirstOrDefault((CoolingSystemType odt) => odt.IsDefault);
                                     }
 
                                     // Stored values are in half-units. A file value of 3 becomes

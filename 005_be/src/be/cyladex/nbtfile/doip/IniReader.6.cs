@@ -73,23 +73,23 @@ namespace be.cyladex.nbtfile.doip
 
                                 glob.verwarming =
                                     heatingSystemTypes.GetHeatingSystemTypes().FirstOrDefault(
-                                        u => u.intValue == heatingId);
+                                        u => u.Value == heatingId);
 
                                 if (glob.verwarming == null)
                                     glob.verwarming =
                                         heatingSystemTypes.GetHeatingSystemTypes().
-                                            FirstOrDefault(u => u.Default);
+                                            FirstOrDefault(u => u.IsDefault);
 
                                 int coolingId = 0;
                                 Int32.TryParse(par[2], out coolingId);
                                 glob.koeling =
                                     coolingSystemTypes.GetCoolingSystemTypes().FirstOrDefault(
-                                        u => u.intValue == coolingId);
+                                        u => u.Value == coolingId);
 
                                 if (glob.koeling == null)
                                     glob.koeling =
                                         coolingSystemTypes.GetCoolingSystemTypes().
-                                            FirstOrDefault(u => u.Default);
+                                            FirstOrDefault(u => u.IsDefault);
 
                                 glob.SetAnalogDelta((float)(float.Parse(par[3]) / 2.0));
                                 glob.SetDeltaTemp((float)(float.Parse(par[4]) / 2.0));

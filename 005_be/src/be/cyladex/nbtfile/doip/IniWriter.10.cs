@@ -5,7 +5,6 @@ using System.Windows.Forms;
 using System.Runtime.CompilerServices;
 using System.Xml;
 using System.Resources;
-using be.cyladex.nbtbase.utils;
 using be.cyladex.guitable.guitable;
 using be.cyladex.nbtbase.classes;
 using be.cyladex.irtable.irtable;

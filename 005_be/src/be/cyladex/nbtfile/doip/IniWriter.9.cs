@@ -348,13 +348,13 @@ namespace be.cyladex.nbtfile.doip
                                     mussicbuts = new List<GuiButton>();
                     foreach (GuiButton gb in gp.mItems)
                     {
-                        if (gb.mFncSet.mFnc == Functions.FNC_SOURCE)
+                        if (gb.mFncSet.mFnc == (byte)Functions.FNC_SOURCE)
                         {
-                            if (gb.mFncSet.Act == Actions.ACT_SKIP)
+                            if (gb.mFncSet.Act == (byte)Actions.ACT_SKIP)
                             {
                                 mslbuts.Add(gb);
                             }
-                            else if (gb.mFncSet.Act == Actions.ACT_AUDIO_SET_DEVICE_SERIAL_CODE_ONDEV)
+                            else if (gb.mFncSet.Act == (byte)Actions.ACT_AUDIO_SET_DEVICE_SERIAL_CODE_ONDEV)
                             {
                                 ctrlbuts.Add(gb);
                             }
@@ -363,7 +363,7 @@ namespace be.cyladex.nbtfile.doip
                                 mussicbuts.Add(gb);
                             }
                         }
-                        else if (gb.mFncSet.mFnc == Functions.FNC_AUDIO_ZONE)
+                        else if (gb.mFncSet.mFnc == (byte)Functions.FNC_AUDIO_ZONE)
                         {
                             mussicbuts.Add(gb);
                         }

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Xml;
 using be.cyladex.nbtbase.classes;
+using be.cyladex.nbtfile.classes;
 using be.cyladex.nbtfile.doip.motors;
 using be.cyladex.print.print;
 

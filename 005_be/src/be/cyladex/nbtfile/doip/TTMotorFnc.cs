@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using be.cyladex.nbtbase.classes;
+using be.cyladex.nbtfile.classes;
 using be.cyladex.nbtfile.doip.motors;
 using Nbt.Serialization;
 

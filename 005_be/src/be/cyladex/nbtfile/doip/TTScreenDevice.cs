@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using be.cyladex.print.print;
+using be.cyladex.nbtfile.usercontrols;
 
 namespace be.cyladex.nbtfile.doip
 {
@@ -43,6 +44,16 @@ namespace be.cyladex.nbtfile.doip
                     OnPropertyChanged("Icon");
                 }
             }
+        }
+
+        /// <summary>
+        /// The item a function selector lists for this device under key.
+        /// </summary>
+        public SortItem GetSortItem(int key, int centrale)
+        {
+            SortItem item = new SortItem(Fnc, key, Room, Icon, centrale);
+            item.Device = this;
+            return item;
         }
 
         /// <summary>

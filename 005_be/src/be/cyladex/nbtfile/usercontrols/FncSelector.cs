@@ -244,9 +244,10 @@ namespace be.cyladex.nbtfile.usercontrols
             foreach (KeyValuePair<int, T> entry in list)
             {
                 TTDevice device = entry.Value as TTDevice;
+                TTScreenDevice screenDevice = device as TTScreenDevice;
                 SortItem item = device == null
                     ? new SortItem((int)this.HtoD21ps2f.mFnc, entry.Key, 0)
-                    : new SortItem((int)this.HtoD21ps2f.mFnc, entry.Key, (int)device.Room, (int)device.Icon, (int)device.Centrale);
+                    : new SortItem((int)this.HtoD21ps2f.mFnc, entry.Key, screenDevice == null ? 0 : screenDevice.Room, screenDevice == null ? 0 : screenDevice.Icon, (int)device.Centrale);
                 item.Device = device;
                 items.Add(item);
             }

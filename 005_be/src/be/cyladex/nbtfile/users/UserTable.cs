@@ -240,7 +240,7 @@ namespace be.cyladex.nbtfile.users
 		public void WriteToNbt(NbtStreamWriter stwr, DoipTable table)
 		{
 			stwr.WriteLine(IniStringTable.Strings.Get(12822));
-			stwr.WriteLine(table.NbtMetaData.GetVersionNumber(FileVersionTypes.Users).ToString());
+			stwr.WriteLine(table.NbtMetaData.GetFileVersion(FileVersionTypes.Users).ToString());
 			stwr.WriteLine(TAG_SETTINGS + ";" + PassWordManagement + ";" + mManageCardSoft + ";" + CardsoftMailRecepients);
 			foreach (KeyValuePair<int, string> password in mPasswords)
 			{
