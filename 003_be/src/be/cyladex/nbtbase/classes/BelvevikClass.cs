@@ -17,9 +17,10 @@ namespace be.cyladex.nbtbase.classes
 		/// </summary>
 		public static int[] Version = new int[] { 3, 0, 0, 0 };
 
-		public const string _separator = ";";
-		public const string _tag_sensLoadOrFunction = "SENSOR ITEM;";
-		public const string _tag_RTSensor = "SENSOR ITEM";
+		// The settings line tags and separator, looked up as IniWriter writes the settings lines.
+		public static readonly string _separator = global::StringTable.StringTable.Get(24444);
+		public static readonly string _tag_sensLoadOrFunction = global::StringTable.StringTable.Get(32442);
+		public static readonly string _tag_RTSensor = global::StringTable.StringTable.Get(8594);
 		public const string _tag_UseOverrideHeatingType = "SETUP;HeatingTypeSetting;{0};{1}";
 		public const string _tag_UseOverrideCoolingType = "SETUP;CoolingTypeSetting;{0};{1}";
 

@@ -107,28 +107,21 @@ namespace be.cyladex.nbtfile.classes
 		}
 
 		/// <summary>
-		/// A device line of an interface: its index on the interface, its kind, then the values.
-		/// The second value is the name; an empty name is written as the default name followed by
-		/// the index.
+		/// A device line of an interface, as IniWriter writes those of the outputs: the device tag
+		/// glued to its index on the interface, then its kind and the values, separated by the
+		/// looked-up separator. The second value is the name; an empty name is written as the
+		/// default name followed by the index.
 		/// </summary>
 		public void Simple(string defaultName, int index, int kind, params object[] values)
 		{
-			List<object> fields = new List<object>();
-			fields.Add("SHOWDEVICE");
-			fields.Add(index);
-			fields.Add(kind);
+			string separator = global::StringTable.StringTable.Get(24444);
+			StringBuilder line = new StringBuilder(global::StringTable.StringTable.Get(32450));
+			line.Append(index).Append(separator).Append(kind);
 			for (int i = 0; i < values.Length; i++)
 			{
-				if (i == 1)
-				{
-					fields.Add(GetNameOrDefault(values[i] as string, defaultName + index));
-				}
-				else
-				{
-					fields.Add(values[i]);
-				}
+				line.Append(separator).Append(i == 1 ? GetNameOrDefault(values[i] as string, defaultName + index) : values[i]);
 			}
-			WriteValues(fields);
+			WriteLine(line.ToString());
 		}
 
 		/// <summary>

@@ -223,6 +223,35 @@ namespace be.cyladex.nbtfile.doip {
 		}
 
 		/// <summary>
+		/// The tags that the writer glues to the first field of a record (device, settings and
+		/// colour lines); the fields of those records are separated by the looked-up separator.
+		/// </summary>
+		private static readonly int[] GluedRecordTags = { 32450, 32442, 32434 };
+
+		/// <summary>
+		/// The fields of a line of the settings file, its tag first. A record glued to a looked-up
+		/// tag keeps that tag as its first field; a function set line as TTFncSet writes it
+		/// (tab-separated, its type letter second) becomes a function set record with that letter;
+		/// other records are split at ';'.
+		/// </summary>
+		internal static string[] SplitRecord(string line) {
+			foreach(int tag in GluedRecordTags) {
+				string prefix = IniStringTable.Strings.Get(tag);
+				if(line.StartsWith(prefix)) {
+					List<string> fields = new List<string> { prefix };
+					fields.AddRange(line.Substring(prefix.Length).Split(new string[] { IniStringTable.Strings.Get(24444) }, StringSplitOptions.None));
+					return fields.ToArray();
+				}
+			}
+			if(line.StartsWith("\t")) {
+				string[] fields = line.Split('\t');
+				fields[0] = IniStringTable.Strings.Get(8420);
+				return fields;
+			}
+			return line.Split(';');
+		}
+
+		/// <summary>
 		/// Maps function codes in the 1001–1011 range onto 216 or 218 with a fixed action. 1004,
 		/// 1006, 1007 and 1008 are left unchanged, as are unknown codes.
 		/// </summary>

@@ -58,7 +58,7 @@ namespace be.cyladex.nbtfile.doip
                 while (!file.EndOfStream)
                 {
                     string line = file.ReadLine();
-                    string[] par = line.Split(new char[] { ';' }, StringSplitOptions.RemoveEmptyEntries);
+                    string[] par = SplitRecord(line);
                     try
                     {
                         switch (par[0])
@@ -141,10 +141,12 @@ namespace be.cyladex.nbtfile.doip
                                     glob.AutoTempZoneON = Boolean.Parse(par[39]);
                                 else
                                     glob.AutoTempZoneON = false;
-                                while (file.Peek() == '-')
+                                // The start-up outputs and the alarm set follow as function set lines,
+                                // the alarm with type 's'.
+                                while (file.Peek() == '-' || file.Peek() == '\t')
                                 {
-                                    string[] parps = file.ReadLine().Split(';');
-                                    if (parps[1].Equals("ALARM"))
+                                    string[] parps = SplitRecord(file.ReadLine());
+                                    if (parps[1].Equals("ALARM") || parps[1].Equals("s"))
                                     {
                                         glob.service.mAlarm = ReadTTFncSet(parps);
                                     }
@@ -184,7 +186,7 @@ namespace be.cyladex.nbtfile.doip
                                     }
                                 }
                                 break;
-                            case "SETUPCOLORS":
+                            case string recordTag when recordTag == IniStringTable.Strings.Get(32434):
                                 if (Int32.Parse(par[1]) == 0)
                                 {
                                     table.glbVar.mColors.Clear();
@@ -236,7 +238,7 @@ namespace be.cyladex.nbtfile.doip
                                                           (OutputInterface) inter);
                                 }
                                 break;
-                            case "SHOWDEVICE":
+                            case string recordTag when recordTag == IniStringTable.Strings.Get(32450):
                                 dev = null;
                                 fnc = null;
                                 output = null;
@@ -826,7 +828,7 @@ namespace be.cyladex.nbtfile.doip
                 while (!file.EndOfStream)
                 {
                     string line = file.ReadLine();
-                    string[] par = line.Split(';');
+                    string[] par = SplitRecord(line);
                     try
                     {
                         switch (par[0])
@@ -867,7 +869,7 @@ namespace be.cyladex.nbtfile.doip
                                     }
                                     break;
                                 }
-                            case "SHOWDEVICE":
+                            case string recordTag when recordTag == IniStringTable.Strings.Get(32450):
                                 {
                                     dev = null;
                                     fnc = null;
@@ -1034,7 +1036,7 @@ namespace be.cyladex.nbtfile.doip
                                     {
                                         if (dev.GetType() == typeof(TTDimGroup))
                                         {
-                                            if (par[1].Equals("Extra_long"))
+                                            if (par[1].Equals("Extra_long") || par[1].Equals("f"))
                                             {
                                                 TTFncSet item1 = ReadTTFncSet(par);
                                                 ((TTDimGroup)dev).Dimmers.
@@ -1086,11 +1088,11 @@ namespace be.cyladex.nbtfile.doip
                                         {
                                             TTFncSet item = ReadTTFncSet(par);
                                             TTRGBDimmer dim = (TTRGBDimmer)dev;
-                                            if (par[1].Equals("Short_up"))
+                                            if (par[1].Equals("Short_up") || par[1].Equals("r"))
                                             {
                                                 dim.mRood = item;
                                             }
-                                            else if (par[1].Equals("Extra_long"))
+                                            else if (par[1].Equals("Extra_long") || par[1].Equals("g"))
                                             {
                                                 dim.mGroen = item;
                                             }
@@ -1116,11 +1118,11 @@ namespace be.cyladex.nbtfile.doip
                                         {
                                             TTFncSet item = ReadTTFncSet(par);
                                             TTMotionDetector mood = (TTMotionDetector)dev;
-                                            if (par[1].Equals("Extra_long"))
+                                            if (par[1].Equals("Extra_long") || par[1].Equals("c"))
                                             {
                                                 mood.ExtraCondition = item;
                                             }
-                                            else if (par[1].Equals("Short_down"))
+                                            else if (par[1].Equals("Short_down") || par[1].Equals("l"))
                                             {
                                                 mood.LightCondition = item;
                                             }
@@ -1134,11 +1136,11 @@ namespace be.cyladex.nbtfile.doip
                                         {
                                             TTFncSet item = ReadTTFncSet(par);
                                             TTIfElseFnc mood = (TTIfElseFnc)dev;
-                                            if (par[1].Equals("IF"))
+                                            if (par[1].Equals("IF") || par[1].Equals("i"))
                                             {
                                                 mood.mCondition = item;
                                             }
-                                            else if (par[1].Equals("THEN"))
+                                            else if (par[1].Equals("THEN") || par[1].Equals("t"))
                                             {
                                                 mood.mContrue = item;
                                             }
@@ -1162,7 +1164,7 @@ namespace be.cyladex.nbtfile.doip
                                         {
                                             TTFncSet item = ReadTTFncSet(par);
                                             TTProcesFnc mood = (TTProcesFnc)dev;
-                                            if (par[1].Equals("Extra_long"))
+                                            if (par[1].Equals("Extra_long") || par[1].Equals("c"))
                                             {
                                                 mood.mChk = item;
                                             }
@@ -1175,7 +1177,7 @@ namespace be.cyladex.nbtfile.doip
                                         {
                                             TTFncSet item = ReadTTFncSet(par);
                                             TTFanFnc mood = (TTFanFnc)dev;
-                                            if (par[1].Equals("Short_down"))
+                                            if (par[1].Equals("Short_down") || par[1].Equals("l"))
                                             {
                                                 mood.mOutplight = item;
                                             }
@@ -1214,7 +1216,7 @@ namespace be.cyladex.nbtfile.doip
                 while (!file.EndOfStream)
                 {
                     string line = file.ReadLine();
-                    string[] par = line.Split(';');
+                    string[] par = SplitRecord(line);
                     try
                     {
                         switch (par[0])
@@ -1248,7 +1250,7 @@ namespace be.cyladex.nbtfile.doip
                                     }
                                     break;
                                 }
-                            case "SHOWDEVICE":
+                            case string recordTag when recordTag == IniStringTable.Strings.Get(32450):
                                 {
                                     dev = null;
                                     fnc = null;
@@ -1390,7 +1392,7 @@ namespace be.cyladex.nbtfile.doip
                                     }
                                     break;
                                 }
-                            case "SENSOR ITEM":
+                            case string recordTag when recordTag == IniStringTable.Strings.Get(32442) || recordTag == IniStringTable.Strings.Get(8594):
                                 if (sensor != null)
                                 {
                                     int type1 = sensor.GetSensType();

@@ -66,6 +66,7 @@ namespace be.cyladex.nbtfile.doip
 
                     if (b0 != 0x4b || b1 != 0x26 || b2 != 0x4e)
                     {
+                        fs.Close();
                         MessageBox.Show(messageResources.GetString("incorrectFile"));
                         return null;
                     }

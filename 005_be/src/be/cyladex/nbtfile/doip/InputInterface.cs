@@ -25,7 +25,7 @@ namespace be.cyladex.nbtfile.doip
         /// <summary>
         /// The tag of the line that carries the settings of the interface in the nbt file.
         /// </summary>
-        protected const string OPTION_TAG = "SENSOR ITEM";
+        protected static readonly string OPTION_TAG = IniStringTable.Strings.Get(8594);
 
         public SerialTable mIRtable;
         public int mAudiozone;
@@ -845,7 +845,7 @@ namespace be.cyladex.nbtfile.doip
         {
             if (fncSet == null || fncSet.mFnc == 0)
                 return;
-            List<object> fields = new List<object> { "DIMMER ITEM", slot, fncSet.mFnc, fncSet.mCentrale, fncSet.Load, fncSet.Act, fncSet.Lvl, fncSet.mOpt, fncSet.mAutoFilled };
+            List<object> fields = new List<object> { IniStringTable.Strings.Get(8420), slot, fncSet.mFnc, fncSet.mCentrale, fncSet.Load, fncSet.Act, fncSet.Lvl, fncSet.mOpt, fncSet.mAutoFilled };
             if (fncSet.mData != null)
             {
                 foreach (byte b in fncSet.mData)

@@ -117,7 +117,7 @@ namespace be.cyladex.nbtfile.doip
         /// </summary>
         public override void WriteToNbt(NbtStreamWriter writer, DoipTable table)
         {
-            writer.WriteValues("INTERFACE", GetKind(), writer.EscapeText(Name, ""), Address.CentralUnit, Address.Autobus, Address.AutobusAddress,
+            writer.WriteValues(IniStringTable.Strings.Get(1876), GetKind(), writer.EscapeText(Name, ""), Address.CentralUnit, Address.Autobus, Address.AutobusAddress,
                 mRelStart, mDimStart, mMotStart, mInpStart, mSensStart, AudZoneStart, AudSourceStart, OtherDeviceStart, mFanStart);
         }
 

@@ -1,24 +1,21 @@
 namespace be.cyladex.nbtfile.doip
 {
     /// <summary>
-    /// The line tags of the installation file that the devices read and write themselves.
+    /// The line tags of the installation file that the devices read and write themselves: the
+    /// same looked-up tags as IniWriter and IniReader use for these records.
     /// </summary>
     internal static class Nbt
     {
         /// <summary>
         /// The first line of a function: tag;function code;number;name;...
         /// </summary>
-        public const string tsfHeader = "FUNCTION";
+        public static readonly string tsfHeader = IniStringTable.Strings.Get(1858);
 
         /// <summary>
-        /// The first line of a device of a module: tag;index;kind;number;name;...
+        /// A function set record: tag;type;function;central unit;load;action;level;option;...
+        /// (IniReader.SplitRecord gives a TTFncSet line this tag).
         /// </summary>
-        public const string tsfDevice = "SHOWDEVICE";
-
-        /// <summary>
-        /// A function set line: tag;type;function;central unit;load;action;level;option;...
-        /// </summary>
-        public const string tsfLogFnc = "DIMMER ITEM";
+        public static readonly string tsfLogFnc = IniStringTable.Strings.Get(8420);
 
         /// <summary>
         /// The name written for an object without a name, followed by its number.
@@ -28,6 +25,6 @@ namespace be.cyladex.nbtfile.doip
         /// <summary>
         /// The name of an unused device of a module.
         /// </summary>
-        public const string tsfEmpty = "EMPTY";
+        public static readonly string tsfEmpty = IniStringTable.Strings.Get(29948);
     }
 }

@@ -134,7 +134,7 @@ namespace be.cyladex.nbtfile.doip {
         }
 
         public void ProcesLineFromNbt(string line, int version, bool fixAudioZoneLoad = false) {
-            string[] lines = line.Split(new char[] { ';' }, StringSplitOptions.RemoveEmptyEntries);
+            string[] lines = IniReader.SplitRecord(line);
             string tag = lines[0];
 
             // Only log-function lines add a function set; other tags are ignored.

@@ -101,20 +101,20 @@ namespace be.cyladex.nbtfile.doip
         #region INbtSerializable
 
         /// <summary>
-        /// tag;index;103;number;name;icon;room;power;settling;type;open;close;feedback;0 text;100 text
-        /// and the sun and wind sets. A motor without a name is written as EMPTY.
+        /// A device line (index;103;number;name;icon;room;power;settling;type;open;close;feedback;
+        /// 0 text;100 text) and the sun and wind sets. A motor without a name gets the empty name.
         /// </summary>
         public void WriteToNbt(NbtStreamWriter writer, DoipTable table)
         {
-            List<object> fields = new List<object>() { Nbt.tsfDevice, mNumber, (int)MOTOR_FNC, Load, Name.Trim().Length == 0 ? Nbt.tsfEmpty : Name, Icon, Room, mPower, mSettlingTime };
+            List<object> fields = new List<object>() { Load, Name.Trim().Length == 0 ? Nbt.tsfEmpty : Name, Icon, Room, mPower, mSettlingTime };
             fields.AddRange(GetMotorFields());
-            writer.WriteValues(fields.ToArray());
+            writer.Simple(Nbt.tsfEmpty, mNumber, MOTOR_FNC, fields.ToArray());
             WriteProtection(writer);
         }
 
         public void InitFromNbt(string line, int version)
         {
-            string[] par = line.Split(';');
+            string[] par = IniReader.SplitRecord(line);
             mNumber = Int32.Parse(par[1]);
             Load = Int16.Parse(par[3]);
             Name = par[4] == Nbt.tsfEmpty ? "" : par[4];

@@ -86,7 +86,7 @@ namespace be.cyladex.nbtfile.doip
         /// </summary>
         protected bool ReadFunctionSetLine(string line, out string key, out TTFncSet fncSet)
         {
-            string[] par = line.Split(';');
+            string[] par = IniReader.SplitRecord(line);
             key = null;
             fncSet = null;
             if (par.Length < 9 || par[0] != Nbt.tsfLogFnc)

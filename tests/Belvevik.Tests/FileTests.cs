@@ -1,0 +1,118 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using be.cyladex.nbtbase.classes;
+using be.cyladex.nbtfile.doip;
+using be.cyladex.nbtfile.users;
+using NBTTABLE;
+using Xunit;
+
+namespace Belvevik.Tests
+{
+	// Issue 6: Save (IniWriter.WriteToDisk) and Open (nbtLezer) of the installation file.
+	public class FileTests
+	{
+		private static string Sets(IEnumerable<TTFncSet> sets)
+		{
+			return string.Join("|", sets.Select(set => set.GetNbtString()));
+		}
+
+		private static string Outputs(OutputInterface output)
+		{
+			IEnumerable<TTDevice> devices = output.mRelays.Values.Cast<TTDevice>().Concat(output.mDimmers.Values).Concat(output.mMotors.Values);
+			return output.GetKind() + " " + output.Name + " " + output.Address + ": "
+				+ string.Join(", ", devices.Select(d => d.Load + " " + d.Name + " " + ((TTScreenDevice)d).Room + " " + ((TTScreenDevice)d).Icon));
+		}
+
+		[Fact]
+		public void SavedInstallationOpensWithEveryPart()
+		{
+			DoipTable saved = Installation.Sample();
+			DoipTable opened = Installation.Open(Installation.Save(saved));
+
+			Assert.NotNull(opened);
+			Assert.Equal(saved.centrales.Values.Select(c => c.mNr + c.mName + c.mType), opened.centrales.Values.Select(c => c.mNr + c.mName + c.mType));
+			Assert.Equal(saved.rooms.Select(r => r.Key + r.Value.Name), opened.rooms.Select(r => r.Key + r.Value.Name));
+			Assert.Equal(saved.ointerfaces.Values.Select(Outputs), opened.ointerfaces.Values.Select(Outputs));
+			Assert.Equal(saved.iinterfaces.Select(i => i.Key + " " + i.Value.GetKind() + " " + i.Value.Name + " " + i.Value.mButtons[0].getSFncSet().GetNbtString()),
+				opened.iinterfaces.Select(i => i.Key + " " + i.Value.GetKind() + " " + i.Value.Name + " " + i.Value.mButtons[0].getSFncSet().GetNbtString()));
+
+			Assert.Equal(saved.localmoods.Select(m => m.Key + m.Value.Name + m.Value.Room + Sets(m.Value.mOutput)),
+				opened.localmoods.Select(m => m.Key + m.Value.Name + m.Value.Room + Sets(m.Value.mOutput)));
+			Assert.Equal(saved.timedfncs.Select(f => f.Key + f.Value.Name + f.Value.mDelay + f.Value.Room + f.Value.mOutput.GetNbtString()),
+				opened.timedfncs.Select(f => f.Key + f.Value.Name + f.Value.mDelay + f.Value.Room + f.Value.mOutput.GetNbtString()));
+			Assert.Equal(saved.flags.Select(f => f.Key + f.Value.Name), opened.flags.Select(f => f.Key + f.Value.Name));
+			Assert.Equal(saved.ifelsefncs.Select(f => f.Key + f.Value.Name + Sets(new[] { f.Value.mCondition, f.Value.mContrue, f.Value.mConfalse })),
+				opened.ifelsefncs.Select(f => f.Key + f.Value.Name + Sets(new[] { f.Value.mCondition, f.Value.mContrue, f.Value.mConfalse })));
+
+			Assert.Equal(saved.clocks.Select(c => c.Key + c.Value.Name + c.Value.Date + c.Value.ClockList + c.Value.mOutput.GetNbtString()),
+				opened.clocks.Select(c => c.Key + c.Value.Name + c.Value.Date + c.Value.ClockList + c.Value.mOutput.GetNbtString()));
+			Assert.Equal(saved.users.Users.Select(u => u.mId + u.Name + Sets(u.AccessRules.Select(r => r.Function))),
+				opened.users.Users.Select(u => u.mId + u.Name + Sets(u.AccessRules.Select(r => r.Function))));
+		}
+
+		[Fact]
+		public void ProtectedInstallationOpensOnlyWithItsPassword()
+		{
+			DoipTable table = Installation.Sample();
+			table.glbVar.mPwdProtect = true;
+			string file = Installation.Save(table, "4711");
+
+			Assert.Null(Installation.Open(file, "1234", "0000", "9999"));
+			DoipTable opened = Installation.Open(file, "4711");
+			Assert.NotNull(opened);
+			Assert.Equal("Evening", opened.localmoods.Values[0].Name);
+		}
+
+		[Fact]
+		public void FileThatIsNoInstallationIsRefused()
+		{
+			string file = Installation.NewFolder() + "notes.nbt";
+			File.WriteAllText(file, "Shopping list: bread, milk, a new lamp for the hall");
+			nbtLezer lezer = new nbtLezer(Installation.NewFolder());
+			Assert.Equal(0, lezer.CheckSystem(file));
+			Assert.Equal(new[] { (int)'S' }, lezer.CheckFileVersion(file));
+
+			DoipTable opened = null;
+			List<string> messages = Installation.AnsweringMessageBoxes(() =>
+				opened = lezer.readTables(file, null, Installation.Manager.CoolingSystemTypeService, Installation.Manager.HeatingSystemTypeService));
+			Assert.Null(opened);
+			Assert.Equal(new[] { "This is not an installation file." }, messages);
+		}
+
+		[Fact]
+		public void SavedFileCarriesTheProgramVersionAndSystem()
+		{
+			string file = Installation.Save(Installation.NewTable());
+			nbtLezer lezer = new nbtLezer(Installation.NewFolder());
+
+			Assert.Equal(new[] { 3, 5, 0, 0 }, lezer.CheckFileVersion(file));
+			Assert.Equal(3, lezer.CheckSystem(file));
+		}
+
+		// File > Export libraries packs the libraries of the shared folder; Import libraries puts
+		// them back.
+		[Fact]
+		public void ExportedLibrariesComeBackOnImport()
+		{
+			string settings = Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData)
+				+ StringTable.StringTable.Get(28766) + StringTable.StringTable.Get(28806);
+			try
+			{
+				File.WriteAllText(settings, "language=en");
+				string archive = Installation.NewFolder() + "BELVEVIK LIBRARY.zip";
+				new IniWriter(Installation.NewFolder()).ExportSettings(archive);
+				File.WriteAllText(settings, "language=nl");
+
+				new IniReader(Installation.NewFolder()).ImportSettings(archive, Installation.NewTable());
+
+				Assert.Equal("language=en", File.ReadAllText(settings));
+			}
+			finally
+			{
+				File.Delete(settings);
+			}
+		}
+	}
+}
