@@ -8,8 +8,9 @@
 //   - UDP: every two seconds the announcement that FormMessageBox (Search) listens for, sent to
 //     127.0.0.1 on the discovery port (55955 by default);
 //   - the unit's files: a folder (FILES/cyladex/...) that Debian's openssh-server, started by
-//     start.sh on 127.0.0.1:P+1, serves over SFTP; this program carries out the requests that are
-//     put in FILES/cyladex/cmd (reboot, SD check and format, up/downgrade, IP setup, password).
+//     start.sh on 127.0.0.1:P+2 (P+1 is the GUI screens' port), serves over SFTP; this program
+//     carries out the requests put in FILES/cyladex/cmd (reboot, SD check and format, up/downgrade,
+//     IP setup).
 // It is no copy of the unit's firmware: only what the program's own code asks of a unit.
 // Usage: CentralUnit.exe --port P --files FILES [--serial 000000021] [--announce 55955]
 // Typing "set FNC LOAD VALUE" on its input changes a function on the unit's side.

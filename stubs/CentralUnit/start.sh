@@ -1,7 +1,7 @@
 #!/usr/bin/env bash
 # Starts the stand-in central unit (Program.cs says what it stands in for), all on 127.0.0.1:
 #   PORT (default 55955): the unit's frame link (Tds_Port); PORT+4: HTTP (version.txt);
-#   PORT+1: Debian's openssh-server, SFTP only, chrooted to STATE/files: the unit's files, for the
+#   PORT+2: Debian's openssh-server, SFTP only, chrooted to STATE/files: the unit's files, for the
 #   user "root" with the starting user's own key (~/.ssh/id_ed25519, made when missing);
 #   UDP announcements to 127.0.0.1:55955 for the program's Search.
 # Usage (as root, for sshd's chroot): stubs/CentralUnit/start.sh [PORT] [STATE]
@@ -28,7 +28,7 @@ if [ ! -f "$key" ]; then
 fi
 cp "$key.pub" "$state/authorized_keys"
 cat > "$state/sshd_config" <<CONF
-ListenAddress 127.0.0.1:$((port + 1))
+ListenAddress 127.0.0.1:$((port + 2))
 HostKey $state/host_key
 PidFile $state/sshd.pid
 AuthorizedKeysFile $state/authorized_keys
@@ -45,7 +45,7 @@ CONF
 dotnet build "$here/CentralUnit.csproj" -nologo -v q >/dev/null
 /usr/sbin/sshd -f "$state/sshd_config"
 unit=
-stop() { [ -n "$unit" ] && kill "$unit" 2>/dev/null; kill "$(cat "$state/sshd.pid")" 2>/dev/null; exit 0; }
+stop() { trap - INT TERM EXIT; [ -n "$unit" ] && kill "$unit" 2>/dev/null; kill "$(cat "$state/sshd.pid")" 2>/dev/null; exit 0; }
 trap stop INT TERM EXIT
 mono "$here/bin/Debug/net48/CentralUnit.exe" --port "$port" --files "$state/files" <&0 &
 unit=$!

@@ -6,7 +6,6 @@ using System.Windows.Forms;
 using be.cyladex.communication.socket;
 using System.Security;
 using System.IO;
-using be.cyladex.belvevik.logging;
 using be.cyladex.nbtfile.doip.metadata;
 
 namespace be.cyladex.belvevik.connections

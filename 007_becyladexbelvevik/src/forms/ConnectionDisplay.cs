@@ -9,7 +9,6 @@ using System.Windows.Forms;
 using be.cyladex.nbtfile;
 using be.cyladex.nbtfile.doip;
 using be.cyladex.belvevik.connections;
-using be.cyladex.properties;
 using be.cyladex.resources.Resources;
 
 namespace be.cyladex.belvevik.forms

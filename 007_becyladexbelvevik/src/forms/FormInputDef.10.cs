@@ -14,7 +14,7 @@ using be.cyladex.nbtfile.doip.interfaces;
 using Constants = be.cyladex.nbtbase.constants;
 
 
-using Tamir.SharpSsh;
+using Renci.SshNet;
 namespace be.cyladex.belvevik.forms
 {
     public partial class FormInputDef : Form

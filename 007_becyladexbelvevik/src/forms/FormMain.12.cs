@@ -10,7 +10,6 @@ using System.Threading;
 using be.cyladex.nbtbase.classes;
 using be.cyladex.nbtfile.doip;
 using be.cyladex.belvevik.connections;
-using be.cyladex.icons;
 using be.cyladex.belvevik.Classes;
 using be.cyladex.belvevik.forms.CustomEventArgs;
 using be.cyladex.nbtbase.usercontrols;
@@ -212,9 +211,9 @@ namespace be.cyladex.belvevik.forms
             if (cc.MustCheckVersionInfo())
             {
                 IList<FileVersionTypes> list = cc.GetConflictingFileTypes(DoiTablepManager.Instance.DoipTable.NbtMetaData);
-                // TOTAL means the whole file differs, which uses its own prompt instead of the
-                // per-type one.
-                if (list.Contains(FileVersionTypes.TOTAL))
+                // Unique means the whole file differs (another file), which uses its own prompt
+                // instead of the per-type one.
+                if (list.Contains(FileVersionTypes.Unique))
                 {
                     NbtFileDiffersFromCentralUnitFile(cc);
                 }

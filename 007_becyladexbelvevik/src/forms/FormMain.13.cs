@@ -9,7 +9,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Management;
 using System.Resources;
-using Tamir.SharpSsh.jsch;
+using Renci.SshNet;
 
 using be.cyladex.belvevik.diagnostics;
 using be.cyladex.belvevik.controls;
