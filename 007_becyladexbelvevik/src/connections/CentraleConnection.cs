@@ -216,7 +216,23 @@ namespace be.cyladex.belvevik.connections
 			if (mStatus != status)
 			{
 				mStatus = status;
+				Notify();
+			}
+		}
+
+		/// <summary>
+		/// Tells the main window (status bar, menus, an open FormCom); from the link's thread, where
+		/// an error of a closing window must not end the program.
+		/// </summary>
+		private void Notify()
+		{
+			try
+			{
 				mParent.Update(this);
+			}
+			catch (Exception e)
+			{
+				Console.WriteLine("central unit " + mCentral.mNr + ": " + e.Message);
 			}
 		}
 
@@ -316,7 +332,7 @@ namespace be.cyladex.belvevik.connections
 				if (mVersionReader.EnsureDataClean())
 				{
 					mVersionChanged = true;
-					mParent.Update(this);
+					Notify();
 				}
 				mWake.WaitOne(2000);
 			}
@@ -368,7 +384,7 @@ namespace be.cyladex.belvevik.connections
 			{
 				mCloudStatus = status;
 				mCloudProgress = data[1];
-				mParent.Update(this);
+				Notify();
 			}
 		}
 
@@ -900,7 +916,7 @@ namespace be.cyladex.belvevik.connections
 				{
 					handler(result, this);
 				}
-				mParent.Update(this);
+				Notify();
 			}).Start();
 			return true;
 		}
