@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Text;
 using System.Windows.Forms;
 using System.Drawing;
-using CZcomp;
 using System.Xml.Serialization;
 using System.Xml.Schema;
 using be.cyladex.nbtbase.classes;

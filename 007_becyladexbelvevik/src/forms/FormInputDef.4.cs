@@ -11,9 +11,7 @@ using be.cyladex.nbtfile.doip.interfaces;
 using be.cyladex.nbtfile.screentables;
 using be.cyladex.nbtbase.classes;
 using be.cyladex.nbtbase.constants;
-using be.cyladex.nbtbase.doipbase;
 using be.cyladex.nbtbase.interfaces;
-using be.cyladex.nbtfile.doip.constants;
 using be.cyladex.belvevik.oled;
 using be.cyladex.belvevik.usercontrols;
 

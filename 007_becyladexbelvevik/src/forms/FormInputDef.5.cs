@@ -8,11 +8,7 @@ using be.cyladex.nbtbase.constants;
 using be.cyladex.nbtbase.usercontrols;
 using be.cyladex.nbtfile.doip;
 using be.cyladex.nbtfile.doip.interfaces;
-using be.cyladex.nbtfile.doip.managers;
-using be.cyladex.nbtfile.doip.resources;
 using be.cyladex.nbtfile.usercontrols;
-using be.cyladex.belvevik.forms.textmanipulation;
-using be.cyladex.belvevik.resources;
 using Newtonsoft.Json;
 
 // ReSharper disable LoopCanBeConvertedToQuery

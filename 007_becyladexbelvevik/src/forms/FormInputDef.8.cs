@@ -6,7 +6,6 @@ using be.cyladex.nbtbase;
 using be.cyladex.nbtbase.constants;
 using be.cyladex.nbtfile.doip;
 using be.cyladex.nbtfile.doip.interfaces;
-using NbtAskInfo;
 using be.cyladex.nbtbase.usercontrols;
 using be.cyladex.nbtbase.classes;
 using System.Globalization;

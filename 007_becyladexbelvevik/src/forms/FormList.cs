@@ -28,6 +28,11 @@ namespace be.cyladex.belvevik.forms
    /// </summary>
    public class FormList:Form
    {
+      /// <summary>
+      /// SetTestOnlineOptions posted back to the UI thread.
+      /// </summary>
+      private delegate void UpdateTOHandler(bool visible, int fnc, int key);
+
       #region Variablelist
       #region GUI
       private                                               IContainer components;
@@ -139,8 +144,8 @@ namespace be.cyladex.belvevik.forms
                   break;
  
             }
-            byte[] ip=FrmMain.mCentrale.mIpAdres;
-            byte[] adrs;
+            string ip=FrmMain.mCentrale.mIpAdres;
+            string adrs;
             if (FrmMain.mCentrale.mUSBCom)
                adrs = FrmMain.mCentrale.mUSBAdres;
             try

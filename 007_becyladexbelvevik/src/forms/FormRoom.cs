@@ -3,21 +3,12 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Text;
 using System.Windows.Forms;
-using be.cyladex.belvevik.comm;
-using be.cyladex.belvevik.communication.controller;
 using be.cyladex.nbtfile.doip;
 using System.Resources;
 
 using be.cyladex.nbtbase.classes;
-using XMLCLASS;
-using be.cyladex.belvevik.communication;
 using NBTTABLE;
-using be.cyladex.belvevik.communication.request;
-using be.cyladex.belvevik.communication.request.item;
-using be.cyladex.belvevik.communication.response;
-using be.cyladex.belvevik.communication.response.item;
 using be.cyladex.nbtbase;
-using BluetoothConfigurator;
 
 
 namespace be.cyladex.belvevik.forms

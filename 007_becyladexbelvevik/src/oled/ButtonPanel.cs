@@ -374,7 +374,7 @@ namespace be.cyladex.belvevik.oled
             switch (mButton.mCoupled)
             {
                 case 0:
-                    byte func = mSwitch.getSFnc();
+                    int func = mSwitch.getSFnc();
                     switch (func)
                     {
                         case 2:

@@ -14,6 +14,11 @@ using be.cyladex.resources.Resources;
 using be.cyladex.nbtfile.usercontrols;
 
 namespace be.cyladex.belvevik.usercontrols {
+    /// <summary>
+    /// Raised when the control has made a light sensor that the owner's sensor list must hold.
+    /// </summary>
+    internal delegate void SensorAddedHandler(TTSensor sensor, int index);
+
     public partial class AURUS_Motion_Detector : UserControl,INotifyPropertyChanged {
 
         public static string MOTION_TIME = "MotionTime";
@@ -294,7 +299,7 @@ namespace be.cyladex.belvevik.usercontrols {
 
             try {
                 if(mInterface.MotionDetectorAddress == null) {
-                    mMotionDetector = new TTMotionDetector(mInterface.Name + ": Motion Detector", mTable.GetNextFunctionAdress(12, 0, false));
+                    mMotionDetector = new TTMotionDetector(mInterface.Name + ": Motion Detector", (short)mTable.GetNextFunctionAdress(12, 0, false));
                 } else {
                     mMotionDetector = (TTMotionDetector)mTable.GetDevice(mInterface.MotionDetectorAddress).Clone();
                 }

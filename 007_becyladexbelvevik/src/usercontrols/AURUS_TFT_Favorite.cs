@@ -5,6 +5,7 @@ using System.Resources;
 using System.Windows.Forms;
 using be.cyladex.aurustft.table;
 using be.cyladex.guitable.guitable;
+using be.cyladex.nbtfile.screentables;
 using be.cyladex.resources.Resources;
 namespace be.cyladex.belvevik.usercontrols
 {
