@@ -70,7 +70,7 @@ namespace be.cyladex.belvevik.forms
                 {
                     throw new Exception(RsmF.GetString("msbText1"));
                 }
-                System.Resources.ResourceManager tmpRsmPS = new System.Resources.ResourceManager("be.cyladex.resources.NBTRes.BelvevikRes", typeof(be.cyladex.resources.Resources.BelvevikNames).Assembly);
+                System.Resources.ResourceManager tmpRsmPS = new System.Resources.ResourceManager("be.cyladex.resources.NBTRes.BelveVikRes", typeof(be.cyladex.resources.Resources.BelvevikNames).Assembly);
                 mFlag = new TTFlag(tmpRsmPS.GetString("IDS_Flag") + " " + mKey, (short)mKey);
             }
             else

@@ -6,22 +6,11 @@ using System.Drawing;
 using System.Text;
 using System.Xml.Serialization;
 using System.Security.Cryptography;
-using Protocols.Serial;
-using be.cyladex.belvevik.mail;
-using Protocols.Tcp;
 using NBTTABLE;
 using System.Security.Cryptography.X509Certificates;
-using AV_SOFT.lib.wifi;
-using be.cyladex.nbtbase.structs;
-using be.cyladex.nbtbase.scenes;
 using be.cyladex.nbtbase.classes;
 using be.cyladex.nbtbase.constants;
 using be.cyladex.nbtfile.doip;
-using be.cyladex.nbtfile.doip.file;
-using be.cyladex.belvevik.forms.graphicvisu;
-using be.cyladex.belvevik.controls;
-using be.cyladex.belvevik.control.routing;
-using be.cyladex.belvevik.control.interfaces;
 using System.Management;
 
 

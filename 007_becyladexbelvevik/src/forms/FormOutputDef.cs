@@ -10,14 +10,10 @@ using be.cyladex.nbtfile.doip;
 using be.cyladex.nbtfile.doip.motors;
 using be.cyladex.resources.Resources;
 using be.cyladex.belvevik.usercontrols;
-using Common.Code.ExtensionMethods;
-using Common.Code.Logging;
-using Log_DataNet2;
 using be.cyladex.nbtfile.doip.viewModels;
 using be.cyladex.belvevik.forms.gui;
 using be.cyladex.belvevik.forms.gui.OutputOptions;
 using be.cyladex.belvevik.forms.IInterfaces;
-using be.cyladex.belvevik.Forms;
 
 namespace be.cyladex.belvevik.forms
 {

@@ -6,13 +6,11 @@ using System.Resources;
 
 using be.cyladex.nbtfile.doip;
 using be.cyladex.nbtbase.classes;
-using be.cyladex.belvevik.exFNC;
 using be.cyladex.resources.Resources;
 using be.cyladex.belvevik.Classes;
 
 // Onze NameSpaces
 using NBTTABLE;
-using be.cyladex.belvevik.Resources.Language;
 
 namespace be.cyladex.belvevik.forms
 {

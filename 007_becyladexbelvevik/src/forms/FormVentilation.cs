@@ -50,7 +50,7 @@ namespace be.cyladex.belvevik.forms
         /// <summary> 
         /// ress manager used for the message boxes / other strings
         /// </summary>
-        private static ResourceManager mRsmPSTxt = new ResourceManager("be.cyladex.resources.NBTRes.BelveVikRe",
+        private static ResourceManager mRsmPSTxt = new ResourceManager("be.cyladex.resources.NBTRes.BelveVikRes",
             typeof(BelveVikRes).Assembly);
 
         #region Constructors

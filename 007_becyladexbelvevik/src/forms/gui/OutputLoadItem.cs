@@ -287,7 +287,7 @@ namespace be.cyladex.belvevik.forms.gui
                 // selected in this row alone, because every other row has the flag false.
                 _selectedLastAddedItem = true;
                 DoiTablepManager.Instance.DoipTable.RoomFree();
-                FormRoom form = new FormRoom(null, Resources.ShortNames, Resources.ListFormRsm, Resources.BelveVikRsm, -1);
+                FormRoom form = new FormRoom(null, Classes.Resources.ShortNames, Classes.Resources.ListFormRsm, Classes.Resources.BelveVikRsm, -1);
                 form.ShowDialog();
             }
             finally
@@ -307,7 +307,7 @@ namespace be.cyladex.belvevik.forms.gui
             var selected = (CmbObjectIdT<int, Room>)cmbRoom0.SelectedItem;
             // Dummy rooms never open the room editor, even if the button is enabled.
             if (selected.DataObject.IsDummyRoom) return;
-            FormRoom form = new FormRoom(null, Resources.ShortNames, Resources.ListFormRsm, Resources.BelveVikRsm, selected.Id);
+            FormRoom form = new FormRoom(null, Classes.Resources.ShortNames, Classes.Resources.ListFormRsm, Classes.Resources.BelveVikRsm, selected.Id);
             form.ShowDialog();
         }
 

@@ -28,7 +28,7 @@ namespace be.cyladex.belvevik.forms.gui.Attributes
         /// <summary>
         /// A null array passed here would be stored as is, unlike the empty default.
         /// </summary>
-        public OutputOptionsAttribute(Type supportedDataType, bool isDefault, Interfaces[] supportedInterfaces)
+        public OutputOptionsAttribute(Type supportedDataType, bool isDefault, params Interfaces[] supportedInterfaces)
         {
             SupportedDataType = supportedDataType;
             SupportedInterfaces = supportedInterfaces;

@@ -1,13 +1,11 @@
 using System;
 using System.Windows.Forms;
 using System.Resources;
-using be.cyladex.belvevik.forms.gui.Language;
 using be.cyladex.belvevik.forms.gui.Attributes;
 using be.cyladex.belvevik.forms.IInterfaces;
 using be.cyladex.belvevik.forms.gui;
 using be.cyladex.nbtfile.doip;
 using be.cyladex.nbtbase.classes;
-using be.cyladex.nbtbase.helper;
 using be.cyladex.nbtbase.usercontrols;
 
 namespace be.cyladex.belvevik.forms.gui.OutputOptions

@@ -2,10 +2,6 @@ using be.cyladex.nbtfile.doip;
 using System;
 using System.Data;
 using System.Linq;
-using be.cyladex.me.lang;
-using be.cyladex.nbtfile.doip.eventObject;
-using ExtensionMethods;
-using GuiDevPack;
 using be.cyladex.belvevik.forms.gui.Attributes;
 using be.cyladex.belvevik.forms.IInterfaces;
 
