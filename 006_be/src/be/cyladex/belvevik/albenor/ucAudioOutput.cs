@@ -10,7 +10,6 @@ namespace be.cyladex.belvevik.albenor
     using System.Drawing;
     using be.cyladex.nbtbase.usercontrols;
     using be.cyladex.nbtfile.interfaces;
-    using be.cyladex.irtable.irtable.document;
     using be.cyladex.nbtbase.classes;
     using be.cyladex.nbtfile.doip.interfaces.audio;
     using be.cyladex.nbtfile.doip;
@@ -62,7 +61,7 @@ namespace be.cyladex.belvevik.albenor
         /// </summary>
         protected DialogResult ShowFormSelectDevice()
         {
-            FrmSelectDevice form = new FrmSelectDevice(mOutput, mOutput.mDevices.Count, true, formAV_Soft.GetEnabledSourceIndexes(), DoiTablepManager.Instance);
+            FrmSelectDevice form = new FrmSelectDevice(mOutput, mOutput.mDevices.Count, true, formAV_Soft.getcomPort(), DoiTablepManager.Instance);
             form.SaveIRDBNeeded += new EventHandler(form_SaveIRDB);
             form.RefreshOutputsNeeded += new EventHandler(form_RefreshOutputs);
 
