@@ -123,7 +123,7 @@ namespace be.cyladex.belvevik.forms
             {
                 Label label = new Label();
                 label.Location = new System.Drawing.Point(15, 56 + i * 33);
-                label.Size = new System.Drawing.Size(70, 13);
+                label.Size = new System.Drawing.Size(70, 17);
                 label.Text = "Value " + (i + 1) + ":";
                 mSelectors[i] = new FncSelector();
                 mSelectors[i].LayOut = "SingleLine";

@@ -131,10 +131,10 @@ namespace be.cyladex.belvevik.forms
             this.fctDefinition1.Location = new System.Drawing.Point(12, 12);
             this.fctDefinition1.TabIndex = 0;
             this.lblLogic.Location = new System.Drawing.Point(12, 50);
-            this.lblLogic.Size = new System.Drawing.Size(60, 13);
+            this.lblLogic.Size = new System.Drawing.Size(60, 17);
             this.lblLogic.Text = "Logic";
             this.lblOutput.Location = new System.Drawing.Point(80, 50);
-            this.lblOutput.Size = new System.Drawing.Size(100, 13);
+            this.lblOutput.Size = new System.Drawing.Size(100, 17);
             this.lblOutput.Text = "Output";
             this.Controls.Add(this.lblLogic);
             this.Controls.Add(this.lblOutput);

@@ -142,7 +142,7 @@ namespace be.cyladex.belvevik.forms
             for (int i = 0; i < 3; i++)
             {
                 labels[i].Location = new System.Drawing.Point(15, 108 + i * 33);
-                labels[i].Size = new System.Drawing.Size(80, 13);
+                labels[i].Size = new System.Drawing.Size(80, 17);
                 labels[i].Text = texts[i];
                 selectors[i].LayOut = "LoadOnly";
                 selectors[i].LevelVisible = false;

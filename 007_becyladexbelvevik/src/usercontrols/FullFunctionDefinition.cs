@@ -93,14 +93,14 @@ namespace be.cyladex.belvevik.usercontrols
             this.cmbIcon = new TTComboBox();
             this.SuspendLayout();
             this.lblName.Location = new System.Drawing.Point(3, 6);
-            this.lblName.Size = new System.Drawing.Size(80, 13);
+            this.lblName.Size = new System.Drawing.Size(80, 17);
             this.lblName.Text = "Name:";
             this.txbName.Location = new System.Drawing.Point(90, 3);
             this.txbName.Size = new System.Drawing.Size(200, 20);
             this.txbName.TabIndex = 0;
             this.txbName.Leave += new EventHandler(this.txbName_Leave);
             this.lblRoom.Location = new System.Drawing.Point(3, 33);
-            this.lblRoom.Size = new System.Drawing.Size(80, 13);
+            this.lblRoom.Size = new System.Drawing.Size(80, 17);
             this.lblRoom.Text = "Room:";
             this.cmbRoom.DropDownStyle = ComboBoxStyle.DropDownList;
             this.cmbRoom.Location = new System.Drawing.Point(90, 30);
@@ -108,7 +108,7 @@ namespace be.cyladex.belvevik.usercontrols
             this.cmbRoom.TabIndex = 1;
             this.cmbRoom.SelectedIndexChanged += new EventHandler(this.cmbRoom_SelectedIndexChanged);
             this.lblIcon.Location = new System.Drawing.Point(3, 60);
-            this.lblIcon.Size = new System.Drawing.Size(80, 13);
+            this.lblIcon.Size = new System.Drawing.Size(80, 17);
             this.lblIcon.Text = "Icon:";
             this.cmbIcon.DropDownStyle = ComboBoxStyle.DropDownList;
             this.cmbIcon.Location = new System.Drawing.Point(90, 57);

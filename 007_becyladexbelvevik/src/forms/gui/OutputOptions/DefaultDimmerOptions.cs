@@ -123,7 +123,7 @@ namespace be.cyladex.belvevik.forms.gui.OutputOptions
             this.nudMinDimLevel.VisibleChanged += new System.EventHandler(this.nudMinDimLevel_VisibleChanged);
             this.lblMinDimLevel.Location = new System.Drawing.Point(110, 14);
             this.lblMinDimLevel.Name = "lblMinDimLevel";
-            this.lblMinDimLevel.Size = new System.Drawing.Size(265, 13);
+            this.lblMinDimLevel.Size = new System.Drawing.Size(265, 17);
             this.lblMinDimLevel.Text = "Minimum DIM level:";
             this.lblMinDimLevel.TextAlign = System.Drawing.ContentAlignment.MiddleRight;
             this.txbPower.Location = new System.Drawing.Point(406, 36);
