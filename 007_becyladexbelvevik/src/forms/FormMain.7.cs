@@ -16,17 +16,11 @@ using System.Threading;
 using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
 
-using Translations;
-
 using Belvevik;
 
-using be.cyladex.libraries.cs.microsoft;
 using System.Security;
 using be.cyladex.nbtbase.classes;
 using be.cyladex.communication.classes;
-using be.cyladex.communication.interfaces;
-using be.cyladex.communication.enums;
-using be.cyladex.belvevik.enums;
 using be.cyladex.nbtfile.classes;
 using be.cyladex.nbtfile.doip;
 using be.cyladex.nbtfile.interfaces;
@@ -40,17 +34,10 @@ using be.cyladex.belvevik.albenor;
 using be.cyladex.oledtable.oledtable;
 using be.cyladex.resources.Resources;
 
-using be.cyladex.belvevik.watchdog;
 using System.Threading;
-using be.cyladex.nbtfile.doip.enums;
 using be.cyladex.nbtfile.usercontrols;
-using be.cyladex.cloud.cloudclient.reset;
 
 using be.cyladex.belvevik.Classes.cloud.rest;
-using be.cyladex.belvevik.Classes.localserversetup;
-using be.cyladex.belvevik.Classes.observer;
-using be.cyladex.belvevik.Classes.observer.observers;
-using be.cyladex.belvevik.Classes.remotecontrol;
 
 
 namespace be.cyladex.belvevik.forms
@@ -881,6 +868,8 @@ namespace be.cyladex.belvevik.forms
             foreach (TIMESOFT_Day_Panel dayPanel in mDayPanels)
             {
                 dayPanel.setFormMain(this);
+                // the week (tlpWeek) takes the mouse over the day panels and their clocks
+                dayPanel.Enabled = false;
             }
 
             menuStrip1.Location = new Point(0, 0);

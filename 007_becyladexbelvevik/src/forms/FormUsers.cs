@@ -4,16 +4,12 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 using be.cyladex.nbtfile.exceptions;
-using be.cyladex.belvevik.lib;
-using be.cyladex.files;
 using System.Linq;
 using be.cyladex.nbtfile.users;
-using be.cyladex.nbtfile.cards;
 using be.cyladex.nbtfile.users.cloud;
 using be.cyladex.nbtfile.doip;
 using be.cyladex.nbtbase.classes;
 using be.cyladex.nbtbase.usercontrols;
-using be.cyladex.nbtbase.usercontrols.controls;
 
 namespace be.cyladex.belvevik.forms
 {

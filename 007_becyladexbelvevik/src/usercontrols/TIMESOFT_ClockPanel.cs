@@ -3,7 +3,6 @@ using System.Drawing;
 using System.Windows.Forms;
 using be.cyladex.guitable.guitable;
 using be.cyladex.nbtfile.doip;
-using be.cyladex.nbtbase.functions;
 
 namespace be.cyladex.belvevik.usercontrols
 {

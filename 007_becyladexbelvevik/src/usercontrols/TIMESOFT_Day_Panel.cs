@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Windows.Forms;
 using be.cyladex.guitable.guitable;
-using be.cyladex.nbtbase.functions;
 using be.cyladex.nbtfile.doip;
 using be.cyladex.belvevik.forms;
 
