@@ -20,7 +20,6 @@ using Belvevik;
 
 using System.Security;
 using be.cyladex.nbtbase.classes;
-using be.cyladex.communication.classes;
 using be.cyladex.nbtfile.classes;
 using be.cyladex.nbtfile.doip;
 using be.cyladex.nbtfile.interfaces;
