@@ -60,6 +60,13 @@ namespace be.cyladex.belvevik.cardsoft
             // tlpMain
             // 
             resources.ApplyResources(this.tlpMain, "tlpMain");
+            this.tlpMain.ColumnStyles.Add(new System.Windows.Forms.ColumnStyle());
+            this.tlpMain.ColumnStyles.Add(new System.Windows.Forms.ColumnStyle(System.Windows.Forms.SizeType.Percent, 100F));
+            this.tlpMain.RowStyles.Add(new System.Windows.Forms.RowStyle());
+            this.tlpMain.RowStyles.Add(new System.Windows.Forms.RowStyle());
+            this.tlpMain.RowStyles.Add(new System.Windows.Forms.RowStyle());
+            this.tlpMain.RowStyles.Add(new System.Windows.Forms.RowStyle(System.Windows.Forms.SizeType.Absolute, 0F));
+            this.tlpMain.RowStyles.Add(new System.Windows.Forms.RowStyle());
             this.tlpMain.Controls.Add(this.pnlUserNameLabel, 0, 0);
             this.tlpMain.Controls.Add(this.txbUserName, 1, 0);
             this.tlpMain.Controls.Add(this.pnlUserHasAccessOn, 0, 2);
