@@ -347,8 +347,9 @@ namespace be.cyladex.belvevik.forms
             if (e.Button == System.Windows.Forms.MouseButtons.Right)
             {
                 ContextMenuStrip popupMenu = new ContextMenuStrip();
-                popupMenu.Items.Add(editClockToolStripMenuItem);
-                popupMenu.Items.Add(deleteClockToolStripMenuItem);
+                // new items: adding the menu's own items would take them out of the Edit clocks menu
+                popupMenu.Items.Add(editClockToolStripMenuItem.Text, null, EditClockToolStripButton_Click);
+                popupMenu.Items.Add(deleteClockToolStripMenuItem.Text, null, DeleteClockToolStripButton_Click);
                 popupMenu.Show(trvClocks, e.Location);	
             }
         }
