@@ -279,8 +279,8 @@ namespace be.cyladex.belvevik.forms {
 
                             // An icon counts as animated when either state image has more than one
                             // time frame, as animated GIFs do.
-                            int fon = imgON.GetFrameCount(FrameDimension.Time);
-                            int foff = imgOFF.GetFrameCount(FrameDimension.Time);
+                            int fon = GetTimeFrameCount(imgON);
+                            int foff = GetTimeFrameCount(imgOFF);
                             bool animate = false;
                             if (fon > 1 || foff > 1)
                             {
@@ -316,10 +316,10 @@ namespace be.cyladex.belvevik.forms {
                             // folder they are in.
                             int type = 4;
 
-                            int fopened = imgopened.GetFrameCount(FrameDimension.Time);
-                            int fopening = imgopening.GetFrameCount(FrameDimension.Time);
-                            int fclosed = imgclosed.GetFrameCount(FrameDimension.Time);
-                            int fclosing = imgclosing.GetFrameCount(FrameDimension.Time);
+                            int fopened = GetTimeFrameCount(imgopened);
+                            int fopening = GetTimeFrameCount(imgopening);
+                            int fclosed = GetTimeFrameCount(imgclosed);
+                            int fclosing = GetTimeFrameCount(imgclosing);
                             bool animate = false;
                             if (fopened > 1 || fopening > 1 || fclosed > 1 || fclosing > 1)
                             {
@@ -339,6 +339,22 @@ namespace be.cyladex.belvevik.forms {
                 }
                 catch (System.Exception ex) { }
             }
+        }
+
+        /// <summary>
+        /// The number of time frames of an animation, 1 for a still picture. Mono's GDI+ gives a
+        /// still GIF no time dimension, and asking its time frames would throw.
+        /// </summary>
+        private static int GetTimeFrameCount(Image image)
+        {
+            foreach (Guid dimension in image.FrameDimensionsList)
+            {
+                if (dimension == FrameDimension.Time.Guid)
+                {
+                    return image.GetFrameCount(FrameDimension.Time);
+                }
+            }
+            return 1;
         }
 
         /// <summary>

@@ -856,6 +856,14 @@ namespace be.cyladex.belvevik.forms
             gi.Refresh();
         }
 
+        /// <summary>
+        /// Removes the item for good, as the delete of its context menu does.
+        /// </summary>
+        public void RemoveGuiItem(GuiButton remove)
+        {
+            this.RemoveGuiItem(remove, true);
+        }
+
         public void RemoveGuiItem(GuiButton remove, bool definite)
         {
             DoipGuiTable activeTable = this.GetActiveGui();

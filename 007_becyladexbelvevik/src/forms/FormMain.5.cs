@@ -6,25 +6,13 @@ using System.Windows.Forms;
 using System.Resources;
 using System.Security.Principal;
 
-using be.cyladex.logging;
 using be.cyladex.nbtbase.classes;
-using be.cyladex.belvevik.formbase;
-using be.cyladex.belvevik.forms.online;
 using be.cyladex.guitable.guitable;
-using TT = be.cyladex.nbtbase.classes.ClsGlb.TTSplit;
 using System.IO.Compression;
 using be.cyladex.nbtfile.doip;
-using be.cyladex.communication.communication;
 using System.Data;
-using be.cyladex.belvevik.forms.file;
-using be.cyladex.belvevik.forms.ir;
 
-using CAUIP;
-using be.cyladex.belvevik.file_handling;
-using be.cyladex.belvevik.forms.menu;
-using be.cyladex.belvevik.forms.config;
 using be.cyladex.belvevik.forms.gui;
-using be.cyladex.belvevik.update;
 
 namespace be.cyladex.belvevik.forms
 {

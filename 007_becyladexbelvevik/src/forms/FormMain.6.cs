@@ -5,75 +5,23 @@ using System.Text;
 using System.Drawing;
 using System.Xml.Serialization;
 using System.Windows.Forms;
-using Camera_NET;
-using CZComp;
 using System.Diagnostics;
 using System.Resources;
 using System.Management;
-using Log_DataNet2;
 using System.Collections.Generic;
 using NBTTABLE;
-using SWTSTB.OledFile;
-using USBLCD;
-using nbtfile;
 using be.cyladex.nbtfile.doip;
 using be.cyladex.nbtfile.doip.motors;
-using be.cyladex.nbtfile.schedule.weekly;
-using be.cyladex.nbtfile.clock;
-using be.cyladex.nbtfile.sensor;
-using be.cyladex.nbtfile.sensor.precisus;
-using be.cyladex.nbtfile.sensor.precionsusfc;
-using be.cyladex.nbtfile.sensor.precionsusfc.assignment;
-using be.cyladex.nbtfile.sensor.precionsusfc.value;
-using be.cyladex.nbtfile.sensor.rf;
-using be.cyladex.nbtfile.sensor.rf.proxima;
-using be.cyladex.nbtfile.sensor.rf.proxima.meter;
-using be.cyladex.nbtfile.sensor.rf.proxima.solar;
-using be.cyladex.nbtfile.sensor.rf.prox.meter;
-using be.cyladex.nbtfile.log;
-using IRI;
-using IRTABLE;
-using be.cyladex.nbtfile.monitor;
-using be.cyladex.nbtfile.doip.cameras;
-using be.cyladex.nbtfile.doip.timedaction;
-using be.cyladex.nbtfile.doip.usb;
-using be.cyladex.nbtfile.doip.system;
-using be.cyladex.nbtfile.doip.sg;
-using be.cyladex.nbtfile.doip.sg.water;
-using be.cyladex.nbtfile.doip.sg.gas;
-using be.cyladex.nbtfile.doip.sg.electricity;
-using be.cyladex.nbtfile.doip.sstl;
 using be.cyladex.guitable.guitable;
 using be.cyladex.belvevik;
 using be.cyladex.belvevik.usercontrols;
-using be.cyladex.belvevik.usercontrols.precisus;
-using be.cyladex.belvevik.usercontrols.precisus.single;
-using be.cyladex.belvevik.usercontrols.precionsusfc;
-using be.cyladex.belvevik.usercontrols.precionsusfc.single;
 using be.cyladex.belvevik.forms;
-using be.cyladex.belvevik.comm;
-using BTC1_Soft.ncus;
-using CYLADEX;
-using Timesoft.forms;
-using Misc;
 using be.cyladex.nbtbase.classes;
 using be.cyladex.nbtbase.usercontrols;
-using AV_SOFT;
-using be.cyladex.nbtfile.doip.thermo;
-using be.cyladex.nbtfile.doip.audio;
-using be.cyladex.nbtfile.doip.video;
-using be.cyladex.nbtfile.doip.communication;
-using be.cyladex.belvevik.netTTube;
-using CYLADEX.NET.Thermostats;
 using be.cyladex.belvevik.forms.gui;
-using be.cyladex.belvevik.forms.precisus.single;
-using be.cyladex.belvevik.forms.setpicture;
-using be.cyladex.belvevik.forms.settings;
 
 namespace be.cyladex.belvevik.forms {
 	public partial class FormMain {
-
-		public int mSelectedPageNr;
 
         private void pnlGUI_MouseDown(object sender, MouseEventArgs e) {
             if (mActiveButton != null) {
@@ -117,6 +65,13 @@ namespace be.cyladex.belvevik.forms {
                 // that did not rotate.
                 pnlGUI.PaintToBitmap(null, true);
             }
+        }
+
+        /// <summary>
+        /// Hides the pop-up of the button that is being pressed, which stays the active control.
+        /// </summary>
+        public void HidePopUpPreview(GuiButton gi) {
+            HidePopUpPreview(gi, true);
         }
 
         public void HidePopUpPreview(GuiButton gi, Boolean ControlStillActive) {

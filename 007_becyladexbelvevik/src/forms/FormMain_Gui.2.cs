@@ -6,22 +6,16 @@ using System.IO;
 using System.Management;
 using System.Windows.Forms;
 using be.cyladex.guitable;
-using be.cyladex.guitable.duofunctiontables;
 using be.cyladex.guitable.exceptions;
 using be.cyladex.guitable.guilibrary;
 using be.cyladex.guitable.guitable;
-using be.cyladex.guitable.Resource;
-using be.cyladex.guitable.usercontrols;
 using be.cyladex.nbtbase.classes;
 using be.cyladex.nbtbase.usercontrols;
 using be.cyladex.nbtfile;
-using be.cyladex.nbtfile.core;
 using be.cyladex.nbtfile.doip;
-using be.cyladex.nbtfile.n4files;
 using be.cyladex.nbtfile.screentables;
 using be.cyladex.belvevik.Classes;
 using be.cyladex.belvevik.forms.gui;
-using be.cyladex.Resources.Res;
 
 namespace be.cyladex.belvevik.forms
 {
