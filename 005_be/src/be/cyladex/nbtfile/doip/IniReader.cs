@@ -3,13 +3,10 @@ using System.Collections.Generic;
 using System.Text;
 using System.IO;
 using ICSharpCode.SharpZipLib.Zip;
-using be.cyladex.nbtbase.Properties;
-using be.cyladex.nbtbase.extra;
 using System.Windows.Forms;
 using be.cyladex.nbtfile.doip;
 using be.cyladex.nbtbase.classes;
-using ICSharpCode.SharpZipLib.Checksums;
-using OledTable;
+using ICSharpCode.SharpZipLib.Checksum;
 using be.cyladex.nbtbase.interfaces;
 using be.cyladex.nbtfile.interfaces;
 
@@ -25,6 +22,11 @@ namespace be.cyladex.nbtfile.doip
         public bool changedAudioZoneLoad = false;
         public bool mRGB_GUI_RECALL = false;
         private string dataFolder;
+
+        /// <summary>
+        /// The settings file of the archive, the one IniWriter.WriteConfiguration writes.
+        /// </summary>
+        private static readonly string mNbtPath = IniStringTable.Strings.Get(29412);
 
         public IniReader(string dir)
         {
@@ -78,7 +80,7 @@ namespace be.cyladex.nbtfile.doip
                     bool newXml = false;
                     while ((entry = s.GetNextEntry()) != null)
                     {
-                        if (entry.Name == "data.xml")
+                        if (entry.Name == StringTable.StringTable.Get(29294))
                         {
                             newXml = true;
                             break;
@@ -112,17 +114,18 @@ namespace be.cyladex.nbtfile.doip
                             List<string> overlay_NL = new List<string>();
                             for (int i = 0; i < allDirs.Length; i++)
                             {
-                                if (allDirs[i].Name.StartsWith("Overlay"))
+                                if (allDirs[i].Name.StartsWith(StringTable.StringTable.Get(29020)))
                                 {
                                     overlay_NL.Add(allDirs[i].Name);
                                 }
                             }
                             while ((entry = s.GetNextEntry()) != null)
                             {
-                                string filenaam = entry.Name;
+                                // Files of a folder are packed as folder name, separator, file name.
+                                string filenaam = entry.Name.Replace(StringTable.StringTable.Get(4362), "\\");
                                 if (!import || filenaam == "Language Setup.txt" || filenaam == "Output Metersettings_import.xml")
                                 {
-                                    if (filenaam != "data.xml")
+                                    if (filenaam != StringTable.StringTable.Get(29294))
                                     {
                                         if (!IsWithinFolder(dataFolder, dataFolder + "\\" + filenaam))
                                         {
@@ -206,7 +209,8 @@ namespace be.cyladex.nbtfile.doip
         {
 
             ZipInputStream s = null;
-            string ApplicationDataPath = Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData) + "\\";
+            // The settings folder IniWriter.ExportSettings packs from.
+            string ApplicationDataPath = Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData) + StringTable.StringTable.Get(28766);
 
             try
             {
@@ -217,29 +221,30 @@ namespace be.cyladex.nbtfile.doip
                     ZipEntry entry;
                     while ((entry = s.GetNextEntry()) != null)
                     {
-                        string filenaam = entry.Name;
+                        // Files of a folder are packed as folder name, separator, file name.
+                        string filenaam = entry.Name.Replace(StringTable.StringTable.Get(4362), @"\");
                         filenaam = filenaam.Replace(@"/", @"\");
                         filenaam = filenaam.TrimEnd(new char[] { '\\' });
 
-                        if (filenaam.Equals("defConf.info"))
+                        if (filenaam.Equals(StringTable.StringTable.Get(28806)))
                         {
                             ExtractFile(crc, s, entry, ApplicationDataPath + filenaam, true);
                         }
-                        else if (filenaam.Equals("IRDB\\BelvevikIr.irdb"))
+                        else if (filenaam.Equals(StringTable.StringTable.Get(28834)))
                         {
                             if (ExtractFile(crc, s, entry, dataFolder + "irdb\\prosoftirdb.irdb", true))
                             {
                                 ReadIrdb(dataFolder + "irdb\\prosoftirdb.irdb", table);
                             }
                         }
-                        else if (filenaam.Equals("IRDB\\BelvevikCustomIr.irdb"))
+                        else if (filenaam.Equals(StringTable.StringTable.Get(28900)))
                         {
                             if (ExtractFile(crc, s, entry, dataFolder + "irdb\\prosoftcustomirdb.irdb", true))
                             {
                                 ReadIrdb(dataFolder + "irdb\\prosoftcustomirdb.irdb", table);
                             }
                         }
-                        else if (filenaam.Equals("IRDB\\UserIr.irdb"))
+                        else if (filenaam.Equals(StringTable.StringTable.Get(28966)))
                         {
                             if (ExtractFile(crc, s, entry, dataFolder + "irdb\\userirdb.irdb", true))
                             {
@@ -249,7 +254,7 @@ namespace be.cyladex.nbtfile.doip
                         else if (filenaam.Contains("\\") && entry.IsFile)
                         {
 
-                            if (filenaam.StartsWith("Overlay") && IsWithinFolder(dataFolder, dataFolder + "\\" + filenaam))
+                            if (filenaam.StartsWith(StringTable.StringTable.Get(29020)) && IsWithinFolder(dataFolder, dataFolder + "\\" + filenaam))
                             {
                                 FileInfo nfile = new FileInfo(dataFolder + "\\" + filenaam);
                                 if (!Directory.Exists(nfile.DirectoryName))
@@ -258,7 +263,7 @@ namespace be.cyladex.nbtfile.doip
                                 }
                                 ExtractFile(crc, s, entry, dataFolder + "\\" + filenaam, false);
                             }
-                            else if (filenaam.StartsWith("pictures") && IsWithinFolder(ApplicationDataPath, ApplicationDataPath + filenaam))
+                            else if (filenaam.StartsWith(StringTable.StringTable.Get(29044)) && IsWithinFolder(ApplicationDataPath, ApplicationDataPath + filenaam))
                             {
 
                                 if (!File.Exists(ApplicationDataPath + filenaam))

@@ -4,54 +4,49 @@ using be.cyladex.nbtbase.classes;
 namespace be.cyladex.nbtfile.screentables
 {
 	/// <summary>
-	/// An item of a room of a generated GUI: the device a button of the room's page operates, and
-	/// how the screen shows it. Changes go to the button at once.
+	/// A device as a generated screen shows it in a room: the button the screen builder made for
+	/// it on the room's page, whose visibility and options it reads and sets.
 	/// </summary>
 	public class ItemVisual
 	{
-		internal readonly GuiButton Button;
+		internal readonly GuiButton mButton;
 
 		public ItemVisual(GuiButton button)
 		{
-			Button = button;
+			mButton = button;
 		}
 
 		public TTAdres GetAdres()
 		{
-			return Button.mFncSet.GetTTAdres();
+			return mButton.mFncSet.GetTTAdres();
 		}
 
 		public string ItemName
 		{
-			get { return Button.mDisplayName; }
+			get { return mButton.mDisplayName; }
 		}
 
 		public string ItemToolTip
 		{
-			get { return Button.mToolTip; }
+			get { return mButton.mToolTip; }
 		}
 
 		public bool Visible
 		{
-			get { return Button.GetVisible(); }
-			set { Button.SetVisible(value); }
+			get { return mButton.GetVisible(); }
+			set { mButton.SetVisible(value); }
 		}
 
 		public bool ReadOnly
 		{
-			get { return Button.mReadOnly; }
-			set { Button.mReadOnly = value; }
+			get { return mButton.mReadOnly; }
+			set { mButton.mReadOnly = value; }
 		}
 
 		public int PwdProtect
 		{
-			get { return Button.GetProtectionID(); }
-			set { Button.SetProtectionID(value); }
-		}
-
-		public override string ToString()
-		{
-			return ItemName;
+			get { return mButton.GetProtectionID(); }
+			set { mButton.SetProtectionID(value); }
 		}
 	}
 }

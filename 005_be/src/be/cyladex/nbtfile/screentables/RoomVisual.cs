@@ -3,12 +3,15 @@ using be.cyladex.guitable.guitable;
 namespace be.cyladex.nbtfile.screentables
 {
 	/// <summary>
-	/// A room of a generated GUI, that is one of its pages. Whether it is shown is set here and
-	/// goes to the page with ScreenVisualiser.ConfirmChanges.
+	/// A room as a generated screen shows it: its page. A change of RoomVisible reaches the page
+	/// when the visualiser confirms the changes.
 	/// </summary>
 	public class RoomVisual
 	{
 		private readonly GuiPage mPage;
+
+		public string RoomName;
+		public bool RoomVisible;
 
 		public RoomVisual(GuiPage page)
 		{
@@ -17,23 +20,14 @@ namespace be.cyladex.nbtfile.screentables
 			RoomVisible = page.mVisible;
 		}
 
-		public string RoomName { get; private set; }
-
-		public bool RoomVisible { get; set; }
-
 		public int GetRoomNr()
 		{
 			return mPage.GetIndex();
 		}
 
-		internal void Apply()
+		internal void ConfirmChanges()
 		{
 			mPage.mVisible = RoomVisible;
-		}
-
-		public override string ToString()
-		{
-			return RoomName;
 		}
 	}
 }

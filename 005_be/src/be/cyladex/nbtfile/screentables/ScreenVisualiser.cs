@@ -6,17 +6,16 @@ using be.cyladex.nbtfile.doip;
 namespace be.cyladex.nbtfile.screentables
 {
 	/// <summary>
-	/// The view the designer has on a generated GUI (see ScreenBuilder): its rooms, and the items
-	/// of the chosen room (SetRoom) of the chosen kind (Icon, an eGuiIcon; NoIcon for all) in the
-	/// order the screen lists them. The items work on the GUI's buttons directly; a change of the
-	/// rooms shown is kept in the RoomVisuals until ConfirmChanges.
+	/// The view of a generated screen table (after ScreenBuilder.CheckScreenTable): its rooms, and
+	/// the items of the selected room with the selected icon (eGuiIcon; NoIcon shows all), in the
+	/// order the screen lists them. Items are placed, hidden and given options here.
 	/// </summary>
 	public class ScreenVisualiser
 	{
 		private readonly DoipTable mTable;
 		private DoipGuiTable mGui;
-		private GuiPage mPage;
 		private List<RoomVisual> mRooms = new List<RoomVisual>();
+		private int mRoomNr;
 
 		public int Icon;
 
@@ -28,12 +27,12 @@ namespace be.cyladex.nbtfile.screentables
 		public void init(DoipGuiTable gui)
 		{
 			mGui = gui;
-			mPage = null;
 			mRooms = new List<RoomVisual>();
 			foreach (GuiPage page in gui.mPages)
 			{
 				mRooms.Add(new RoomVisual(page));
 			}
+			mRooms.Sort((a, b) => a.GetRoomNr().CompareTo(b.GetRoomNr()));
 		}
 
 		public List<RoomVisual> Rooms
@@ -43,34 +42,23 @@ namespace be.cyladex.nbtfile.screentables
 
 		public void SetRoom(int roomNr)
 		{
-			mPage = null;
-			foreach (GuiPage page in mGui.mPages)
-			{
-				if (page.GetIndex() == roomNr)
-				{
-					mPage = page;
-					break;
-				}
-			}
+			mRoomNr = roomNr;
 		}
 
-		/// <summary>
-		/// The items of the room, shown or not; the screen shows the shown ones in this order.
-		/// </summary>
 		public List<ItemVisual> Items
 		{
 			get
 			{
 				List<ItemVisual> items = new List<ItemVisual>();
-				if (mPage == null)
+				GuiPage page = GetPage();
+				if (page != null)
 				{
-					return items;
-				}
-				foreach (GuiButton button in mPage.mItems)
-				{
-					if (button.mFncSet.mFnc != (byte)eISGUIFnc.Miscellaneous && (Icon == (int)eGuiIcon.NoIcon || button.mIcon == Icon))
+					foreach (GuiButton button in page.mItems)
 					{
-						items.Add(new ItemVisual(button));
+						if (Icon == (int)eGuiIcon.NoIcon || button.mIcon == Icon)
+						{
+							items.Add(new ItemVisual(button));
+						}
 					}
 				}
 				return items;
@@ -78,97 +66,91 @@ namespace be.cyladex.nbtfile.screentables
 		}
 
 		/// <summary>
-		/// The row of the item among the shown ones; an item that is not shown comes after them.
-		/// </summary>
-		public int GetIndexForAddress(TTAdres adres)
-		{
-			List<GuiButton> shown = GetShownButtons(null);
-			GuiButton button = FindButton(adres);
-			return button != null && shown.Contains(button) ? shown.IndexOf(button) : shown.Count;
-		}
-
-		/// <summary>
-		/// Shows the item of the room at the given row of the shown items.
-		/// </summary>
-		public void SetIndexForAdres(TTAdres adres, int row)
-		{
-			GuiButton button = FindButton(adres);
-			if (button == null)
-			{
-				return;
-			}
-			List<GuiButton> shown = GetShownButtons(button);
-			mPage.mItems.Remove(button);
-			button.SetVisible(true);
-			if (row < 0)
-			{
-				row = 0;
-			}
-			int index = mPage.mItems.Count;
-			if (row < shown.Count)
-			{
-				index = mPage.mItems.IndexOf(shown[row]);
-			}
-			else if (shown.Count > 0)
-			{
-				index = mPage.mItems.IndexOf(shown[shown.Count - 1]) + 1;
-			}
-			mPage.mItems.Insert(index, button);
-		}
-
-		/// <summary>
-		/// The item stays in the room but is no longer shown.
-		/// </summary>
-		public void RemoveItemForAdres(TTAdres adres)
-		{
-			GuiButton button = FindButton(adres);
-			if (button != null)
-			{
-				button.SetVisible(false);
-			}
-		}
-
-		public void SetOptionsForAdres(TTAdres adres, bool readOnly, int protectionID)
-		{
-			GuiButton button = FindButton(adres);
-			if (button != null)
-			{
-				button.mReadOnly = readOnly;
-				button.SetProtectionID(protectionID);
-			}
-		}
-
-		/// <summary>
-		/// Shows and hides the rooms as their RoomVisuals say.
+		/// Writes the visibility of the rooms to their pages.
 		/// </summary>
 		public void ConfirmChanges()
 		{
 			foreach (RoomVisual room in mRooms)
 			{
-				room.Apply();
+				room.ConfirmChanges();
 			}
 		}
 
-		private GuiButton FindButton(TTAdres adres)
+		/// <summary>
+		/// The row of the item among the shown items of the room, -1 when it is not shown.
+		/// </summary>
+		public int GetIndexForAddress(TTAdres adres)
 		{
-			if (mPage == null)
-			{
-				return null;
-			}
-			return mPage.mItems.Find(button => button.mFncSet.AddresEquals(adres.Centrale, adres.mFnc, adres.mNr));
+			return GetShownItems().FindIndex(item => IsItemOf(item, adres));
 		}
 
-		private List<GuiButton> GetShownButtons(GuiButton except)
+		/// <summary>
+		/// Shows the item of the room in the given row of the shown items.
+		/// </summary>
+		public void SetIndexForAdres(TTAdres adres, int row)
 		{
-			List<GuiButton> shown = new List<GuiButton>();
-			foreach (ItemVisual item in Items)
+			ItemVisual moved = GetItem(adres);
+			if (moved == null)
 			{
-				if (item.Visible && item.Button != except)
-				{
-					shown.Add(item.Button);
-				}
+				return;
 			}
-			return shown;
+			List<ItemVisual> shown = GetShownItems();
+			shown.RemoveAll(item => item.mButton == moved.mButton);
+			List<GuiButton> buttons = GetPage().mItems;
+			buttons.Remove(moved.mButton);
+			if (row < shown.Count)
+			{
+				buttons.Insert(buttons.IndexOf(shown[row < 0 ? 0 : row].mButton), moved.mButton);
+			}
+			else
+			{
+				buttons.Add(moved.mButton);
+			}
+			moved.Visible = true;
+		}
+
+		/// <summary>
+		/// Hides the item of the room; it stays listed to be placed again.
+		/// </summary>
+		public void RemoveItemForAdres(TTAdres adres)
+		{
+			ItemVisual item = GetItem(adres);
+			if (item != null)
+			{
+				item.Visible = false;
+			}
+		}
+
+		public void SetOptionsForAdres(TTAdres adres, bool readOnly, int pwdProtect)
+		{
+			ItemVisual item = GetItem(adres);
+			if (item != null)
+			{
+				item.ReadOnly = readOnly;
+				item.PwdProtect = pwdProtect;
+			}
+		}
+
+		private GuiPage GetPage()
+		{
+			return mGui == null ? null : mGui.mPages.Find(page => page.GetIndex() == mRoomNr);
+		}
+
+		private ItemVisual GetItem(TTAdres adres)
+		{
+			GuiPage page = GetPage();
+			GuiButton button = page == null ? null : page.mItems.Find(b => b.mFncSet.AddresEquals(adres.Centrale, adres.mFnc, adres.mNr));
+			return button == null ? null : new ItemVisual(button);
+		}
+
+		private List<ItemVisual> GetShownItems()
+		{
+			return Items.FindAll(item => item.Visible);
+		}
+
+		private static bool IsItemOf(ItemVisual item, TTAdres adres)
+		{
+			return item.mButton.mFncSet.AddresEquals(adres.Centrale, adres.mFnc, adres.mNr);
 		}
 	}
 }
