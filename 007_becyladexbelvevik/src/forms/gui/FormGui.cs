@@ -433,7 +433,7 @@ namespace be.cyladex.belvevik.forms.gui
         private void InitializeComponent()
         {
             SuspendLayout();
-            int x = 110;
+            int x = 130;
             AddLabel("Name", 12, 12);
             txbName = Add(new TextBox(), x, 12, 220);
             int y = 40;
@@ -494,10 +494,10 @@ namespace be.cyladex.belvevik.forms.gui
             btnPageImage.Visible = !mSmart;
             btnClearImage.Visible = !mSmart;
             y += 40;
-            guiPreview = Add(new GuiPreview(), 400, 12, 320);
+            guiPreview = Add(new GuiPreview(), 420, 12, 320);
             guiPreview.Height = 240;
             guiPreview.Visible = !mSmart;
-            int right = mSmart ? 380 : 720;
+            int right = mSmart ? 400 : 740;
             btnOK = AddButton("OK", right - 170, y, 80, btnOK_Click);
             btnCancel = AddButton("Cancel", right - 80, y, 80, btnCancel_Click);
             AcceptButton = btnOK;

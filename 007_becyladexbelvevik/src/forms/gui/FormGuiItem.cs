@@ -20,7 +20,7 @@ namespace be.cyladex.belvevik.forms.gui
     public class FormGuiItem : Form
     {
         private static readonly byte[] mKinds = { 0, (byte)eISGUIMiscSub.GoTo, (byte)eISGUIMiscSub.Url, (byte)eISGUIMiscSub.Picture, (byte)eISGUIMiscSub.Graph, (byte)eISGUIMiscSub.Intercom, (byte)eISGUIMiscSub.Video };
-        private static readonly string[] mKindKeys = { "Function", "GoToPage", "WebAddress", "Picture", "Graph", "Intercom", "VIDEO_DOORPHONE" };
+        private static readonly string[] mKindKeys = { "Function", "GoToPage", "WebAddress", "Picture", "GraphKind", "Intercom", "VIDEO_DOORPHONE" };
 
         private readonly ResourceManager Rsm = new ResourceManager("be.cyladex.resources.Resources.GuiRes", typeof(BelvevikNames).Assembly);
         private readonly GuiButton mButton;
