@@ -139,32 +139,32 @@ namespace be.cyladex.belvevik.forms {
                     // The indexer throws KeyNotFoundException when a file is missing or was
                     // skipped during loading. That aborts the remaining slots and drops into the
                     // catch.
-                    imgDefaultIcons[0] = mGuiIcons[dirpath.DirectoryName + "\\GUI Icons\\Cyladex\\Lights\\SpotLight001-S-on.gif"];
-                    imgDefaultIcons[1] = mGuiIcons[dirpath.DirectoryName + "\\GUI Icons\\Cyladex\\Lights\\SpotLight001-S-on.gif"];
-                    imgDefaultIcons[2] = mGuiIcons[dirpath.DirectoryName + "\\GUI Icons\\Cyladex\\Devices\\WallSocket001-S-on.gif"];
-                    imgDefaultIcons[3] = mGuiIcons[dirpath.DirectoryName + "\\GUI Icons\\Cyladex\\Moods\\Mood001-S-on.gif"];
-                    imgDefaultIcons[4] = mGuiIcons[dirpath.DirectoryName + "\\GUI Icons\\Cyladex\\Motors\\SunShade001-S-opening.gif"];
-                    imgDefaultIcons[5] = mGuiIcons[dirpath.DirectoryName + "\\GUI Icons\\Cyladex\\Sensors\\Thermostat008-S-on.gif"];
-                    imgDefaultIcons[6] = mGuiIcons[dirpath.DirectoryName + "\\GUI Icons\\Cyladex\\Audio\\Speaker007-S-on.gif"];
-                    imgDefaultIcons[7] = mGuiIcons[dirpath.DirectoryName + "\\GUI Icons\\Cyladex\\Urls\\Camera001-S-on.gif"];
-                    imgDefaultIcons[8] = mGuiIcons[dirpath.DirectoryName + "\\GUI Icons\\Cyladex\\Motors\\Motor001-S-on.gif"];
-                    imgDefaultIcons[9] = mGuiIcons[dirpath.DirectoryName + "\\GUI Icons\\Cyladex\\Urls\\Camera002-S-on.gif"];
+                    imgDefaultIcons[0] = mGuiIcons[GuiIconKey(dirpath.DirectoryName + "\\GUI Icons\\Cyladex\\Lights\\SpotLight001-S-on.gif")];
+                    imgDefaultIcons[1] = mGuiIcons[GuiIconKey(dirpath.DirectoryName + "\\GUI Icons\\Cyladex\\Lights\\SpotLight001-S-on.gif")];
+                    imgDefaultIcons[2] = mGuiIcons[GuiIconKey(dirpath.DirectoryName + "\\GUI Icons\\Cyladex\\Devices\\WallSocket001-S-on.gif")];
+                    imgDefaultIcons[3] = mGuiIcons[GuiIconKey(dirpath.DirectoryName + "\\GUI Icons\\Cyladex\\Moods\\Mood001-S-on.gif")];
+                    imgDefaultIcons[4] = mGuiIcons[GuiIconKey(dirpath.DirectoryName + "\\GUI Icons\\Cyladex\\Motors\\SunShade001-S-opening.gif")];
+                    imgDefaultIcons[5] = mGuiIcons[GuiIconKey(dirpath.DirectoryName + "\\GUI Icons\\Cyladex\\Sensors\\Thermostat008-S-on.gif")];
+                    imgDefaultIcons[6] = mGuiIcons[GuiIconKey(dirpath.DirectoryName + "\\GUI Icons\\Cyladex\\Audio\\Speaker007-S-on.gif")];
+                    imgDefaultIcons[7] = mGuiIcons[GuiIconKey(dirpath.DirectoryName + "\\GUI Icons\\Cyladex\\Urls\\Camera001-S-on.gif")];
+                    imgDefaultIcons[8] = mGuiIcons[GuiIconKey(dirpath.DirectoryName + "\\GUI Icons\\Cyladex\\Motors\\Motor001-S-on.gif")];
+                    imgDefaultIcons[9] = mGuiIcons[GuiIconKey(dirpath.DirectoryName + "\\GUI Icons\\Cyladex\\Urls\\Camera002-S-on.gif")];
                 }
             }
             catch (Exception ex)
             {
                 try
                 {
-                    imgDefaultIcons[0] = mGuiIcons[dirpath.DirectoryName + "\\GUI Icons\\Cyladex\\Lights\\SpotLight001-S-on.gif"];
-                    imgDefaultIcons[1] = mGuiIcons[dirpath.DirectoryName + "\\GUI Icons\\Cyladex\\Lights\\SpotLight001-S-on.gif"];
-                    imgDefaultIcons[2] = mGuiIcons[dirpath.DirectoryName + "\\GUI Icons\\Cyladex\\Devices\\WallSocket001-S-on.gif"];
-                    imgDefaultIcons[3] = mGuiIcons[dirpath.DirectoryName + "\\GUI Icons\\Cyladex\\Moods\\Mood001-S-on.gif"];
-                    imgDefaultIcons[4] = mGuiIcons[dirpath.DirectoryName + "\\GUI Icons\\Cyladex\\Motors\\SunShade001-S-opening.gif"];
-                    imgDefaultIcons[5] = mGuiIcons[dirpath.DirectoryName + "\\GUI Icons\\Cyladex\\Sensors\\Thermostat008-S-on.gif"];
-                    imgDefaultIcons[6] = mGuiIcons[dirpath.DirectoryName + "\\GUI Icons\\Cyladex\\Audio\\Speaker007-S-on.gif"];
-                    imgDefaultIcons[7] = mGuiIcons[dirpath.DirectoryName + "\\GUI Icons\\Cyladex\\Urls\\Camera001-S-on.gif"];
-                    imgDefaultIcons[8] = mGuiIcons[dirpath.DirectoryName + "\\GUI Icons\\Cyladex\\Motors\\Motor001-S-on.gif"];
-                    imgDefaultIcons[9] = mGuiIcons[dirpath.DirectoryName + "\\GUI Icons\\Cyladex\\Urls\\Camera002-S-on.gif"];
+                    imgDefaultIcons[0] = mGuiIcons[GuiIconKey(dirpath.DirectoryName + "\\GUI Icons\\Cyladex\\Lights\\SpotLight001-S-on.gif")];
+                    imgDefaultIcons[1] = mGuiIcons[GuiIconKey(dirpath.DirectoryName + "\\GUI Icons\\Cyladex\\Lights\\SpotLight001-S-on.gif")];
+                    imgDefaultIcons[2] = mGuiIcons[GuiIconKey(dirpath.DirectoryName + "\\GUI Icons\\Cyladex\\Devices\\WallSocket001-S-on.gif")];
+                    imgDefaultIcons[3] = mGuiIcons[GuiIconKey(dirpath.DirectoryName + "\\GUI Icons\\Cyladex\\Moods\\Mood001-S-on.gif")];
+                    imgDefaultIcons[4] = mGuiIcons[GuiIconKey(dirpath.DirectoryName + "\\GUI Icons\\Cyladex\\Motors\\SunShade001-S-opening.gif")];
+                    imgDefaultIcons[5] = mGuiIcons[GuiIconKey(dirpath.DirectoryName + "\\GUI Icons\\Cyladex\\Sensors\\Thermostat008-S-on.gif")];
+                    imgDefaultIcons[6] = mGuiIcons[GuiIconKey(dirpath.DirectoryName + "\\GUI Icons\\Cyladex\\Audio\\Speaker007-S-on.gif")];
+                    imgDefaultIcons[7] = mGuiIcons[GuiIconKey(dirpath.DirectoryName + "\\GUI Icons\\Cyladex\\Urls\\Camera001-S-on.gif")];
+                    imgDefaultIcons[8] = mGuiIcons[GuiIconKey(dirpath.DirectoryName + "\\GUI Icons\\Cyladex\\Motors\\Motor001-S-on.gif")];
+                    imgDefaultIcons[9] = mGuiIcons[GuiIconKey(dirpath.DirectoryName + "\\GUI Icons\\Cyladex\\Urls\\Camera002-S-on.gif")];
 
                 }
                 catch (Exception e)
@@ -290,7 +290,7 @@ namespace be.cyladex.belvevik.forms {
                             // The key is the full path of the "-on" or "-opening" file.
                             // SetDefaultGuiIcons and BuildGuiRoomList look icons up by exactly
                             // this path.
-                            string key = name + state + ext;
+                            string key = GuiIconKey(name + state + ext);
                             // The first folder read wins for a given key. A second read of the
                             // same folder adds nothing.
                             if (!mGuiIcons.ContainsKey(key))
@@ -326,7 +326,7 @@ namespace be.cyladex.belvevik.forms {
                                 animate = true;
                             }
 
-                            string key = name + state + ext;
+                            string key = GuiIconKey(name + state + ext);
                             if (!mGuiIcons.ContainsKey(key))
                             {
                                 // The "-opening" image is the preview, and the true flag marks the
@@ -339,6 +339,15 @@ namespace be.cyladex.belvevik.forms {
                 }
                 catch (System.Exception ex) { }
             }
+        }
+
+        /// <summary>
+        /// The key of an icon in mGuiIcons: its file, with the separators of this system. Mono
+        /// lists the files of a folder given with backslashes with slashes after it.
+        /// </summary>
+        private static string GuiIconKey(string path)
+        {
+            return path.Replace('\\', Path.DirectorySeparatorChar);
         }
 
         /// <summary>
@@ -470,7 +479,7 @@ namespace be.cyladex.belvevik.forms {
                 if (addCamera)
                 {
                     // Throws if Camera002 was not loaded into mGuiIcons.
-                    GuiButton ndoor = new GuiButton(mGuiIcons[dirpath.DirectoryName + "\\GUI Icons\\Cyladex\\Urls\\Camera002-S-on.gif"], 7);
+                    GuiButton ndoor = new GuiButton(mGuiIcons[GuiIconKey(dirpath.DirectoryName + "\\GUI Icons\\Cyladex\\Urls\\Camera002-S-on.gif")], 7);
                     ndoor.mFncSet = new TTFncSet(216, 0, 0, 218, 0, 0);
                     ndoor.mDisplayName = "Video Doorphone";
                     ndoor.Text = "Video Doorphone";
