@@ -8,7 +8,7 @@ namespace be.cyladex.nbtbase.classes
 {
 	/// <summary>
 	/// The program-wide settings of this installation of the tool (language, list sort order, time
-	/// zone, IR port, temperature scale, debug output), read once from the settings file beside the
+	/// zone, IR port, temperature scale, debug output, cloud address), read once from the settings file beside the
 	/// program and written back by WriteSettings.
 	/// </summary>
 	public class ClsGlb
@@ -26,6 +26,12 @@ namespace be.cyladex.nbtbase.classes
 		public static int sortorder = 0;
 		public static string timezone = "";
 		public static int mIrSoftPort = 1;
+
+		/// <summary>
+		/// Address of the cloud service that CloudRestClient signs in to and keeps installations
+		/// in.
+		/// </summary>
+		public static string CloudUrl = "https://cloud-portal.example/";
 
 		/// <summary>
 		/// Low byte of the screen option of a temperature sensor: the scale the screens show
@@ -79,6 +85,7 @@ namespace be.cyladex.nbtbase.classes
 				if (values.TryGetValue("IrSoftPort", out value) && int.TryParse(value, out number)) mIrSoftPort = number;
 				if (values.TryGetValue("TempScale", out value) && ushort.TryParse(value, out scale)) mTempScale = scale;
 				if (values.TryGetValue("Debug", out value) && bool.TryParse(value, out flag)) debug = flag;
+				if (values.TryGetValue("CloudUrl", out value) && value.Length > 0) CloudUrl = value;
 			}
 			catch (Exception)
 			{
@@ -97,6 +104,7 @@ namespace be.cyladex.nbtbase.classes
 			lines.Add("IrSoftPort=" + mIrSoftPort);
 			lines.Add("TempScale=" + mTempScale);
 			lines.Add("Debug=" + debug);
+			lines.Add("CloudUrl=" + CloudUrl);
 			File.WriteAllLines(SettingsPath, lines.ToArray());
 			SetFilePermission(SettingsPath);
 		}
