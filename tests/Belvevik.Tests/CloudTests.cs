@@ -12,6 +12,7 @@ using Xunit;
 
 namespace Belvevik.Tests
 {
+	[Collection("ClsGlb settings")]
 	public class CloudTests : IDisposable
 	{
 		private readonly CloudService mCloud;
