@@ -76,7 +76,7 @@ namespace CentralUnitStandIn
 		/// <summary>
 		/// A change on the unit's side: stored, and reported to every program that is connected.
 		/// </summary>
-		public void SetFunction(byte cen, byte fnc, short ld, byte value)
+		public void SetFunction(byte cen, byte fnc, short ld, int value)
 		{
 			mState.SetFunction(cen, fnc, ld, value);
 			foreach (Session s in Sessions())
@@ -128,6 +128,10 @@ namespace CentralUnitStandIn
 			{
 				try
 				{
+					// A moment after the accept, as over a network: Tds_Port subscribes to the
+					// link's bytes only after connecting, and leaves bytes that came earlier
+					// until the next one arrives.
+					Thread.Sleep(100);
 					Send(SERVER_TIMESTAMP, mStamp);
 					byte[] frame;
 					while ((frame = Read()) != null)
@@ -262,7 +266,7 @@ namespace CentralUnitStandIn
 					case FUNCTION_SET:
 					{
 						short ld = (short)((f[3] << 8) | f[4]);
-						state.SetFunction(f[1], f[2], ld, f[5]);
+						state.ApplySet(f[1], f[2], ld, f[5]);
 						foreach (Session s in mServer.Sessions())
 						{
 							s.ReportFunction(f[1], f[2], ld);
@@ -289,19 +293,24 @@ namespace CentralUnitStandIn
 						}
 						break;
 					case INTERFACE_GET:
-					{
-						// cen, bus, address, present, version (high, low)
-						int version = state.InterfaceVersion(f[2], f[3]);
-						Send(FUNCTION_MODE_STATUS, new byte[] { f[1], f[2], f[3], (byte)(version < 0 ? 0 : 1), (byte)(Math.Max(version, 0) >> 8), (byte)Math.Max(version, 0) });
+						// one place, or (address 0) every place of the bus, as the unit has them
+						for (int a = f[3] == 0 ? 1 : f[3]; a <= (f[3] == 0 ? 199 : f[3]); a++)
+						{
+							Send(FUNCTION_MODE_STATUS, InterfaceStatus(f[1] == 0 ? state.Number : f[1], f[2], (byte)a));
+						}
 						break;
-					}
 					case UPGRADE:
 					{
-						// an interface upgrade: reported done at once, with the interface's place
+						// an interface upgrade: the progress (percent) with the interface's place,
+						// half way and done
+						state.Upgrade(f[2], f[3]);
 						byte[] reply = new byte[f.Length];
 						Array.Copy(f, reply, f.Length);
-						reply[0] = 100;
-						Send(UPGRADE, reply);
+						foreach (byte progress in new byte[] { 50, 100 })
+						{
+							reply[0] = progress;
+							Send(UPGRADE, reply);
+						}
 						break;
 					}
 					case INTERFACE_MESSAGE:
@@ -316,6 +325,34 @@ namespace CentralUnitStandIn
 						Send(CLOUD_STATUS, state.CloudState());
 						break;
 				}
+			}
+
+			/// <summary>
+			/// An interface's status (FUNCTION_MODE_STATUS): cen, bus, address, present, version (2),
+			/// TDS (2), error, voltage, the parts the unit can send it (count, then part, version
+			/// (2), available version (2), packets (2)) and its registers; big-endian.
+			/// </summary>
+			private byte[] InterfaceStatus(byte cen, byte bus, byte adres)
+			{
+				int[] i = mServer.mState.GetInterface(bus, adres);
+				if (i == null)
+				{
+					return new byte[] { cen, bus, adres, 0, 0, 0, 0, 0, 0, 0, 0 };
+				}
+				List<byte> s = new List<byte> { cen, bus, adres, 1, (byte)(i[0] >> 8), (byte)i[0], (byte)(i[1] >> 8), (byte)i[1], (byte)i[2], (byte)i[3] };
+				if (i[5] > 0)
+				{
+					s.AddRange(new byte[] { 1, 0, (byte)(i[0] >> 8), (byte)i[0], (byte)(i[4] >> 8), (byte)i[4], (byte)(i[5] >> 8), (byte)i[5] });
+				}
+				else
+				{
+					s.Add(0);
+				}
+				for (int r = 6; r < i.Length; r++)
+				{
+					s.Add((byte)i[r]);
+				}
+				return s.ToArray();
 			}
 
 			/// <summary>
@@ -345,8 +382,10 @@ namespace CentralUnitStandIn
 			}
 
 			/// <summary>
-			/// The state of one function (LOG_BUFFER): cen, fnc, load (high, low), error 0, value;
-			/// with a log line when the program asked for this function's log.
+			/// The state of one function (LOG_BUFFER): cen, fnc, load (high, low), the number of
+			/// error bytes (1), the function's data and its error byte (0); with a log line
+			/// ("milliseconds since 1970;text") when the program asked for this function's log or
+			/// for all (255).
 			/// </summary>
 			public void ReportFunction(byte cen, byte fnc, short ld)
 			{
@@ -354,18 +393,55 @@ namespace CentralUnitStandIn
 				{
 					return;
 				}
-				byte value = mServer.mState.GetFunction(cen, fnc, ld);
+				int value = mServer.mState.GetFunction(cen, fnc, ld);
+				List<byte> frame = new List<byte> { cen, fnc, (byte)(ld >> 8), (byte)ld, 1 };
+				frame.AddRange(FunctionData(fnc, value));
+				frame.Add(0);
 				try
 				{
-					Send(LOG_BUFFER, new byte[] { cen, fnc, (byte)(ld >> 8), (byte)ld, 0, value });
-					if (mLoggedFunctions.Contains(fnc))
+					Send(LOG_BUFFER, frame.ToArray());
+					if (mLoggedFunctions.Contains(fnc) || mLoggedFunctions.Contains(255))
 					{
-						Send(LOG_MESSAGE, Encoding.UTF8.GetBytes("function " + fnc + " load " + ld + " = " + value));
+						long ms = (long)(DateTime.UtcNow - new DateTime(1970, 1, 1)).TotalMilliseconds;
+						Send(LOG_MESSAGE, Encoding.UTF8.GetBytes(ms + ";function " + fnc + " load " + ld + " = " + value));
 					}
 				}
 				catch (Exception)
 				{
 					Close();
+				}
+			}
+
+			/// <summary>
+			/// A function's data as the program's diagnostics controls read it: a motor its direction,
+			/// whether it runs and a byte (no position known); a sensor its value as output and input
+			/// (2 bytes each, big-endian), 12 bytes and its pulse count (4); a calculation its value as
+			/// a big-endian double; the others one byte.
+			/// </summary>
+			private static byte[] FunctionData(byte fnc, int value)
+			{
+				switch (fnc)
+				{
+					case 6:
+						return new byte[] { (byte)value, (byte)(value >> 8), 0 };
+					case 20:
+						byte[] sensor = new byte[20];
+						sensor[0] = sensor[2] = (byte)(value >> 8);
+						sensor[1] = sensor[3] = (byte)value;
+						for (int i = 0; i < 4; i++)
+						{
+							sensor[16 + i] = (byte)(value >> (24 - 8 * i));
+						}
+						return sensor;
+					case 23:
+						byte[] d = BitConverter.GetBytes((double)value);
+						if (BitConverter.IsLittleEndian)
+						{
+							Array.Reverse(d);
+						}
+						return d;
+					default:
+						return new byte[] { (byte)value };
 				}
 			}
 		}

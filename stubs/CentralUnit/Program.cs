@@ -58,7 +58,7 @@ namespace CentralUnitStandIn
 				string[] parts = line.Trim().Split(' ');
 				if (parts.Length == 4 && parts[0] == "set")
 				{
-					frames.SetFunction(1, byte.Parse(parts[1]), short.Parse(parts[2]), byte.Parse(parts[3]));
+					frames.SetFunction(1, byte.Parse(parts[1]), short.Parse(parts[2]), int.Parse(parts[3]));
 				}
 				else if (parts[0] == "quit")
 				{

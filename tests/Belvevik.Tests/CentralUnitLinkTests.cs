@@ -43,11 +43,11 @@ namespace Belvevik.Tests
 				Assert.Equal(0, tds.FunctionSet(1, 4, 300, 77));
 				int[] report;
 				Assert.True(reports.TryTake(out report, 5000));
-				Assert.Equal(new[] { 1, 4, 300, 0, 77 }, report);
+				Assert.Equal(new[] { 1, 4, 300, 1, 77 }, report);
 
 				Assert.Equal(0, tds.FunctionGet(1, 4, 300));
 				Assert.True(reports.TryTake(out report, 5000));
-				Assert.Equal(new[] { 1, 4, 300, 0, 77 }, report);
+				Assert.Equal(new[] { 1, 4, 300, 1, 77 }, report);
 			}
 			finally
 			{

@@ -6,9 +6,7 @@ using System.Windows.Forms;
 using System.Drawing;
 using be.cyladex.nbtbase.classes;
 using be.cyladex.belvevik.OLED;
-using be.cyladex.nbtbase.model;
 using be.cyladex.belvevik.usercontrols;
-using be.cyladex.nbtfile.communication;
 
 namespace be.cyladex.belvevik.diagnostics
 {
@@ -286,7 +284,7 @@ namespace be.cyladex.belvevik.diagnostics
         /// <summary>
         /// Constructor of FormErrorDetail
         /// </summary>
-        public FormErrorDetail(BindingList<be.cyladex.dalitable.dalitable.BallastErrorDescription> list, SortedList<int, int> FillWeightPerColumn, string caption, int tds, be.cyladex.nbtfile.doip.BusAdres adr)
+        public FormErrorDetail(BindingList<be.cyladex.dalitable.dalitable.BallastErrorDescription> list, SortedList<int, int> FillWeightPerColumn, string caption = null, int tds = 0, be.cyladex.nbtfile.doip.BusAdres adr = null)
         {
             // Init must run first, because it builds dtgErrors, which SetDataSource fills. The
             // parameterless constructor runs neither.

@@ -4,7 +4,6 @@ using System.Windows.Forms;
 using be.cyladex.belvevik.OLED;
 using System.Drawing;
 using be.cyladex.nbtbase.classes;
-using be.cyladex.nbtbase.model;
 using be.cyladex.belvevik.usercontrols;
 using be.cyladex.nbtfile.classes;
 

@@ -2,7 +2,6 @@ using System;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
-using Communication;
 using be.cyladex.nbtbase.classes;
 using be.cyladex.nbtfile.doip;
 using be.cyladex.nbtfile.classes;

@@ -4,7 +4,6 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using System.Drawing;
 using be.cyladex.nbtfile.doip;
-using Communication;
 using be.cyladex.nbtbase.classes;
 using be.cyladex.nbtfile.doip.motors;
 using be.cyladex.nbtfile.classes;

@@ -3,7 +3,6 @@ using System.Windows.Forms;
 using be.cyladex.nbtbase.classes;
 using System.Drawing;
 using be.cyladex.nbtfile.classes;
-using be.cyladex.nbtbase.lng;
 using be.cyladex.nbtfile.doip;
 
 namespace be.cyladex.belvevik.diagnostics

@@ -3,6 +3,11 @@ using System.Windows.Forms;
 
 namespace be.cyladex.belvevik.forms
 {
+    // The calls that the diagnostics' threads marshal onto the UI thread with (BeginInvoke).
+    public delegate void ThreadMsbEventHandler(string tekst);
+
+    public delegate void DoEventsEventHandler();
+
     public partial class FormMain
     {
 

@@ -7,6 +7,7 @@ using Log_DataNet2.Control;
 using be.cyladex.nbtfile.doip;
 using be.cyladex.communication.socket;
 using be.cyladex.belvevik.classes;
+using be.cyladex.belvevik.connections;
 
 namespace be.cyladex.belvevik.forms
 {
@@ -71,8 +72,30 @@ namespace be.cyladex.belvevik.forms
         {
             if (this.Visible)
             {
+                UpdateConnections();
                 UpdateViews();
                 this.BringToFront();
+            }
+        }
+
+        /// <summary>
+        /// The live views follow the links to the central units: one for each running link.
+        /// </summary>
+        private void UpdateConnections()
+        {
+            foreach (CentraleConnection cc in mFrmMain.mConnector.GetConnections())
+            {
+                if (cc.ConnectionStatus == ConnectionStatus.RUNNING)
+                {
+                    if (!mViews.ContainsKey(cc.mCentral))
+                    {
+                        OpenConnection(cc.mCentral, cc.TdsPort);
+                    }
+                }
+                else
+                {
+                    CloseConnection(cc.mCentral);
+                }
             }
         }
 
