@@ -1,5 +1,4 @@
 using System.Threading;
-using be.cyladex.communication.classes;
 using be.cyladex.communication.socket;
 using be.cyladex.belvevik.forms;
 

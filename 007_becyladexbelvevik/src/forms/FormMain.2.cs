@@ -7,16 +7,12 @@ using System.IO.Ports;
 using System.Threading;
 using System.Windows.Forms;
 using System.Xml;
-using be.cyladex.communication.classes;
 using be.cyladex.dalitable.dalitable;
-using be.cyladex.lib.utils;
 using be.cyladex.nbtbase;
 using be.cyladex.nbtbase.classes;
 using be.cyladex.nbtfile.classes;
 using be.cyladex.belvevik.classes;
-using be.cyladex.belvevik.control.comm;
 using be.cyladex.belvevik.diagnostics;
-using be.cyladex.resource;
 using be.cyladex.nbtbase.usercontrols;
 
 #pragma warning disable CS0618 // Type or member is obsolete

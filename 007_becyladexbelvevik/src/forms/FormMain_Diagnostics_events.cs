@@ -338,7 +338,7 @@ namespace be.cyladex.belvevik.forms
             if (dev.GetSetting() == 16) {
                 Console.WriteLine("Motor calibrate clicked," + adr.ToString());
             }
-            mPort.FunctionSet(adr.Centrale, (int)adr.mFnc, adr.mNr, dev.GetSetting());
+            mPort.FunctionSet(adr.Centrale, adr.mFnc, adr.mNr, dev.GetSetting());
             mDevUpdater.Push(adr);
         }
         /// <summary>
