@@ -52,7 +52,7 @@ namespace CentralUnitStandIn
 			WriteIfMissing("cyladex/config/resolv.conf", "nameserver 127.0.0.1\n");
 			WriteIfMissing("cyladex/config/versions", "belvevik=1.0.0\nmodules=1.0.0\nsystem=1.0.0\nhttp=1.0.0\n");
 			WriteIfMissing("cyladex/config/interfaces", "# BUS ADDRESS VERSION TDS ERROR VOLTAGE AVAILABLE PACKETS REGISTERS...\n"
-				+ "1 1 260 12115 0 241 260 0\n1 101 258 14013 0 239 260 40\n1 102 257 14018 4 236 257 0 4 0 18\n1 103 256 14022 0 240 256 0\n");
+				+ "1 1 21 12115 0 241 21 0\n1 101 18 14013 0 239 20 40\n1 102 17 14018 4 236 17 0 4 0 18\n1 103 16 14022 0 240 16 0\n");
 			WriteRelaisGui();
 		}
 

@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Windows.Forms;
@@ -14,7 +15,7 @@ namespace be.cyladex.nbtfile.classes
     /// packets (2)); the rest are the interface's status registers, one byte each. Big-endian.
     /// IRsoft's IR cookie is the interface of TDS number 14065.
     /// </summary>
-    public partial class InterfaceStatus : INotifyPropertyChanged
+    public partial class InterfaceStatus
     {
         public const string TotalProgressPropertyName = "TotalProgress";
 
@@ -25,7 +26,7 @@ namespace be.cyladex.nbtfile.classes
 
         public event UpgradeStartReportHandler UpgradeStartEvent;
         public event UpgradeFinishedHandler UpgradeFinishedEvent;
-        public event PropertyChangedEventHandler PropertyChanged;
+        public event EventHandler TotalProgressChanged;
 
         private bool mPresent;
         private int mVersion;
@@ -53,7 +54,7 @@ namespace be.cyladex.nbtfile.classes
         }
 
         /// <summary>
-        /// The progress of a running upgrade, 0 to 100.
+        /// The progress of a running upgrade, 0 to 100 (the upgrade form binds to it).
         /// </summary>
         public int TotalProgress
         {
@@ -61,10 +62,10 @@ namespace be.cyladex.nbtfile.classes
             private set
             {
                 mTotalProgress = value;
-                PropertyChangedEventHandler handler = PropertyChanged;
+                EventHandler handler = TotalProgressChanged;
                 if (handler != null)
                 {
-                    handler(this, new PropertyChangedEventArgs(TotalProgressPropertyName));
+                    handler(this, EventArgs.Empty);
                 }
             }
         }
@@ -129,11 +130,6 @@ namespace be.cyladex.nbtfile.classes
             return false;
         }
 
-        private static string VersionText(int version)
-        {
-            return (version >> 8) + "." + (version & 0xFF).ToString("00");
-        }
-
         private string GetStatusText()
         {
             if (mUpgrading != UpgradeSate.Idle)
@@ -174,10 +170,10 @@ namespace be.cyladex.nbtfile.classes
             {
                 info = "TDS" + mTDS + " in place of TDS" + mInterface.mTDS;
             }
-            string version = VersionText(mVersion);
+            string version = "" + mVersion;
             if (IsUpgradeAvailable())
             {
-                version += " (upgrade " + VersionText(GetAvailableVersion()) + ")";
+                version += " (upgrade " + GetAvailableVersion() + ")";
             }
             DataGridViewRow row = new DataGridViewRow();
             foreach (object value in new object[] { place, GetName(), GetStatusText(), info, version, (mVoltage / 10.0).ToString("0.0") + " V", "Details" })
@@ -201,9 +197,9 @@ namespace be.cyladex.nbtfile.classes
         {
             BindingList<InterfaceStatusLine> list = new BindingList<InterfaceStatusLine>();
             list.Add(new InterfaceStatusLine("Type", "TDS" + mTDS));
-            list.Add(new InterfaceStatusLine("Firmware", VersionText(mVersion)));
+            list.Add(new InterfaceStatusLine("Firmware", "" + mVersion));
             list.Add(new InterfaceStatusLine("Autobus voltage", (mVoltage / 10.0).ToString("0.0") + " V"));
-            list.Add(new InterfaceStatusLine("Error", GetErrorString(mError, true)));
+            list.Add(new InterfaceStatusLine("Error", (mError & 0x7F) != 0 ? GetErrorString(mError, true) : "None"));
             for (int i = 0; i < mRegisters.Length; i++)
             {
                 list.Add(new InterfaceStatusLine("Register " + i, "0x" + mRegisters[i].ToString("X2")));

@@ -1,4 +1,4 @@
-using System.ComponentModel;
+using System;
 
 namespace be.cyladex.nbtfile.classes
 {
@@ -14,9 +14,9 @@ namespace be.cyladex.nbtfile.classes
     /// <summary>
     /// One part of an interface's software that the central unit can send it: part 0 is the
     /// firmware, the others are libraries. The upgrade form binds to IncludeInUpgrade, Label and
-    /// Percentage.
+    /// Percentage, which tell their changes through their Changed events.
     /// </summary>
-    public class InterfaceUpgradePartInfo : INotifyPropertyChanged
+    public class InterfaceUpgradePartInfo
     {
         public const string LabelPropertyName = "Label";
         public const string PercentagePropertyName = "Percentage";
@@ -24,7 +24,9 @@ namespace be.cyladex.nbtfile.classes
         private bool mIncludeInUpgrade;
         private int mSent;
 
-        public event PropertyChangedEventHandler PropertyChanged;
+        public event EventHandler IncludeInUpgradeChanged;
+        public event EventHandler LabelChanged;
+        public event EventHandler PercentageChanged;
 
         public InterfaceUpgradePartInfo(int partNr, int version, int availableVersion, int packets)
         {
@@ -54,8 +56,8 @@ namespace be.cyladex.nbtfile.classes
             set
             {
                 mSent = value;
-                OnPropertyChanged(LabelPropertyName);
-                OnPropertyChanged(PercentagePropertyName);
+                Raise(LabelChanged);
+                Raise(PercentageChanged);
             }
         }
 
@@ -65,7 +67,7 @@ namespace be.cyladex.nbtfile.classes
             set
             {
                 mIncludeInUpgrade = value;
-                OnPropertyChanged("IncludeInUpgrade");
+                Raise(IncludeInUpgradeChanged);
             }
         }
 
@@ -79,12 +81,11 @@ namespace be.cyladex.nbtfile.classes
             get { return Packets == 0 ? 0 : mSent * 100 / Packets; }
         }
 
-        private void OnPropertyChanged(string name)
+        private void Raise(EventHandler handler)
         {
-            PropertyChangedEventHandler handler = PropertyChanged;
             if (handler != null)
             {
-                handler(this, new PropertyChangedEventArgs(name));
+                handler(this, EventArgs.Empty);
             }
         }
     }
