@@ -87,6 +87,7 @@ namespace CentralUnitStandIn
 			File.WriteAllText(file + ".done", result + "\n");
 			if (reboot)
 			{
+				mState.WriteRelaisGui();
 				mFrames.DropAll();
 			}
 		}
