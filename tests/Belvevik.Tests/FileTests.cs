@@ -29,8 +29,10 @@ namespace Belvevik.Tests
 		public void SavedInstallationOpensWithEveryPart()
 		{
 			DoipTable saved = Installation.Sample();
-			DoipTable opened = Installation.Open(Installation.Save(saved));
+			List<string> messages;
+			DoipTable opened = Installation.Open(Installation.Save(saved), out messages);
 
+			Assert.Empty(messages);
 			Assert.NotNull(opened);
 			Assert.Equal(saved.centrales.Values.Select(c => c.mNr + c.mName + c.mType), opened.centrales.Values.Select(c => c.mNr + c.mName + c.mType));
 			Assert.Equal(saved.rooms.Select(r => r.Key + r.Value.Name), opened.rooms.Select(r => r.Key + r.Value.Name));
@@ -59,8 +61,9 @@ namespace Belvevik.Tests
 			table.glbVar.mPwdProtect = true;
 			string file = Installation.Save(table, "4711");
 
-			Assert.Null(Installation.Open(file, "1234", "0000", "9999"));
-			DoipTable opened = Installation.Open(file, "4711");
+			List<string> messages;
+			Assert.Null(Installation.Open(file, out messages, "1234", "0000", "9999"));
+			DoipTable opened = Installation.Open(file, out messages, "4711");
 			Assert.NotNull(opened);
 			Assert.Equal("Evening", opened.localmoods.Values[0].Name);
 		}
@@ -113,6 +116,34 @@ namespace Belvevik.Tests
 			{
 				File.Delete(settings);
 			}
+		}
+
+		// The Servus screen of an interface is saved with the installation in the form the reader
+		// takes it back. (The archive picks the Servus files by names the shipped build hides, so
+		// the file is read here from the data folder Save wrote it in.)
+		[Fact]
+		public void ServusScreenIsWrittenAsTheReaderReadsIt()
+		{
+			DoipTable table = Installation.Sample();
+			int key = table.iinterfaces.Keys[0];
+			Servus servus = new Servus();
+			servus.rooms.fnc[2] = 8;
+			servus.rooms.load[2] = 1;
+			servus.rooms.options[2] = 3;
+			servus.icons[1, 0].fnc[4] = 1;
+			servus.icons[1, 0].load[4] = 17;
+			servus.icons[1, 0].mCen[4] = 1;
+			servus.mSettings.Add(5, 40);
+			table.servussen.Add(key, servus);
+			string data = Path.GetDirectoryName(Installation.Save(table)) + "/data/";
+
+			DoipTable opened = Installation.Sample();
+			Assert.Empty(Installation.AnsweringMessageBoxes(() => new IniReader(data).ReadServusV1(opened, data + "servus" + key + ".dat")));
+
+			Servus read = opened.servussen[key];
+			Assert.Equal(new[] { 8, 1, 3 }, new[] { read.rooms.fnc[2], read.rooms.load[2], read.rooms.options[2] });
+			Assert.Equal(new[] { 1, 17, 1 }, new[] { read.icons[1, 0].fnc[4], read.icons[1, 0].load[4], read.icons[1, 0].mCen[4] });
+			Assert.Equal(40, read.mSettings[5]);
 		}
 	}
 }

@@ -147,8 +147,9 @@ namespace Belvevik.Tests
 
 		// FormMain.13 TableFromFile: the reader of the data folder, the password asked for by the
 		// Protected_File_Read event. The reader waits a minute after three wrong passwords; the
-		// answer to the last call ends that wait, as closing the program would.
-		internal static DoipTable Open(string file, params string[] passwords)
+		// answer to the last call ends that wait, as closing the program would. The texts of the
+		// message boxes it shows come back in messages.
+		internal static DoipTable Open(string file, out List<string> messages, params string[] passwords)
 		{
 			nbtLezer lezer = new nbtLezer(NewFolder());
 			List<string> answers = new List<string>(passwords);
@@ -163,7 +164,9 @@ namespace Belvevik.Tests
 					Thread.CurrentThread.Interrupt();
 				}
 			};
-			return lezer.readTables(file, null, Manager.CoolingSystemTypeService, Manager.HeatingSystemTypeService);
+			DoipTable table = null;
+			messages = AnsweringMessageBoxes(() => table = lezer.readTables(file, null, Manager.CoolingSystemTypeService, Manager.HeatingSystemTypeService));
+			return table;
 		}
 
 		// Runs a job on a window thread and closes each message box it shows; returns the texts

@@ -114,8 +114,9 @@ namespace be.cyladex.nbtfile.doip
                     return table;
                 }
 
-                ReadIrdb(dataFolder + "irdb.txt", table);
-                File.Delete(dataFolder + "irdb.txt");
+                // The IR database of the installation, as IniWriter.SaveIrDatabases names it.
+                ReadIrdb(dataFolder + "Irdb.irdb", table);
+                File.Delete(dataFolder + "Irdb.irdb");
 
                 // Settings formats 3 and 4 share the V3 reader.
                 switch (settings)

@@ -966,9 +966,9 @@ namespace be.cyladex.nbtfile.doip
         }
 
         /// <summary>
-        /// Writes one Unicode file per servus, named by its key, with #SERVUS at start and end.
-        /// Only rooms and icon slots with a nonzero function are written. Any exception gives
-        /// false.
+        /// Writes one Unicode file per servus, named by its key, in the form IniReader.ReadServusV1
+        /// reads: an empty line first and last, a line per room, icon slot and setting. Only rooms
+        /// and icon slots with a nonzero function are written. Any exception gives false.
         /// </summary>
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private bool WriteServusFiles(DoipTable table)
@@ -978,13 +978,13 @@ namespace be.cyladex.nbtfile.doip
                 for (int index = 0; index < table.servussen.Count; index++)
                 {
                     NBTTABLE.Servus servus = table.servussen.Values[index];
-                    StreamWriter sw = new StreamWriter(EnsureDataDirectory() + "/servus" + table.servussen.Keys[index] + ".txt", false, Encoding.Unicode);
-                    sw.WriteLine("#SERVUS");
+                    StreamWriter sw = new StreamWriter(EnsureDataDirectory() + "/servus" + table.servussen.Keys[index] + ".dat", false, Encoding.Unicode);
+                    sw.WriteLine("");
                     for (int room = 0; room < servus.rooms.fnc.Length; room++)
                     {
                         if (servus.rooms.fnc[room] != 0)
                         {
-                            sw.WriteLine("room" + room + "," + servus.rooms.fnc[room] + "," + servus.rooms.load[room] + "," + servus.rooms.options[room]);
+                            sw.WriteLine("IF;" + room + ";" + servus.rooms.fnc[room] + ";" + servus.rooms.load[room] + ";" + servus.rooms.options[room]);
                         }
                     }
                     for (int x = 0; x < servus.icons.GetLength(0); x++)
@@ -995,7 +995,7 @@ namespace be.cyladex.nbtfile.doip
                             {
                                 if (servus.icons[x, y].fnc[n] != 0)
                                 {
-                                    sw.WriteLine("icon" + x + "," + y + "," + n + "," + servus.icons[x, y].fnc[n] + "," + servus.icons[x, y].load[n] + "," + servus.icons[x, y].mCen[n] + "," + servus.icons[x, y].options[n]);
+                                    sw.WriteLine("BT;" + x + ";" + y + ";" + n + ";" + servus.icons[x, y].fnc[n] + ";" + servus.icons[x, y].load[n] + ";" + servus.icons[x, y].mCen[n] + ";" + servus.icons[x, y].options[n]);
                                 }
                             }
                         }
@@ -1004,11 +1004,10 @@ namespace be.cyladex.nbtfile.doip
                     {
                         for (int s = 0; s < servus.mSettings.Count; s++)
                         {
-                            // Settings lines start with a comma, unlike the room and icon lines.
-                            sw.WriteLine("," + servus.mSettings.Keys[s] + "," + servus.mSettings.Values[s]);
+                            sw.WriteLine("SET;" + servus.mSettings.Keys[s] + ";" + servus.mSettings.Values[s]);
                         }
                     }
-                    sw.WriteLine("#SERVUS");
+                    sw.WriteLine("");
                     sw.Flush();
                     sw.Close();
                 }
