@@ -45,6 +45,8 @@ namespace Belvevik.Tests
 			Assert.Equal(saved.timedfncs.Select(f => f.Key + f.Value.Name + f.Value.mDelay + f.Value.Room + f.Value.mOutput.GetNbtString()),
 				opened.timedfncs.Select(f => f.Key + f.Value.Name + f.Value.mDelay + f.Value.Room + f.Value.mOutput.GetNbtString()));
 			Assert.Equal(saved.flags.Select(f => f.Key + f.Value.Name), opened.flags.Select(f => f.Key + f.Value.Name));
+			Assert.Equal(saved.motionDetectors.Select(f => f.Key + f.Value.Name + f.Value.Delay + Sets(new[] { f.Value.LightCondition, f.Value.Output })),
+				opened.motionDetectors.Select(f => f.Key + f.Value.Name + f.Value.Delay + Sets(new[] { f.Value.LightCondition, f.Value.Output })));
 			Assert.Equal(saved.ifelsefncs.Select(f => f.Key + f.Value.Name + Sets(new[] { f.Value.mCondition, f.Value.mContrue, f.Value.mConfalse })),
 				opened.ifelsefncs.Select(f => f.Key + f.Value.Name + Sets(new[] { f.Value.mCondition, f.Value.mContrue, f.Value.mConfalse })));
 

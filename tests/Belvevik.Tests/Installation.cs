@@ -70,7 +70,8 @@ namespace Belvevik.Tests
 		}
 
 		// Rooms, a relay, a dimmer and a motor module, a push-button interface, a local mood, a
-		// timed function, a flag and an if-else on them, a clock and a user allowed the mood.
+		// timed function, a flag, an if-else and a motion detector on them, a clock and a user
+		// allowed the mood.
 		internal static DoipTable Sample()
 		{
 			DoipTable table = NewTable();
@@ -110,6 +111,12 @@ namespace Belvevik.Tests
 			night.mContrue = new TTFncSet(8, moodNr, 1, 1, 0, 0);
 			night.mConfalse = new TTFncSet(1, lamp.Load, 1, 2, 0, 0);
 			table.ifelsefncs.Add(ifNr, night);
+			short motionNr = (short)table.GetNextFunctionAdress(12);
+			TTMotionDetector hall = new TTMotionDetector("Hall motion", motionNr);
+			hall.LightCondition = new TTFncSet(15, flagNr, 1, 2, 0, 0);
+			hall.Output = new TTFncSet(1, lamp.Load, 1, 1, 0, 0);
+			hall.Delay = 90;
+			table.motionDetectors.Add(motionNr, hall);
 
 			TTClockLine wake = new TTClockLine(4, new DateTime(2024, 3, 4, 7, 30, 0), 1, 1);
 			wake.mOutput = new TTFncSet(8, moodNr, 1, 1, 0, 0);

@@ -1561,7 +1561,9 @@ namespace be.cyladex.nbtfile.doip
                                     else if (dev is TTMotionDetector)
                                     {
                                         ((TTMotionDetector)dev).Delay = (Int32.Parse(par[1]));
-                                        if (par.Length <= 2)
+                                        // Without an interface the writer ends the line after the
+                                        // delay's separator.
+                                        if (par.Length <= 2 || par[2].Length == 0)
                                             break;
                                         BusAdres building = new BusAdres(par, 2);
                                         ((TTMotionDetector)dev).InterfaceAddress = building;
