@@ -70,7 +70,8 @@ namespace Belvevik.Tests
 		}
 
 		// Rooms, a relay, a dimmer and a motor module, a push-button interface, a local mood, a
-		// timed function, a flag and an if-else on them, a clock and a user allowed the mood.
+		// timed function, a flag, an if-else and a motion detector on them, a clock and a user
+		// allowed the mood.
 		internal static DoipTable Sample()
 		{
 			DoipTable table = NewTable();
@@ -110,6 +111,12 @@ namespace Belvevik.Tests
 			night.mContrue = new TTFncSet(8, moodNr, 1, 1, 0, 0);
 			night.mConfalse = new TTFncSet(1, lamp.Load, 1, 2, 0, 0);
 			table.ifelsefncs.Add(ifNr, night);
+			short motionNr = (short)table.GetNextFunctionAdress(12);
+			TTMotionDetector hall = new TTMotionDetector("Hall motion", motionNr);
+			hall.LightCondition = new TTFncSet(15, flagNr, 1, 2, 0, 0);
+			hall.Output = new TTFncSet(1, lamp.Load, 1, 1, 0, 0);
+			hall.Delay = 90;
+			table.motionDetectors.Add(motionNr, hall);
 
 			TTClockLine wake = new TTClockLine(4, new DateTime(2024, 3, 4, 7, 30, 0), 1, 1);
 			wake.mOutput = new TTFncSet(8, moodNr, 1, 1, 0, 0);
@@ -147,8 +154,9 @@ namespace Belvevik.Tests
 
 		// FormMain.13 TableFromFile: the reader of the data folder, the password asked for by the
 		// Protected_File_Read event. The reader waits a minute after three wrong passwords; the
-		// answer to the last call ends that wait, as closing the program would.
-		internal static DoipTable Open(string file, params string[] passwords)
+		// answer to the last call ends that wait, as closing the program would. The texts of the
+		// message boxes it shows come back in messages.
+		internal static DoipTable Open(string file, out List<string> messages, params string[] passwords)
 		{
 			nbtLezer lezer = new nbtLezer(NewFolder());
 			List<string> answers = new List<string>(passwords);
@@ -163,7 +171,9 @@ namespace Belvevik.Tests
 					Thread.CurrentThread.Interrupt();
 				}
 			};
-			return lezer.readTables(file, null, Manager.CoolingSystemTypeService, Manager.HeatingSystemTypeService);
+			DoipTable table = null;
+			messages = AnsweringMessageBoxes(() => table = lezer.readTables(file, null, Manager.CoolingSystemTypeService, Manager.HeatingSystemTypeService));
+			return table;
 		}
 
 		// Runs a job on a window thread and closes each message box it shows; returns the texts
