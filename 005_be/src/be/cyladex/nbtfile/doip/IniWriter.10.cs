@@ -5,14 +5,9 @@ using System.Windows.Forms;
 using System.Runtime.CompilerServices;
 using System.Xml;
 using System.Resources;
-using be.cyladex.nbtbase.utils;
 using be.cyladex.guitable.guitable;
 using be.cyladex.nbtbase.classes;
 using be.cyladex.irtable.irtable;
-using be.cyladex.OledTable.OledTable;
-using be.cyladex.aurustft.aurusTFT;
-using be.cyladex.CZ.cZcomp;
-using be.cyladex.daliTable;
 
 namespace be.cyladex.nbtfile.doip
 {
@@ -475,7 +470,7 @@ namespace be.cyladex.nbtfile.doip
             SortedList<string, List<string>> sortedList2 = new SortedList<string, List<string>>();
             foreach (InputInterface inputInterface in table.iinterfaces.Values)
             {
-                inputInterface.IsFs3XSQ7J(sortedList, sortedList2);
+                inputInterface.CollectSerialDevices(sortedList, sortedList2);
             }
             new SerialLibrary().SaveIRDB(this.EnsureDataDirectory() + "Irdb.irdb", false, sortedList, false);
             if (exportMode == 3)

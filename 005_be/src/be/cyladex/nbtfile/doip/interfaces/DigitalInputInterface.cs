@@ -4,10 +4,8 @@ namespace be.cyladex.nbtfile.doip.interfaces {
     using System.Text;
     using System.Drawing;
     using be.cyladex.print.print;
-    using be.cyladex.nbtbase.common;
     using be.cyladex.nbtbase.constants;
     using be.cyladex.nbtfile.classes;
-    using be.cyladex.nbtbase.common.helpers;
     using System.Resources;
 
     public class DigitalInputInterface : InputInterface {
@@ -89,7 +87,7 @@ namespace be.cyladex.nbtfile.doip.interfaces {
                     if (((a != Interfaces.GEN_I8DI_PB) 
                                 && ((a != Interfaces.DALI_DALI_8) 
                                 && (a != Interfaces.BS4_4DI)))) {
-                        return new QlhCPBHgog1pD9eq24N.f5VexEHu6hUE6WmAKL7();
+                        return new InputButtons.InputButton();
                     }
                     return new PulseCounterButtons.PulseCounterButton();
                 }
@@ -365,8 +363,8 @@ namespace be.cyladex.nbtfile.doip.interfaces {
         public override List<ConfigurableInputFunctions> ConfigurableFunctionsForInput(int inputNr, DefForm inputType) {
             // This list is the same for every input and input type; the arguments are ignored.
             List<ConfigurableInputFunctions> a = new List<ConfigurableInputFunctions>();
-            a.Add(ConfigurableInputFunctions.None);
-            a.Add(ConfigurableInputFunctions.PulseCounter);
+            a.Add(ConfigurableInputFunctions.BUTTON);
+            a.Add(ConfigurableInputFunctions.PULSE);
             return a;
         }
 
