@@ -1,4 +1,4 @@
-namespace Resources
+namespace be.cyladex.nbtfile.Resources
 {
 	/// <summary>
 	/// Texts and keys of the installation file writer.
