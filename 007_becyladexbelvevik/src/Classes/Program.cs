@@ -4,8 +4,6 @@ using System.Windows.Forms;
 using be.cyladex.belvevik.forms;
 
 using be.cyladex.belvevik.connections;
-using be.cyladex.belvevik.logging;
-using be.cyladex.belvevik.print;
 using be.cyladex.nbtbase.classes;
 using NBTTABLE;
 using be.cyladex.communication.socket;

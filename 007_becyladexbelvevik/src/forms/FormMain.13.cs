@@ -12,32 +12,17 @@ using System.Resources;
 using Tamir.SharpSsh.jsch;
 
 using be.cyladex.belvevik.diagnostics;
-using be.cyladex.belvevik.controls;
-using be.cyladex.belvevik.setup;
 using be.cyladex.nbtfile.doip;
-using be.cyladex.belvevik.forms.cameras;
-using be.cyladex.belvevik.forms.clock;
-using be.cyladex.belvevik.forms.guis;
 using be.cyladex.nbtbase.constants;
 using be.cyladex.nbtbase.classes;
-using be.cyladex.nbtfile.doip.communication;
-using be.cyladex.log.datanet;
-using be.cyladex.belvevik.forms.base_input;
-using be.cyladex.common;
 using be.cyladex.belvevik.connections;
-using be.cyladex.belvevik.forms.inits;
-using be.cyladex.belvevik.forms.devicetest;
-using be.cyladex.nbttable.doip;
 using be.cyladex.belvevik.forms.gui;
 using be.cyladex.guitable.guitable;
 using be.cyladex.guitable.guilibrary;
 using be.cyladex.belvevik.albenor;
-using be.cyladex.belvevik.forms.licences;
 using be.cyladex.irtable.irtable;
 using NBTTABLE;
-using be.cyladex.belvevik.audiosets;
 using be.cyladex.nbtbase.usercontrols;
-using be.cyladex.nbtbase.usercontrols.tables;
 using be.cyladex.nbtfile.doip.metadata;
 
 namespace be.cyladex.belvevik.forms
@@ -88,7 +73,7 @@ namespace be.cyladex.belvevik.forms
 
 					for ( int i = 0; i < tmp.Count; i++)
 					{
-						if (tmp.Values[i].GetKind().GetListGroup().Contains(2))
+						if (BelvevikClass.GetListGroup(tmp.Values[i].GetKind()).Contains(2))
 						{
 							for(int j = 0; j < tmp.Values[i].mSensors.Count; j++)
 							{

@@ -11,52 +11,37 @@ using System.Timers;
 using System.Linq;
 
 using System.Management;
-using be.cyladex.belvevik.consultancy;
 
-using NbtFile.classes;
 using be.cyladex.belvevik.classes;
 using be.cyladex.belvevik.forms;
 using be.cyladex.belvevik.forms.gui;
 using be.cyladex.belvevik.connections;
 
 using be.cyladex.nbtbase.classes;
-using be.cyladex.nbtbase.belvevik;
 
 using be.cyladex.guitable.guitable;
 using be.cyladex.guitable.guilibrary;
 
 using be.cyladex.nbtfile.classes;
 using be.cyladex.nbtfile.doip;
-using be.cyladex.nbtfile.doip.dali;
 using be.cyladex.nbtfile.screentables;
 
-using net.cyladex.basenetwork;
-using net.cyladex.tcpnetwork;
 
-using logclass;
 
-using be.cyladex.communication.doip;
 
 using be.cyladex.communication.socket;
 using System.Net.Sockets;
 using be.cyladex.belvevik.diagnostics;
-using be.cyladex.belvevik.Classes.tools;
-using be.cyladex.cloudconfig.classes;
-using be.cyladex.cloudconfig;
 using be.cyladex.DaliConfigurator;
 using System.ComponentModel;
-using be.cyladex.nbtfile.doip.files;
 using be.cyladex.nbtfile.doip.metadata;
 using System.Security.Cryptography;
 using be.cyladex.belvevik.usercontrols;
 using be.cyladex.belvevik.cardsoft;
 using be.cyladex.belvevik.albenor;
 using be.cyladex.guitable;
-using be.cyladex.belvevik.libraries;
-using be.cyladex.belvevik.tools;
 
 using be.cyladex.belvevik.Classes.cloud;
-using be.cyladex.belvevik.cloud.rest;
 using be.cyladex.belvevik.Classes.cloud.rest;
 
 namespace be.cyladex.belvevik.forms
@@ -171,7 +156,6 @@ namespace be.cyladex.belvevik.forms
         private bool[] ShowTabel;
         private bool DrawingClockTree;
         private bool DrawingNode;
-        private Point? mNewClockPoint;
         private Pen mClockPen;
         private OpenFileDialog DlgOpen;
         private bool mResizeBusy;

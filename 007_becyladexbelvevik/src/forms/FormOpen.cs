@@ -1,4 +1,3 @@
-using be.cyladex.belvevik.data;
 using be.cyladex.resources.Resources;
 using System;
 using System.ComponentModel;

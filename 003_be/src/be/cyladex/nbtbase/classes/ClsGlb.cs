@@ -38,6 +38,19 @@ namespace be.cyladex.nbtbase.classes
 			ReadSettings();
 		}
 
+		/// <summary>
+		/// The main window makes one at its start. A settings file that is there but can't be
+		/// opened (no rights) is thrown to it, and it asks the user to check the security settings;
+		/// the defaults stay in use.
+		/// </summary>
+		public ClsGlb()
+		{
+			if (File.Exists(SettingsPath))
+			{
+				File.OpenRead(SettingsPath).Dispose();
+			}
+		}
+
 		public static string SettingsPath
 		{
 			get { return Path.Combine(AppDomain.CurrentDomain.BaseDirectory, SETTINGS_FILE); }
