@@ -75,15 +75,16 @@ namespace be.cyladex.belvevik.classes
                 // A single-part file version opens in the 2.80 tool, 3.0 in the 3.00 tool, and any
                 // other major.minor differing from ours in "BELVEVIK M.mm", e.g. 3.5 gives BELVEVIK
                 // 3.05\BELVEVIK305.exe.
-                if (versions.Length == 1)		// NBT2
+                // A file that can't be read gives no version: this tool opens it, as without a file.
+                if (versions != null && versions.Length == 1)		// NBT2
                 {
                     showBelvevik = TryOldBelvevik(@"\BELVEVIK 2.80\BELVEVIK280.exe", "\"" + file + "\"");
                 }
-                else if (versions[0] == 3 && versions[1] == 0) //3.0
+                else if (versions != null && versions[0] == 3 && versions[1] == 0) //3.0
                 {
                     showBelvevik = TryOldBelvevik(@"\BELVEVIK 3.00\BELVEVIK300.exe", "\"" + file + "\"");
                 }
-                else if (versions[0] != BelvevikClass.Version[0] || versions[1] != BelvevikClass.Version[1])
+                else if (versions != null && (versions[0] != BelvevikClass.Version[0] || versions[1] != BelvevikClass.Version[1]))
                 {
                     showBelvevik = TryOldBelvevik(@"\BELVEVIK " + versions[0] + "." + versions[1] + @"\BELVEVIK" + versions[0] + versions[1].ToString("D2") + ".exe", "\"" + file + "\"");
                 }
