@@ -6,17 +6,12 @@ using System.IO;
 using System.Windows.Forms;
 using System.Xml;
 using be.cyladex.irtable.irtable;
-using be.cyladex.nbtbase.csharp;
-using NbtFile;
-using CylaDex.NBTDatabase.Read.NBT;
 using be.cyladex.nbtfile.doip.interfaces;
 using be.cyladex.guitable.guitable;
 using be.cyladex.oledtable.oledtable;
 using be.cyladex.nbtbase.classes;
 using be.cyladex.nbtbase.interfaces;
-using be.cyladex.nbtfile.library;
 using System.Collections;
-using DoipXmlFile;
 
 namespace be.cyladex.nbtfile.doip {
 	public partial class IniReader : IPassWordRequester {
@@ -189,15 +184,16 @@ namespace be.cyladex.nbtfile.doip {
 		}
 
 		/// <summary>
-		/// Returns a stream over the DOIP file with every byte XOR-ed with 255 and the last three
-		/// bytes dropped, positioned at 0; returns null on any read failure. A file shorter than
-		/// three bytes makes the array size negative and lands in the catch.
+		/// Returns a stream over the gui.nbt file IniWriter.WriteGui writes, with every byte XOR-ed
+		/// with 255 and the last three bytes dropped, positioned at 0; returns null on any read
+		/// failure. A file shorter than three bytes makes the array size negative and lands in the
+		/// catch.
 		/// </summary>
 		MemoryStream ReadXorFileStream(DirectoryInfo inDir) {
 			FileStream file = null;
 			MemoryStream ms = null;
 			try {
-				file = new FileStream(inDir.FullName + "/DOIP", FileMode.Open, FileAccess.Read);
+				file = new FileStream(inDir.FullName + "/gui.nbt", FileMode.Open, FileAccess.Read);
 
 				ms = new MemoryStream();
 				byte[] b = new byte[file.Length - 3];
@@ -224,6 +220,35 @@ namespace be.cyladex.nbtfile.doip {
 
 		public TTFncSet ReadTTFncSet(string[] pars) {
 			return new TTFncSet(pars);
+		}
+
+		/// <summary>
+		/// The tags that the writer glues to the first field of a record (device, settings and
+		/// colour lines); the fields of those records are separated by the looked-up separator.
+		/// </summary>
+		private static readonly int[] GluedRecordTags = { 32450, 32442, 32434 };
+
+		/// <summary>
+		/// The fields of a line of the settings file, its tag first. A record glued to a looked-up
+		/// tag keeps that tag as its first field; a function set line as TTFncSet writes it
+		/// (tab-separated, its type letter second) becomes a function set record with that letter;
+		/// other records are split at ';'.
+		/// </summary>
+		internal static string[] SplitRecord(string line) {
+			foreach(int tag in GluedRecordTags) {
+				string prefix = IniStringTable.Strings.Get(tag);
+				if(line.StartsWith(prefix)) {
+					List<string> fields = new List<string> { prefix };
+					fields.AddRange(line.Substring(prefix.Length).Split(new string[] { IniStringTable.Strings.Get(24444) }, StringSplitOptions.None));
+					return fields.ToArray();
+				}
+			}
+			if(line.StartsWith("\t")) {
+				string[] fields = line.Split('\t');
+				fields[0] = IniStringTable.Strings.Get(8420);
+				return fields;
+			}
+			return line.Split(';');
 		}
 
 		/// <summary>

@@ -8,7 +8,6 @@ using System.Threading;
 using System.Windows.Forms;
 using be.cyladex.nbtbase.classes;
 using be.cyladex.nbtbase.constants;
-using be.cyladex.nbtfile.@interface;
 using be.cyladex.nbtfile.doip.interfaces.audio;
 using be.cyladex.nbtfile.doip.motors;
 using be.cyladex.nbtfile.exceptions;
@@ -43,7 +42,7 @@ namespace be.cyladex.nbtfile.doip
                 // Waits up to 30 seconds, one second per try, for the settings file to appear. If
                 // it is still missing, OpenAndValidate is called anyway and its failure falls to
                 // the outer catch, which returns null.
-                while (!File.Exists(dataFolder + "NbtSettings.ini") && num < 30)
+                while (!File.Exists(dataFolder + mNbtPath) && num < 30)
                 {
                     num++;
                     Thread.Sleep(1000);
@@ -87,14 +86,14 @@ namespace be.cyladex.nbtfile.doip
                                     ttglobalVar.verwarming = heatingSystemTypes.GetHeatingSystemTypes().FirstOrDefault((HeatingSystemType ovt) => ovt.Value == heatingvalue);
                                     if (ttglobalVar.verwarming == null)
                                     {
-                                        ttglobalVar.verwarming = heatingSystemTypes.GetHeatingSystemTypes().FirstOrDefault((HeatingSystemType ovt) => ovt.Default);
+                                        ttglobalVar.verwarming = heatingSystemTypes.GetHeatingSystemTypes().FirstOrDefault((HeatingSystemType ovt) => ovt.IsDefault);
                                     }
                                     int coolingvalue = 0;
                                     int.TryParse(items[2], out coolingvalue);
                                     ttglobalVar.koeling = coolingSystemTypes.GetCoolingSystemTypes().FirstOrDefault((CoolingSystemType odt) => odt.Value == coolingvalue);
                                     if (ttglobalVar.koeling == null)
                                     {
-                                        ttglobalVar.koeling = coolingSystemTypes.GetCoolingSystemTypes().FirstOrDefault((CoolingSystemType odt) => odt.Default);
+                                        ttglobalVar.koeling = coolingSystemTypes.GetCoolingSystemTypes().FirstOrDefault((CoolingSystemType odt) => odt.IsDefault);
                                     }
 
                                     // Stored values are in half-units. A file value of 3 becomes
@@ -230,7 +229,7 @@ namespace be.cyladex.nbtfile.doip
                                     BusAdres busAddress = new BusAdres(centralUnit, autobus, autobusAddress);
                                     if (Interface.GetIOType(type) == Interface.INPUT)
                                     {
-                                        @interface = InputInterface.oy30G2ImeP(text, type, busAddress, latch1, latch2, latch3, latch4, 0);
+                                        @interface = InputInterface.CreateInterface(text, type, busAddress, latch1, latch2, latch3, latch4, 0);
 
                                         // Interfaces are keyed by the bus address hash. A second
                                         // line with the same address throws on Add, and only that
@@ -301,7 +300,7 @@ namespace be.cyladex.nbtfile.doip
                                                 }
                                                 ttbutton = null;
                                                 ttsensor = null;
-                                                ttoutput = TTMotor.RAHXiJejbA((Interfaces)@interface.GetKind(), text, parameter, delay, (byte)@interface.Address.CentralUnit, (short)(@interface.mMotStart + interfaceNbr), updown, motorSetting1, motorSetting2);
+                                                ttoutput = TTMotor.CreateTTMotor((Interfaces)@interface.GetKind(), text, parameter, delay, (byte)@interface.Address.CentralUnit, (short)(@interface.mMotStart + interfaceNbr), updown, motorSetting1, motorSetting2);
                                                 // Entries with this literal name are built but not
                                                 // registered on the interface.
                                                 if (!text.Equals("1NU Page 2"))
@@ -458,7 +457,7 @@ namespace be.cyladex.nbtfile.doip
                                                 ttsensor.SetType(sensorType);
                                                 int hashCode = ttsensor.GetHashCode();
                                                 table.sensors.Add(hashCode, ttsensor);
-                                                ((InputInterface)@interface).aSps50DT8M(ttsensor, interfaceNbr);
+                                                ((InputInterface)@interface).AddSensor(ttsensor, interfaceNbr);
                                                 break;
                                             }
                                         case 61:
@@ -469,7 +468,7 @@ namespace be.cyladex.nbtfile.doip
                                                 string zoneName = items[8];
                                                 ttoutput = null;
                                                 ttsensor = null;
-                                                ttbutton = ((InputInterface)@interface).sGoPhLL7Mw(interfaceNbr, new TTFncSet(), new TTFncSet(), new TTFncSet(), new TTFncSet(), text, "", "", false, true, flag17, flag16);
+                                                ttbutton = ((InputInterface)@interface).CreateButton(interfaceNbr, new TTFncSet(), new TTFncSet(), new TTFncSet(), new TTFncSet(), text, "", "", false, true, flag17, flag16);
                                                 // Zone numbers above 256 map to function 189 with
                                                 // the low byte. Numbers from 1 to 256 use function
                                                 // 61 directly, and 0 or less gets no long action.
@@ -892,7 +891,7 @@ namespace be.cyladex.nbtfile.doip
                                             if (items2[1].Equals(IniStringTable.Strings.w2UHOl9QbT(8528)))
                                             {
                                                 tTMotorFnc.Centrale = fncSet.mCentrale;
-                                                tTMotorFnc.RvLXsA4rY1(fncSet);
+                                                tTMotorFnc.SetMotor(fncSet);
                                                 // The motor function takes room and icon from its
                                                 // relay when that relay exists.
                                                 TTRelay tTRelay = table.GetRelay(fncSet.Load, fncSet.mCentrale);
@@ -904,7 +903,7 @@ namespace be.cyladex.nbtfile.doip
                                             }
                                             else
                                             {
-                                                tTMotorFnc.JtVXfePq4Z(fncSet);
+                                                tTMotorFnc.SetLight(fncSet);
                                             }
                                         }
                                         else if (ttfunction.GetType() == typeof(TTFanFnc))
@@ -1148,9 +1147,9 @@ namespace be.cyladex.nbtfile.doip
                                         else if (ttfunction.GetType() == typeof(TTMotorFnc))
                                         {
                                             TTMotorFnc tTMotorFnc = (TTMotorFnc)ttfunction;
-                                            tTMotorFnc.vMyXRWegS4 = int.Parse(items3[1]);
+                                            tTMotorFnc.mAfwOmlaag = int.Parse(items3[1]);
                                             // Both members take field 1.
-                                            tTMotorFnc.mACXQGfWtg = int.Parse(items3[1]);
+                                            tTMotorFnc.mAfwOmhoog = int.Parse(items3[1]);
                                         }
                                         else if (ttfunction.GetType() == typeof(TTFanFnc))
                                         {

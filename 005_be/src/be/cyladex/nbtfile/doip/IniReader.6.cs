@@ -8,36 +8,20 @@ using System.Security;
 using System.Text;
 using System.Threading;
 using System.Xml.Serialization;
-using Be.Cyladex.Adcom.Library;
 using Microsoft.Win32;
 using NBTTABLE;
 using Nbt.Serialization;
-using Newtonsoft.Json;
-using TTKERNEL;
-using be.cyladex.IRtable.Irtable;
-using be.cyladex.adcomprograms.adcom;
-using be.cyladex.adcomprograms.adcom.temperatureandenergy;
-using be.cyladex.adcomprograms.aurusconverter;
 using be.cyladex.irtable.irtable;
 using be.cyladex.nbtbase;
 using be.cyladex.nbtbase.classes;
 using be.cyladex.nbtbase.constants;
 using be.cyladex.nbtbase.interfaces;
-using be.cyladex.nbtfile.designers.dimming;
-using be.cyladex.nbtfile.doip.dipswitch;
 using be.cyladex.nbtfile.doip.interfaces;
 using be.cyladex.nbtfile.doip.interfaces.audio;
 using be.cyladex.nbtfile.doip.motors;
 using be.cyladex.nbtfile.energy;
 using be.cyladex.nbtfile.interfaces;
-using be.cyladex.nbtfile.language;
-using be.cyladex.nbtfile.logs;
-using be.cyladex.nbtfile.setup;
-using be.cyladex.nbtfile.tablecontrols;
 using System.Windows.Forms;
-using be.cyladex.csoidcrypt.constants;
-using be.cyladex.csoidcrypt.crypto;
-using NbtBase.Helpers;
 
 namespace be.cyladex.nbtfile.doip
 {
@@ -52,7 +36,7 @@ namespace be.cyladex.nbtfile.doip
             {
                 bool success = false;
                 int counter = 0;
-                while (!File.Exists(dataFolder + Constants.SetupPath) && counter < 30)
+                while (!File.Exists(dataFolder + mNbtPath) && counter < 30)
                 {
                     counter++;
                     Thread.Sleep(1000);
@@ -74,7 +58,7 @@ namespace be.cyladex.nbtfile.doip
                 while (!file.EndOfStream)
                 {
                     string line = file.ReadLine();
-                    string[] par = line.Split(new char[] { ';' }, StringSplitOptions.RemoveEmptyEntries);
+                    string[] par = SplitRecord(line);
                     try
                     {
                         switch (par[0])
@@ -82,30 +66,30 @@ namespace be.cyladex.nbtfile.doip
                             case "GENERAL ID":
                                 finished = true; // crc is included
                                 break;
-                            case "GLOBAL VARS":
+                            case string recordTag when recordTag == IniStringTable.Strings.Get(1864):
                                 glob = new TTGlobalVar();
                                 int heatingId = 0;
                                 Int32.TryParse(par[1], out heatingId);
 
                                 glob.verwarming =
                                     heatingSystemTypes.GetHeatingSystemTypes().FirstOrDefault(
-                                        u => u.intValue == heatingId);
+                                        u => u.Value == heatingId);
 
                                 if (glob.verwarming == null)
                                     glob.verwarming =
                                         heatingSystemTypes.GetHeatingSystemTypes().
-                                            FirstOrDefault(u => u.Default);
+                                            FirstOrDefault(u => u.IsDefault);
 
                                 int coolingId = 0;
                                 Int32.TryParse(par[2], out coolingId);
                                 glob.koeling =
                                     coolingSystemTypes.GetCoolingSystemTypes().FirstOrDefault(
-                                        u => u.intValue == coolingId);
+                                        u => u.Value == coolingId);
 
                                 if (glob.koeling == null)
                                     glob.koeling =
                                         coolingSystemTypes.GetCoolingSystemTypes().
-                                            FirstOrDefault(u => u.Default);
+                                            FirstOrDefault(u => u.IsDefault);
 
                                 glob.SetAnalogDelta((float)(float.Parse(par[3]) / 2.0));
                                 glob.SetDeltaTemp((float)(float.Parse(par[4]) / 2.0));
@@ -157,10 +141,12 @@ namespace be.cyladex.nbtfile.doip
                                     glob.AutoTempZoneON = Boolean.Parse(par[39]);
                                 else
                                     glob.AutoTempZoneON = false;
-                                while (file.Peek() == '-')
+                                // The start-up outputs and the alarm set follow as function set lines,
+                                // the alarm with type 's'.
+                                while (file.Peek() == '-' || file.Peek() == '\t')
                                 {
-                                    string[] parps = file.ReadLine().Split(';');
-                                    if (parps[1].Equals("ALARM"))
+                                    string[] parps = SplitRecord(file.ReadLine());
+                                    if (parps[1].Equals("ALARM") || parps[1].Equals("s"))
                                     {
                                         glob.service.mAlarm = ReadTTFncSet(parps);
                                     }
@@ -200,7 +186,7 @@ namespace be.cyladex.nbtfile.doip
                                     }
                                 }
                                 break;
-                            case "SETUPCOLORS":
+                            case string recordTag when recordTag == IniStringTable.Strings.Get(32434):
                                 if (Int32.Parse(par[1]) == 0)
                                 {
                                     table.glbVar.mColors.Clear();
@@ -210,7 +196,7 @@ namespace be.cyladex.nbtfile.doip
 
                                 table.glbVar.mColors.Add(color);
                                 break;
-                            case "INTERFACE":
+                            case string recordTag when recordTag == IniStringTable.Strings.Get(1876):
                                 output = null;
                                 button = null;
                                 sensor = null;
@@ -252,7 +238,7 @@ namespace be.cyladex.nbtfile.doip
                                                           (OutputInterface) inter);
                                 }
                                 break;
-                            case "SHOWDEVICE":
+                            case string recordTag when recordTag == IniStringTable.Strings.Get(32450):
                                 dev = null;
                                 fnc = null;
                                 output = null;
@@ -275,7 +261,7 @@ namespace be.cyladex.nbtfile.doip
                                         audZone = null;
                                         audSource = null;
                                         sensor = null;
-                                        if (!omsch.Equals("EMPTY"))
+                                        if (!omsch.Equals(IniStringTable.Strings.Get(29948)))
                                         {
                                             if (inter.mMotors.ContainsKey(func))
                                             {
@@ -308,7 +294,7 @@ namespace be.cyladex.nbtfile.doip
                                                                     (byte)inter.Address.CentralUnit,
                                                                     (short)(inter.mRelStart + func), hidden);
 
-                                            if (output.Name.Equals("EMPTY"))
+                                            if (output.Name.Equals(IniStringTable.Strings.Get(29948)))
                                                 output.Name = "";
                                             inter.mRelays[func] = (TTRelay)output;
                                             break;
@@ -360,7 +346,7 @@ namespace be.cyladex.nbtfile.doip
                                                                   (byte)inter.Address.CentralUnit,
                                                                   (short)(inter.mDimStart + func), hidden, true, showType);
                                             }
-                                            if (output.Name.Equals("EMPTY"))
+                                            if (output.Name.Equals(IniStringTable.Strings.Get(29948)))
                                                 output.Name = "";
                                             inter.mDimmers[func] = (TTDimmer)output;
                                             break;
@@ -608,7 +594,7 @@ namespace be.cyladex.nbtfile.doip
                                                 sensor.ChartIndex = Int32.Parse(par[6]);
 
                                             ((InputInterface)inter).
-                                                AddSensorToDeviceTypeList(sensor,
+                                                AddSensor(sensor,
                                                                           func);
                                             break;
                                         }
@@ -622,7 +608,7 @@ namespace be.cyladex.nbtfile.doip
                                             sensor = null;
                                             audZone = null;
                                             audSource = null;
-                                            button = ((InputInterface) inter).GetAutoButtonWithWaitTimes(func,
+                                            button = ((InputInterface) inter).CreateButton(func,
                                                                                                    new TTFncSet(), new TTFncSet(),
                                                                                                    new TTFncSet(),
                                                                                                    new TTFncSet(), omsch,
@@ -659,7 +645,7 @@ namespace be.cyladex.nbtfile.doip
                                         break;
                                 }
                                 break;
-                            case "FUNCTION":
+                            case string recordTag when recordTag == IniStringTable.Strings.Get(1858):
                                 inter = null;
                                 output = null;
                                 button = null;
@@ -842,7 +828,7 @@ namespace be.cyladex.nbtfile.doip
                 while (!file.EndOfStream)
                 {
                     string line = file.ReadLine();
-                    string[] par = line.Split(';');
+                    string[] par = SplitRecord(line);
                     try
                     {
                         switch (par[0])
@@ -850,10 +836,10 @@ namespace be.cyladex.nbtfile.doip
                             case "GENERAL ID":
                                 finished = true; // crc is included
                                 break;
-                            case "GLOBAL VARS":
+                            case string recordTag when recordTag == IniStringTable.Strings.Get(1864):
                                 glob = new TTGlobalVar();
                                 break;
-                            case "INTERFACE":
+                            case string recordTag when recordTag == IniStringTable.Strings.Get(1876):
                                 {
                                     output = null;
                                     button = null;
@@ -883,7 +869,7 @@ namespace be.cyladex.nbtfile.doip
                                     }
                                     break;
                                 }
-                            case "SHOWDEVICE":
+                            case string recordTag when recordTag == IniStringTable.Strings.Get(32450):
                                 {
                                     dev = null;
                                     fnc = null;
@@ -982,7 +968,7 @@ namespace be.cyladex.nbtfile.doip
                                     }
                                     break;
                                 }
-                            case "FUNCTION":
+                            case string recordTag when recordTag == IniStringTable.Strings.Get(1858):
                                 {
                                     inter = null;
                                     output = null;
@@ -1019,7 +1005,7 @@ namespace be.cyladex.nbtfile.doip
                                     }
                                     break;
                                 }
-                            case "DIMMER ITEM":
+                            case string recordTag when recordTag == IniStringTable.Strings.Get(8420):
                                 if ((sensor == null) && (glob == null))
                                 {
                                     if (button != null)
@@ -1050,13 +1036,13 @@ namespace be.cyladex.nbtfile.doip
                                     {
                                         if (dev.GetType() == typeof(TTDimGroup))
                                         {
-                                            if (par[1].Equals("Extra_long"))
+                                            if (par[1].Equals("Extra_long") || par[1].Equals("f"))
                                             {
                                                 TTFncSet item1 = ReadTTFncSet(par);
                                                 ((TTDimGroup)dev).Dimmers.
                                                                   Add(item1);
                                             }
-                                            if (par[1].Equals("OUTPUT") & par[2].Equals("13"))
+                                            if (par[1].Equals(IniStringTable.Strings.Get(8528)) & par[2].Equals("13"))
                                             {
                                                 int number = Int32.Parse(par[4]);
                                                 TTDimGroup device = (TTDimGroup)table.dimmerGroups[number];
@@ -1065,7 +1051,7 @@ namespace be.cyladex.nbtfile.doip
                                         }
                                         else if (dev.GetType() == typeof(TTLocalMood))
                                         {
-                                            if ((!((par[1].Equals("OUTPUT")) & (par[2].Equals("13")))))
+                                            if ((!((par[1].Equals(IniStringTable.Strings.Get(8528))) & (par[2].Equals("13")))))
                                             {
                                                 TTFncSet item = ReadTTFncSet(par);
                                                 for (int x = 0; x < 10; x++)
@@ -1084,7 +1070,7 @@ namespace be.cyladex.nbtfile.doip
                                             {
                                                 mood.SetRlvl(item.Load, item.Lvl, item.mCentrale);
                                             }
-                                            else if (par[1].Equals("OUTPUT") || item.mFnc == 2)
+                                            else if (par[1].Equals(IniStringTable.Strings.Get(8528)) || item.mFnc == 2)
                                             {
                                                 mood.SetDlvl(item.Load, item.Lvl, item.mCentrale);
                                             }
@@ -1102,11 +1088,11 @@ namespace be.cyladex.nbtfile.doip
                                         {
                                             TTFncSet item = ReadTTFncSet(par);
                                             TTRGBDimmer dim = (TTRGBDimmer)dev;
-                                            if (par[1].Equals("Short_up"))
+                                            if (par[1].Equals("Short_up") || par[1].Equals("r"))
                                             {
                                                 dim.mRood = item;
                                             }
-                                            else if (par[1].Equals("Extra_long"))
+                                            else if (par[1].Equals("Extra_long") || par[1].Equals("g"))
                                             {
                                                 dim.mGroen = item;
                                             }
@@ -1132,11 +1118,11 @@ namespace be.cyladex.nbtfile.doip
                                         {
                                             TTFncSet item = ReadTTFncSet(par);
                                             TTMotionDetector mood = (TTMotionDetector)dev;
-                                            if (par[1].Equals("Extra_long"))
+                                            if (par[1].Equals("Extra_long") || par[1].Equals("c"))
                                             {
                                                 mood.ExtraCondition = item;
                                             }
-                                            else if (par[1].Equals("Short_down"))
+                                            else if (par[1].Equals("Short_down") || par[1].Equals("l"))
                                             {
                                                 mood.LightCondition = item;
                                             }
@@ -1150,11 +1136,11 @@ namespace be.cyladex.nbtfile.doip
                                         {
                                             TTFncSet item = ReadTTFncSet(par);
                                             TTIfElseFnc mood = (TTIfElseFnc)dev;
-                                            if (par[1].Equals("IF"))
+                                            if (par[1].Equals("IF") || par[1].Equals("i"))
                                             {
                                                 mood.mCondition = item;
                                             }
-                                            else if (par[1].Equals("THEN"))
+                                            else if (par[1].Equals("THEN") || par[1].Equals("t"))
                                             {
                                                 mood.mContrue = item;
                                             }
@@ -1178,7 +1164,7 @@ namespace be.cyladex.nbtfile.doip
                                         {
                                             TTFncSet item = ReadTTFncSet(par);
                                             TTProcesFnc mood = (TTProcesFnc)dev;
-                                            if (par[1].Equals("Extra_long"))
+                                            if (par[1].Equals("Extra_long") || par[1].Equals("c"))
                                             {
                                                 mood.mChk = item;
                                             }
@@ -1191,7 +1177,7 @@ namespace be.cyladex.nbtfile.doip
                                         {
                                             TTFncSet item = ReadTTFncSet(par);
                                             TTFanFnc mood = (TTFanFnc)dev;
-                                            if (par[1].Equals("Short_down"))
+                                            if (par[1].Equals("Short_down") || par[1].Equals("l"))
                                             {
                                                 mood.mOutplight = item;
                                             }
@@ -1230,12 +1216,12 @@ namespace be.cyladex.nbtfile.doip
                 while (!file.EndOfStream)
                 {
                     string line = file.ReadLine();
-                    string[] par = line.Split(';');
+                    string[] par = SplitRecord(line);
                     try
                     {
                         switch (par[0])
                         {
-                            case "INTERFACE":
+                            case string recordTag when recordTag == IniStringTable.Strings.Get(1876):
                                 {
                                     output = null;
                                     button = null;
@@ -1264,7 +1250,7 @@ namespace be.cyladex.nbtfile.doip
                                     }
                                     break;
                                 }
-                            case "SHOWDEVICE":
+                            case string recordTag when recordTag == IniStringTable.Strings.Get(32450):
                                 {
                                     dev = null;
                                     fnc = null;
@@ -1350,7 +1336,7 @@ namespace be.cyladex.nbtfile.doip
                                     }
                                     break;
                                 }
-                            case "FUNCTION":
+                            case string recordTag when recordTag == IniStringTable.Strings.Get(1858):
                                 {
                                     inter = null;
                                     output = null;
@@ -1406,7 +1392,7 @@ namespace be.cyladex.nbtfile.doip
                                     }
                                     break;
                                 }
-                            case "SENSOR ITEM":
+                            case string recordTag when recordTag == IniStringTable.Strings.Get(32442) || recordTag == IniStringTable.Strings.Get(8594):
                                 if (sensor != null)
                                 {
                                     int type1 = sensor.GetSensType();
@@ -1575,7 +1561,9 @@ namespace be.cyladex.nbtfile.doip
                                     else if (dev is TTMotionDetector)
                                     {
                                         ((TTMotionDetector)dev).Delay = (Int32.Parse(par[1]));
-                                        if (par.Length <= 2)
+                                        // Without an interface the writer ends the line after the
+                                        // delay's separator.
+                                        if (par.Length <= 2 || par[2].Length == 0)
                                             break;
                                         BusAdres building = new BusAdres(par, 2);
                                         ((TTMotionDetector)dev).InterfaceAddress = building;
@@ -1709,7 +1697,7 @@ namespace be.cyladex.nbtfile.doip
                                     return null;
                                 }
                                 break;
-                            case "DIMMER ITEM":
+                            case string recordTag when recordTag == IniStringTable.Strings.Get(8420):
                                 if (sensor != null)
                                 {
                                     ReadTTFncSet(par);
