@@ -667,7 +667,7 @@ namespace be.cyladex.belvevik.forms
                 TransmitClicked();
             }
         }
-        private void TransmitClicked()
+        internal void TransmitClicked()
         {
             SetTechGuiInvisible();
             FormCom form = new FormCom(this);
