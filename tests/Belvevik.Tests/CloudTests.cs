@@ -8,6 +8,7 @@ using be.cyladex.belvevik.Classes.cloud.rest;
 using be.cyladex.nbtbase.classes;
 using be.cyladex.nbtfile.doip;
 using CloudStandIn;
+using CloudInstallation = be.cyladex.belvevik.Classes.cloud.Installation;
 using Xunit;
 
 namespace Belvevik.Tests
@@ -82,12 +83,12 @@ namespace Belvevik.Tests
 			};
 			RequestData result;
 
-			Installation added = (Installation)Finish(h => client.InstallationAddFinished += h, () => client.AddInstallation("Home", units), out result);
+			CloudInstallation added = (CloudInstallation)Finish(h => client.InstallationAddFinished += h, () => client.AddInstallation("Home", units), out result);
 			Assert.NotEqual(0, added.InstallationId);
 
 			object found = Finish(h => client.IntallationVerifyFinished += h, () => client.VerifyInstallation(added.InstallationId), out result);
 			Assert.Equal(WebExceptionStatus.Success, result.ExceptionStatus);
-			Installation installation = Assert.IsType<Installation>(found);
+			CloudInstallation installation = Assert.IsType<CloudInstallation>(found);
 			Assert.Equal("Home", installation.Name);
 			Assert.Equal(new byte[] { 1, 2 }, installation.CentralUnits.ConvertAll(cu => cu.mNr));
 			Assert.Equal(new[] { "000000021", "000000022" }, installation.CentralUnits.ConvertAll(cu => cu.mSerialNr));

@@ -6,6 +6,8 @@ using be.cyladex.nbtbase.classes;
 using be.cyladex.nbtfile.classes;
 using be.cyladex.nbtfile.doip;
 using Log_DataNet2;
+using TTDimmer = be.cyladex.belvevik.diagnostics.TTDimmer;
+using TTMotor = be.cyladex.belvevik.diagnostics.TTMotor;
 using Xunit;
 
 namespace Belvevik.Tests

@@ -118,6 +118,9 @@ namespace be.cyladex.communication.socket
 					}
 					this.mSocket.AddDataReceived(new DataReceivedHandler(this.SocketDataReceivedHandler));
 					this.mSocket.AddSocketClosed(new SocketClosedEventHandler(this.onSocketClosed));
+					// The socket reads from its creation on: bytes that came before the handler was
+					// added wait in its buffer.
+					this.SocketDataReceivedHandler();
 					return true;
 				}
 				catch (Exception)
@@ -492,16 +495,20 @@ namespace be.cyladex.communication.socket
 
 		private void SocketDataReceivedHandler()
 		{
-			while (this.mSocket.GetAvailableBytes() > 0)
+			// Connect drains what came before it listened while the socket's thread may deliver more.
+			lock (this.mDataBuffer)
 			{
-				byte data = this.mSocket.ReadByte();
-				if (this.mLibrary)
+				while (this.mSocket.GetAvailableBytes() > 0)
 				{
-					this.ByteReceived(data);
-				}
-				else
-				{
-					this.mDataBuffer.Add(data);
+					byte data = this.mSocket.ReadByte();
+					if (this.mLibrary)
+					{
+						this.ByteReceived(data);
+					}
+					else
+					{
+						this.mDataBuffer.Add(data);
+					}
 				}
 			}
 		}
