@@ -1207,6 +1207,13 @@ namespace be.cyladex.belvevik.forms
 			tlpMainContent.Controls.Add(pnlDaikin, 1, 1);
 			tlpMainContent.Controls.Add(okCancelPanel, 0, 2);
 			tlpMainContent.Name = "tlpMainContent";
+			// The column and row styles, in code: Mono reads no layout settings from a .resx.
+			tlpMainContent.ColumnStyles.Add(new System.Windows.Forms.ColumnStyle(System.Windows.Forms.SizeType.AutoSize));
+			tlpMainContent.ColumnStyles.Add(new System.Windows.Forms.ColumnStyle(System.Windows.Forms.SizeType.Absolute, 0F));
+			tlpMainContent.ColumnStyles.Add(new System.Windows.Forms.ColumnStyle(System.Windows.Forms.SizeType.Percent, 100F));
+			tlpMainContent.RowStyles.Add(new System.Windows.Forms.RowStyle(System.Windows.Forms.SizeType.AutoSize));
+			tlpMainContent.RowStyles.Add(new System.Windows.Forms.RowStyle(System.Windows.Forms.SizeType.Percent, 100F));
+			tlpMainContent.RowStyles.Add(new System.Windows.Forms.RowStyle(System.Windows.Forms.SizeType.AutoSize));
 			componentResourceManager.ApplyResources(pnlInterfaceData, "pnlInterfaceData");
 			pnlInterfaceData.BackColor = System.Drawing.SystemColors.Control;
 			tlpMainContent.SetColumnSpan((System.Windows.Forms.Control)pnlInterfaceData, 3);

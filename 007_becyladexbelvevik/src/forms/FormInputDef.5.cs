@@ -580,6 +580,9 @@ namespace be.cyladex.belvevik.forms
             mInitializingSensorPresets = true;
 
             // INITIALIZE DUD_MAXTEMP
+            // The selection goes before the items: Mono keeps the index through Clear and moves it
+            // on with every Add, past the end of the new list.
+            this.txtMaxTemperature.SelectedIndex = -1;
             this.txtMaxTemperature.Items.Clear();
             if (sens.IsTemperatureSensor())
             {

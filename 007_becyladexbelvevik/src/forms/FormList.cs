@@ -629,6 +629,17 @@ namespace be.cyladex.belvevik.forms
             }
         }
 
+      /// <summary>
+      /// The row gets its values before it is added: Mono's Rows.Add(values) selects a first row
+      /// before it sets them, and dtgList_SelectionChanged reads them.
+      /// </summary>
+      private int AddRow(object[] values)
+      {
+         DataGridViewRow row = new DataGridViewRow();
+         row.CreateCells(dtgList, values);
+         return dtgList.Rows.Add(row);
+      }
+
       private void SortDataGrid(List<SortItem> sortlist)
       {
          int choice=0;
@@ -667,21 +678,21 @@ namespace be.cyladex.belvevik.forms
                        // sort the second column is named "icon", otherwise "room". Changing one
                        // side without the other puts values under the wrong header and breaks
                        // every lookup by column name.
-                       dtgList.Rows.Add(new object[] { sortItem.ShortName, sortItem.mIcon, sortItem.mRoom, sortItem.mName});
+                       AddRow(new object[] { sortItem.ShortName, sortItem.mIcon, sortItem.mRoom, sortItem.mName});
                    }
                }
                else
                {
                    foreach (SortItem sortItem in sortlist)
                    {
-                       dtgList.Rows.Add(new object[] { sortItem.ShortName, sortItem.mRoom, sortItem.mIcon, sortItem.mName});
+                       AddRow(new object[] { sortItem.ShortName, sortItem.mRoom, sortItem.mIcon, sortItem.mName});
                    }
                }
                break;
             default:
                foreach (SortItem sortItem in sortlist)
                {
-                   int ro=dtgList.Rows.Add( new object[]{ sortItem.ShortName,sortItem.mName} );
+                   int ro=AddRow( new object[]{ sortItem.ShortName,sortItem.mName} );
                    // Only rows built by the ObjectList overload of FillDataGridRows carry
                    // mDataObject. So the object passed to the constructor can only be preselected
                    // in those lists, and it is matched by reference.
@@ -710,7 +721,10 @@ namespace be.cyladex.belvevik.forms
                 sortIndex = dtgList.Columns.IndexOf(dtgList.Columns["name"]);
                 break;
         }
+        // Mono's Sort drops the current cell, which Edit reads: it is set again.
+        DataGridViewCell currentCell = dtgList.CurrentCell;
         dtgList.Sort(new RowComparer(dtgList.Columns[2].Visible,choice,FrmMain));
+        dtgList.CurrentCell = currentCell;
         //Set SortGlyph
         for(int i=0;i<dtgList.Columns.Count;i++)
         {
@@ -1055,7 +1069,9 @@ namespace be.cyladex.belvevik.forms
             {
             }
             Console.WriteLine("SortStart " + DateTime.Now.ToShortTimeString());
+            DataGridViewCell currentCell = dtgList.CurrentCell;
             dtgList.Sort(new RowComparer(dtgList.Columns[2].Visible, choice, FrmMain));
+            dtgList.CurrentCell = currentCell;
             Console.WriteLine("SortStart " + DateTime.Now.ToShortTimeString());
             //Set SortGlyph
             for (int i = 0; i < dtgList.Columns.Count; i++)
@@ -1820,7 +1836,8 @@ namespace be.cyladex.belvevik.forms
             dtgList.Rows[i].Selected=false;
             if (i == rowindex)
             {
-                dtgList.Rows[i].Cells[0].Selected = true;
+                // The whole row, as a full-row grid selects it for a cell (Mono selects the cell alone).
+                dtgList.Rows[i].Selected = true;
                 if (i > 10)
                     dtgList.FirstDisplayedScrollingRowIndex = i - 5;
                 else
@@ -2148,6 +2165,10 @@ namespace be.cyladex.belvevik.forms
             // the UI thread, because controls may only be touched there.
             if (this.InvokeRequired)
             {
+                 // A list that is closing has no window left to post to (under Mono it still
+                 // asks for one); there is nothing to show then.
+                 if (!this.IsHandleCreated)
+                     return;
                  UpdateTOHandler TOHandler = new UpdateTOHandler(this.SetTestOnlineOptions);
                  this.BeginInvoke(TOHandler, new object[] { visible, fnc, key });
                  return;
@@ -2418,6 +2439,9 @@ namespace be.cyladex.belvevik.forms
         #region dudLevel
         private void FilldudLevel()
         {
+            // The selection goes before the items: Mono keeps the index through Clear and moves it
+            // on with every Add, past the end of the new list.
+            this.dudLevel.SelectedIndex = -1;
             this.dudLevel.Items.Clear();
             int fnc = this.cmbList.SelectedItem.Index;
             switch (fnc)

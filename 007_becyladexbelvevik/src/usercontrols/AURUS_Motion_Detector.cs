@@ -113,11 +113,11 @@ namespace be.cyladex.belvevik.usercontrols {
         }
         /// <summary>
         /// Drives Enabled of the time and light controls. Raise MOTION_HAS_OUTPUT whenever the
-        /// output changes.
+        /// output changes. Mono reads it as soon as the constructor binds it, before SetData.
         /// </summary>
         public bool MotionHasOutput {
             get {
-                return mInterface.DefineMotionDetector && GetMotionDetector().HasOutput();
+                return mInterface != null && mInterface.DefineMotionDetector && GetMotionDetector().HasOutput();
             }
         }
 

@@ -2,8 +2,10 @@ namespace be.cyladex.nbtbase.constants
 {
 	/// <summary>
 	/// Which kind of input the input form edits (FormInputDef.SetActiveInput). The forms that open it
-	/// name the same kinds in several ways: a button, pin or input is a switch, a light or pulse sensor
-	/// is a sensor.
+	/// name the same kinds in several ways: a button, pin, input or a two-function input is a switch
+	/// and a normal input, an IR input a mixed one, a light or pulse sensor is a sensor, and an
+	/// output is the audio one. The input form shows the function tabs for the normal and mixed
+	/// inputs.
 	/// </summary>
 	public enum DefForm
 	{
@@ -13,12 +15,12 @@ namespace be.cyladex.nbtbase.constants
 		DEFFORM_IR_IN = 3,
 		DEFFORM_AURUS_SWITCH_8 = 4,
 		DEFFORM_AURUS_SWITCH_8_ALT = 5,
-		TWO_FNC = 6,
-		OUTPUT = 7,
-		NORMAL_INPUT = 8,
-		MIXED_INPUT = 9,
 		LINE_INPUT = 10,
 		INTERFACE_INPUT = 11,
+		NORMAL_INPUT = DEFFORM_SWITCH,
+		MIXED_INPUT = DEFFORM_IR_IN,
+		TWO_FNC = DEFFORM_SWITCH,
+		OUTPUT = DEFFORM_AUDIO,
 		Button = DEFFORM_SWITCH,
 		Input = DEFFORM_SWITCH,
 		PINCHANGE = DEFFORM_SWITCH,

@@ -86,11 +86,17 @@ namespace be.cyladex.nbtfile.doip
         #region Constructors
 
         /// <summary>
-        /// A new sensor of type 0 with empty function sets; the reader sets the type afterwards.
+        /// A new sensor of type 0 with empty function sets; the reader sets the type afterwards. It
+        /// follows the installation's heating and cooling types, which the input form then gives it
+        /// (SetCoolHeatMode), and its presets may go up to the top of the 20 to 40 range that the
+        /// form's maximum list offers.
         /// </summary>
         public TTSensor(string name, int centrale, short nr)
             : this(0, 0f, 0f, 0f, 0f, 0f, new int[2], new int[2], new int[2], new int[2], name, (byte)centrale, nr, 0, "", 0f, 0f, 0, "")
         {
+            _TempHeatingSystemType = true;
+            _TempCoolingSystemType = true;
+            _sensorsPresentTemp = 40f;
         }
 
         public TTSensor(int type, float compensation, float day, float night, float standby, float coolingNight,
@@ -2112,6 +2118,9 @@ namespace be.cyladex.nbtfile.doip
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public void InitPresetUpDownControl(DomainUpDown dud, Presets prst, InputInterface ii)
         {
+            // The selection goes before the items: Mono keeps the index through Clear and moves it
+            // on with every Add, past the end of the new list.
+            dud.SelectedIndex = -1;
             dud.Items.Clear();
             dud.Text = "";
             float min = GetSensPresetMin(prst, ii);
