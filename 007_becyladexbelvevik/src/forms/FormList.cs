@@ -2439,8 +2439,7 @@ namespace be.cyladex.belvevik.forms
         #region dudLevel
         private void FilldudLevel()
         {
-            // The selection goes before the items: Mono keeps the index through Clear and moves it
-            // on with every Add, past the end of the new list.
+            // Mono's DomainUpDown keeps its index over Clear and then refuses the same index.
             this.dudLevel.SelectedIndex = -1;
             this.dudLevel.Items.Clear();
             int fnc = this.cmbList.SelectedItem.Index;

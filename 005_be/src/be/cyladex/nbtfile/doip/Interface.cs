@@ -198,7 +198,8 @@ namespace be.cyladex.nbtfile.doip
         /// <summary>
         /// Writes the data block to Temp/Devices/&lt;key&gt;/interface.bin under basePath, for the
         /// transmit, and the XML data to Interface&lt;key&gt;.dat in basePath, which the reader
-        /// takes back by its key. Returns false when writing fails.
+        /// takes back by its key. The device folder is made for every interface: the OLED export
+        /// writes its table there. Returns false when writing fails.
         /// </summary>
         public bool WriteInterfaceData(DoipTable table, int tableId, string basePath)
         {
@@ -207,10 +208,10 @@ namespace be.cyladex.nbtfile.doip
                 int key = Address.GetHashCode();
                 PrepareInterfaceForBinaryOrXML(table);
                 List<byte> data = GetInterfaceDataBinary(table);
+                string folder = Path.Combine(basePath, "Temp", "Devices", key.ToString());
+                Directory.CreateDirectory(folder);
                 if (data != null)
                 {
-                    string folder = Path.Combine(basePath, "Temp", "Devices", key.ToString());
-                    Directory.CreateDirectory(folder);
                     File.WriteAllBytes(Path.Combine(folder, "interface.bin"), data.ToArray());
                 }
                 IXMLWritable xml = GetInterfaceDataXML();

@@ -6,7 +6,8 @@ namespace be.cyladex.nbtfile.doip.interfaces
 	public class AURUS_4_TEMP_Interface : AURUSInterface
 	{
 		/// <summary>
-		/// The key of the shown sensor in the table, -1 for none.
+		/// The key of the shown sensor in the table, -1 for none: one of the panel's own sensors or
+		/// another sensor of the installation.
 		/// </summary>
 		private int mDisplaySensor = -1;
 
@@ -23,7 +24,7 @@ namespace be.cyladex.nbtfile.doip.interfaces
 
 		public bool HasDisplaySensor()
 		{
-			return mDisplaySensor != -1 && mSensors.ContainsKey(mDisplaySensor);
+			return mDisplaySensor != -1;
 		}
 
 		public void SetDisplaySensor(int sensorKey)
