@@ -239,6 +239,29 @@ namespace Belvevik.Tests
 			Assert.Equal(kept[2], kept[3]);
 		}
 
+		// Inputs > Copy (FormList.btnCopie_Click): the copy of the selected interface takes the
+		// next free address on a bus of its central unit.
+		[Fact]
+		public void CopiedInterfaceTakesAFreeAddressOnABus()
+		{
+			BusAdres[] addresses = null;
+			List<int> buses = null;
+			Answering(DialogResult.OK, () =>
+			{
+				FormList list = List(203);
+				DoipTable table = DoiTablepManager.Instance.DoipTable;
+				InputInterface analog = table.CreateInterface((int)Interfaces.TypeIm1ShRe, table.centrales[1]);
+				table.iinterfaces.Add(analog.Address.GetHashCode(), analog);
+				typeof(FormList).GetMethod("FillDataGrid", BindingFlags.Instance | BindingFlags.NonPublic, null, new[] { typeof(int) }, null).Invoke(list, new object[] { analog.Address.GetHashCode() });
+				Click(list, "btnCopie_Click");
+				addresses = table.iinterfaces.Values.Select(i => i.Address).ToArray();
+				buses = table.centrales[1].GetAvailableAutobusNumbers();
+			});
+
+			Assert.Equal(2, addresses.Length);
+			Assert.All(addresses, address => Assert.Contains(address.Autobus, buses));
+		}
+
 		// An AURUS 4 TEMP panel that shows another sensor of the installation has its display
 		// sensor, also after Save and Open, so the input form does not ask again.
 		[Fact]

@@ -148,12 +148,20 @@ namespace be.cyladex.nbtfile.doip
 		}
 
 		/// <summary>
-		/// The first free address on bus `bus` of the central unit itself (bus 0 holds what is
-		/// built into the unit).
+		/// The first free address on the buses of the central unit itself, from address start on;
+		/// null when they are full. A copied interface takes it (Interface.CreateAddress).
 		/// </summary>
-		public BusAdres FreeCuIAddressUnit(CentralUnit centrale, bool output, int bus)
+		public BusAdres FreeCuIAddressUnit(CentralUnit centrale, bool output, int start)
 		{
-			return GetNextIOAdress(centrale.mNr, output, bus, 0);
+			foreach (int bus in centrale.GetAvailableAutobusNumbers())
+			{
+				BusAdres address = GetNextIOAdress(centrale.mNr, output, bus, start);
+				if (address != null)
+				{
+					return address;
+				}
+			}
+			return null;
 		}
 
 		/// <summary>
