@@ -5,7 +5,8 @@ namespace be.cyladex.nbtbase.constants
 	/// and the input form offers as the Index of its interface combo box. Input kinds lie in 1-150,
 	/// 240, 241 and 244-247, output kinds in the rest up to 255 (Interface.GetIOType). The numbers
 	/// the interface lists give with their datasheets (FormList, OutputInterface.GetTDS) are kept;
-	/// a datasheet name and a kind name of one number are one kind under two names.
+	/// a datasheet name and a kind name of one number are one kind under two names. The input form
+	/// lays kinds 48 and 62 out as AURUS OLED panels (FormInputDef.SetButtons).
 	/// </summary>
 	public enum Interfaces
 	{
@@ -56,7 +57,7 @@ namespace be.cyladex.nbtbase.constants
 		PSU_DAIKIN_CONTROL = 45,
 		AURUS_TFT_TX_ROT = 46,
 		AURUS_TFT_TX_HOTEL = 47,
-		MGBUS = 48,
+		MGBUS = 141,
 		PORTA = 280,
 		PORTB = 50,
 		GALAXY = 51,
@@ -70,7 +71,7 @@ namespace be.cyladex.nbtbase.constants
 		IR_COOKIE_HVAC = 59,
 		ANALOG_INPUT_IN_25 = 60,
 		ANALOGINDIC = 61,
-		PULSECOUNTER = 62,
+		PULSECOUNTER = 142,
 		TTKNX = 114,
 		DALIINPUT = 64,
 		SYSTEMNUMBER = 65,
@@ -149,8 +150,8 @@ namespace be.cyladex.nbtbase.constants
 		TDS12110 = 29,
 		TDS12061 = 32,
 		TDS14050 = 33,
-		AURUS_OLED = 141,
-		AURUS_LIFE_OLED = 142,
+		AURUS_OLED = 48,
+		AURUS_LIFE_OLED = 62,
 		TDS12115 = 143,
 		TDS12116 = 30,
 		TDS12063 = 145,
