@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using be.cyladex.nbtbase.constants;
 
 namespace be.cyladex.irtable.irtable
 {
@@ -16,9 +17,9 @@ namespace be.cyladex.irtable.irtable
             mIntType = type;
             switch (mIntType)
             {
-                // Type 46 has the RS232 output first, then eight flashers numbered 1 to 8, so
-                // flasher n sits at list index n.
-                case 46:
+                // The AV interface has the RS232 output first, then eight flashers numbered 1 to 8,
+                // so flasher n sits at list index n.
+                case (int)Interfaces.CONFORTO_AV:
                     mOutputs.Add(new RS232());
                     for (int i = 1; i <= 8; i++)
                         mOutputs.Add(new Flasher(i, SerialOutputType.IR_TDS14042));
@@ -27,11 +28,11 @@ namespace be.cyladex.irtable.irtable
                     for (int i = 1; i <= 8; i++)
                         mOutputs.Add(new Flasher(i, SerialOutputType.IR_TDS14042));
                     break;
-                case 240:
+                case (int)Interfaces.CONFORTO_IR:
                     mOutputs.Add(new IPOutput(1));
                     mOutputs.Add(new IPOutput(2));
                     break;
-                case 60:
+                case (int)Interfaces.IR_COOKIE_AV:
                     mOutputs.Add(new Flasher(1, SerialOutputType.IR));
                     break;
             }

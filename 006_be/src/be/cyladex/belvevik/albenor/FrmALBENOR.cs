@@ -210,8 +210,13 @@ namespace be.cyladex.belvevik.albenor
 			}
 			flpOutputs.SuspendLayout();
 			ClearOutputs();
-			if (inputInterface != null && inputInterface.mIRtable != null)
+			if (inputInterface != null)
 			{
+				// a new interface gets its outputs here, as the reader makes them for a read one
+				if (inputInterface.mIRtable == null)
+				{
+					inputInterface.mIRtable = new SerialTable(inputInterface.GetKind());
+				}
 				foreach (SerialOutput output in inputInterface.mIRtable.mOutputs)
 				{
 					ucAudioOutput panel;
@@ -532,6 +537,8 @@ namespace be.cyladex.belvevik.albenor
 			SuspendLayout();
 
 			spcMain.Dock = DockStyle.Fill;
+			spcMain.Size = new System.Drawing.Size(900, 600);
+			spcMain.FixedPanel = FixedPanel.Panel1;
 			spcMain.SplitterDistance = 260;
 			spcMain.Panel1.Controls.Add(grpSources);
 			spcMain.Panel1.Controls.Add(grpInterfaces);

@@ -63,6 +63,10 @@ namespace be.cyladex.belvevik.albenor
             tableLayoutPanel3.Controls.Add(lvSortie, 0, 0);
             tableLayoutPanel3.Controls.Add(tbxCommentaire, 0, 1);
             tableLayoutPanel3.Name = "tableLayoutPanel3";
+            tableLayoutPanel3.ColumnStyles.Add(new System.Windows.Forms.ColumnStyle(System.Windows.Forms.SizeType.Percent, 50F));
+            tableLayoutPanel3.ColumnStyles.Add(new System.Windows.Forms.ColumnStyle(System.Windows.Forms.SizeType.Percent, 50F));
+            tableLayoutPanel3.RowStyles.Add(new System.Windows.Forms.RowStyle(System.Windows.Forms.SizeType.Percent, 65F));
+            tableLayoutPanel3.RowStyles.Add(new System.Windows.Forms.RowStyle(System.Windows.Forms.SizeType.Percent, 35F));
             // 
             // tbxListBoxProperties
             // 
@@ -148,6 +152,9 @@ namespace be.cyladex.belvevik.albenor
             tableLayoutPanel2.Controls.Add(grpOptions, 1, 0);
             tableLayoutPanel2.Controls.Add(grpSortie, 0, 0);
             tableLayoutPanel2.Name = "tableLayoutPanel2";
+            tableLayoutPanel2.ColumnStyles.Add(new System.Windows.Forms.ColumnStyle(System.Windows.Forms.SizeType.Percent, 100F));
+            tableLayoutPanel2.ColumnStyles.Add(new System.Windows.Forms.ColumnStyle(System.Windows.Forms.SizeType.Absolute, 126F));
+            tableLayoutPanel2.RowStyles.Add(new System.Windows.Forms.RowStyle(System.Windows.Forms.SizeType.Percent, 100F));
             // 
             // panel1
             // 

@@ -66,6 +66,9 @@ namespace be.cyladex.belvevik.albenor.albenor.userControls
             this.tblLayoutTableConsole.Controls.Add(this.pnlIsAsciiComms, 1, 0);
             this.tblLayoutTableConsole.Controls.Add(this.pnlTest, 3, 0);
             this.tblLayoutTableConsole.Name = "tblLayoutTableConsole";
+            this.tblLayoutTableConsole.RowStyles.Add(new System.Windows.Forms.RowStyle(System.Windows.Forms.SizeType.Absolute, 32F));
+            this.tblLayoutTableConsole.RowStyles.Add(new System.Windows.Forms.RowStyle(System.Windows.Forms.SizeType.Percent, 100F));
+            this.tblLayoutTableConsole.SetColumnSpan(this.reConsoleMessages, 7);
             // 
             // pnlChannel
             // 
