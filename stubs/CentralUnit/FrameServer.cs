@@ -315,10 +315,14 @@ namespace CentralUnitStandIn
 					}
 					case INTERFACE_MESSAGE:
 					{
-						// the interface's answer: the message sent back from its place
+						// the interface's answer: an IR interface's (IrInterface.cs), else the message
+						// sent back from its place
 						byte[] reply = new byte[f.Length - 1];
 						Array.Copy(f, 1, reply, 0, reply.Length);
-						Send(INTERFACE_MESSAGE, reply);
+						foreach (byte[] answer in IrInterface.Answer(state, f) ?? new List<byte[]> { reply })
+						{
+							Send(INTERFACE_MESSAGE, answer);
+						}
 						break;
 					}
 					case CLOUD_STATUS_GET:

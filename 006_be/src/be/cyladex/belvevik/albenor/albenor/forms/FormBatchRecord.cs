@@ -60,8 +60,8 @@ namespace be.cyladex.belvevik.albenor.albenor.forms
             get {
                 // The index may pass the last description when NextButtonClicked steps beyond the
                 // end just before closing, so out-of-range values show an empty name instead of
-                // throwing.
-                if(CurrentCode < 0 || CurrentCode > codecollection.CodeDescriptions.Count - 1) {
+                // throwing; so does the binding made before the constructor sets the collection.
+                if(codecollection == null || CurrentCode < 0 || CurrentCode > codecollection.CodeDescriptions.Count - 1) {
                     return "";
                 } else {
                     return codecollection.CodeDescriptions[CurrentCode].Name;

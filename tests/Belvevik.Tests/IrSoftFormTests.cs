@@ -1,0 +1,173 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Reflection;
+using System.Windows.Forms;
+using be.cyladex.belvevik.albenor;
+using be.cyladex.belvevik.albenor.albenor.forms;
+using be.cyladex.belvevik.albenor.albenor.userControls;
+using be.cyladex.communication.socket;
+using be.cyladex.irtable.irtable;
+using be.cyladex.irtable.irtable.serialtype;
+using be.cyladex.nbtbase.constants;
+using be.cyladex.nbtfile.doip;
+using Xunit;
+
+namespace Belvevik.Tests
+{
+	// The IRsoft dialogs driven through their own handlers, shown as the program shows them.
+	[Collection("IRDB")]
+	public class IrSoftFormTests
+	{
+		// Shows the form modally, runs act once it is shown and gives back what it closed with.
+		private static DialogResult Run(Form form, Action act)
+		{
+			Exception error = null;
+			form.Shown += (sender, e) =>
+			{
+				try
+				{
+					act();
+				}
+				catch (Exception ex)
+				{
+					error = ex;
+					form.Close();
+				}
+			};
+			DialogResult result = form.ShowDialog();
+			Assert.Null(error);
+			return result;
+		}
+
+		private static T Field<T>(object owner, string name)
+		{
+			return (T)owner.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner);
+		}
+
+		[Fact]
+		public void ACopyMadeInFrmNewDeviceLandsInTheIrdbWithTheDialogsCounts()
+		{
+			SerialLibrary.mSerialBrands.Clear();
+			SerialBrand brand = new SerialBrand("Acme");
+			SerialTypeAmplifier amp = new SerialTypeAmplifier("AMP-2", CarrierType.IR_36_TDS14042);
+			amp.SetCounts(2, 1, 0);
+			amp.mCyladex = true;
+			amp.AddSerialCode("VOLUP", DeviceTypeNames.Amplifier, "1")
+				.AddSerialCodePart(SerialOutputType.IR_TDS14042, ProtocolDirection.OUTPUT, 1, new byte[] { 0x3C, 0x81 }, false);
+			brand.mTypes.Add(amp.mName, amp);
+			SerialLibrary.mSerialBrands.Add(brand.mName, brand);
+
+			// Edit in FrmSelectDevice opens FrmNewDevice on the selected type: a copy, named
+			// "<type> copy" unless the user names it.
+			using (FrmNewDevice form = new FrmNewDevice(brand, amp, null, null))
+			{
+				string proposed = null;
+				DialogResult result = Run(form, () =>
+				{
+					proposed = form.txbType.Text;
+					form.txbType.Text = "AMP-4";
+					Field<NumericUpDown>(form, "nudZoneCount").Value = 4;
+					Field<CommentTextBox>(form, "txbComments").Text = "hall";
+					form.AcceptButton.PerformClick();
+				});
+				Assert.Equal(DialogResult.OK, result);
+				Assert.Equal("AMP-2" + NewDeviceLoc.copy, proposed);
+			}
+			string file = Path.Combine(Path.GetTempPath(), "belvevik-" + Path.GetRandomFileName() + ".irdb");
+			new SerialLibrary().SaveIRDB(file, false);
+			SerialLibrary.mSerialBrands.Clear();
+			new SerialLibrary().ReadIrdbFile(new StreamReader(file), false);
+			SerialTypeAmplifier copy = (SerialTypeAmplifier)SerialLibrary.GetSerialType("Acme", "AMP-4");
+			Assert.Equal(4, copy.mZoneCount);
+			Assert.Equal(1, copy.mInternalSourceCount);
+			Assert.False(copy.mCyladex);
+			Assert.Equal(new[] { "hall" }, copy.mComments);
+			Assert.Equal(new byte[] { 0x3C, 0x81 }, copy.GetSerialCode("VOLUP", 1, false).GetBytesForSerialCodePart(1));
+			// the library's own type is not written to the user's IRDB
+			Assert.Null(SerialLibrary.GetSerialType("Acme", "AMP-2"));
+		}
+
+		// The IR test panel on a link to the stand-in unit with an IR cookie (TDS 14065) at bus 0,
+		// place 110: the panel lists it once the unit reports it.
+		private static ucTestIR IrPanel(UnitLink unit)
+		{
+			File.AppendAllText(Path.Combine(unit.State.Root, "cyladex/config/interfaces"), "0 110 12 14065 0 240\n");
+			SortedList<int, TdsPortWrapper> connections = new SortedList<int, TdsPortWrapper>();
+			connections.Add(1, new TdsPortWrapper() { TdsPort = unit.Port });
+			ucTestIR panel = new ucTestIR();
+			panel.CreateControl();
+			IntPtr handle = panel.Handle;
+			panel.SetConnectionsInfo(connections);
+			ComboBox interfaces = Field<ComboBox>(panel, "comboBoxSelectedInterface");
+			for (int i = 0; i < 100 && interfaces.Items.Count == 0; i++)
+			{
+				Application.DoEvents();
+				System.Threading.Thread.Sleep(50);
+			}
+			Assert.Equal(new BusAdres(1, 0, 110), interfaces.SelectedItem);
+			return panel;
+		}
+
+		private static SerialCode Code(string name, byte[] bytes)
+		{
+			SerialCode code = new SerialCode(name, "", DeviceTypeNames.Other, "1");
+			code.AddSerialCodePart(SerialOutputType.IR, ProtocolDirection.OUTPUT, 1, bytes, false);
+			return code;
+		}
+
+		[Fact]
+		public void ABusIrInterfaceSendsACodeAndRecordsItBack()
+		{
+			using (UnitLink unit = new UnitLink())
+			{
+				ucTestIR panel = IrPanel(unit);
+				// Test sends the selected code; Record opens FormBatchRecord for one code.
+				panel.Communicator.SendSerialCode(Code("DOWN", new byte[] { 0x26, 3, 134, 1, 196 }), CarrierType.IR);
+				CodeCollection collection = new CodeCollection("Screen", 0);
+				collection.AddCodeDescription("DOWN", DeviceTypeNames.Other);
+				using (FormBatchRecord form = new FormBatchRecord(panel.Communicator, collection, 0, false, CarrierType.IR))
+				{
+					form.ShowDialog();
+					Assert.Equal(new[] { new byte[] { 0x26, 3, 134, 1, 196 } }, form.RecordedCodes);
+				}
+			}
+		}
+
+		[Fact]
+		public void BatchRecordTakesACodeForEachPressOfSpaceAndClosesAfterTheLast()
+		{
+			using (UnitLink unit = new UnitLink())
+			{
+				ucTestIR panel = IrPanel(unit);
+				CodeCollection collection = new CodeCollection("Screen", 0);
+				collection.AddCodeDescription("UP", DeviceTypeNames.Other);
+				collection.AddCodeDescription("DOWN", DeviceTypeNames.Other);
+				collection.AddCodeDescription("STOP", DeviceTypeNames.Other);
+				using (FormBatchRecord form = new FormBatchRecord(panel.Communicator, collection, 1, true, CarrierType.IR))
+				{
+					MethodInfo key = typeof(Control).GetMethod("OnPreviewKeyDown", BindingFlags.NonPublic | BindingFlags.Instance);
+					List<string> names = new List<string>();
+					Run(form, () =>
+					{
+						// the interface gives back the code it was last sent: one a button
+						foreach (byte b in new byte[] { 0x11, 0x12 })
+						{
+							names.Add(form.CurrentCodeName);
+							panel.Communicator.SendSerialCode(Code("X", new byte[] { 0x26, b }), CarrierType.IR);
+							key.Invoke(form, new object[] { new PreviewKeyDownEventArgs(Keys.Space) });
+							for (int i = 0; i < 100 && form.RecordedCodes.Count < names.Count; i++)
+							{
+								Application.DoEvents();
+								System.Threading.Thread.Sleep(50);
+							}
+						}
+					});
+					Assert.Equal(new[] { "DOWN", "STOP" }, names);
+					Assert.Equal(new[] { new byte[] { 0x26, 0x11 }, new byte[] { 0x26, 0x12 } }, form.RecordedCodes);
+					Assert.False(form.Visible);
+				}
+			}
+		}
+	}
+}
