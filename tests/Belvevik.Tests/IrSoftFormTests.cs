@@ -6,6 +6,7 @@ using System.Windows.Forms;
 using be.cyladex.belvevik.albenor;
 using be.cyladex.belvevik.albenor.albenor.forms;
 using be.cyladex.belvevik.albenor.albenor.userControls;
+using be.cyladex.belvevik.forms;
 using be.cyladex.communication.socket;
 using be.cyladex.irtable.irtable;
 using be.cyladex.irtable.irtable.serialtype;
@@ -168,6 +169,36 @@ namespace Belvevik.Tests
 					Assert.False(form.Visible);
 				}
 			}
+		}
+
+		[Fact]
+		public void FormAudioSourceNamesOnlyThePresetsTheSourcesTypeHasCodesFor()
+		{
+			SerialLibrary.mSerialBrands.Clear();
+			SerialTypeSource tuner = new SerialTypeSource("Tuner", CarrierType.RS232);
+			tuner.SetCounts(0, 1, 0);
+			tuner.AddSerialCode("PRESETSRC1", DeviceTypeNames.GenericAudioSource, "1")
+				.AddSerialCodePart(SerialOutputType.RS232, ProtocolDirection.OUTPUT, 1, new byte[] { 0x50, 0x31 }, false);
+			SerialBrand brand = new SerialBrand("Acme");
+			brand.mTypes.Add(tuner.mName, tuner);
+			SerialLibrary.mSerialBrands.Add(brand.mName, brand);
+			TTAudioSource source = new TTAudioSource("Tuner", 1, 1, false, false, 1, "Acme", "Tuner");
+
+			// a double click on the source in the IRsoft panel's list opens it
+			using (FormAudioSource form = new FormAudioSource(source))
+			{
+				bool secondEnabled = true;
+				Run(form, () =>
+				{
+					secondEnabled = Field<TextBox>(form, "txtName02").Enabled;
+					Field<TextBox>(form, "txtName01").Text = "Radio 1";
+					Field<Button>(form, "btnClose").PerformClick();
+				});
+				Assert.True(form.DataChanged);
+				Assert.False(secondEnabled);
+			}
+			Assert.Equal("Radio 1", source.GetPresetRealName(1));
+			Assert.Equal("", source.GetPresetRealName(2));
 		}
 	}
 }

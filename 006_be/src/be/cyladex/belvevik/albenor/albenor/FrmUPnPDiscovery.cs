@@ -250,6 +250,9 @@ namespace be.cyladex.belvevik.albenor.albenor
             this.tableLayoutPanel.Controls.Add(this.pnButtons, 0, 1);
             this.tableLayoutPanel.Controls.Add(this.pnList, 0, 0);
             this.tableLayoutPanel.Name = "tableLayoutPanel";
+            this.tableLayoutPanel.ColumnStyles.Add(new System.Windows.Forms.ColumnStyle(System.Windows.Forms.SizeType.Percent, 100F));
+            this.tableLayoutPanel.RowStyles.Add(new System.Windows.Forms.RowStyle(System.Windows.Forms.SizeType.Percent, 100F));
+            this.tableLayoutPanel.RowStyles.Add(new System.Windows.Forms.RowStyle(System.Windows.Forms.SizeType.Absolute, 40F));
             // 
             // pnButtons
             // 
