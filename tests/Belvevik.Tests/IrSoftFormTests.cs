@@ -200,5 +200,47 @@ namespace Belvevik.Tests
 			Assert.Equal("Radio 1", source.GetPresetRealName(1));
 			Assert.Equal("", source.GetPresetRealName(2));
 		}
+
+		[Fact]
+		public void APollingCodeAddedInFrmReceiveCodesBecomesACodeOfTheType()
+		{
+			// an RS-232 amplifier of the ACP protocol with a start byte, as read from an IRDB
+			SerialTypeAmplifier amp = new SerialTypeAmplifier("AMP-2", CarrierType.RS232);
+			amp.SetCounts(2, 0, 0);
+			amp.mProtocolAsString = "ACP";
+			amp.mRecByteStart = 0x02;
+			using (FrmReceiveCodes form = new FrmReceiveCodes(amp))
+			{
+				Run(form, () =>
+				{
+					Field<TabControl>(form, "tabControl1").SelectedTab = Field<TabPage>(form, "tabPollingCodes");
+					// Add opens FrmPollingCodes: one line a zone
+					EventHandler idle = null;
+					idle = (sender, e) =>
+					{
+						foreach (Form open in Application.OpenForms)
+						{
+							if (open is FrmPollingCodes)
+							{
+								Application.Idle -= idle;
+								DataGridView lines = Field<DataGridView>(open, "dgvCodes");
+								lines.Rows.Add("?Z1");
+								lines.Rows.Add("?Z2");
+								open.AcceptButton.PerformClick();
+								return;
+							}
+						}
+					};
+					Application.Idle += idle;
+					Field<Button>(form, "BtnAdd").PerformClick();
+					Assert.Equal(1, Field<DataGridView>(form, "dgvPollingCodes").RowCount);
+					form.AcceptButton.PerformClick();
+				});
+			}
+			Assert.Equal(1, amp.mQuerryCount);
+			List<SerialCode> polls = amp.mSerialCodes.FindAll(c => c.mName == "Poll1");
+			Assert.Equal(2, polls.Count);
+			Assert.Equal(System.Text.Encoding.ASCII.GetBytes("?Z2"), polls[1].GetBytesForSerialCodePart(1));
+		}
 	}
 }
