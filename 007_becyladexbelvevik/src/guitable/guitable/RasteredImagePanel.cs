@@ -92,6 +92,8 @@ namespace be.cyladex.guitable.guitable
 		{
 			if (mInitPanel)
 			{
+				// made at the next paint, when all is in place
+				mRenderedImage = null;
 				return;
 			}
 			mRenderedImage = new Bitmap(Width < 1 ? 1 : Width, Height < 1 ? 1 : Height);
