@@ -108,8 +108,8 @@ namespace Belvevik.Tests
 			return form.GetType().Name == "MessageBoxForm";
 		}
 
-		// The icon library as ReadGuiIcons reads it from <exe>/GUI Icons, which the tests' host
-		// has not: the default icons of the program, each a blank picture.
+		// The main window on the sample installation. Its icon library is what ReadGuiIcons reads
+		// from <exe>/GUI Icons, which the tests' host has not: the default icons, each blank.
 		private static FormMain Main()
 		{
 			FormMain main = new FormMain();
@@ -128,10 +128,10 @@ namespace Belvevik.Tests
 		}
 
 		// GUISOFT on an installation without a GUI: yes to make one, a PC or tablet GUI (the
-		// licence note only informs), with a second page.
-		private static void NewGui(FormMain main)
+		// licence note only informs), with a second page. Returns the dialogs that came.
+		private static List<string> NewGui(FormMain main)
 		{
-			Answering(() => Handler(main, "tsbGuisoft_Click"), form =>
+			return Answering(() => Handler(main, "tsbGuisoft_Click"), form =>
 			{
 				if (form is FormNewGui)
 				{
@@ -184,23 +184,7 @@ namespace Belvevik.Tests
 		{
 			FormMain main = null;
 			Answering(() => main = Main(), form => form.Close());
-			List<string> dialogs = Answering(() => Handler(main, "tsbGuisoft_Click"), form =>
-			{
-				if (form is FormNewGui)
-				{
-					((RadioButton)form.Controls.Find("rdbPcGUI", true)[0]).Checked = true;
-					form.AcceptButton.PerformClick();
-				}
-				else if (form is FormGui)
-				{
-					Click(form, "Add");
-					Click(form, "OK");
-				}
-				else
-				{
-					form.DialogResult = DialogResult.OK;
-				}
-			});
+			List<string> dialogs = NewGui(main);
 
 			// Asked to make one, then the type, the licence note, and the GUI's properties.
 			Assert.Equal(new[] { "MessageBoxForm", "FormNewGui", "MessageBoxForm", "FormGui" }, dialogs);
@@ -228,7 +212,7 @@ namespace Belvevik.Tests
 
 			List<GuiButton> placed = Page(main, 0).mItems;
 			Assert.Equal(new[] { "Lamp", "Evening", "Blind" }, placed.Select(button => button.Text));
-			// Copies of the room's items, as they do: the lamp switches output 1 of central unit 1.
+			// Copies of the room's items, with their addresses.
 			Assert.DoesNotContain(kitchen[0], placed);
 			Assert.True(placed[0].mFncSet.AddresEquals(1, kitchen[0].mFncSet.mFnc, kitchen[0].mFncSet.Load));
 			Assert.Equal(new[] { new Point(100, 100), new Point(100, 200), new Point(300, 100) }, placed.Select(button => button.Location));
