@@ -728,7 +728,8 @@ namespace be.cyladex.belvevik.forms
         {
             // Read in FormClosing to undo fan functions that were added for a new interface.
             cancelled = true;
-            Visible = false;
+            // Closed, not only hidden: Mono enables the list again only when its dialog closes.
+            Close();
             Dispose();
         }
 
@@ -845,7 +846,7 @@ namespace be.cyladex.belvevik.forms
 
             FrmList.FrmMain.SetSaved(false);
 
-            Visible = false;
+            Close();
             Dispose();
         }
 
