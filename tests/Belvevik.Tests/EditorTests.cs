@@ -8,6 +8,7 @@ using be.cyladex.belvevik.forms.gui;
 using be.cyladex.nbtbase.classes;
 using be.cyladex.nbtbase.constants;
 using be.cyladex.nbtfile.doip;
+using be.cyladex.nbtfile.usercontrols;
 using NBTTABLE;
 using Xunit;
 
@@ -30,6 +31,28 @@ namespace Belvevik.Tests
 		private static void Click(object owner, string handler)
 		{
 			Call(owner, handler, null, EventArgs.Empty);
+		}
+
+		// A name typed into an editor's name box, which takes it when the box is left.
+		private static void Name(Control form, string name)
+		{
+			FieldInfo field = form.GetType().GetField("txbName", BindingFlags.Instance | BindingFlags.NonPublic);
+			Control box = field != null ? (Control)field.GetValue(form) : null;
+			if (box == null)
+			{
+				Control definition = Get<Control>(form, "fctDefinition1");
+				field = definition.GetType().GetField("txbName", BindingFlags.Instance | BindingFlags.NonPublic) ?? definition.GetType().GetField("infoTextBox1", BindingFlags.Instance | BindingFlags.NonPublic);
+				box = (Control)field.GetValue(definition);
+			}
+			box.Text = name;
+			typeof(Control).GetMethod("OnLeave", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(box, new object[] { EventArgs.Empty });
+		}
+
+		// An output chosen in a function selector, as picking it in its lists does.
+		private static void Choose(FncSelector selector, TTFncSet set)
+		{
+			selector.setFncSet(set);
+			Call(selector, "RaiseChanged");
 		}
 
 		// The main window on a new installation with two rooms (FormMain.13 NewNBT), and the list
@@ -78,6 +101,86 @@ namespace Belvevik.Tests
 			Assert.Equal(new object[] { Interfaces.NETWORK_8xI, "Hall relays", 8 }, new object[] { relays.Kind, relays.Name, relays.mRelays.Count });
 			TTRelay lamp = relays.mRelays[1];
 			Assert.Equal(new object[] { "Hall lamp", 2, 60 }, new object[] { lamp.Name, lamp.Room, lamp.mPower });
+		}
+
+		// Functions > New for each kind the list offers (FormList.btnNew_Click, list 206): each
+		// editor names its function, takes the outputs it must have and adds it on OK; a flag is
+		// then edited (FormList.StartEdit). The file keeps them all.
+		[Fact]
+		public void EachFunctionKindIsCreatedAndEdited()
+		{
+			DoipTable opened = null;
+			Installation.AnsweringMessageBoxes(() =>
+			{
+				FormList list = List(206);
+				DoipTable table = DoiTablepManager.Instance.DoipTable;
+				OutputInterface relays = Installation.AddOutput(table, Interfaces.AURUS_TUA4);
+				InputInterface display = table.CreateInterface((int)Interfaces.AURUS_TFT, table.centrales[1]);
+				table.iinterfaces.Add(display.Address.GetHashCode(), display);
+				Func<int, TTFncSet> relay = i => new TTFncSet(1, relays.mRelays[i].Load, 1, 1, 0, 0);
+
+				Form[] forms = { new FormLMD(-1, list, 8), new FormGMD(-1, list), new FormTwoFnc(-1, list, 5), new FormMotors(-1, list),
+					new FormFlag(-1, list), new FormMessage(-1, list), new FormVentilation(-1, list), new FormRGB(-1, list),
+					new FormCalculation(-1, list), new FormCondition(-1, list) };
+				foreach (Form form in forms)
+				{
+					form.Show();
+					Name(form, form.GetType().Name.Substring(4) + " one");
+				}
+				Choose(Get<FncSelector>(forms[3], "fncSelector1"), relay(0));
+				Choose(Get<FncSelector>(forms[3], "fncSelector2"), relay(1));
+				((CheckedListBox)Get<Control>(forms[5], "clbInterfaces")).SetItemChecked(0, true);
+				int next = 2;
+				foreach (FncSelector speed in Get<SortedList<int, FncSelector>>(forms[6], "mRelaisConfigs").Values.Where(s => (int)s.Tag != -1))
+				{
+					Choose(speed, relay(next++));
+				}
+				foreach (Form form in forms)
+				{
+					Call(form, form.GetType().GetMethod("btnOK_Click", BindingFlags.Instance | BindingFlags.NonPublic) != null ? "btnOK_Click"
+						: form is FormMotors ? "OKButton_Click" : "btnOk_Click", null, EventArgs.Empty);
+				}
+
+				FormFlag edit = new FormFlag(table.flags.Keys[0], list);
+				edit.Show();
+				Name(edit, "Away");
+				Click(edit, "btnOK_Click");
+				opened = Reopened();
+			});
+
+			Assert.Equal(new[] { "LMD one", "GMD one", "TwoFnc one", "Motors one", "Away", "Message one", "Ventilation one", "RGB one", "Calculation one", "Condition one" },
+				new TTDevice[] { opened.localmoods.Values.Single(), opened.generalmoods.Values.Single(), opened.timedfncs.Values.Single(), opened.motorfncs.Values.Single(),
+					opened.flags.Values.Single(), opened.messages.Values.Single(), opened.ventfncs.Values.Single(), opened.rgbDimmers.Values.Single(),
+					opened.calculations.Values.Single(), opened.conditions.Values.Single() }.Select(f => f.Name));
+		}
+
+		// A ventilation function without its outputs and a message without a display are refused
+		// on OK; Cancel takes a new ventilation and motor function out of the table again; an
+		// empty name gives the old one back.
+		[Fact]
+		public void FunctionEditorsRefuseWhatTheyLack()
+		{
+			int[] left = null;
+			string flag = null;
+			List<string> messages = Installation.AnsweringMessageBoxes(() =>
+			{
+				FormList list = List(206);
+				DoipTable table = DoiTablepManager.Instance.DoipTable;
+				FormVentilation fan = new FormVentilation(-1, list);
+				Click(fan, "btnOk_Click");
+				Click(fan, "btnCancel_Click");
+				Click(new FormMessage(-1, list), "btnOk_Click");
+				Click(new FormMotors(-1, list), "CancelButton_Click");
+				FormFlag away = new FormFlag(-1, list);
+				Name(away, " ");
+				Click(away, "btnOK_Click");
+				left = new[] { table.ventfncs.Count, table.messages.Count, table.motorfncs.Count };
+				flag = table.flags.Values.Single().Name;
+			});
+
+			Assert.Equal(new[] { "Fill in all the fields of the ventilation.", "Select at least one interface." }, messages);
+			Assert.Equal(new[] { 0, 0, 0 }, left);
+			Assert.Equal("Flag 1", flag);
 		}
 
 		// The address and the name of an output interface are refused as the form refuses them:

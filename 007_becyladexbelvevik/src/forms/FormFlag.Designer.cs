@@ -235,8 +235,8 @@ namespace be.cyladex.belvevik.forms
                 DoiTablepManager.Instance.DoipTable.flags.Remove(mKey);
             }
             FrmList.FillDataGrid();
-            this.Dispose();
             this.Close();
+            this.Dispose();
         }
 
         private void btnOK_Click(object sender, EventArgs e)
@@ -253,8 +253,8 @@ namespace be.cyladex.belvevik.forms
                 DoiTablepManager.Instance.DoipTable.flags[mKey] = mFlag;
                 FrmList.FillDataGrid();
             }
-            this.Dispose();
             this.Close();
+            this.Dispose();
         }
 
         #endregion

@@ -88,8 +88,8 @@ namespace be.cyladex.belvevik.forms
                 DoiTablepManager.Instance.DoipTable.generalmoods.Remove(this.mKey);
             }
             this.FrmList.FillDataGrid();
-            base.Dispose();
             base.Close();
+            base.Dispose();
         }
 
         private void btnEdit_Click(object sender, EventArgs e)
@@ -161,8 +161,8 @@ namespace be.cyladex.belvevik.forms
             }
             // Marks the project as changed.
             this.FrmList.FrmMain.SetSaved(false);
-            base.Dispose();
             base.Close();
+            base.Dispose();
         }
 
         private void CheckGlobalVisible()

@@ -252,6 +252,8 @@ namespace be.cyladex.belvevik.forms
             // Marks the project as changed so it needs saving.
             FrmList.FrmMain.SetSaved(false);
 
+            // Closed before it is disposed: Mono enables the list again only when its dialog closes.
+            Close();
             Dispose();
         }
 
@@ -288,8 +290,8 @@ namespace be.cyladex.belvevik.forms
                 }
             }
             FrmList.FillDataGrid();
-            Dispose();
             Close();
+            Dispose();
         }
 
         /// <summary>

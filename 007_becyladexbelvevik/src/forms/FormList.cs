@@ -2418,6 +2418,8 @@ namespace be.cyladex.belvevik.forms
         #region dudLevel
         private void FilldudLevel()
         {
+            // Mono's DomainUpDown keeps its index over Clear and then refuses the same index.
+            this.dudLevel.SelectedIndex = -1;
             this.dudLevel.Items.Clear();
             int fnc = this.cmbList.SelectedItem.Index;
             switch (fnc)

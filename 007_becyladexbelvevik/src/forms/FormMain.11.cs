@@ -28,7 +28,8 @@ namespace be.cyladex.belvevik.forms
         //Search functions a category from ISearchable starting at a certain node of a treeview
         private void ZoekFunctieInISearchables(Functions searchableType, int fnc, int ld, int steps, TreeNode treenode, int cen, SortedList<int, List<int>> notUsed, SortedList<int, List<int>> noOutputs)
         {
-            foreach (var entry in DoiTablepManager.Instance.DoipTable.GetFunctionList((byte)searchableType))
+            // GetFunctionList gives null for a kind the table keeps no list of: nothing to search.
+            foreach (var entry in DoiTablepManager.Instance.DoipTable.GetFunctionList((byte)searchableType) ?? new SortedList<int, TTDevice>())
             {
                 try
                 {

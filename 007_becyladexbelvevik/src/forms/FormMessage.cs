@@ -336,14 +336,14 @@ namespace be.cyladex.belvevik.forms
 			{
 				this.FrmList.FillDataGrid();
 			}
-			base.Dispose();
 			base.Close();
+			base.Dispose();
 		}
 
 		private void btnCancel_Click(object sender, EventArgs e)
 		{
-			base.Dispose();
 			base.Close();
+			base.Dispose();
 		}
 
 		private void txbLine1_TextChanged(object sender, EventArgs e)

@@ -193,8 +193,8 @@ namespace be.cyladex.belvevik.forms {
             }
 
             this.FrmList.FillDataGrid();
-            this.Dispose();
             this.Close();
+            this.Dispose();
         }
 
 

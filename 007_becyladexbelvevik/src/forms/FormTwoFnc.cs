@@ -641,8 +641,8 @@ namespace be.cyladex.belvevik.forms
 				}
 			}
 			FrmList.FillDataGrid();
-			Dispose();
 			Close();
+			Dispose();
 		}
 
 		private void fncsLightSensor_Changed(be.cyladex.nbtfile.usercontrols.FncSelector sender) {

@@ -352,6 +352,7 @@ namespace be.cyladex.belvevik.forms
             // Marks the installation as changed so that it gets saved.
             mParentForm.FrmMain.SetSaved(false);
             // close form
+            this.Close();
             this.Dispose();
         }
 
@@ -365,8 +366,8 @@ namespace be.cyladex.belvevik.forms
 
             /* **** bijwerken array in FormList **** */
             mParentForm.FillDataGrid();
-            this.Dispose();
             this.Close();
+            this.Dispose();
         }
 
         /// <summary>

@@ -315,11 +315,13 @@ namespace be.cyladex.nbtfile.doip
 
 		/// <summary>
 		/// The lowest free address of function number fnc (on central unit cen for the kinds
-		/// numbered per central unit), or -1 when all are taken.
+		/// numbered per central unit, with cen in bits 16 and up, as their lists key them), or
+		/// -1 when all are taken.
 		/// </summary>
 		public int GetNextFunctionAdress(int fnc, int cen, bool consecutive)
 		{
-			return GetNextFunctionAdresses(fnc, cen, 1, consecutive)[0];
+			int address = GetNextFunctionAdresses(fnc, cen, 1, consecutive)[0];
+			return address != -1 && IsPerCentral(fnc) ? cen << 16 | address : address;
 		}
 
 		public short[] GetNextFunctionAdresses(int fnc, int cen, int count)
