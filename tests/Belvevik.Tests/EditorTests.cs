@@ -1,10 +1,14 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
 using System.Reflection;
+using System.Threading;
 using System.Windows.Forms;
 using be.cyladex.belvevik.forms;
 using be.cyladex.belvevik.forms.gui;
+using be.cyladex.mjpg;
 using be.cyladex.nbtbase.classes;
 using be.cyladex.nbtbase.constants;
 using be.cyladex.nbtfile.doip;
@@ -56,7 +60,7 @@ namespace Belvevik.Tests
 		}
 
 		// The main window on a new installation with two rooms (FormMain.13 NewNBT), and the list
-		// of code list (FormMain.12) that the editors are opened from.
+		// with the code list (FormMain.12) that the editors are opened from.
 		private static FormList List(int list)
 		{
 			FormMain main = new FormMain();
@@ -181,6 +185,116 @@ namespace Belvevik.Tests
 			Assert.Equal(new[] { "Fill in all the fields of the ventilation.", "Select at least one interface." }, messages);
 			Assert.Equal(new[] { 0, 0, 0 }, left);
 			Assert.Equal("Flag 1", flag);
+		}
+
+		// Extra > Hierarchic list (FormMain.FillHList): a local mood that reaches no output shows
+		// under "No outputs"; Delete function (FormMain.12) takes it out of the table and the list.
+		[Fact]
+		public void UnusedFunctionIsShownAndDeletedInTheHierarchicList()
+		{
+			List<string> shown = new List<string>();
+			int[] moods = null;
+			bool listedAfter = true;
+			Installation.AnsweringMessageBoxes(() =>
+			{
+				FormMain main = List(206).FrmMain;
+				DoipTable table = DoiTablepManager.Instance.DoipTable;
+				OutputInterface relays = Installation.AddOutput(table, Interfaces.AURUS_TUA4);
+				TTLocalMood evening = new TTLocalMood("Evening", 1, 8);
+				relays.mRelays[0].Name = "Lamp";
+				evening.mOutput[0] = new TTFncSet(1, relays.mRelays[0].Load, 1, 1, 0, 0);
+				table.localmoods.Add(1, evening);
+				table.localmoods.Add(2, new TTLocalMood("Spare", 2, 8));
+				main.FillHList();
+				foreach (TreeNode kind in Get<TreeNode>(main, "nodeNoOutputs").Nodes)
+				{
+					shown.AddRange(kind.Nodes.Cast<TreeNode>().Select(node => node.Text));
+				}
+				Get<TreeView>(main, "trvList").SelectedNode = Get<TreeNode>(main, "nodeNoOutputs").Nodes[0].Nodes[0];
+				Click(main, "deleteFunctionToolStripMenuItem_Click");
+				moods = table.localmoods.Keys.ToArray();
+				listedAfter = Get<TreeView>(main, "trvList").Nodes.Contains(Get<TreeNode>(main, "nodeNoOutputs"));
+			});
+
+			Assert.Equal(new[] { "8 02 Spare" }, shown);
+			Assert.Equal(new[] { 1 }, moods);
+			Assert.False(listedAfter);
+		}
+
+		// Extra > IP cameras > New (FormIPCamera): a camera with a name, the address of the
+		// stand-in camera and a room (FormSelectRoom); Test video shows its pictures, and OK adds
+		// it to the table, which the file keeps.
+		[Fact]
+		public void IpCameraWithARoomShowsTheVideoOfTheCamera()
+		{
+			TcpListener free = new TcpListener(IPAddress.Loopback, 0);
+			free.Start();
+			int port = ((IPEndPoint)free.LocalEndpoint).Port;
+			free.Stop();
+			new Thread(() => CameraStandIn.Program.Main(new[] { port.ToString() })) { IsBackground = true }.Start();
+
+			string status = null;
+			DoipTable opened = null;
+			Exception failure = null;
+			Thread window = new Thread(() =>
+			{
+				try
+				{
+					status = TestVideo(port, out opened);
+				}
+				catch (Exception error)
+				{
+					failure = error;
+				}
+			});
+			window.SetApartmentState(ApartmentState.STA);
+			window.Start();
+			window.Join();
+
+			Assert.Null(failure);
+			Assert.True(status != null && status.StartsWith("320 x 240"), status);
+			TTVideoDoorPhone saved = opened.videoDoorPhones.Values.Single();
+			Assert.Equal(new object[] { "Front door", "http://127.0.0.1:" + port + "/video.mjpg", true, 2 }, new object[] { saved.Name, saved.Url, saved.IsJpegStream, saved.Room.Single() });
+		}
+
+		// The camera editor as the program runs it, on a window thread of its own: the window of
+		// Test video is closed once it tells the size of a picture (or after ten seconds), with
+		// the text it shows then.
+		private static string TestVideo(int port, out DoipTable opened)
+		{
+			string status = null;
+			FormList list = List(218);
+			FormIPCamera form = new FormIPCamera(list, -1);
+			form.Show();
+			Get<TextBox>(form, "txbName").Text = "Front door";
+			Get<TextBox>(form, "txbUrl").Text = "http://127.0.0.1:" + port + "/video.mjpg";
+			Get<RadioButton>(form, "rdbServerStreaming").Checked = true;
+			form.ValidateChildren();
+			TTVideoDoorPhone camera = Get<TTVideoDoorPhone>(form, "mIPCamera");
+			FormSelectRoom rooms = new FormSelectRoom(camera.Room, DoiTablepManager.Instance.DoipTable.rooms);
+			DataGridView grid = Get<DataGridView>(Get<Control>(rooms, "roomSelector1"), "dtgRooms");
+			grid.Rows.Cast<DataGridViewRow>().Single(row => (string)row.Cells[1].Value == "Hall").Cells[0].Value = true;
+			Click(rooms, "OKButton_Click");
+
+			System.Windows.Forms.Timer watch = new System.Windows.Forms.Timer { Interval = 100 };
+			DateTime until = DateTime.Now.AddSeconds(10);
+			watch.Tick += (sender, e) =>
+			{
+				foreach (Camera video in Application.OpenForms.OfType<Camera>().ToList())
+				{
+					status = Get<Label>(video, "lblStatus").Text;
+					if (status.Contains(" x ") || DateTime.Now > until)
+					{
+						video.Close();
+					}
+				}
+			};
+			watch.Start();
+			Click(form, "btnTestVideo_Click");
+			watch.Stop();
+			Call(form, "OKButton_Click", null, EventArgs.Empty);
+			opened = Reopened();
+			return status;
 		}
 
 		// The address and the name of an output interface are refused as the form refuses them:
