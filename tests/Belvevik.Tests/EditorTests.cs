@@ -6,6 +6,7 @@ using System.Net.Sockets;
 using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
+using be.cyladex.belvevik.Classes;
 using be.cyladex.belvevik.forms;
 using be.cyladex.belvevik.forms.gui;
 using be.cyladex.mjpg;
@@ -59,6 +60,44 @@ namespace Belvevik.Tests
 			Call(selector, "RaiseChanged");
 		}
 
+		// Runs a job on a window thread of its own (no message box is answered).
+		private static void OnWindowThread(Action job)
+		{
+			Exception failure = null;
+			Thread window = new Thread(() =>
+			{
+				try
+				{
+					job();
+				}
+				catch (Exception error)
+				{
+					failure = error;
+				}
+			});
+			window.SetApartmentState(ApartmentState.STA);
+			window.Start();
+			window.Join();
+			Assert.Null(failure);
+		}
+
+		// Answers each dialog of type T that a job shows, as long as it is open (a timer of the
+		// window thread looks for it).
+		private static void WhenShown<T>(Action<T> answer, Action job) where T : Form
+		{
+			System.Windows.Forms.Timer watch = new System.Windows.Forms.Timer { Interval = 100 };
+			watch.Tick += (sender, e) =>
+			{
+				foreach (T dialog in Application.OpenForms.OfType<T>().ToList())
+				{
+					answer(dialog);
+				}
+			};
+			watch.Start();
+			job();
+			watch.Stop();
+		}
+
 		// The main window on a new installation with two rooms (FormMain.13 NewNBT), and the list
 		// with the code list (FormMain.12) that the editors are opened from.
 		private static FormList List(int list)
@@ -109,12 +148,12 @@ namespace Belvevik.Tests
 
 		// Functions > New for each kind the list offers (FormList.btnNew_Click, list 206): each
 		// editor names its function, takes the outputs it must have and adds it on OK; a flag is
-		// then edited (FormList.StartEdit). The file keeps them all.
+		// then edited as Edit opens it (FunctionSelectorButtonHandler). The file keeps them all.
 		[Fact]
 		public void EachFunctionKindIsCreatedAndEdited()
 		{
 			DoipTable opened = null;
-			Installation.AnsweringMessageBoxes(() =>
+			OnWindowThread(() =>
 			{
 				FormList list = List(206);
 				DoipTable table = DoiTablepManager.Instance.DoipTable;
@@ -145,10 +184,11 @@ namespace Belvevik.Tests
 						: form is FormMotors ? "OKButton_Click" : "btnOk_Click", null, EventArgs.Empty);
 				}
 
-				FormFlag edit = new FormFlag(table.flags.Keys[0], list);
-				edit.Show();
-				Name(edit, "Away");
-				Click(edit, "btnOK_Click");
+				WhenShown<FormFlag>(edit =>
+				{
+					Name(edit, "Away");
+					Click(edit, "btnOK_Click");
+				}, () => FunctionSelectorButtonHandler.Handle_Edit_Press(table, list, 15, table.flags.Keys[0], 1));
 				opened = Reopened();
 			});
 
@@ -235,23 +275,8 @@ namespace Belvevik.Tests
 
 			string status = null;
 			DoipTable opened = null;
-			Exception failure = null;
-			Thread window = new Thread(() =>
-			{
-				try
-				{
-					status = TestVideo(port, out opened);
-				}
-				catch (Exception error)
-				{
-					failure = error;
-				}
-			});
-			window.SetApartmentState(ApartmentState.STA);
-			window.Start();
-			window.Join();
+			OnWindowThread(() => status = TestVideo(port, out opened));
 
-			Assert.Null(failure);
 			Assert.True(status != null && status.StartsWith("320 x 240"), status);
 			TTVideoDoorPhone saved = opened.videoDoorPhones.Values.Single();
 			Assert.Equal(new object[] { "Front door", "http://127.0.0.1:" + port + "/video.mjpg", true, 2 }, new object[] { saved.Name, saved.Url, saved.IsJpegStream, saved.Room.Single() });
@@ -276,22 +301,15 @@ namespace Belvevik.Tests
 			grid.Rows.Cast<DataGridViewRow>().Single(row => (string)row.Cells[1].Value == "Hall").Cells[0].Value = true;
 			Click(rooms, "OKButton_Click");
 
-			System.Windows.Forms.Timer watch = new System.Windows.Forms.Timer { Interval = 100 };
 			DateTime until = DateTime.Now.AddSeconds(10);
-			watch.Tick += (sender, e) =>
+			WhenShown<Camera>(video =>
 			{
-				foreach (Camera video in Application.OpenForms.OfType<Camera>().ToList())
+				status = Get<Label>(video, "lblStatus").Text;
+				if (status.Contains(" x ") || DateTime.Now > until)
 				{
-					status = Get<Label>(video, "lblStatus").Text;
-					if (status.Contains(" x ") || DateTime.Now > until)
-					{
-						video.Close();
-					}
+					video.Close();
 				}
-			};
-			watch.Start();
-			Click(form, "btnTestVideo_Click");
-			watch.Stop();
+			}, () => Click(form, "btnTestVideo_Click"));
 			Call(form, "OKButton_Click", null, EventArgs.Empty);
 			opened = Reopened();
 			return status;
