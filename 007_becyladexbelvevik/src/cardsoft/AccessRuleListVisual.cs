@@ -159,8 +159,10 @@ namespace be.cyladex.belvevik.cardsoft
                 this.tlpMain.RowStyles[this.tlpMain.GetRow(this.pnlDataGrid)].SizeType = SizeType.Absolute;
                 this.tlpMain.RowStyles[this.tlpMain.GetRow(this.pnlDataGrid)].Height = 0;
 
-                // A single-mode list is read through its first rule.
-                this.readerVisual1.SetAccessRule(this.mModel.GetAccessRulesModel()[0]);
+                // A single-mode list is read through its first rule; "No access" has none, and
+                // shows a rule that gives no access.
+                System.ComponentModel.BindingList<be.cyladex.nbtfile.users.AccessRuleModel> rules = this.mModel.GetAccessRulesModel();
+                this.readerVisual1.SetAccessRule(rules.Count > 0 ? rules[0] : new be.cyladex.nbtfile.users.AccessRuleModel(new be.cyladex.nbtfile.users.AccessRule(), this.mTable));
                 this.readerVisual1.IsPartOfMultipleAccesRules = false;
 
                     this.ParentForm.Size = this.ParentForm.MinimumSize;

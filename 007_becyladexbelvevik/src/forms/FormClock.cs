@@ -216,6 +216,8 @@ namespace be.cyladex.belvevik.forms
                 if (adr != null)
                 {
                     mClock.mOutput = new TTFncSet(adr.mFnc, adr.mNr, adr.Centrale, (byte)0, (byte)(Byte.MaxValue), (byte)0);
+                    // a sensor's set keeps its central unit in the load, as a read one does
+                    mClock.mOutput.CheckTTFncSet();
                 }
 
                 mClock.SetDays(DoiTablepManager.Instance.DoipTable.glbVar.GetWorkWeekendDays());

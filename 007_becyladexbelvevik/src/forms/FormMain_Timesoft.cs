@@ -19,6 +19,8 @@ namespace be.cyladex.belvevik.forms
         // the day panel (0 = monday) of the clock being moved, and its time before the move
         private int mMoveDay;
         private DateTime mMoveOrgDate;
+        // the menu of a right click in the week
+        private ContextMenuStrip mWeekMenu;
 
         /// <summary>
         /// Applies the options of the table to the week view: the work days and the thermostat
@@ -441,6 +443,16 @@ namespace be.cyladex.belvevik.forms
         }
 
         /// <summary>
+        /// The mouse in the week. The day panels are disabled so that the week gets their mouse;
+        /// Mono then hands it the events of a clock panel in that panel's own coordinates, so the
+        /// handlers take the mouse's place in the week itself.
+        /// </summary>
+        private Point GetWeekPoint()
+        {
+            return tlpWeek.PointToClient(Control.MousePosition);
+        }
+
+        /// <summary>
         /// The day panel (0 = monday) at a height in the week.
         /// </summary>
         private int GetHoveredDay(int y)
@@ -492,9 +504,10 @@ namespace be.cyladex.belvevik.forms
             {
                 return;
             }
-            int day = GetHoveredDay(e.Y);
+            Point p = GetWeekPoint();
+            int day = GetHoveredDay(p.Y);
             TIMESOFT_Day_Panel dayPanel = mDayPanels[day];
-            float x = e.X - dayPanel.Left;
+            float x = p.X - dayPanel.Left;
             bool forMove = true;
             List<int> clocks = dayPanel.GetClocksAtX(x, true);
             if (clocks.Count == 0)
@@ -526,7 +539,7 @@ namespace be.cyladex.belvevik.forms
                     SelectedClocks.Add(key);
                     cmsSelectClock.Items.Add(DoiTablepManager.Instance.DoipTable.clocks[key].MakeNodeText(DoiTablepManager.Instance.DoipTable));
                 }
-                cmsSelectClock.Show(tlpWeek, e.Location);
+                cmsSelectClock.Show(tlpWeek, p);
             }
         }
 
@@ -540,10 +553,11 @@ namespace be.cyladex.belvevik.forms
                 return;
             }
             TIMESOFT_Day_Panel dayPanel = mDayPanels[mMoveDay];
-            int x = GetDayPanelX(dayPanel, e.Location);
+            Point p = GetWeekPoint();
+            int x = GetDayPanelX(dayPanel, p);
             if (mViewMode == 1)
             {
-                dayPanel.SetSelectedClokPosition(CalculateDateTimeFromPoint(e.Location, GetStartOfWeek().AddDays(mMoveDay)), x);
+                dayPanel.SetSelectedClokPosition(CalculateDateTimeFromPoint(p, GetStartOfWeek().AddDays(mMoveDay)), x);
             }
             else
             {
@@ -568,7 +582,7 @@ namespace be.cyladex.belvevik.forms
                 return;
             }
             TTClockLine clock = DoiTablepManager.Instance.DoipTable.clocks[mSelectedClock];
-            DateTime dropped = CalculateDateTimeFromPoint(e.Location, GetStartOfWeek().AddDays(mMoveDay));
+            DateTime dropped = CalculateDateTimeFromPoint(GetWeekPoint(), GetStartOfWeek().AddDays(mMoveDay));
             DateTime newDate = mMoveOrgDate.Date.Add(dropped.TimeOfDay);
             if (newDate == mMoveOrgDate || GetConflictinClockForClock(clock, newDate) != null)
             {
@@ -592,8 +606,9 @@ namespace be.cyladex.belvevik.forms
             {
                 return;
             }
-            TIMESOFT_Day_Panel dayPanel = mDayPanels[GetHoveredDay(e.Y)];
-            List<int> clocks = dayPanel.GetClocksAtX(e.X - dayPanel.Left, false);
+            Point p = GetWeekPoint();
+            TIMESOFT_Day_Panel dayPanel = mDayPanels[GetHoveredDay(p.Y)];
+            List<int> clocks = dayPanel.GetClocksAtX(p.X - dayPanel.Left, false);
             if (clocks.Contains(mSelectedClock))
             {
                 EditClock(mSelectedClock);
@@ -613,19 +628,23 @@ namespace be.cyladex.belvevik.forms
             {
                 return;
             }
-            mNewClockPoint = e.Location;
+            mNewClockPoint = GetWeekPoint();
             bool allLists = mViewMode != 1;
             addContiniousClockToolStripMenuItem1.Visible = allLists;
             addPresSimulationClockToolStripMenuItem1.Visible = allLists;
             addSpecialClockToolStripMenuItem1.Visible = allLists;
-            ContextMenuStrip popupMenu = new ContextMenuStrip();
-            popupMenu.Items.AddRange(new ToolStripItem[] {
-                addContiniousClockToolStripMenuItem1,
-                addWorkdayClockToolStripMenuItem1,
-                addWeekendClockToolStripMenuItem1,
-                addPresSimulationClockToolStripMenuItem1,
-                addSpecialClockToolStripMenuItem1 });
-            popupMenu.Show(tlpWeek, e.Location);
+            // one menu holds the items: an item handed to a second menu is no longer drawn in it
+            if (mWeekMenu == null)
+            {
+                mWeekMenu = new ContextMenuStrip();
+                mWeekMenu.Items.AddRange(new ToolStripItem[] {
+                    addContiniousClockToolStripMenuItem1,
+                    addWorkdayClockToolStripMenuItem1,
+                    addWeekendClockToolStripMenuItem1,
+                    addPresSimulationClockToolStripMenuItem1,
+                    addSpecialClockToolStripMenuItem1 });
+            }
+            mWeekMenu.Show(tlpWeek, (Point)mNewClockPoint);
         }
 
         #endregion

@@ -194,6 +194,8 @@ namespace be.cyladex.belvevik.forms
         private void RefreshGroups()
         {
         }
+        // Not joined to the grid: it fills the level, group and password cells of the former
+        // unbound grid, which the bound columns don't have; a new row gets them from its UserModel.
         private void dataGridView1_UserAddedRow(object sender, DataGridViewRowEventArgs e)
         {
             // e.Row is the fresh placeholder row, so the row the user just committed sits at
@@ -217,8 +219,9 @@ namespace be.cyladex.belvevik.forms
         {
             // Taking focus from the password box runs its validation before the dialog closes.
             btnOK.Focus();
-            DialogResult = DialogResult.OK;
+            // Set first: Mono closes a modal form as soon as its DialogResult is set.
             mClosingOnOK = true;
+            DialogResult = DialogResult.OK;
             Close();
         }
 
@@ -409,17 +412,19 @@ namespace be.cyladex.belvevik.forms
                     return;
                 }
 
-                var list = (SortableBindingList<GroupModel>)dgv.DataSource;
-                var model = list[hitTest.RowIndex];
+                // The users grid holds UserModels, the groups grid GroupModels.
+                var model = (UserGroupModelBase)dgv.Rows[hitTest.RowIndex].DataBoundItem;
 
                 // A group still assigned to any user, matched by the user's Group text against the
                 // group ID, is kept, and a message names it.
-                if (mUsers.Users.Any(u => u.Group.ToString() == model.ID))
+                if (model is GroupModel && mUsers.Users.Any(u => u.Group.ToString() == model.ID))
                 {
                     TTMessageBox.Show(String.Format(translationResources.GetString("msbText01"), model.Name, MessageBoxButtons.OK, MessageBoxIcon.Asterisk));
                     return;
                 }
-                dgv.Rows.RemoveAt(hitTest.RowIndex);
+                // Removed from the bound list, as the Delete key does: under Mono a bound row
+                // removed through the grid leaves the grid out of step with its list.
+                ((System.Collections.IList)dgv.DataSource).Remove(model);
             }
             catch (Exception)
             {
@@ -553,7 +558,6 @@ namespace be.cyladex.belvevik.forms
             this.dtgUsers.CurrentCellDirtyStateChanged += new EventHandler(this.dataGridView1_CurrentCellDirtyStateChanged);
             this.dtgUsers.DataError += new DataGridViewDataErrorEventHandler(this.dtgUsers_DataError);
             this.dtgUsers.EditingControlShowing += new DataGridViewEditingControlShowingEventHandler(this.dtgUsers_EditingControlShowing);
-            this.dtgUsers.UserAddedRow += new DataGridViewRowEventHandler(this.dataGridView1_UserAddedRow);
             this.dtgUsers.MouseClick += new MouseEventHandler(this.dtgUsers_MouseClick);
             // 
             // cloudRoleBaseBindingSource

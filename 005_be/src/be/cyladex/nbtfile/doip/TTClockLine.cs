@@ -29,7 +29,7 @@ namespace be.cyladex.nbtfile.doip
 		public TTFncSet mOutput = new TTFncSet();
 		public int ClockList;
 		public DateTime Date;
-		public int repCount;
+		public int repCount = 1;
 		public int repInterval;
 		public string Name = "";
 		public bool AllowUserChanges;
@@ -171,9 +171,13 @@ namespace be.cyladex.nbtfile.doip
 			return table.sensors.ContainsKey(TTSensor.GetHashCode(mOutput.mCentrale, mOutput.Load));
 		}
 
+		/// <summary>
+		/// The load of a sensor's set carries its central unit in the top bits once read
+		/// (TTFncSet.CheckTTFncSet), the sensor's own address does not: both are compared without.
+		/// </summary>
 		public bool IsThermoStatForSensor(TTAdres sensor)
 		{
-			return mOutput != null && mOutput.mFnc == FNC_SENSOR && mOutput.Load == sensor.mNr && mOutput.mCentrale == sensor.Centrale;
+			return mOutput != null && mOutput.mFnc == FNC_SENSOR && mOutput.GetTTAdres().GetBasicHashCode() == sensor.GetBasicHashCode();
 		}
 
 		/// <summary>

@@ -5,6 +5,14 @@ namespace be.cyladex.nbtfile.users
 	/// </summary>
 	public class GroupModel : UserGroupModelBase
 	{
+		/// <summary>
+		/// A new group, as the groups grid adds one through its list.
+		/// </summary>
+		public GroupModel()
+			: this(new Group())
+		{
+		}
+
 		public GroupModel(Group group)
 			: base(group)
 		{

@@ -242,6 +242,14 @@ namespace be.cyladex.nbtfile.users
 			}
 		}
 
+		/// <summary>
+		/// A new user, as the users grid adds one through its list.
+		/// </summary>
+		public UserModel()
+			: this(new User())
+		{
+		}
+
 		internal UserModel(User user)
 			: base(user)
 		{

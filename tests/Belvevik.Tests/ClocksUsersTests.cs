@@ -1,0 +1,280 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using be.cyladex.belvevik.cardsoft;
+using be.cyladex.belvevik.forms;
+using be.cyladex.nbtbase.classes;
+using be.cyladex.nbtbase.constants;
+using be.cyladex.nbtfile.doip;
+using be.cyladex.nbtfile.usercontrols;
+using be.cyladex.nbtfile.users;
+using NBTTABLE;
+using Xunit;
+
+namespace Belvevik.Tests
+{
+	// Issue 10: clocks (the Timesoft mode of FormMain, FormClock) and users with cards and access
+	// rules (Extra > Users: FormUsers; Cardsoft: FormCardSoft), through the forms' own handlers.
+	public class ClocksUsersTests
+	{
+		private const BindingFlags ANY = BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public;
+
+		private static T Field<T>(object owner, string name)
+		{
+			return (T)owner.GetType().GetField(name, ANY).GetValue(owner);
+		}
+
+		private static object Call(object owner, string name, params object[] args)
+		{
+			return owner.GetType().GetMethod(name, ANY).Invoke(owner, args);
+		}
+
+		// The main window on the sample installation in the Timesoft mode, as the toolbar button
+		// opens it; the first central unit is the one shown.
+		private static FormMain Timesoft(DoipTable table)
+		{
+			FormMain main = new FormMain();
+			Installation.Manager.DoipTable = table;
+			main.mCentrale = table.centrales.Values[0];
+			Call(main, "tsbTimesoft_Click", null, EventArgs.Empty);
+			return main;
+		}
+
+		private static TTRelay Lamp(DoipTable table)
+		{
+			return table.ointerfaces.Values.SelectMany(o => o.mRelays.Values).First(r => r.Name == "Lamp");
+		}
+
+		// Picks a function and its first item in a function selector, as the user does in its two
+		// combo boxes.
+		private static void Choose(FncSelector selector, int fnc)
+		{
+			ComboBox functions = Field<ComboBox>(selector, "cmbFunction");
+			functions.SelectedIndex = functions.Items.Cast<CmbObject>().ToList().FindIndex(item => item.Index == fnc);
+			Field<ComboBox>(selector, "Ki6Di55qfY").SelectedIndex = 0;
+		}
+
+		// Presses a button of a dialog from its own message loop, so that a box it shows can be
+		// answered.
+		private static void Press(Form form, string handler)
+		{
+			form.BeginInvoke((Action)(() => Call(form, handler, form, EventArgs.Empty)));
+		}
+
+		// Answers the dialogs that a handler opens: fill fills a form of type T and presses its OK
+		// once; a message box is closed and its text kept; a form left open after that is closed.
+		private static List<string> Answering<T>(Form main, Action<T> fill, Action job) where T : Form
+		{
+			List<string> messages = new List<string>();
+			List<Form> filled = new List<Form>();
+			Timer timer = new Timer { Interval = 50 };
+			timer.Tick += (sender, e) =>
+			{
+				List<Form> open = Application.OpenForms.Cast<Form>().Where(f => f != main && f.Visible).ToList();
+				Form box = open.FirstOrDefault(f => !(f is T));
+				if (box != null)
+				{
+					// the text of a message box: the longest text it holds
+					messages.Add(box.GetType().GetFields(ANY).Select(f => f.GetValue(box) as string).Where(t => t != null).OrderByDescending(t => t.Length).First());
+					box.Close();
+				}
+				else if (open.Count > 0 && !filled.Contains(open[0]))
+				{
+					filled.Add(open[0]);
+					fill((T)open[0]);
+				}
+				else if (open.Count > 0)
+				{
+					open[0].Close();
+				}
+			};
+			timer.Start();
+			job();
+			timer.Stop();
+			return messages;
+		}
+
+		// A work day clock from the Timesoft toolbar: the lamp switched on at 07:30 on the work
+		// days but Wednesday.
+		private static List<string> AddWorkdayClock(FormMain main)
+		{
+			return Answering<FormClock>(main, form =>
+			{
+				Choose(Field<FncSelector>(form, "fncSelector1"), 1);
+				Field<DateTimePicker>(form, "dateTimePicker2").Value = DateTime.Today.AddHours(7.5);
+				Call(form, "dateTimePicker2_ValueChanged", form, EventArgs.Empty);
+				Field<CheckBox>(form, "chbWednesday").Checked = false;
+				Press(form, "btnOK_Click");
+			}, () => Call(main, "newWorkClocktoolStripButton_Click", new ToolStripButton(), EventArgs.Empty));
+		}
+
+		[Fact]
+		public void WorkdayClockAddedInTimesoftLandsInTheTableWithItsDays()
+		{
+			DoipTable table = Installation.Sample();
+			table.clocks.Clear();
+			FormMain main = Timesoft(table);
+
+			Assert.Empty(AddWorkdayClock(main));
+
+			TTClockLine clock = Assert.Single(table.clocks.Values);
+			Assert.Equal(1, clock.ClockList);
+			Assert.Equal(new TimeSpan(7, 30, 0), clock.Date.TimeOfDay);
+			Assert.Equal(Lamp(table).Load, clock.mOutput.Load);
+			Assert.Equal(new[] { true, true, false, true, true, false, false }, new[] { 1, 2, 3, 4, 5, 6, 0 }.Select(clock.GetExecuteOnDay));
+			main.Dispose();
+		}
+
+		// A work day clock of the thermostat zone shown, at 06:30, from the toolbar.
+		private static List<string> AddZoneClock(FormMain main)
+		{
+			return Answering<FormClock>(main, form =>
+			{
+				Field<DateTimePicker>(form, "dateTimePicker2").Value = DateTime.Today.AddHours(6.5);
+				Call(form, "dateTimePicker2_ValueChanged", form, EventArgs.Empty);
+				Press(form, "btnOK_Click");
+			}, () => Call(main, "newWorkClocktoolStripButton_Click", new ToolStripButton(), EventArgs.Empty));
+		}
+
+		// A thermostat zone (a controlled temperature sensor on the push-button interface) keeps
+		// its clock through Save and Open, and a second one at its time is refused.
+		[Fact]
+		public void ThermostatClockStaysInItsZoneAfterSaveAndOpen()
+		{
+			DoipTable table = Installation.Sample();
+			table.clocks.Clear();
+			InputInterface buttons = table.iinterfaces.Values.First();
+			TTSensor living = new TTSensor("Living", 1, (short)(buttons.mSensStart + 3));
+			living.SetType(6);
+			table.sensors.Add(living.GetHashCode(), living);
+			buttons.AddSensor(living, 3);
+			FormMain main = Timesoft(table);
+			Call(main, "SetViewMode", 1);
+			AddZoneClock(main);
+			Assert.Single(table.clocks);
+
+			List<string> messages;
+			Installation.Manager.DoipTable = Installation.Open(Installation.Save(table), out messages);
+			Call(main, "FillThermostatViewMenu");
+			Field<ComboBox>(main, "cmbThermostatZone").SelectedIndex = 0;
+
+			TTClockLine clock = Assert.Single(((SortedList<int, TTClockLine>)Call(main, "GetClocksForCurrentView")).Values);
+			Assert.Equal(TTClockLine.FNC_SENSOR, clock.mOutput.mFnc);
+			Assert.Contains("06:30", Assert.Single(AddZoneClock(main)));
+			Assert.Single(Installation.Manager.DoipTable.clocks);
+			main.Dispose();
+		}
+
+		[Fact]
+		public void ClockAtTheTimeAnotherSwitchesTheSameOutputIsRefused()
+		{
+			DoipTable table = Installation.Sample();
+			table.clocks.Clear();
+			FormMain main = Timesoft(table);
+			AddWorkdayClock(main);
+
+			List<string> messages = AddWorkdayClock(main);
+
+			Assert.Single(table.clocks);
+			Assert.Contains("07:30", Assert.Single(messages));
+			main.Dispose();
+		}
+
+		// The sample installation with two card readers.
+		private static DoipTable WithReaders()
+		{
+			DoipTable table = Installation.Sample();
+			foreach (string name in new[] { "Front door", "Garage" })
+			{
+				InputInterface reader = table.CreateInterface((int)Interfaces.RFID, table.centrales[1]);
+				reader.Name = name;
+				table.iinterfaces.Add(reader.Address.GetHashCode(), reader);
+			}
+			return table;
+		}
+
+		// Extra > Users on the main window, answered by fill.
+		private static List<string> Users(FormMain main, Action<FormUsers, UserTableModel> fill)
+		{
+			return Answering<FormUsers>(main, form =>
+			{
+				fill(form, Field<UserTableModel>(form, "mTableModel"));
+				Press(form, "btnOK_Click");
+			}, () => Call(main, "ShowFormUsers"));
+		}
+
+		[Fact]
+		public void UserWithACardAndARuleOnAReaderLandsInTheUserTable()
+		{
+			DoipTable table = WithReaders();
+			int frontDoor = table.iinterfaces.Values.First(i => i.Name == "Front door").Address.GetHashCode();
+			FormMain main = Timesoft(table);
+			Call(main, "tsbCardsoft_Click", null, EventArgs.Empty);
+
+			// a new row of the users grid, its name and card typed in
+			Users(main, (form, model) =>
+			{
+				UserModel bob = model.Users.AddNew();
+				bob.Name = "Bob";
+				bob.ProximityCard = "12345";
+				model.Users.EndNew(model.Users.IndexOf(bob));
+			});
+			// a double click on Bob in the Cardsoft view, the front door chosen as his reader
+			UsersOverviewVisual overview = Field<UsersOverviewVisual>(main, "usersOverviewVisual1");
+			DataGridView grid = Field<DataGridView>(overview, "dtgUsers");
+			int row = grid.Rows.Cast<DataGridViewRow>().First(r => ((UserModel)r.DataBoundItem).Name == "Bob").Index;
+			Answering<FormCardSoft>(main, form =>
+			{
+				AccessRuleListVisual rules = Field<AccessRuleListVisual>(form, "accesRuleVisual1");
+				Field<be.cyladex.nbtbase.usercontrols.TTLineSeparatedComboBox>(rules, "cmbReader").SelectedKey = frontDoor;
+				Press(form, "OKButton_Click");
+			}, () => Call(overview, "dtgUsers_CellDoubleClick", grid, new DataGridViewCellEventArgs(0, row)));
+
+			User user = table.users.Users.Single(u => u.Name == "Bob");
+			Assert.Equal(12345u, user.ProximityCard);
+			AccessRule rule = Assert.Single(user.AccessRules);
+			Assert.Equal(frontDoor, rule.ReaderKey);
+			Assert.True(rule.UserHasAccess);
+			main.Dispose();
+		}
+
+		[Fact]
+		public void EmptyUserNameIsRefusedAndAUserLeftWithoutOneIsDropped()
+		{
+			DoipTable table = WithReaders();
+			FormMain main = Timesoft(table);
+
+			Users(main, (form, model) =>
+			{
+				model.Users.Single(u => u.Name == "Ann").Name = " ";
+				model.Users.EndNew(model.Users.IndexOf(model.Users.AddNew()));
+			});
+
+			Assert.Equal(new[] { "Ann" }, table.users.Users.Select(u => u.Name));
+			main.Dispose();
+		}
+
+		[Fact]
+		public void UserDeletedFromTheUsersGridMenuLeavesTheTable()
+		{
+			DoipTable table = WithReaders();
+			FormMain main = Timesoft(table);
+			Users(main, (form, model) => model.Users.AddNew().Name = "Bob");
+
+			// the menu of the users grid, opened on Ann's row
+			Users(main, (form, model) =>
+			{
+				DataGridView grid = Field<DataGridView>(form, "dtgUsers");
+				int row = grid.Rows.Cast<DataGridViewRow>().First(r => !r.IsNewRow && ((UserModel)r.DataBoundItem).Name == "Ann").Index;
+				System.Drawing.Rectangle cell = grid.GetCellDisplayRectangle(0, row, false);
+				System.Drawing.Point menu = grid.PointToScreen(new System.Drawing.Point(cell.X + 5, cell.Y + 5));
+				Call(form, "DeleteUserGroupBase", grid, menu.X, menu.Y);
+			});
+
+			Assert.Equal(new[] { "Bob" }, table.users.Users.Select(u => u.Name));
+			main.Dispose();
+		}
+	}
+}
