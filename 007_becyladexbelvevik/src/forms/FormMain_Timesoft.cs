@@ -16,9 +16,11 @@ namespace be.cyladex.belvevik.forms
     /// </summary>
     public partial class FormMain
     {
-        // the day panel (0 = monday) of the clock being moved, and its time before the move
+        // the day panel (0 = monday) of the clock being moved, its time before the move and where
+        // the mouse took it
         private int mMoveDay;
         private DateTime mMoveOrgDate;
+        private Point mMoveStart;
         // the menu of a right click in the week
         private ContextMenuStrip mWeekMenu;
 
@@ -527,6 +529,7 @@ namespace be.cyladex.belvevik.forms
                 {
                     mMoveDay = day;
                     mMoveOrgDate = DoiTablepManager.Instance.DoipTable.clocks[clocks[0]].Date;
+                    mMoveStart = p;
                     MovingClock = true;
                 }
             }
@@ -554,6 +557,10 @@ namespace be.cyladex.belvevik.forms
             }
             TIMESOFT_Day_Panel dayPanel = mDayPanels[mMoveDay];
             Point p = GetWeekPoint();
+            if (p.X == mMoveStart.X)
+            {
+                return;
+            }
             int x = GetDayPanelX(dayPanel, p);
             if (mViewMode == 1)
             {
@@ -567,8 +574,9 @@ namespace be.cyladex.belvevik.forms
         }
 
         /// <summary>
-        /// Gives the moved clock the time where it was dropped. A time at which another clock
-        /// already switches the same output is refused: the clock goes back to its time.
+        /// Gives the moved clock the time where it was dropped. A click that doesn't move the mouse
+        /// and a time at which another clock already switches the same output leave the clock at
+        /// its time.
         /// </summary>
         private void panel_MouseUp(object sender, MouseEventArgs e)
         {
@@ -582,7 +590,13 @@ namespace be.cyladex.belvevik.forms
                 return;
             }
             TTClockLine clock = DoiTablepManager.Instance.DoipTable.clocks[mSelectedClock];
-            DateTime dropped = CalculateDateTimeFromPoint(GetWeekPoint(), GetStartOfWeek().AddDays(mMoveDay));
+            Point p = GetWeekPoint();
+            if (p.X == mMoveStart.X)
+            {
+                // a click: the clock was not moved, and its panel stays for a double click
+                return;
+            }
+            DateTime dropped = CalculateDateTimeFromPoint(p, GetStartOfWeek().AddDays(mMoveDay));
             DateTime newDate = mMoveOrgDate.Date.Add(dropped.TimeOfDay);
             if (newDate == mMoveOrgDate || GetConflictinClockForClock(clock, newDate) != null)
             {
@@ -598,7 +612,8 @@ namespace be.cyladex.belvevik.forms
         }
 
         /// <summary>
-        /// Opens the clock under the mouse.
+        /// Opens the clock under the mouse. The second press of the double click moves nothing: its
+        /// release goes to the clock form.
         /// </summary>
         private void panel_MouseDoubleClick(object sender, MouseEventArgs e)
         {
@@ -606,6 +621,7 @@ namespace be.cyladex.belvevik.forms
             {
                 return;
             }
+            MovingClock = false;
             Point p = GetWeekPoint();
             TIMESOFT_Day_Panel dayPanel = mDayPanels[GetHoveredDay(p.Y)];
             List<int> clocks = dayPanel.GetClocksAtX(p.X - dayPanel.Left, false);
