@@ -369,14 +369,15 @@ namespace be.cyladex.belvevik.forms {
         /// <summary>
         /// Returns an in-memory copy of the image, or null on any failure. The copy is re-encoded
         /// into a MemoryStream so the file is not kept locked, which a Bitmap built from a file
-        /// path does for its lifetime.
+        /// path does for its lifetime. GDI+ opens the file itself, so it gets this system's
+        /// separators (MONO_IOMAP maps only the framework's own file calls).
         /// </summary>
         private Image GetImage(string filename)
         {
             Image image = null;
             try
             {
-                image = new Bitmap(filename);
+                image = new Bitmap(GuiIconKey(filename));
                 ImageFormat format = image.RawFormat;
                 // A format with no GDI+ encoder, such as a raw format, cannot be saved as itself,
                 // so it is saved as PNG instead.

@@ -34,7 +34,8 @@ namespace be.cyladex.belvevik.forms
 
 		private void btnOpen_Click(object sender, EventArgs e)
 		{
-			// Opening only hides this window; NewFile also disposes it.
+			// Opening only hides this window; NewFile closes it. Neither disposes it while its
+			// ShowDialog runs: Mono's modal loop then never ends.
 			base.Visible = false;
 			this.FrmMain.Activate();
 			this.FrmMain.OpenNBT();
@@ -63,7 +64,6 @@ namespace be.cyladex.belvevik.forms
 			base.Visible = false;
 			this.FrmMain.Activate();
 			this.FrmMain.NewNBT(system);
-			base.Dispose();
 			base.Close();
 		}
 
