@@ -212,6 +212,9 @@ namespace be.cyladex.belvevik.forms
 		private void SetToolBars(string mode)
 		{
 			SuspendLayout();
+			// The panel's own layout stacks its rows and sets its height; sized automatically, Mono
+			// gives it the height of one row whenever the container lays out again.
+			toolStripContainer1.TopToolStripPanel.AutoSize = false;
 			tstGeneral.Visible = false;
 			tstCentralUnit.Visible = false;
 			tstBelvevik.Visible = false;
