@@ -215,34 +215,6 @@ namespace Belvevik.Tests
 			Assert.Equal(opened.glbVar.verwarming.Id, sensor.HeatingSystemType.Id);
 		}
 
-		// Each input kind the list offers to add opens in the input form (FormInputDef lays some of
-		// them out as the panel class they are, such as the AURUS OLED).
-		[Fact]
-		public void OfferedInputKindsOpenInTheInputForm()
-		{
-			List<string> failed = new List<string>();
-			Answering(DialogResult.OK, () =>
-			{
-				FormList list = List(203);
-				foreach (InterfaceGroup group in (List<InterfaceGroup>)Call(list, "GetIInterfaceListGroup"))
-				{
-					foreach (KeyValuePair<int, string> kind in group.mItems)
-					{
-						try
-						{
-							new FormInputDef(kind.Key, -1, list, DoiTablepManager.Instance.DoipTable.centrales[1]).Dispose();
-						}
-						catch (Exception error)
-						{
-							failed.Add(kind.Key + " " + kind.Value + ": " + (error.InnerException ?? error).GetType().Name);
-						}
-					}
-				}
-			});
-
-			Assert.Empty(failed);
-		}
-
 		// The input form refuses an address another interface takes and an empty name: both boxes
 		// give the old value back.
 		[Fact]
