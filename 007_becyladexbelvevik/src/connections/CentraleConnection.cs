@@ -306,7 +306,6 @@ namespace be.cyladex.belvevik.connections
 			{
 				return;
 			}
-			SetStatus(ConnectionStatus.CONNECTED);
 			for (int i = 0; i < 50 && !port.mActivated && !mClosed; i++)
 			{
 				Thread.Sleep(100);
@@ -322,6 +321,9 @@ namespace be.cyladex.belvevik.connections
 				SetStatus(ConnectionStatus.REFUSED);
 				return;
 			}
+			// connected once the password is known to match: the main window reconciles the
+			// unit's and the file's password settings on this status
+			SetStatus(ConnectionStatus.CONNECTED);
 			mVersionReader = new NbtVersionReader(mCentral);
 			mWrapper.TdsPort = port;
 			SetStatus(ConnectionStatus.RUNNING);

@@ -159,9 +159,9 @@ namespace be.cyladex.belvevik.forms
 
 		private void btnStart_Click(object sender, EventArgs e)
 		{
-			ApplyAddresses();
 			if (mSend)
 			{
+				ApplyAddresses();
 				TransmitNbtFile();
 			}
 			else
@@ -266,6 +266,9 @@ namespace be.cyladex.belvevik.forms
 		/// </summary>
 		public void ReceiveNbtFile()
 		{
+			// also when started by the version prompt: the form paused the links when it showed
+			// their addresses
+			ApplyAddresses();
 			CentraleConnection connection = mReceiveOnShown;
 			if (connection == null)
 			{
@@ -400,7 +403,7 @@ namespace be.cyladex.belvevik.forms
 			this.pnlBottom.Controls.Add(this.btnStart);
 			this.pnlBottom.Controls.Add(this.btnClose);
 			this.pnlBottom.Dock = DockStyle.Bottom;
-			this.pnlBottom.Height = 44;
+			this.pnlBottom.Size = new Size(584, 44);
 			this.pnlBottom.Name = "pnlBottom";
 			// 
 			// lblResult

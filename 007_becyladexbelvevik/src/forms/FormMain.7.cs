@@ -777,7 +777,7 @@ namespace be.cyladex.belvevik.forms
                 instance++;
             }
             Directory.CreateDirectory(tempPath + Application.ProductName + "\\instance" + instance);
-            mDirName = tempPath + Application.ProductName + "\\instance" + instance;
+            mDirName = tempPath + Application.ProductName + "\\instance" + instance + "\\";
 
             try
             {
