@@ -25,12 +25,20 @@ namespace CentralUnitStandIn
 			{
 				while (true)
 				{
-					foreach (string file in Directory.GetFiles(mState.PathOf("cyladex/cmd")))
+					try
 					{
-						if (!file.EndsWith(".done"))
+						foreach (string file in Directory.GetFiles(mState.PathOf("cyladex/cmd")))
 						{
-							Carry(file);
+							if (!file.EndsWith(".done"))
+							{
+								Carry(file);
+							}
 						}
+					}
+					catch (IOException)
+					{
+						// the unit's files are gone (a test's unit)
+						return;
 					}
 					Thread.Sleep(300);
 				}
