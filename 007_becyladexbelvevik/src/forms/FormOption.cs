@@ -589,7 +589,7 @@ namespace be.cyladex.belvevik.forms
                 string[] files = Directory.GetFiles(info.FullName);
                 for (int i = 0; i < files.Length; i++)
                 {
-                    this.cmbTimeZone.Items.Add(info.Name + "/" + files[i].Substring(files[i].LastIndexOf('\\') + 1));
+                    this.cmbTimeZone.Items.Add(info.Name + "/" + Path.GetFileName(files[i]));
                 }
             }
             for (int j = 0; j < this.cmbTimeZone.Items.Count; j++)
@@ -993,8 +993,8 @@ namespace be.cyladex.belvevik.forms
             }
 
             this.FrmMain.SetSaved(false);
-            base.Dispose();
             base.Close();
+            base.Dispose();
         }
         
         /// <summary>
@@ -1003,8 +1003,8 @@ namespace be.cyladex.belvevik.forms
         /// </summary>
         private void btnCancel_Click(object sender, EventArgs e)
         {
-            base.Dispose();
             base.Close();
+            base.Dispose();
         }
 
         private void txbName1_Leave(object sender, EventArgs e)

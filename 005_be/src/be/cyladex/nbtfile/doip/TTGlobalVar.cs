@@ -229,12 +229,12 @@ namespace be.cyladex.nbtfile.doip
 			ResourceManager names = new ResourceManager("be.cyladex.resources.Resources.BelvevikNames", typeof(BelvevikNames).Assembly);
 			element.AddData(names.GetString("GlobalSettings") + ": ", nameKl, 4, 1);
 			element.AddBlankLine();
-			element.AddText(new string[] { names.GetString("Customer"), nameKl, adres1Kl, adres2Kl }, new int[] { 10, 60, 120, 200 }, 3);
-			element.AddText(new string[] { names.GetString("Installer"), nameIns, adres1Ins, adres2Ins }, new int[] { 10, 60, 120, 200 }, 3);
-			element.AddText(new string[] { names.GetString("Phone"), string.Concat(TeltoNummer[0], TeltoNummer[1], TeltoNummer[2], TeltoNummer[3], TeltoNummer[4], TeltoNummer[5]) }, new int[] { 10, 60 }, 3);
-			element.AddText(new string[] { names.GetString("Heating"), verwarming == null ? "" : verwarming.Alias, names.GetString("Cooling"), koeling == null ? "" : koeling.Alias }, new int[] { 10, 60, 120, 170 }, 3);
-			element.AddText(new string[] { names.GetString("DeltaTemp"), getDeltaTempVal().ToString(), names.GetString("FrostTemp"), getVriesTempVal().ToString() }, new int[] { 10, 60, 120, 170 }, 3);
-			element.AddText(new string[] { names.GetString("TimeZone"), getTimeZone(), names.GetString("SMTPServer"), mSMTPServer + ":" + mSMTPPort }, new int[] { 10, 60, 120, 170 }, 3);
+			element.AddText(new string[] { names.GetString("Customer"), nameKl, adres1Kl, adres2Kl }, new int[] { 10, 7, 4, 5 }, 3);
+			element.AddText(new string[] { names.GetString("Installer"), nameIns, adres1Ins, adres2Ins }, new int[] { 10, 7, 4, 5 }, 3);
+			element.AddText(new string[] { names.GetString("Phone"), string.Concat(TeltoNummer[0], TeltoNummer[1], TeltoNummer[2], TeltoNummer[3], TeltoNummer[4], TeltoNummer[5]) }, new int[] { 10, 7 }, 3);
+			element.AddText(new string[] { names.GetString("Heating"), verwarming == null ? "" : verwarming.Alias, names.GetString("Cooling"), koeling == null ? "" : koeling.Alias }, new int[] { 10, 7, 4, 5 }, 3);
+			element.AddText(new string[] { names.GetString("DeltaTemp"), getDeltaTempVal().ToString(), names.GetString("FrostTemp"), getVriesTempVal().ToString() }, new int[] { 10, 7, 4, 5 }, 3);
+			element.AddText(new string[] { names.GetString("TimeZone"), getTimeZone(), names.GetString("SMTPServer"), mSMTPServer + ":" + mSMTPPort }, new int[] { 10, 7, 4, 5 }, 3);
 			element.AddBlankLine();
 		}
 	}
