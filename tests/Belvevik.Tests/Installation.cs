@@ -216,7 +216,7 @@ namespace Belvevik.Tests
 		}
 
 		// The message of a message box: the longest text the form holds.
-		private static string MessageOf(Form form)
+		internal static string MessageOf(Form form)
 		{
 			string message = form.Text;
 			foreach (FieldInfo field in form.GetType().GetFields(BindingFlags.Instance | BindingFlags.NonPublic))

@@ -60,6 +60,9 @@ namespace be.cyladex.belvevik.forms.cloud
             }
 
             Cursor = Cursors.Default;
+            // Detached so a closed login form is not called for later checks; Log in attaches
+            // it again.
+            mCloudConnectionStatus.CredentialsCheckFinished -= CloudConnectionStatus_CredentialsCheckFinished;
 
             // Success is decided by the client's verified flag, not by the exception status.
             if (mCloudConnectionStatus.CredentialsVerified)
