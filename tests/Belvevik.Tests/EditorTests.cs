@@ -16,6 +16,7 @@ using be.cyladex.nbtfile.doip;
 using be.cyladex.nbtfile.usercontrols;
 using NBTTABLE;
 using Xunit;
+using static Belvevik.Tests.Installation;
 
 namespace Belvevik.Tests
 {
@@ -23,21 +24,6 @@ namespace Belvevik.Tests
 	// table of DoiTablepManager, as the lists of the main window open them.
 	public class EditorTests
 	{
-		private static T Get<T>(object owner, string field)
-		{
-			return (T)owner.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(owner);
-		}
-
-		private static object Call(object owner, string method, params object[] args)
-		{
-			return owner.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).Invoke(owner, args);
-		}
-
-		private static void Click(object owner, string handler)
-		{
-			Call(owner, handler, null, EventArgs.Empty);
-		}
-
 		// A name typed into an editor's name box, which takes it when the box is left.
 		private static void Name(Control form, string name)
 		{

@@ -215,6 +215,22 @@ namespace Belvevik.Tests
 			return texts;
 		}
 
+		// A form's field, method and handler (as its control calls it), whatever their access.
+		internal static T Get<T>(object owner, string field)
+		{
+			return (T)owner.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(owner);
+		}
+
+		internal static object Call(object owner, string method, params object[] args)
+		{
+			return owner.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).Invoke(owner, args);
+		}
+
+		internal static void Click(object owner, string handler)
+		{
+			Call(owner, handler, null, EventArgs.Empty);
+		}
+
 		// The message of a message box: the longest text the form holds.
 		internal static string MessageOf(Form form)
 		{

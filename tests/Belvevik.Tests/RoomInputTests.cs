@@ -11,6 +11,7 @@ using be.cyladex.nbtfile.doip;
 using be.cyladex.nbtfile.doip.interfaces;
 using be.cyladex.nbtfile.usercontrols;
 using Xunit;
+using static Belvevik.Tests.Installation;
 
 namespace Belvevik.Tests
 {
@@ -18,21 +19,6 @@ namespace Belvevik.Tests
 	// FormRoom and FormInputDef, driven through their own handlers on the table of DoiTablepManager.
 	public class RoomInputTests
 	{
-		private static T Get<T>(object owner, string field)
-		{
-			return (T)owner.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(owner);
-		}
-
-		private static object Call(object owner, string method, params object[] args)
-		{
-			return owner.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).Invoke(owner, args);
-		}
-
-		private static void Click(object owner, string handler)
-		{
-			Call(owner, handler, null, EventArgs.Empty);
-		}
-
 		// Text typed into a box of a form, which the form takes when the box is left.
 		private static void Type(object form, string box, string text)
 		{
