@@ -640,6 +640,17 @@ namespace be.cyladex.belvevik.forms
          return dtgList.Rows.Add(row);
       }
 
+      /// <summary>
+      /// Sorts the rows as the chosen column says. Mono's Sort drops the current cell, which Edit
+      /// reads: it is set again.
+      /// </summary>
+      private void SortRows(int choice)
+      {
+         DataGridViewCell currentCell = dtgList.CurrentCell;
+         dtgList.Sort(new RowComparer(dtgList.Columns[2].Visible, choice, FrmMain));
+         dtgList.CurrentCell = currentCell;
+      }
+
       private void SortDataGrid(List<SortItem> sortlist)
       {
          int choice=0;
@@ -721,10 +732,7 @@ namespace be.cyladex.belvevik.forms
                 sortIndex = dtgList.Columns.IndexOf(dtgList.Columns["name"]);
                 break;
         }
-        // Mono's Sort drops the current cell, which Edit reads: it is set again.
-        DataGridViewCell currentCell = dtgList.CurrentCell;
-        dtgList.Sort(new RowComparer(dtgList.Columns[2].Visible,choice,FrmMain));
-        dtgList.CurrentCell = currentCell;
+        SortRows(choice);
         //Set SortGlyph
         for(int i=0;i<dtgList.Columns.Count;i++)
         {
@@ -1069,9 +1077,7 @@ namespace be.cyladex.belvevik.forms
             {
             }
             Console.WriteLine("SortStart " + DateTime.Now.ToShortTimeString());
-            DataGridViewCell currentCell = dtgList.CurrentCell;
-            dtgList.Sort(new RowComparer(dtgList.Columns[2].Visible, choice, FrmMain));
-            dtgList.CurrentCell = currentCell;
+            SortRows(choice);
             Console.WriteLine("SortStart " + DateTime.Now.ToShortTimeString());
             //Set SortGlyph
             for (int i = 0; i < dtgList.Columns.Count; i++)
