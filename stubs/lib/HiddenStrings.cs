@@ -1,6 +1,9 @@
 // Stand-in for the hidden-string lookups of the shipped build (StringTable, IniStringTable,
 // StringResources, LicenseGuard, ResourceKeyLookup). Their texts are not in the source and are
 // not decoded: each number gives the same placeholder, "#" and the number, on every call.
+// The resource sets that the code builds on hidden names (#2488, #2166, #8990 and an obfuscated
+// literal name) are this stand-in's too: stubs/lib/Hidden*.resx, embedded under those names,
+// hold only the keys the code reads, each valued with its own placeholder.
 namespace StringTable
 {
 	public static class StringTable
