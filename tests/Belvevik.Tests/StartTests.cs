@@ -95,6 +95,56 @@ namespace Belvevik.Tests
 			Assert.Equal("Ann", Table.users.Users[0].Name);
 		}
 
+		// Issue 19: the start dialog's "Open an installation...", a saved file opened in the file
+		// dialog: the start dialog ends, the main window is usable with the file open.
+		[Fact]
+		public void StartDialogOpenEndsItWithTheFileOpen()
+		{
+			string file = Installation.Save(Installation.Sample());
+			bool ended = false;
+			bool enabled = false;
+			string title = null;
+			Thread thread = new Thread(() =>
+			{
+				FormMain main = Main();
+				main.Show();
+				FormOpen start = new FormOpen(main);
+				Field<OpenFileDialog>(main, "DlgOpen").FileName = file;
+				int ticks = 0;
+				System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 100 };
+				timer.Tick += (sender, e) =>
+				{
+					foreach (Form form in Application.OpenForms)
+					{
+						if (form != main && form != start && form.Visible)
+						{
+							form.AcceptButton.PerformClick();
+							break;
+						}
+					}
+					if (++ticks == 100)
+					{
+						start.Close();
+					}
+				};
+				start.Shown += (sender, e) => start.BeginInvoke(new Action(Installation.Get<Button>(start, "btnOpen").PerformClick));
+				timer.Start();
+				start.ShowDialog();
+				ended = ticks < 100;
+				timer.Stop();
+				enabled = main.Enabled;
+				title = main.Text;
+				main.Dispose();
+			});
+			thread.SetApartmentState(ApartmentState.STA);
+			thread.Start();
+			thread.Join();
+			Assert.True(ended);
+			Assert.True(enabled);
+			Assert.EndsWith(" - " + file, title);
+			Assert.Contains(Table.rooms.Values, room => room.Name == "Kitchen");
+		}
+
 		// The GUI icons of the program's folder, joined with backslashes as ReadGuiIcons joins it:
 		// each icon with both its state files is taken.
 		[Fact]

@@ -34,11 +34,12 @@ namespace be.cyladex.belvevik.forms
 
 		private void btnOpen_Click(object sender, EventArgs e)
 		{
-			// Opening only hides this window; NewFile closes it. Neither disposes it while its
-			// ShowDialog runs: Mono's modal loop then never ends.
+			// Opening, as NewFile, hides this window and closes it after; neither disposes it while
+			// its ShowDialog runs: Mono's modal loop then never ends.
 			base.Visible = false;
 			this.FrmMain.Activate();
 			this.FrmMain.OpenNBT();
+			base.Close();
 		}
 
 		private void btnNewMicros_Click(object sender, EventArgs e)
