@@ -661,6 +661,12 @@ namespace be.cyladex.DaliConfigurator
             // The address cell holds an int set by InsertDeviceRow and is parsed back from its
             // string form.
             var srcAddress = int.Parse(_dgvAddressing.SelectedRows[0].Cells[0].Value.ToString());
+            // Mono's NumericUpDown leaves one keystroke typed after its text was set to the text
+            // it showed unparsed (the keystroke only ends that change), so the typed text is set
+            // again for the box to take it before its Value is read.
+            var typedAddress = numericUpDownDeviceAddress.Text;
+            numericUpDownDeviceAddress.Text = "";
+            numericUpDownDeviceAddress.Text = typedAddress;
             var newAddress = (int)numericUpDownDeviceAddress.Value;
             // Choosing the current address sends nothing.
             if (newAddress == srcAddress) return;

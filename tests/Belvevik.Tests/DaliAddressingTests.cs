@@ -35,7 +35,8 @@ namespace Belvevik.Tests
 
 		// The stand-in interface (stubs/lib/UsbHid) has one lamp at short address 5 and three
 		// without one: discovery keeps the first and gives the others the free addresses 0, 1
-		// and 2; a lamp moved to address 10 is found there by the next discovery.
+		// and 2; a lamp moved to the address typed into the box (one keystroke, 7 over its 0) is
+		// found there by the next discovery.
 		[Fact]
 		public void DiscoveryAddressesTheLampsAndALampCanBeMoved()
 		{
@@ -46,9 +47,9 @@ namespace Belvevik.Tests
 				Assert.Equal("Conversion to D.C.", Field<DataGridView>(control, "_dgvAddressing").Rows[3].Cells[1].Value);
 
 				Field<DataGridView>(control, "_dgvAddressing").Rows[0].Selected = true;
-				Field<NumericUpDown>(control, "numericUpDownDeviceAddress").Value = 10;
+				Installation.Type(Field<NumericUpDown>(control, "numericUpDownDeviceAddress"), "7");
 				Call(control, "ButtonDeviceAddress_Click", null, EventArgs.Empty);
-				Assert.Equal(new[] { 1, 2, 5, 10 }, Discover(control));
+				Assert.Equal(new[] { 1, 2, 5, 7 }, Discover(control));
 			}
 		}
 	}

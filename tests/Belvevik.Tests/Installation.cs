@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
@@ -229,6 +230,12 @@ namespace Belvevik.Tests
 		internal static void Click(object owner, string handler)
 		{
 			Call(owner, handler, null, EventArgs.Empty);
+		}
+
+		// A number typed into a number box: its text box gets the text as one keystroke gives it.
+		internal static void Type(NumericUpDown box, string text)
+		{
+			box.Controls.OfType<TextBox>().Single().Text = text;
 		}
 
 		// The message of a message box: the longest text the form holds.
