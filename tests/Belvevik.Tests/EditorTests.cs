@@ -184,6 +184,30 @@ namespace Belvevik.Tests
 					opened.calculations.Values.Single(), opened.conditions.Values.Single() }.Select(f => f.Name));
 		}
 
+		// Functions > Local moods > New (FormLMD): a relay's value typed into its row's value box
+		// (one keystroke, 1 over the 0 it shows) is kept on OK, Save and Open.
+		[Fact]
+		public void ValueTypedIntoALocalMoodRowIsKept()
+		{
+			DoipTable opened = null;
+			OnWindowThread(() =>
+			{
+				FormList list = List(206);
+				OutputInterface relays = Installation.AddOutput(DoiTablepManager.Instance.DoipTable, Interfaces.AURUS_TUA4);
+				FormLMD form = new FormLMD(-1, list, 8);
+				form.Show();
+				FncSelector row = Get<FncSelector>(form, "fncSelector0");
+				Choose(row, new TTFncSet(1, relays.mRelays[0].Load, 1, 0, 0, 0));
+				NumericUpDown value = Get<NumericUpDown>(row, "nudAction");
+				value.Focus();
+				Installation.Type(value, "1");
+				Click(form, "btnOK_Click");
+				opened = Reopened();
+			});
+
+			Assert.Equal(1, opened.localmoods.Values.Single().mOutput[0].Act);
+		}
+
 		// A ventilation function without its outputs and a message without a display are refused
 		// on OK; Cancel takes a new ventilation and motor function out of the table again; an
 		// empty name gives the old one back.

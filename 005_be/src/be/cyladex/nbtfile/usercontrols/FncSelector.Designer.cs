@@ -34,12 +34,14 @@ namespace be.cyladex.nbtfile.usercontrols
             this.nudAction.Maximum = 255;
             this.nudAction.Name = "nudAction";
             this.nudAction.ValueChanged += new System.EventHandler(this.nudAction_ValueChanged);
+            this.nudAction.Leave += new System.EventHandler(this.nud_Leave);
             // 
             // nudLevel
             // 
             this.nudLevel.Maximum = 255;
             this.nudLevel.Name = "nudLevel";
             this.nudLevel.ValueChanged += new System.EventHandler(this.nudLevel_ValueChanged);
+            this.nudLevel.Leave += new System.EventHandler(this.nud_Leave);
             // 
             // btnCondition
             // 

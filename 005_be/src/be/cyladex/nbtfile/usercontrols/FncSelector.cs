@@ -604,6 +604,19 @@ namespace be.cyladex.nbtfile.usercontrols
             RaiseChanged();
         }
 
+        /// <summary>
+        /// Mono's NumericUpDown leaves one keystroke typed after its text was set to the text it
+        /// showed unparsed (the keystroke only ends that change), so a value box that is left has
+        /// its typed text set again for the box to take it and raise ValueChanged.
+        /// </summary>
+        private void nud_Leave(object sender, EventArgs e)
+        {
+            NumericUpDown box = (NumericUpDown)sender;
+            string typed = box.Text;
+            box.Text = "";
+            box.Text = typed;
+        }
+
         private void btnCondition_Click(object sender, EventArgs e)
         {
             HtoD21ps2f.NextCondtion();
