@@ -127,6 +127,27 @@ namespace Belvevik.Tests
 			main.Dispose();
 		}
 
+		// Issue 22: TIMESOFT > File > Import clocks puts what nbtLezer.ReadKlokken returns in place
+		// of the table's clocks: a file the clock reader refuses (an installation file) keeps them,
+		// a clock file as Save writes it (IniWriter.WriteClockFile) replaces them.
+		[Fact]
+		public void ImportOfARefusedFileKeepsTheClocks()
+		{
+			DoipTable table = Installation.Sample();
+			Installation.Manager.DoipTable = table;
+			string refused = Installation.Save(table);
+			string data = Installation.NewFolder();
+			Call(new IniWriter(data), "WriteClockFile", table);
+			string clockFile = System.IO.Directory.GetFiles(data).Single();
+			nbtLezer lezer = new nbtLezer(Installation.NewFolder());
+
+			Assert.Single(Installation.AnsweringMessageBoxes(() => table.clocks = lezer.ReadKlokken(refused, table)));
+			Assert.Equal("Wake", Assert.Single(table.clocks.Values).Name);
+			table.clocks.Clear();
+			Assert.Empty(Installation.AnsweringMessageBoxes(() => table.clocks = lezer.ReadKlokken(clockFile, table)));
+			Assert.Equal("Wake", Assert.Single(table.clocks.Values).Name);
+		}
+
 		// A work day clock of the thermostat zone shown, at 06:30, from the toolbar.
 		private static List<string> AddZoneClock(FormMain main)
 		{

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using be.cyladex.guitable.guitable;
 using be.cyladex.nbtfile.doip;
 using be.cyladex.nbtfile.interfaces;
@@ -101,7 +102,8 @@ namespace NBTTABLE
 
 		/// <summary>
 		/// The clocks of a clock file, read as the clock part of an installation. The table keeps
-		/// its own clocks; the caller puts the returned ones in their place.
+		/// its own clocks; the caller puts the returned ones in their place. A file that the reader
+		/// refuses for its first line (not a clock file) gives the table's own clocks back.
 		/// </summary>
 		public SortedList<int, TTClockLine> ReadKlokken(string filename, DoipTable table)
 		{
@@ -112,7 +114,7 @@ namespace NBTTABLE
 			{
 				table.clocks = new SortedList<int, TTClockLine>();
 				new IniReader(mDataDir).ReadClockV2(table);
-				return table.clocks;
+				return File.ReadLines(clockFile).FirstOrDefault() == IniStringTable.Strings.Get(12822) ? table.clocks : tableClocks;
 			}
 			finally
 			{
