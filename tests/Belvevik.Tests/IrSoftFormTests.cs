@@ -1,7 +1,10 @@
 using System;
 using System.Collections.Generic;
+using System.Drawing;
 using System.IO;
+using System.Linq;
 using System.Reflection;
+using System.Text;
 using System.Windows.Forms;
 using be.cyladex.belvevik.albenor;
 using be.cyladex.belvevik.albenor.albenor.forms;
@@ -44,6 +47,111 @@ namespace Belvevik.Tests
 		private static T Field<T>(object owner, string name)
 		{
 			return (T)owner.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner);
+		}
+
+		[Fact]
+		public void ATypeChosenInFrmSelectDeviceShowsItsDescriptionLines()
+		{
+			SerialLibrary.mSerialBrands.Clear();
+			SerialBrand brand = new SerialBrand("Nordhav");
+			brand.mTypes.Add("RX-20", new SerialTypeAmplifier("RX-20", CarrierType.RS232));
+			SerialLibrary.mSerialBrands.Add(brand.mName, brand);
+
+			// Edit > IR database opens FrmSelectDevice without an output
+			using (FrmSelectDevice form = new FrmSelectDevice(null, 0, false, null, null))
+			{
+				string[] lines = null;
+				Run(form, () =>
+				{
+					Field<ListView>(form, "lvSortie").Items[0].Selected = true;
+					lines = Field<SerialTypePropertiesTextBox>(form, "tbxListBoxProperties").Lines;
+					form.Close();
+				});
+				// the carrier's and the library's texts are hidden: their placeholders
+				Assert.Equal(new[] { "#2574", "#2674" }, lines.Take(2));
+			}
+		}
+
+		// The code grid of FrmRecord's visible tab.
+		private static DataGridView CodeGrid(FrmRecord form)
+		{
+			return (DataGridView)Field<TabControl>(form, "dgwCodes").SelectedTab.Controls[0];
+		}
+
+		[Fact]
+		public void ANewFlasherTypeOpensInFrmRecordWithItsCodeRowsDrawn()
+		{
+			// FrmNewDevice's OK on a flasher opens FrmRecord on the new type
+			SerialTypeAmplifier amp = new SerialTypeAmplifier("AMP-7", CarrierType.IR_36_TDS14042);
+			using (FrmRecord form = new FrmRecord(amp, new SerialBrand("Nordhav"), true, null, null))
+			{
+				Run(form, () =>
+				{
+					// the button column draws its pictures
+					DataGridView grid = CodeGrid(form);
+					grid.DrawToBitmap(new Bitmap(grid.Width, grid.Height), new Rectangle(0, 0, grid.Width, grid.Height));
+					form.AcceptButton.PerformClick();
+				});
+				// a flasher's carrier text is hidden: its placeholder
+				Assert.Equal("#2620", Field<SerialTypePropertiesTextBox>(form, "serialPropertiesBox").Lines[0]);
+			}
+		}
+
+		[Fact]
+		public void AnRs232CodeTypedInFrmRecordIsKeptWithItsLineEnd()
+		{
+			SerialTypeAmplifier amp = new SerialTypeAmplifier("RX-20", CarrierType.RS232);
+			using (FrmRecord form = new FrmRecord(amp, new SerialBrand("Nordhav"), true, null, null))
+			{
+				Run(form, () =>
+				{
+					DataGridView grid = CodeGrid(form);
+					grid.CurrentCell = grid[2, 0];
+					grid.BeginEdit(false);
+					grid.EditingControl.Text = "PWON";
+					grid.EndEdit();
+					form.AcceptButton.PerformClick();
+				});
+			}
+			Assert.Equal(Encoding.ASCII.GetBytes("PWON\r\n"), amp.mSerialCodes[0].GetBytesForSerialCodePart(1));
+		}
+
+		[Fact]
+		public void TheSerialSettingsTabLeadsToFrmReceiveCodes()
+		{
+			SerialTypeAmplifier amp = new SerialTypeAmplifier("RX-20", CarrierType.RS232);
+			using (FrmRecord form = new FrmRecord(amp, new SerialBrand("Nordhav"), true, null, null))
+			{
+				Rectangle add = Rectangle.Empty, codes = Rectangle.Empty, dialog = Rectangle.Empty;
+				Run(form, () =>
+				{
+					CheckBox answers = Field<CheckBox>(form, "chkAttemptToReceiveCodes");
+					Assert.True(Field<TabPage>(form, "displaysTab").ClientRectangle.Contains(answers.Bounds));
+					answers.Checked = true;
+					EventHandler idle = null;
+					idle = (sender, e) =>
+					{
+						foreach (Form open in Application.OpenForms)
+						{
+							if (open is FrmReceiveCodes)
+							{
+								Application.Idle -= idle;
+								add = Field<Button>(open, "BtnAdd").Bounds;
+								codes = Field<TabControl>(open, "tabControl1").Bounds;
+								dialog = open.ClientRectangle;
+								open.Close();
+								return;
+							}
+						}
+					};
+					Application.Idle += idle;
+					form.btnReceiveCodes.PerformClick();
+					form.AcceptButton.PerformClick();
+				});
+				// its list and its buttons side by side
+				Assert.True(dialog.Contains(add) && dialog.Contains(codes));
+				Assert.False(add.IntersectsWith(codes));
+			}
 		}
 
 		[Fact]
@@ -187,15 +295,21 @@ namespace Belvevik.Tests
 			// a double click on the source in the IRsoft panel's list opens it
 			using (FormAudioSource form = new FormAudioSource(source))
 			{
-				bool secondEnabled = true;
+				bool secondEnabled = true, apart = false;
+				string secondText = null;
 				Run(form, () =>
 				{
-					secondEnabled = Field<TextBox>(form, "txtName02").Enabled;
-					Field<TextBox>(form, "txtName01").Text = "Radio 1";
+					TextBox first = Field<TextBox>(form, "txtName01"), second = Field<TextBox>(form, "txtName02");
+					secondEnabled = second.Enabled;
+					secondText = second.Text;
+					apart = !first.Bounds.IntersectsWith(second.Bounds);
+					first.Text = "Radio 1";
 					Field<Button>(form, "btnClose").PerformClick();
 				});
 				Assert.True(form.DataChanged);
 				Assert.False(secondEnabled);
+				Assert.Equal("not set", secondText);
+				Assert.True(apart);
 			}
 			Assert.Equal("Radio 1", source.GetPresetRealName(1));
 			Assert.Equal("", source.GetPresetRealName(2));

@@ -973,6 +973,12 @@ namespace be.cyladex.belvevik.albenor
             }
         }
 
+        private void ValueOnEndEdit(object sender, DataGridViewCellEventArgs e)
+        {
+            if (!refreshingData)
+                CommitHexCodesToMemory(((DataGridView)sender)[e.ColumnIndex, e.RowIndex]);
+        }
+
         private void OnComboBoxControlShowing(object sender, DataGridViewEditingControlShowingEventArgs e)
         {
             // Remove an existing event-handler, if present, to 
@@ -1972,6 +1978,9 @@ namespace be.cyladex.belvevik.albenor
 
             //Edits in the data view result in a change in the serialtype (datamodel).
             myDGV.CurrentCellDirtyStateChanged += ValueOnSelectDataChange;
+            // Mono's grid tells no dirty state while a cell is typed in: the edit is committed
+            // when it ends.
+            myDGV.CellEndEdit += ValueOnEndEdit;
 
             //--Assign context menu for row header clicking--
             myDGV.RowHeaderMouseClick += OnRowHeaderCellRightClick;
