@@ -15,6 +15,7 @@ using be.cyladex.irtable.irtable;
 using be.cyladex.irtable.irtable.serialtype;
 using be.cyladex.nbtbase.constants;
 using be.cyladex.nbtfile.doip;
+using be.cyladex.nbtfile.doip.interfaces.audio;
 using Xunit;
 
 namespace Belvevik.Tests
@@ -42,6 +43,19 @@ namespace Belvevik.Tests
 			DialogResult result = form.ShowDialog();
 			Assert.Null(error);
 			return result;
+		}
+
+		private static T Find<T>(Control parent) where T : Control
+		{
+			foreach (Control control in parent.Controls)
+			{
+				T found = control as T ?? Find<T>(control);
+				if (found != null)
+				{
+					return found;
+				}
+			}
+			return null;
 		}
 
 		private static T Field<T>(object owner, string name)
@@ -313,6 +327,54 @@ namespace Belvevik.Tests
 			}
 			Assert.Equal("Radio 1", source.GetPresetRealName(1));
 			Assert.Equal("", source.GetPresetRealName(2));
+		}
+
+		[Fact]
+		public void AnAmplifierOnAnRs232OutputShowsItsSourcesAndEachZone()
+		{
+			SerialLibrary.mSerialBrands.Clear();
+			SerialBrand brand = new SerialBrand("Nordhav");
+			SerialTypeAmplifier amp = new SerialTypeAmplifier("RX-20", CarrierType.RS232);
+			amp.SetCounts(2, 2, 0);
+			// an amplifier's inputs are its codes named SOURCEINPT<n>
+			foreach (string input in new[] { "SOURCEINPT1", "SOURCEINPT2" })
+			{
+				SerialCode code = amp.AddSerialCode(input, DeviceTypeNames.Amplifier, "1");
+				code.AddSerialCodePart(SerialOutputType.RS232, ProtocolDirection.OUTPUT, 1, new byte[] { 0x41 }, false);
+				amp.SetDisplayNameForCode(code, input == "SOURCEINPT1" ? "Tuner" : "DVD");
+			}
+			brand.mTypes.Add(amp.mName, amp);
+			SerialLibrary.mSerialBrands.Add(brand.mName, brand);
+			DoipTable table = Installation.NewTable();
+			AlbeNorInterface av = (AlbeNorInterface)table.CreateInterface((int)Interfaces.CONFORTO_AV, table.centrales[1]);
+			table.iinterfaces.Add(av.Address.GetHashCode(), av);
+			av.mIRtable = new SerialTable(av.GetKind());
+			// as the RS-232 output's Add puts the chosen type on the interface
+			SerialOutput rs232 = av.mIRtable.mOutputs[0];
+			rs232.mDevices.Add(new TTSerialDevice(brand.mName, amp.mName));
+			Installation.Manager.AddAudioZones(av, brand, amp, rs232.mDevices[0]);
+			Installation.Manager.AddAudioSources(av, brand, amp, rs232, "");
+
+			using (Form host = new Form())
+			{
+				FrmALBENOR panel = new FrmALBENOR();
+				panel.Dock = DockStyle.Fill;
+				host.Controls.Add(panel);
+				Rectangle sources = Rectangle.Empty, zones = Rectangle.Empty, rows = Rectangle.Empty, lastZone = Rectangle.Empty;
+				Run(host, () =>
+				{
+					panel.ActivateIRsoft(av, table, null);
+					ucAmpDevice device = Find<ucAmpDevice>(panel);
+					sources = Field<GroupBox>(device, "pnlSelectedSourceName").Bounds;
+					zones = Field<GroupBox>(device, "grpMultiZone").Bounds;
+					FlowLayoutPanel zoneRows = Field<FlowLayoutPanel>(device, "flowPnlCBoxMultiZone");
+					rows = zoneRows.ClientRectangle;
+					lastZone = zoneRows.Controls[zoneRows.Controls.Count - 1].Bounds;
+					host.Close();
+				});
+				Assert.False(sources.IntersectsWith(zones));
+				Assert.True(rows.Contains(lastZone));
+			}
 		}
 
 		[Fact]

@@ -235,6 +235,8 @@ namespace be.cyladex.belvevik.albenor
                 System.Windows.Forms.FlowLayoutPanel panel = new System.Windows.Forms.FlowLayoutPanel();
 
                 panel.FlowDirection = System.Windows.Forms.FlowDirection.LeftToRight;
+                // One row a zone: Mono measures a wrapping flow as narrow as its widest control.
+                panel.WrapContents = false;
                 panel.AutoSize = true;
                 panel.AutoSizeMode = System.Windows.Forms.AutoSizeMode.GrowAndShrink;
                 panel.Dock = System.Windows.Forms.DockStyle.Fill;
