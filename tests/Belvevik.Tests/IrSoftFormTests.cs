@@ -86,86 +86,79 @@ namespace Belvevik.Tests
 			}
 		}
 
-		// The code grid of FrmRecord's visible tab.
-		private static DataGridView CodeGrid(FrmRecord form)
+		// FrmNewDevice's OK opens FrmRecord on the new type; act runs once it is shown, and OK
+		// closes it.
+		private static void InFrmRecord(SerialType type, Action<FrmRecord, DataGridView> act)
 		{
-			return (DataGridView)Field<TabControl>(form, "dgwCodes").SelectedTab.Controls[0];
+			using (FrmRecord form = new FrmRecord(type, new SerialBrand("Nordhav"), true, null, null))
+			{
+				Run(form, () =>
+				{
+					act(form, (DataGridView)Field<TabControl>(form, "dgwCodes").SelectedTab.Controls[0]);
+					form.AcceptButton.PerformClick();
+				});
+			}
 		}
 
 		[Fact]
 		public void ANewFlasherTypeOpensInFrmRecordWithItsCodeRowsDrawn()
 		{
-			// FrmNewDevice's OK on a flasher opens FrmRecord on the new type
-			SerialTypeAmplifier amp = new SerialTypeAmplifier("AMP-7", CarrierType.IR_36_TDS14042);
-			using (FrmRecord form = new FrmRecord(amp, new SerialBrand("Nordhav"), true, null, null))
+			string[] lines = null;
+			InFrmRecord(new SerialTypeAmplifier("AMP-7", CarrierType.IR_36_TDS14042), (form, grid) =>
 			{
-				Run(form, () =>
-				{
-					// the button column draws its pictures
-					DataGridView grid = CodeGrid(form);
-					grid.DrawToBitmap(new Bitmap(grid.Width, grid.Height), new Rectangle(0, 0, grid.Width, grid.Height));
-					form.AcceptButton.PerformClick();
-				});
-				// a flasher's carrier text is hidden: its placeholder
-				Assert.Equal("#2620", Field<SerialTypePropertiesTextBox>(form, "serialPropertiesBox").Lines[0]);
-			}
+				// the button column draws its pictures
+				grid.DrawToBitmap(new Bitmap(grid.Width, grid.Height), new Rectangle(0, 0, grid.Width, grid.Height));
+				lines = Field<SerialTypePropertiesTextBox>(form, "serialPropertiesBox").Lines;
+			});
+			// a flasher's carrier text is hidden: its placeholder
+			Assert.Equal("#2620", lines[0]);
 		}
 
 		[Fact]
 		public void AnRs232CodeTypedInFrmRecordIsKeptWithItsLineEnd()
 		{
 			SerialTypeAmplifier amp = new SerialTypeAmplifier("RX-20", CarrierType.RS232);
-			using (FrmRecord form = new FrmRecord(amp, new SerialBrand("Nordhav"), true, null, null))
+			InFrmRecord(amp, (form, grid) =>
 			{
-				Run(form, () =>
-				{
-					DataGridView grid = CodeGrid(form);
-					grid.CurrentCell = grid[2, 0];
-					grid.BeginEdit(false);
-					grid.EditingControl.Text = "PWON";
-					grid.EndEdit();
-					form.AcceptButton.PerformClick();
-				});
-			}
+				grid.CurrentCell = grid[2, 0];
+				grid.BeginEdit(false);
+				grid.EditingControl.Text = "PWON";
+				grid.EndEdit();
+			});
 			Assert.Equal(Encoding.ASCII.GetBytes("PWON\r\n"), amp.mSerialCodes[0].GetBytesForSerialCodePart(1));
 		}
 
 		[Fact]
 		public void TheSerialSettingsTabLeadsToFrmReceiveCodes()
 		{
-			SerialTypeAmplifier amp = new SerialTypeAmplifier("RX-20", CarrierType.RS232);
-			using (FrmRecord form = new FrmRecord(amp, new SerialBrand("Nordhav"), true, null, null))
+			Rectangle add = Rectangle.Empty, codes = Rectangle.Empty, dialog = Rectangle.Empty;
+			InFrmRecord(new SerialTypeAmplifier("RX-20", CarrierType.RS232), (form, grid) =>
 			{
-				Rectangle add = Rectangle.Empty, codes = Rectangle.Empty, dialog = Rectangle.Empty;
-				Run(form, () =>
+				CheckBox answers = Field<CheckBox>(form, "chkAttemptToReceiveCodes");
+				Assert.True(Field<TabPage>(form, "displaysTab").ClientRectangle.Contains(answers.Bounds));
+				answers.Checked = true;
+				EventHandler idle = null;
+				idle = (sender, e) =>
 				{
-					CheckBox answers = Field<CheckBox>(form, "chkAttemptToReceiveCodes");
-					Assert.True(Field<TabPage>(form, "displaysTab").ClientRectangle.Contains(answers.Bounds));
-					answers.Checked = true;
-					EventHandler idle = null;
-					idle = (sender, e) =>
+					foreach (Form open in Application.OpenForms)
 					{
-						foreach (Form open in Application.OpenForms)
+						if (open is FrmReceiveCodes)
 						{
-							if (open is FrmReceiveCodes)
-							{
-								Application.Idle -= idle;
-								add = Field<Button>(open, "BtnAdd").Bounds;
-								codes = Field<TabControl>(open, "tabControl1").Bounds;
-								dialog = open.ClientRectangle;
-								open.Close();
-								return;
-							}
+							Application.Idle -= idle;
+							add = Field<Button>(open, "BtnAdd").Bounds;
+							codes = Field<TabControl>(open, "tabControl1").Bounds;
+							dialog = open.ClientRectangle;
+							open.Close();
+							return;
 						}
-					};
-					Application.Idle += idle;
-					form.btnReceiveCodes.PerformClick();
-					form.AcceptButton.PerformClick();
-				});
-				// its list and its buttons side by side
-				Assert.True(dialog.Contains(add) && dialog.Contains(codes));
-				Assert.False(add.IntersectsWith(codes));
-			}
+					}
+				};
+				Application.Idle += idle;
+				form.btnReceiveCodes.PerformClick();
+			});
+			// its list and its buttons side by side
+			Assert.True(dialog.Contains(add) && dialog.Contains(codes));
+			Assert.False(add.IntersectsWith(codes));
 		}
 
 		[Fact]
