@@ -1,7 +1,10 @@
 using System;
 using System.Collections.Generic;
+using System.Drawing;
 using System.IO;
+using System.Linq;
 using System.Reflection;
+using System.Text;
 using System.Windows.Forms;
 using be.cyladex.belvevik.albenor;
 using be.cyladex.belvevik.albenor.albenor.forms;
@@ -12,6 +15,7 @@ using be.cyladex.irtable.irtable;
 using be.cyladex.irtable.irtable.serialtype;
 using be.cyladex.nbtbase.constants;
 using be.cyladex.nbtfile.doip;
+using be.cyladex.nbtfile.doip.interfaces.audio;
 using Xunit;
 
 namespace Belvevik.Tests
@@ -41,9 +45,120 @@ namespace Belvevik.Tests
 			return result;
 		}
 
+		private static T Find<T>(Control parent) where T : Control
+		{
+			foreach (Control control in parent.Controls)
+			{
+				T found = control as T ?? Find<T>(control);
+				if (found != null)
+				{
+					return found;
+				}
+			}
+			return null;
+		}
+
 		private static T Field<T>(object owner, string name)
 		{
 			return (T)owner.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner);
+		}
+
+		[Fact]
+		public void ATypeChosenInFrmSelectDeviceShowsItsDescriptionLines()
+		{
+			SerialLibrary.mSerialBrands.Clear();
+			SerialBrand brand = new SerialBrand("Nordhav");
+			brand.mTypes.Add("RX-20", new SerialTypeAmplifier("RX-20", CarrierType.RS232));
+			SerialLibrary.mSerialBrands.Add(brand.mName, brand);
+
+			// Edit > IR database opens FrmSelectDevice without an output
+			using (FrmSelectDevice form = new FrmSelectDevice(null, 0, false, null, null))
+			{
+				string[] lines = null;
+				Run(form, () =>
+				{
+					Field<ListView>(form, "lvSortie").Items[0].Selected = true;
+					lines = Field<SerialTypePropertiesTextBox>(form, "tbxListBoxProperties").Lines;
+					form.Close();
+				});
+				// the carrier's and the library's texts are hidden: their placeholders
+				Assert.Equal(new[] { "#2574", "#2674" }, lines.Take(2));
+			}
+		}
+
+		// FrmNewDevice's OK opens FrmRecord on the new type; act runs once it is shown, and OK
+		// closes it.
+		private static void InFrmRecord(SerialType type, Action<FrmRecord, DataGridView> act)
+		{
+			using (FrmRecord form = new FrmRecord(type, new SerialBrand("Nordhav"), true, null, null))
+			{
+				Run(form, () =>
+				{
+					act(form, (DataGridView)Field<TabControl>(form, "dgwCodes").SelectedTab.Controls[0]);
+					form.AcceptButton.PerformClick();
+				});
+			}
+		}
+
+		[Fact]
+		public void ANewFlasherTypeOpensInFrmRecordWithItsCodeRowsDrawn()
+		{
+			string[] lines = null;
+			InFrmRecord(new SerialTypeAmplifier("AMP-7", CarrierType.IR_36_TDS14042), (form, grid) =>
+			{
+				// the button column draws its pictures
+				grid.DrawToBitmap(new Bitmap(grid.Width, grid.Height), new Rectangle(0, 0, grid.Width, grid.Height));
+				lines = Field<SerialTypePropertiesTextBox>(form, "serialPropertiesBox").Lines;
+			});
+			// a flasher's carrier text is hidden: its placeholder
+			Assert.Equal("#2620", lines[0]);
+		}
+
+		[Fact]
+		public void AnRs232CodeTypedInFrmRecordIsKeptWithItsLineEnd()
+		{
+			SerialTypeAmplifier amp = new SerialTypeAmplifier("RX-20", CarrierType.RS232);
+			InFrmRecord(amp, (form, grid) =>
+			{
+				grid.CurrentCell = grid[2, 0];
+				grid.BeginEdit(false);
+				grid.EditingControl.Text = "PWON";
+				grid.EndEdit();
+			});
+			Assert.Equal(Encoding.ASCII.GetBytes("PWON\r\n"), amp.mSerialCodes[0].GetBytesForSerialCodePart(1));
+		}
+
+		[Fact]
+		public void TheSerialSettingsTabLeadsToFrmReceiveCodes()
+		{
+			Rectangle add = Rectangle.Empty, codes = Rectangle.Empty, dialog = Rectangle.Empty;
+			InFrmRecord(new SerialTypeAmplifier("RX-20", CarrierType.RS232), (form, grid) =>
+			{
+				CheckBox answers = Field<CheckBox>(form, "chkAttemptToReceiveCodes");
+				Assert.True(Field<TabPage>(form, "displaysTab").ClientRectangle.Contains(answers.Bounds));
+				answers.Checked = true;
+				EventHandler idle = null;
+				idle = (sender, e) =>
+				{
+					foreach (Form open in Application.OpenForms)
+					{
+						if (open is FrmReceiveCodes)
+						{
+							Application.Idle -= idle;
+							add = Field<Button>(open, "BtnAdd").Bounds;
+							codes = Field<TabControl>(open, "tabControl1").Bounds;
+							dialog = open.ClientRectangle;
+							open.Close();
+							return;
+						}
+					}
+				};
+				Application.Idle += idle;
+				form.btnReceiveCodes.PerformClick();
+			});
+			// its list and its buttons side by side
+			Assert.True(dialog.Contains(add) && dialog.Contains(codes));
+			Assert.False(add.IntersectsWith(codes));
 		}
 
 		[Fact]
@@ -187,18 +302,72 @@ namespace Belvevik.Tests
 			// a double click on the source in the IRsoft panel's list opens it
 			using (FormAudioSource form = new FormAudioSource(source))
 			{
-				bool secondEnabled = true;
+				bool secondEnabled = true, apart = false;
+				string secondText = null;
 				Run(form, () =>
 				{
-					secondEnabled = Field<TextBox>(form, "txtName02").Enabled;
-					Field<TextBox>(form, "txtName01").Text = "Radio 1";
+					TextBox first = Field<TextBox>(form, "txtName01"), second = Field<TextBox>(form, "txtName02");
+					secondEnabled = second.Enabled;
+					secondText = second.Text;
+					apart = !first.Bounds.IntersectsWith(second.Bounds);
+					first.Text = "Radio 1";
 					Field<Button>(form, "btnClose").PerformClick();
 				});
 				Assert.True(form.DataChanged);
 				Assert.False(secondEnabled);
+				Assert.Equal("not set", secondText);
+				Assert.True(apart);
 			}
 			Assert.Equal("Radio 1", source.GetPresetRealName(1));
 			Assert.Equal("", source.GetPresetRealName(2));
+		}
+
+		[Fact]
+		public void AnAmplifierOnAnRs232OutputShowsItsSourcesAndEachZone()
+		{
+			SerialLibrary.mSerialBrands.Clear();
+			SerialBrand brand = new SerialBrand("Nordhav");
+			SerialTypeAmplifier amp = new SerialTypeAmplifier("RX-20", CarrierType.RS232);
+			amp.SetCounts(2, 2, 0);
+			// an amplifier's inputs are its codes named SOURCEINPT<n>
+			foreach (string input in new[] { "SOURCEINPT1", "SOURCEINPT2" })
+			{
+				SerialCode code = amp.AddSerialCode(input, DeviceTypeNames.Amplifier, "1");
+				code.AddSerialCodePart(SerialOutputType.RS232, ProtocolDirection.OUTPUT, 1, new byte[] { 0x41 }, false);
+				amp.SetDisplayNameForCode(code, input == "SOURCEINPT1" ? "Tuner" : "DVD");
+			}
+			brand.mTypes.Add(amp.mName, amp);
+			SerialLibrary.mSerialBrands.Add(brand.mName, brand);
+			DoipTable table = Installation.NewTable();
+			AlbeNorInterface av = (AlbeNorInterface)table.CreateInterface((int)Interfaces.CONFORTO_AV, table.centrales[1]);
+			table.iinterfaces.Add(av.Address.GetHashCode(), av);
+			av.mIRtable = new SerialTable(av.GetKind());
+			// as the RS-232 output's Add puts the chosen type on the interface
+			SerialOutput rs232 = av.mIRtable.mOutputs[0];
+			rs232.mDevices.Add(new TTSerialDevice(brand.mName, amp.mName));
+			Installation.Manager.AddAudioZones(av, brand, amp, rs232.mDevices[0]);
+			Installation.Manager.AddAudioSources(av, brand, amp, rs232, "");
+
+			using (Form host = new Form())
+			{
+				FrmALBENOR panel = new FrmALBENOR();
+				panel.Dock = DockStyle.Fill;
+				host.Controls.Add(panel);
+				Rectangle sources = Rectangle.Empty, zones = Rectangle.Empty, rows = Rectangle.Empty, lastZone = Rectangle.Empty;
+				Run(host, () =>
+				{
+					panel.ActivateIRsoft(av, table, null);
+					ucAmpDevice device = Find<ucAmpDevice>(panel);
+					sources = Field<GroupBox>(device, "pnlSelectedSourceName").Bounds;
+					zones = Field<GroupBox>(device, "grpMultiZone").Bounds;
+					FlowLayoutPanel zoneRows = Field<FlowLayoutPanel>(device, "flowPnlCBoxMultiZone");
+					rows = zoneRows.ClientRectangle;
+					lastZone = zoneRows.Controls[zoneRows.Controls.Count - 1].Bounds;
+					host.Close();
+				});
+				Assert.False(sources.IntersectsWith(zones));
+				Assert.True(rows.Contains(lastZone));
+			}
 		}
 
 		[Fact]
