@@ -205,21 +205,37 @@ namespace Belvevik.Tests
 			}, () => Call(main, "ShowFormUsers"));
 		}
 
+		// Types a text into a cell of a grid as the user does: the cell made current, its edit
+		// begun, the text typed and the edit ended.
+		private static void Type(DataGridView grid, int column, int row, string text)
+		{
+			grid.CurrentCell = grid.Rows[row].Cells[column];
+			grid.BeginEdit(true);
+			grid.EditingControl.Text = text;
+			grid.EndEdit();
+		}
+
 		[Fact]
-		public void UserWithACardAndARuleOnAReaderLandsInTheUserTable()
+		public void UsersAndAGroupTypedIntoTheGridsNewRowsKeepTheirCardAndRuleThroughSaveAndOpen()
 		{
 			DoipTable table = WithReaders();
 			int frontDoor = table.iinterfaces.Values.First(i => i.Name == "Front door").Address.GetHashCode();
 			FormMain main = Timesoft(table);
 			Call(main, "tsbCardsoft_Click", null, EventArgs.Empty);
 
-			// a new row of the users grid, its name and card typed in
+			// Advanced; Bob and Carl typed into the users grid's new row, Bob's card into his row,
+			// Staff into the groups grid's new row
 			Users(main, (form, model) =>
 			{
-				UserModel bob = model.Users.AddNew();
-				bob.Name = "Bob";
-				bob.ProximityCard = "12345";
-				model.Users.EndNew(model.Users.IndexOf(bob));
+				Field<RadioButton>(form, "rdbAdvanced").Checked = true;
+				DataGridView users = Field<DataGridView>(form, "dtgUsers");
+				Type(users, 0, users.NewRowIndex, "Bob");
+				Type(users, 0, users.NewRowIndex, "Carl");
+				int card = users.Columns.Cast<DataGridViewColumn>().First(c => c.DataPropertyName == "ProximityCard").Index;
+				Type(users, card, users.Rows.Cast<DataGridViewRow>().First(r => r.DataBoundItem is UserModel && ((UserModel)r.DataBoundItem).Name == "Bob").Index, "12345");
+				Field<TabControl>(form, "tabControl1").SelectedIndex = 1;
+				DataGridView groups = Field<DataGridView>(form, "dtgGroups");
+				Type(groups, 0, groups.NewRowIndex, "Staff");
 			});
 			// a double click on Bob in the Cardsoft view, the front door chosen as his reader
 			UsersOverviewVisual overview = Field<UsersOverviewVisual>(main, "usersOverviewVisual1");
@@ -232,9 +248,13 @@ namespace Belvevik.Tests
 				Press(form, "OKButton_Click");
 			}, () => Call(overview, "dtgUsers_CellDoubleClick", grid, new DataGridViewCellEventArgs(0, row)));
 
-			User user = table.users.Users.Single(u => u.Name == "Bob");
-			Assert.Equal(12345u, user.ProximityCard);
-			AccessRule rule = Assert.Single(user.AccessRules);
+			List<string> messages;
+			table = Installation.Open(Installation.Save(table), out messages);
+			Assert.Equal(new[] { "Ann", "Bob", "Carl" }, table.users.Users.Select(u => u.Name).OrderBy(n => n));
+			Assert.Contains("Staff", table.users.Groups.Select(g => g.Name));
+			User bob = table.users.Users.Single(u => u.Name == "Bob");
+			Assert.Equal(12345u, bob.ProximityCard);
+			AccessRule rule = Assert.Single(bob.AccessRules);
 			Assert.Equal(frontDoor, rule.ReaderKey);
 			Assert.True(rule.UserHasAccess);
 			main.Dispose();

@@ -237,6 +237,16 @@ namespace be.cyladex.nbtfile.users
             return lhsValue.ToString().CompareTo(rhsValue.ToString());
         }
 
+        /// <summary>
+        /// A new item is kept as added: Mono's DataGridView cancels the new item of its new row
+        /// while its current cell stands on that row (as it commits the row, or leaves it), and a
+        /// row taken away there fails it. VerifyDataValid drops the items left without a name.
+        /// </summary>
+        public override void CancelNew(int itemIndex)
+        {
+            EndNew(itemIndex);
+        }
+
         protected override void RemoveItem(int index)
         {
             try
