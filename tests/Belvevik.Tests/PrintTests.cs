@@ -10,6 +10,7 @@ using System.Runtime.Serialization;
 using System.Windows.Forms;
 using be.cyladex.belvevik.forms;
 using be.cyladex.nbtbase.classes;
+using be.cyladex.nbtbase.constants;
 using be.cyladex.nbtfile.doip;
 using be.cyladex.print.print;
 using be.cyladex.resources.Resources;
@@ -158,6 +159,34 @@ namespace Belvevik.Tests
 					Assert.StartsWith("1 ", texts[i][0]);
 				}
 			}
+		}
+
+		// Input interfaces: each push button prints its number with its short and long press
+		// functions; an input that a pulse counter took over prints its sensor zone and name in
+		// the button's place.
+		[Fact]
+		public void AnInputInterfacePrintsItsButtonsAndTheSensorOnAnInput()
+		{
+			DoipTable table = Installation.Sample();
+			InputInterface hall = table.CreateInterface((int)Interfaces.GEN_I8DI_PB, table.centrales[1]);
+			hall.Name = "Hall buttons";
+			table.iinterfaces.Add(hall.Address.GetHashCode(), hall);
+			hall.mButtons[1].SetLFncSet(new TTFncSet(1, table.ointerfaces.Values[0].mRelays[0].Load, 1, 1, 0, 0));
+			TTSensor meter = new TTSensor("Hall meter", 1, (short)hall.GetSensNumberForIndex(2));
+			meter.SetType(9);
+			table.sensors.Add(meter.GetHashCode(), meter);
+			hall.AddSensor(meter, 2);
+
+			PrintEngine engine = PrepareEngine(100);
+			Render(engine, new Rectangle(100, 100, 650, 900));
+			List<string> page = Texts(engine).Single(lines => lines[0].EndsWith("|Hall buttons"));
+
+			int second = page.IndexOf("#46592 2|");
+			Assert.Equal("#20628#2278|1 01 Lamp", page[second + 2]);
+			Assert.DoesNotContain("#46592 3|", page);
+			int sensor = page.IndexOf("#4858#1966" + TTSensor.getZoneAdres(meter.GetHashCode(), table) + "#2278|Hall meter");
+			Assert.InRange(sensor, second, page.IndexOf("#46592 4|"));
+			Assert.Equal(7, page.Count(line => line.StartsWith("#46592 ")));
 		}
 
 		// Help ▸ Documentation opens each document in a window titled by it, and the documents
