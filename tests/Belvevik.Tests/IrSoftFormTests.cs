@@ -1,9 +1,12 @@
 using System;
 using System.Collections.Generic;
+using System.Diagnostics;
+using System.Drawing;
 using System.IO;
 using System.Reflection;
 using System.Windows.Forms;
 using be.cyladex.belvevik.albenor;
+using be.cyladex.belvevik.albenor.albenor;
 using be.cyladex.belvevik.albenor.albenor.forms;
 using be.cyladex.belvevik.albenor.albenor.userControls;
 using be.cyladex.belvevik.forms;
@@ -44,6 +47,53 @@ namespace Belvevik.Tests
 		private static T Field<T>(object owner, string name)
 		{
 			return (T)owner.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner);
+		}
+
+		// UPnP discovery as ucIP opens it (an IP amplifier's Add or Search) with the stand-in
+		// MediaRenderer of stubs/Ssdp answering: the renderer is listed below the status line, not
+		// under it, and choosing it gives back its address, port and UUID.
+		[Fact]
+		public void UPnPDiscoveryListsTheRendererAndGivesItsAddressBack()
+		{
+			int port = 40000 + new Random().Next(20000);
+			string uuid = Guid.NewGuid().ToString();
+			string ssdp = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Ssdp.exe");
+			using (Process renderer = Process.Start(new ProcessStartInfo("mono", ssdp + " --port " + port + " --uuid " + uuid) { UseShellExecute = false, RedirectStandardOutput = true }))
+			{
+				renderer.StandardOutput.ReadLine();
+				FrmUPnPDiscovery form = new FrmUPnPDiscovery();
+				ListBox list = Field<ListBox>(form, "lbAddresses");
+				bool covered = true;
+				DateTime until = DateTime.Now.AddSeconds(15);
+				DialogResult result = Run(form, () =>
+				{
+					Timer wait = new Timer { Interval = 100 };
+					wait.Tick += (sender, e) =>
+					{
+						int row = list.FindStringExact("127.0.0.1:" + port + " (" + uuid + ")");
+						if (row >= 0)
+						{
+							Rectangle shown = list.RectangleToScreen(list.GetItemRectangle(row));
+							Label status = Field<Label>(form, "lblstatus");
+							covered = shown.IntersectsWith(status.RectangleToScreen(status.ClientRectangle));
+							list.SelectedIndex = row;
+							form.AcceptButton.PerformClick();
+						}
+						if (row >= 0 || DateTime.Now > until)
+						{
+							wait.Stop();
+							form.Close();
+						}
+					};
+					wait.Start();
+				});
+				renderer.Kill();
+
+				Assert.Equal(DialogResult.OK, result);
+				Assert.False(covered, "the status line covers the renderer found");
+				BusAdres found = form.SelectedUPnPDevice;
+				Assert.Equal(new object[] { "127.0.0.1", port, uuid }, new object[] { found.IpAddress, found.IpPort, found.UUID });
+			}
 		}
 
 		[Fact]
