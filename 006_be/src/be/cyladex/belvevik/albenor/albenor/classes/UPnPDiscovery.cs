@@ -33,7 +33,10 @@ namespace be.cyladex.belvevik.albenor.albenor.classes
 				while (DateTime.Now < end)
 				{
 					int left = (int)(end - DateTime.Now).TotalMilliseconds;
-					client.Client.ReceiveTimeout = Math.Max(left, 1);
+					// A poll, not a receive timeout: Mono starts an interrupted receive (its garbage
+					// collector signals the threads) again with the whole timeout, a poll counts down.
+					if (!client.Client.Poll(Math.Max(left, 1) * 1000, SelectMode.SelectRead))
+						break;
 					IPEndPoint sender = new IPEndPoint(IPAddress.Any, 0);
 					byte[] answer;
 					try
