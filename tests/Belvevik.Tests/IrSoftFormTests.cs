@@ -60,6 +60,16 @@ namespace Belvevik.Tests
 			return null;
 		}
 
+		// The library holds this brand with this one type and nothing else.
+		private static SerialBrand OnlyInLibrary(string name, SerialType type)
+		{
+			SerialLibrary.mSerialBrands.Clear();
+			SerialBrand brand = new SerialBrand(name);
+			brand.mTypes.Add(type.mName, type);
+			SerialLibrary.mSerialBrands.Add(brand.mName, brand);
+			return brand;
+		}
+
 		private static T Field<T>(object owner, string name)
 		{
 			return (T)owner.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner);
@@ -115,10 +125,7 @@ namespace Belvevik.Tests
 		[Fact]
 		public void ATypeChosenInFrmSelectDeviceShowsItsDescriptionLines()
 		{
-			SerialLibrary.mSerialBrands.Clear();
-			SerialBrand brand = new SerialBrand("Nordhav");
-			brand.mTypes.Add("RX-20", new SerialTypeAmplifier("RX-20", CarrierType.RS232));
-			SerialLibrary.mSerialBrands.Add(brand.mName, brand);
+			OnlyInLibrary("Nordhav", new SerialTypeAmplifier("RX-20", CarrierType.RS232));
 
 			// Edit > IR database opens FrmSelectDevice without an output
 			using (FrmSelectDevice form = new FrmSelectDevice(null, 0, false, null, null))
@@ -213,15 +220,12 @@ namespace Belvevik.Tests
 		[Fact]
 		public void ACopyMadeInFrmNewDeviceLandsInTheIrdbWithTheDialogsCounts()
 		{
-			SerialLibrary.mSerialBrands.Clear();
-			SerialBrand brand = new SerialBrand("Acme");
 			SerialTypeAmplifier amp = new SerialTypeAmplifier("AMP-2", CarrierType.IR_36_TDS14042);
 			amp.SetCounts(2, 1, 0);
 			amp.mCyladex = true;
 			amp.AddSerialCode("VOLUP", DeviceTypeNames.Amplifier, "1")
 				.AddSerialCodePart(SerialOutputType.IR_TDS14042, ProtocolDirection.OUTPUT, 1, new byte[] { 0x3C, 0x81 }, false);
-			brand.mTypes.Add(amp.mName, amp);
-			SerialLibrary.mSerialBrands.Add(brand.mName, brand);
+			SerialBrand brand = OnlyInLibrary("Acme", amp);
 
 			// Edit in FrmSelectDevice opens FrmNewDevice on the selected type: a copy, named
 			// "<type> copy" unless the user names it.
@@ -338,14 +342,11 @@ namespace Belvevik.Tests
 		[Fact]
 		public void FormAudioSourceNamesOnlyThePresetsTheSourcesTypeHasCodesFor()
 		{
-			SerialLibrary.mSerialBrands.Clear();
 			SerialTypeSource tuner = new SerialTypeSource("Tuner", CarrierType.RS232);
 			tuner.SetCounts(0, 1, 0);
 			tuner.AddSerialCode("PRESETSRC1", DeviceTypeNames.GenericAudioSource, "1")
 				.AddSerialCodePart(SerialOutputType.RS232, ProtocolDirection.OUTPUT, 1, new byte[] { 0x50, 0x31 }, false);
-			SerialBrand brand = new SerialBrand("Acme");
-			brand.mTypes.Add(tuner.mName, tuner);
-			SerialLibrary.mSerialBrands.Add(brand.mName, brand);
+			OnlyInLibrary("Acme", tuner);
 			TTAudioSource source = new TTAudioSource("Tuner", 1, 1, false, false, 1, "Acme", "Tuner");
 
 			// a double click on the source in the IRsoft panel's list opens it
@@ -374,8 +375,6 @@ namespace Belvevik.Tests
 		[Fact]
 		public void AnAmplifierOnAnRs232OutputShowsItsSourcesAndEachZone()
 		{
-			SerialLibrary.mSerialBrands.Clear();
-			SerialBrand brand = new SerialBrand("Nordhav");
 			SerialTypeAmplifier amp = new SerialTypeAmplifier("RX-20", CarrierType.RS232);
 			amp.SetCounts(2, 2, 0);
 			// an amplifier's inputs are its codes named SOURCEINPT<n>
@@ -385,8 +384,7 @@ namespace Belvevik.Tests
 				code.AddSerialCodePart(SerialOutputType.RS232, ProtocolDirection.OUTPUT, 1, new byte[] { 0x41 }, false);
 				amp.SetDisplayNameForCode(code, input == "SOURCEINPT1" ? "Tuner" : "DVD");
 			}
-			brand.mTypes.Add(amp.mName, amp);
-			SerialLibrary.mSerialBrands.Add(brand.mName, brand);
+			SerialBrand brand = OnlyInLibrary("Nordhav", amp);
 			DoipTable table = Installation.NewTable();
 			AlbeNorInterface av = (AlbeNorInterface)table.CreateInterface((int)Interfaces.CONFORTO_AV, table.centrales[1]);
 			table.iinterfaces.Add(av.Address.GetHashCode(), av);
