@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
@@ -12,6 +13,8 @@ using be.cyladex.irtable.irtable;
 using be.cyladex.irtable.irtable.serialtype;
 using be.cyladex.nbtbase.classes;
 using be.cyladex.nbtbase.constants;
+using be.cyladex.nbtfile.doip;
+using be.cyladex.nbtfile.doip.interfaces.audio;
 using IrCodeRecorder;
 using SerialTesting;
 using TelnetComms;
@@ -82,6 +85,32 @@ namespace Belvevik.Tests
 			Assert.Equal(4, loaded.mZoneCount);
 			Assert.Equal(2, loaded.mInternalSourceCount);
 			Assert.Equal(new[] { "living room" }, loaded.mComments);
+		}
+
+		// Save writes each zone with its device's brand, type and output (IniWriter); Open puts
+		// the device back on that output.
+		[Fact]
+		public void AnAmplifierWithAZoneOnAnAvInterfaceIsOnItsOutputAfterSaveAndOpen()
+		{
+			SerialTypeAmplifier amp = new SerialTypeAmplifier("TV-2", CarrierType.IR_36_TDS14042);
+			((SerialTypeAV)amp).SetCounts(1, 0, 0);
+			SerialLibrary.mSerialBrands.Clear();
+			SerialLibrary.mSerialBrands.Add("Lysa", new SerialBrand("Lysa"));
+			SerialLibrary.mSerialBrands["Lysa"].mTypes.Add(amp.mName, amp);
+			DoipTable table = Installation.NewTable();
+			AlbeNorInterface av = (AlbeNorInterface)table.CreateInterface((int)Interfaces.CONFORTO_AV, table.centrales[1]);
+			table.iinterfaces.Add(av.Address.GetHashCode(), av);
+			av.mIRtable = new SerialTable(av.GetKind());
+			// as a flasher's Add puts the chosen type on the interface (ucFlasher.btnAdd_Click)
+			SerialOutput flasher = av.mIRtable.mOutputs[2];
+			flasher.mDevices.Add(new TTSerialDevice("Lysa", amp.mName));
+			Installation.Manager.AddAudioZones(av, SerialLibrary.mSerialBrands["Lysa"], amp, flasher.mDevices[0]);
+
+			List<string> messages;
+			DoipTable opened = Installation.Open(Installation.Save(table), out messages);
+
+			InputInterface openedAv = opened.iinterfaces[av.Address.GetHashCode()];
+			Assert.Equal(new[] { "Lysa TV-2 1" }, openedAv.mIRtable.mOutputs[2].mDevices.Select(d => d.mBrand + " " + d.mType + " " + d.mZones.Count));
 		}
 
 		[Fact]

@@ -442,6 +442,9 @@ namespace be.cyladex.nbtfile.doip
                                                 case (int)Interfaces.Micro_Serial_Interface:
                                                 case (int)Interfaces.Milieubox_Micro_Serial_Interface:
                                                 case (int)Interfaces.Euro_Serial_Interface_V3:
+                                                case (int)Interfaces.CONFORTO_AV:
+                                                case (int)Interfaces.CONFORTO_IR:
+                                                case (int)Interfaces.IR_COOKIE_AV:
                                                     {
                                                         InputInterface seriInter =
                                                             ((InputInterface)inter);

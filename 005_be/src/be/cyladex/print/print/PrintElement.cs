@@ -30,13 +30,13 @@ namespace be.cyladex.print.print
 		}
 
 		/// <summary>
-		/// Two label and value pairs on one line: the first pair in the left half, the second in
-		/// the right half.
+		/// Two label and value pairs on one line: the first pair in the left half, the second from
+		/// position.
 		/// </summary>
 		public void AddData(string label1, string value1, string label2, string value2, int fontType, int position)
 		{
-			mLines.Add(new LinePrimitive(new TextPrimitive(label1, fontType, position), new TextPrimitive(value1, fontType, 7),
-				new TextPrimitive(label2, fontType, 4), new TextPrimitive(value2, fontType, 5)));
+			mLines.Add(new LinePrimitive(new TextPrimitive(label1, fontType, 1), new TextPrimitive(value1, fontType, 7),
+				new TextPrimitive(label2, fontType, position), new TextPrimitive(value2, fontType, 5)));
 		}
 
 		/// <summary>
