@@ -61,7 +61,7 @@ namespace Belvevik.Tests
 		}
 
 		// The library holds this brand with this one type and nothing else.
-		private static SerialBrand OnlyInLibrary(string name, SerialType type)
+		internal static SerialBrand OnlyInLibrary(string name, SerialType type)
 		{
 			SerialLibrary.mSerialBrands.Clear();
 			SerialBrand brand = new SerialBrand(name);

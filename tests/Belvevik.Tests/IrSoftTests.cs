@@ -94,9 +94,7 @@ namespace Belvevik.Tests
 		{
 			SerialTypeAmplifier amp = new SerialTypeAmplifier("TV-2", CarrierType.IR_36_TDS14042);
 			((SerialTypeAV)amp).SetCounts(1, 0, 0);
-			SerialLibrary.mSerialBrands.Clear();
-			SerialLibrary.mSerialBrands.Add("Lysa", new SerialBrand("Lysa"));
-			SerialLibrary.mSerialBrands["Lysa"].mTypes.Add(amp.mName, amp);
+			SerialBrand brand = IrSoftFormTests.OnlyInLibrary("Lysa", amp);
 			DoipTable table = Installation.NewTable();
 			AlbeNorInterface av = (AlbeNorInterface)table.CreateInterface((int)Interfaces.CONFORTO_AV, table.centrales[1]);
 			table.iinterfaces.Add(av.Address.GetHashCode(), av);
@@ -104,7 +102,7 @@ namespace Belvevik.Tests
 			// as a flasher's Add puts the chosen type on the interface (ucFlasher.btnAdd_Click)
 			SerialOutput flasher = av.mIRtable.mOutputs[2];
 			flasher.mDevices.Add(new TTSerialDevice("Lysa", amp.mName));
-			Installation.Manager.AddAudioZones(av, SerialLibrary.mSerialBrands["Lysa"], amp, flasher.mDevices[0]);
+			Installation.Manager.AddAudioZones(av, brand, amp, flasher.mDevices[0]);
 
 			List<string> messages;
 			DoipTable opened = Installation.Open(Installation.Save(table), out messages);
