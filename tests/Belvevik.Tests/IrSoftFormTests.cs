@@ -417,6 +417,75 @@ namespace Belvevik.Tests
 			}
 		}
 
+		// Runs act on the first form of type T that opens, once it is shown.
+		private static void WhenShown<T>(Action<T> act) where T : Form
+		{
+			EventHandler idle = null;
+			idle = (sender, e) =>
+			{
+				T form = Application.OpenForms.OfType<T>().FirstOrDefault();
+				if (form != null)
+				{
+					Application.Idle -= idle;
+					act(form);
+				}
+			};
+			Application.Idle += idle;
+		}
+
+		// Flasher 1's Add ▸ New…: FrmRecord's OK asks the IRsoft panel to refresh its outputs while
+		// the dialogs are open; after OK the new device is in Flasher 1's panel on the form.
+		[Fact]
+		public void ADeviceMadeThroughNewShowsInItsFlashersPanel()
+		{
+			SerialLibrary.mSerialBrands.Clear();
+			DoipTable table = Installation.NewTable();
+			AlbeNorInterface av = (AlbeNorInterface)table.CreateInterface((int)Interfaces.CONFORTO_AV, table.centrales[1]);
+			table.iinterfaces.Add(av.Address.GetHashCode(), av);
+			// the dialogs save the library in the program's data folder: the machine's file is kept
+			string irdb = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), "irtable", "TTIrTable.irdb");
+			byte[] kept = File.Exists(irdb) ? File.ReadAllBytes(irdb) : null;
+			using (Form host = new Form())
+			{
+				FrmALBENOR panel = new FrmALBENOR();
+				panel.Dock = DockStyle.Fill;
+				host.Controls.Add(panel);
+				FlowLayoutPanel outputs = Field<FlowLayoutPanel>(panel, "flpOutputs");
+				int rows = -1;
+				try
+				{
+					Run(host, () =>
+					{
+						panel.ActivateIRsoft(av, table, null);
+						WhenShown<FrmSelectDevice>(select =>
+						{
+							Field<Button>(select, "btnAdd").PerformClick();
+							select.AcceptButton.PerformClick();
+						});
+						WhenShown<FrmNewDevice>(form =>
+						{
+							form.cmbBrand.Text = "Fjord";
+							form.txbType.Text = "TV-9";
+							form.AcceptButton.PerformClick();
+						});
+						WhenShown<FrmRecord>(form => form.AcceptButton.PerformClick());
+						Field<Button>(outputs.Controls[1], "btnAdd").PerformClick();
+						rows = Field<TableLayoutPanel>(outputs.Controls[1], "pnAudSources").Controls.OfType<ucAmpDevice>().Count();
+						host.Close();
+					});
+				}
+				finally
+				{
+					if (kept != null)
+					{
+						File.WriteAllBytes(irdb, kept);
+					}
+				}
+				Assert.Equal(new[] { "Fjord TV-9" }, av.mIRtable.mOutputs[1].mDevices.Select(d => d.mBrand + " " + d.mType));
+				Assert.Equal(1, rows);
+			}
+		}
+
 		[Fact]
 		public void APollingCodeAddedInFrmReceiveCodesBecomesACodeOfTheType()
 		{

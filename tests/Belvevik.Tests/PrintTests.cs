@@ -9,9 +9,11 @@ using System.Resources;
 using System.Runtime.Serialization;
 using System.Windows.Forms;
 using be.cyladex.belvevik.forms;
+using be.cyladex.irtable.irtable;
 using be.cyladex.nbtbase.classes;
 using be.cyladex.nbtbase.constants;
 using be.cyladex.nbtfile.doip;
+using be.cyladex.nbtfile.doip.interfaces.audio;
 using be.cyladex.print.print;
 using be.cyladex.resources.Resources;
 using PrintPrimitives;
@@ -187,6 +189,39 @@ namespace Belvevik.Tests
 			int sensor = page.IndexOf("#4858#1966" + TTSensor.getZoneAdres(meter.GetHashCode(), table) + "#2278|Hall meter");
 			Assert.InRange(sensor, second, page.IndexOf("#46592 4|"));
 			Assert.Equal(7, page.Count(line => line.StartsWith("#46592 ")));
+		}
+
+		// An AV interface prints each device of an output on one line: "Brand", its brand, "Type",
+		// its type, each text whole, left to right and within the page.
+		[Fact]
+		public void AnAvDevicePrintsItsBrandAndTypeSideBySideWithinThePage()
+		{
+			DoipTable table = Installation.Sample();
+			AlbeNorInterface av = (AlbeNorInterface)table.CreateInterface((int)Interfaces.CONFORTO_AV, table.centrales[1]);
+			table.iinterfaces.Add(av.Address.GetHashCode(), av);
+			av.mIRtable = new SerialTable(av.GetKind());
+			av.mIRtable.mOutputs[2].mDevices.Add(new TTSerialDevice("Lysa", "TV-2"));
+
+			PrintEngine engine = PrepareEngine(100);
+			Rectangle bounds = new Rectangle(100, 100, 650, 900);
+			Render(engine, bounds);
+			IPrintPrimitive line = ((List<List<IPrintPrimitive>>)typeof(PrintEngine).GetField("mPages", ANY).GetValue(engine))
+				.SelectMany(page => page).Single(primitive => Text(primitive) == "Brand|Lysa|Type|TV-2");
+			float right = bounds.Left;
+			foreach (TextPrimitive column in (TextPrimitive[])line.GetType().GetField("mColumns", ANY).GetValue(line))
+			{
+				using (Bitmap bitmap = new Bitmap(bounds.Right + 100, 300))
+				using (Graphics graphics = Graphics.FromImage(bitmap))
+				{
+					graphics.Clear(Color.White);
+					graphics.PageUnit = GraphicsUnit.Display;
+					column.Draw(engine, 100, graphics, bounds);
+					List<int> inked = Enumerable.Range(0, bitmap.Width).Where(x => Enumerable.Range(100, 40).Any(y => bitmap.GetPixel(x, y).R < 128)).ToList();
+					Assert.True(inked.Min() > right, column.Text + " overlaps the text before it");
+					right = inked.Max();
+				}
+			}
+			Assert.True(right < bounds.Right, "the type runs off the page");
 		}
 
 		// Help ▸ Documentation opens each document in a window titled by it, and the documents

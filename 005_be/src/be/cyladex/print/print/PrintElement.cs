@@ -30,13 +30,14 @@ namespace be.cyladex.print.print
 		}
 
 		/// <summary>
-		/// Two label and value pairs on one line: the first pair in the left half, the second from
-		/// position.
+		/// Two label and value pairs on one line: the first pair in the left half, the second label
+		/// at position and its value from 0.6 of the line, so that it ends where the values of the
+		/// other lines do.
 		/// </summary>
 		public void AddData(string label1, string value1, string label2, string value2, int fontType, int position)
 		{
 			mLines.Add(new LinePrimitive(new TextPrimitive(label1, fontType, 1), new TextPrimitive(value1, fontType, 7),
-				new TextPrimitive(label2, fontType, position), new TextPrimitive(value2, fontType, 5)));
+				new TextPrimitive(label2, fontType, position), new TextPrimitive(value2, fontType, 0xb)));
 		}
 
 		/// <summary>

@@ -194,13 +194,15 @@ namespace be.cyladex.belvevik.albenor
 		}
 
 		/// <summary>
-		/// With full, one panel an output of the selected interface is made anew; else the panels
-		/// there rebuild their device rows.
+		/// With full, one panel an output of the selected interface is made anew; else, or when the
+		/// panels there are those of its outputs already, they rebuild their device rows. So a panel
+		/// whose device dialog asks for the refresh stays on the form and shows the device it adds.
 		/// </summary>
 		public void RefreshOutputs(bool full)
 		{
 			InputInterface inputInterface = GetSelectedInterface();
-			if (!full)
+			if (!full || (inputInterface != null && inputInterface.mIRtable != null && flpOutputs.Controls.Count > 0
+				&& inputInterface.mIRtable.mOutputs.Contains(((ucAudioOutput)flpOutputs.Controls[0]).mOutput)))
 			{
 				foreach (Control control in flpOutputs.Controls)
 				{
