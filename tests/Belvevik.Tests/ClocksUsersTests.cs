@@ -297,6 +297,16 @@ namespace Belvevik.Tests
 			main.Dispose();
 		}
 
+		// A click on a row's first cell in the users grid: the grid's own mouse handling, then the
+		// form's.
+		private static void Click(FormUsers form, DataGridView grid, int row, MouseButtons button)
+		{
+			System.Drawing.Rectangle cell = grid.GetCellDisplayRectangle(0, row, false);
+			MouseEventArgs click = new MouseEventArgs(button, 1, cell.X + 5, cell.Y + 5, 0);
+			Call(grid, "OnMouseDown", click);
+			Call(form, "dtgUsers_MouseClick", grid, click);
+		}
+
 		[Fact]
 		public void UserDeletedFromTheUsersGridMenuLeavesTheTable()
 		{
@@ -304,17 +314,20 @@ namespace Belvevik.Tests
 			FormMain main = Timesoft(table);
 			Users(main, (form, model) => model.Users.AddNew().Name = "Bob");
 
-			// the menu of the users grid, opened on Ann's row
-			Users(main, (form, model) =>
+			// Advanced; a right click on Bob, the bottom row, Delete user of the menu it opens, a click
+			// where he stood, then OK (pressed here, not from the dialog's loop, so that what it
+			// throws fails the test)
+			Answering<FormUsers>(main, form =>
 			{
+				Field<RadioButton>(form, "rdbAdvanced").Checked = true;
 				DataGridView grid = Field<DataGridView>(form, "dtgUsers");
-				int row = grid.Rows.Cast<DataGridViewRow>().First(r => !r.IsNewRow && ((UserModel)r.DataBoundItem).Name == "Ann").Index;
-				System.Drawing.Rectangle cell = grid.GetCellDisplayRectangle(0, row, false);
-				System.Drawing.Point menu = grid.PointToScreen(new System.Drawing.Point(cell.X + 5, cell.Y + 5));
-				Call(form, "DeleteUserGroupBase", grid, menu.X, menu.Y);
-			});
+				Click(form, grid, grid.NewRowIndex - 1, MouseButtons.Right);
+				Field<ToolStripMenuItem>(form, "tsmDeleteUser").PerformClick();
+				Click(form, grid, grid.NewRowIndex, MouseButtons.Left);
+				Call(form, "btnOK_Click", form, EventArgs.Empty);
+			}, () => Call(main, "ShowFormUsers"));
 
-			Assert.Equal(new[] { "Bob" }, table.users.Users.Select(u => u.Name));
+			Assert.Equal(new[] { "Ann" }, table.users.Users.Select(u => u.Name));
 			main.Dispose();
 		}
 	}

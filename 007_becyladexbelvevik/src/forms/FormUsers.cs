@@ -286,6 +286,10 @@ namespace be.cyladex.belvevik.forms
             if (mClosingOnOK)
             {
                 mFrmMain.SetSaved(false);
+                // The grids' current cells are taken off first: under Mono an unnamed item that
+                // VerifyDataValid drops failed it while a current cell stood on its row.
+                dtgUsers.CurrentCell = null;
+                dtgGroups.CurrentCell = null;
                 mTableModel.VerifyDataValid();
             }
             else
@@ -423,7 +427,10 @@ namespace be.cyladex.belvevik.forms
                     return;
                 }
                 // Removed from the bound list, as the Delete key does: under Mono a bound row
-                // removed through the grid leaves the grid out of step with its list.
+                // removed through the grid leaves the grid out of step with its list. The current
+                // cell is taken off first: Mono moves it from a removed bottom row onto the new row
+                // and adds an item there that gets no row of its own.
+                dgv.CurrentCell = null;
                 ((System.Collections.IList)dgv.DataSource).Remove(model);
             }
             catch (Exception)
