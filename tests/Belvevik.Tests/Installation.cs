@@ -6,9 +6,11 @@ using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 using be.cyladex.belvevik.Classes;
+using be.cyladex.irtable.irtable;
 using be.cyladex.nbtbase.classes;
 using be.cyladex.nbtbase.constants;
 using be.cyladex.nbtfile.doip;
+using be.cyladex.nbtfile.doip.interfaces.audio;
 using be.cyladex.nbtfile.users;
 using NBTTABLE;
 using Xunit;
@@ -68,6 +70,15 @@ namespace Belvevik.Tests
 			OutputInterface output = new OutputInterface(kind.ToString(), (int)kind, address, latch[0], latch[1], latch[2], latch[3]);
 			table.ointerfaces.Add(address.GetHashCode(), output);
 			return output;
+		}
+
+		// An AV interface (RS-232 and eight flashers) on the first central unit, with its outputs.
+		internal static AlbeNorInterface AddAvInterface(DoipTable table)
+		{
+			AlbeNorInterface av = (AlbeNorInterface)table.CreateInterface((int)Interfaces.CONFORTO_AV, table.centrales[1]);
+			table.iinterfaces.Add(av.Address.GetHashCode(), av);
+			av.mIRtable = new SerialTable(av.GetKind());
+			return av;
 		}
 
 		// Rooms, a relay, a dimmer and a motor module, a push-button interface, a local mood, a

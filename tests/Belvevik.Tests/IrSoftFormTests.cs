@@ -60,6 +60,22 @@ namespace Belvevik.Tests
 			return null;
 		}
 
+		// Runs act on the first form of type T that opens, once it is shown.
+		private static void WhenShown<T>(Action<T> act) where T : Form
+		{
+			EventHandler idle = null;
+			idle = (sender, e) =>
+			{
+				T form = Application.OpenForms.OfType<T>().FirstOrDefault();
+				if (form != null)
+				{
+					Application.Idle -= idle;
+					act(form);
+				}
+			};
+			Application.Idle += idle;
+		}
+
 		// The library holds this brand with this one type and nothing else.
 		internal static SerialBrand OnlyInLibrary(string name, SerialType type)
 		{
@@ -193,23 +209,13 @@ namespace Belvevik.Tests
 				CheckBox answers = Field<CheckBox>(form, "chkAttemptToReceiveCodes");
 				Assert.True(Field<TabPage>(form, "displaysTab").ClientRectangle.Contains(answers.Bounds));
 				answers.Checked = true;
-				EventHandler idle = null;
-				idle = (sender, e) =>
+				WhenShown<FrmReceiveCodes>(open =>
 				{
-					foreach (Form open in Application.OpenForms)
-					{
-						if (open is FrmReceiveCodes)
-						{
-							Application.Idle -= idle;
-							add = Field<Button>(open, "BtnAdd").Bounds;
-							codes = Field<TabControl>(open, "tabControl1").Bounds;
-							dialog = open.ClientRectangle;
-							open.Close();
-							return;
-						}
-					}
-				};
-				Application.Idle += idle;
+					add = Field<Button>(open, "BtnAdd").Bounds;
+					codes = Field<TabControl>(open, "tabControl1").Bounds;
+					dialog = open.ClientRectangle;
+					open.Close();
+				});
 				form.btnReceiveCodes.PerformClick();
 			});
 			// its list and its buttons side by side
@@ -386,9 +392,7 @@ namespace Belvevik.Tests
 			}
 			SerialBrand brand = OnlyInLibrary("Nordhav", amp);
 			DoipTable table = Installation.NewTable();
-			AlbeNorInterface av = (AlbeNorInterface)table.CreateInterface((int)Interfaces.CONFORTO_AV, table.centrales[1]);
-			table.iinterfaces.Add(av.Address.GetHashCode(), av);
-			av.mIRtable = new SerialTable(av.GetKind());
+			AlbeNorInterface av = Installation.AddAvInterface(table);
 			// as the RS-232 output's Add puts the chosen type on the interface
 			SerialOutput rs232 = av.mIRtable.mOutputs[0];
 			rs232.mDevices.Add(new TTSerialDevice(brand.mName, amp.mName));
@@ -417,22 +421,6 @@ namespace Belvevik.Tests
 			}
 		}
 
-		// Runs act on the first form of type T that opens, once it is shown.
-		private static void WhenShown<T>(Action<T> act) where T : Form
-		{
-			EventHandler idle = null;
-			idle = (sender, e) =>
-			{
-				T form = Application.OpenForms.OfType<T>().FirstOrDefault();
-				if (form != null)
-				{
-					Application.Idle -= idle;
-					act(form);
-				}
-			};
-			Application.Idle += idle;
-		}
-
 		// Flasher 1's Add ▸ New…: FrmRecord's OK asks the IRsoft panel to refresh its outputs while
 		// the dialogs are open; after OK the new device is in Flasher 1's panel on the form.
 		[Fact]
@@ -440,8 +428,7 @@ namespace Belvevik.Tests
 		{
 			SerialLibrary.mSerialBrands.Clear();
 			DoipTable table = Installation.NewTable();
-			AlbeNorInterface av = (AlbeNorInterface)table.CreateInterface((int)Interfaces.CONFORTO_AV, table.centrales[1]);
-			table.iinterfaces.Add(av.Address.GetHashCode(), av);
+			AlbeNorInterface av = Installation.AddAvInterface(table);
 			// the dialogs save the library in the program's data folder: the machine's file is kept
 			string irdb = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), "irtable", "TTIrTable.irdb");
 			byte[] kept = File.Exists(irdb) ? File.ReadAllBytes(irdb) : null;
@@ -500,23 +487,13 @@ namespace Belvevik.Tests
 				{
 					Field<TabControl>(form, "tabControl1").SelectedTab = Field<TabPage>(form, "tabPollingCodes");
 					// Add opens FrmPollingCodes: one line a zone
-					EventHandler idle = null;
-					idle = (sender, e) =>
+					WhenShown<FrmPollingCodes>(open =>
 					{
-						foreach (Form open in Application.OpenForms)
-						{
-							if (open is FrmPollingCodes)
-							{
-								Application.Idle -= idle;
-								DataGridView lines = Field<DataGridView>(open, "dgvCodes");
-								lines.Rows.Add("?Z1");
-								lines.Rows.Add("?Z2");
-								open.AcceptButton.PerformClick();
-								return;
-							}
-						}
-					};
-					Application.Idle += idle;
+						DataGridView lines = Field<DataGridView>(open, "dgvCodes");
+						lines.Rows.Add("?Z1");
+						lines.Rows.Add("?Z2");
+						open.AcceptButton.PerformClick();
+					});
 					Field<Button>(form, "BtnAdd").PerformClick();
 					Assert.Equal(1, Field<DataGridView>(form, "dgvPollingCodes").RowCount);
 					form.AcceptButton.PerformClick();

@@ -96,9 +96,7 @@ namespace Belvevik.Tests
 			((SerialTypeAV)amp).SetCounts(1, 0, 0);
 			SerialBrand brand = IrSoftFormTests.OnlyInLibrary("Lysa", amp);
 			DoipTable table = Installation.NewTable();
-			AlbeNorInterface av = (AlbeNorInterface)table.CreateInterface((int)Interfaces.CONFORTO_AV, table.centrales[1]);
-			table.iinterfaces.Add(av.Address.GetHashCode(), av);
-			av.mIRtable = new SerialTable(av.GetKind());
+			AlbeNorInterface av = Installation.AddAvInterface(table);
 			// as a flasher's Add puts the chosen type on the interface (ucFlasher.btnAdd_Click)
 			SerialOutput flasher = av.mIRtable.mOutputs[2];
 			flasher.mDevices.Add(new TTSerialDevice("Lysa", amp.mName));

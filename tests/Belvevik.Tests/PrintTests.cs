@@ -69,11 +69,21 @@ namespace Belvevik.Tests
 			return pages;
 		}
 
+		// The lines of each laid-out page.
+		private static List<List<IPrintPrimitive>> LaidOut(PrintEngine engine)
+		{
+			return (List<List<IPrintPrimitive>>)typeof(PrintEngine).GetField("mPages", ANY).GetValue(engine);
+		}
+
+		private static TextPrimitive[] Columns(IPrintPrimitive line)
+		{
+			return (TextPrimitive[])line.GetType().GetField("mColumns", ANY).GetValue(line);
+		}
+
 		// The texts of each laid-out page, a line's columns joined by "|".
 		private static List<List<string>> Texts(PrintEngine engine)
 		{
-			List<List<IPrintPrimitive>> pages = (List<List<IPrintPrimitive>>)typeof(PrintEngine).GetField("mPages", ANY).GetValue(engine);
-			return pages.Select(page => page.Select(Text).ToList()).ToList();
+			return LaidOut(engine).Select(page => page.Select(Text).ToList()).ToList();
 		}
 
 		private static string Text(IPrintPrimitive line)
@@ -83,8 +93,7 @@ namespace Belvevik.Tests
 			{
 				return text.Text;
 			}
-			TextPrimitive[] columns = (TextPrimitive[])line.GetType().GetField("mColumns", ANY).GetValue(line);
-			return string.Join("|", columns.Select(column => column.Text));
+			return string.Join("|", Columns(line).Select(column => column.Text));
 		}
 
 		private static bool Inked(Bitmap page, int top, int bottom)
@@ -145,7 +154,7 @@ namespace Belvevik.Tests
 
 			Assert.True(pages.Count > 2);
 			Assert.Equal(lines, texts.SelectMany(page => page));
-			List<List<IPrintPrimitive>> laidOut = (List<List<IPrintPrimitive>>)typeof(PrintEngine).GetField("mPages", ANY).GetValue(engine);
+			List<List<IPrintPrimitive>> laidOut = LaidOut(engine);
 			using (Graphics graphics = Graphics.FromImage(pages[0]))
 			{
 				graphics.PageUnit = GraphicsUnit.Display;
@@ -197,18 +206,15 @@ namespace Belvevik.Tests
 		public void AnAvDevicePrintsItsBrandAndTypeSideBySideWithinThePage()
 		{
 			DoipTable table = Installation.Sample();
-			AlbeNorInterface av = (AlbeNorInterface)table.CreateInterface((int)Interfaces.CONFORTO_AV, table.centrales[1]);
-			table.iinterfaces.Add(av.Address.GetHashCode(), av);
-			av.mIRtable = new SerialTable(av.GetKind());
+			AlbeNorInterface av = Installation.AddAvInterface(table);
 			av.mIRtable.mOutputs[2].mDevices.Add(new TTSerialDevice("Lysa", "TV-2"));
 
 			PrintEngine engine = PrepareEngine(100);
 			Rectangle bounds = new Rectangle(100, 100, 650, 900);
 			Render(engine, bounds);
-			IPrintPrimitive line = ((List<List<IPrintPrimitive>>)typeof(PrintEngine).GetField("mPages", ANY).GetValue(engine))
-				.SelectMany(page => page).Single(primitive => Text(primitive) == "Brand|Lysa|Type|TV-2");
+			IPrintPrimitive line = LaidOut(engine).SelectMany(page => page).Single(primitive => Text(primitive) == "Brand|Lysa|Type|TV-2");
 			float right = bounds.Left;
-			foreach (TextPrimitive column in (TextPrimitive[])line.GetType().GetField("mColumns", ANY).GetValue(line))
+			foreach (TextPrimitive column in Columns(line))
 			{
 				using (Bitmap bitmap = new Bitmap(bounds.Right + 100, 300))
 				using (Graphics graphics = Graphics.FromImage(bitmap))
