@@ -92,9 +92,11 @@ namespace ClipboardParsing
                 throw new InvalidClipBoardDataException("I18N_BELVEVIK_DATA_CODEC_INVALID_FREQUENCY");
             this.FirstPairCount = values[2];
             this.SecondPairCount = values[3];
+            if (values.Length < 4 + (this.FirstPairCount + this.SecondPairCount) * 2)
+                throw new InvalidClipBoardDataException("I18N_BELVEVIK_DATA_CODEC_TOO_SMALL");
             this.FirstSequence = this.ReadTimings(values, 4, this.FirstPairCount);
             // The second sequence starts after the first, two words per pair; a text shorter than
-            // the counts claim throws an index error here.
+            // the counts claim is rejected above.
             this.SecondSequence = this.ReadTimings(values, 4 + this.FirstPairCount * 2, this.SecondPairCount);
         }
 
