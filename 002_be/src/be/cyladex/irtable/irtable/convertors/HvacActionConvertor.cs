@@ -105,8 +105,8 @@ namespace be.cyladex.irtable.irtable.convertors
         private static int getSetpointValue(string c)
         {
             // Takes the first one- or two-digit number not starting with zero, so "setpoint05"
-            // gives 5. Digits in "fan1" also match, so "fan1 setpoint22" gives 1.
-            Regex regex = new Regex("[1-9][0-9]?");
+            // gives 5. A digit directly after "fan" is skipped, so "fan1 setpoint22" gives 22.
+            Regex regex = new Regex("(?<!fan)[1-9][0-9]?");
             Match match = regex.Match(c);
             if (match.Success)
             {
