@@ -568,7 +568,7 @@ namespace be.cyladex.irtable.irtable.serialtype
         {
             if (mRcvCodes.Count == 0)
                 return null;
-            return mRcvCodes[SequenceNr];
+            return mRcvCodes[VolgNr];
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
