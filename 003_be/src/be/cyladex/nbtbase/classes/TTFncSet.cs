@@ -630,6 +630,7 @@ namespace be.cyladex.nbtbase.classes
                     break;
                 // map start to input action start in preconfigured modules
                 case 14:
+                case 30:
                     // Reverses the read mapping for functions 14 and 30, where the action had been
                     // moved into the load.
                     t.Act = (byte)(t.Load);
