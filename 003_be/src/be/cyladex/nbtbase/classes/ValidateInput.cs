@@ -93,6 +93,10 @@ namespace be.cyladex.nbtbase.classes
             {
                 throw new FormatException(rm.GetString("InputValidation_IpPort"), fexception);
             }
+            catch (OverflowException fexception)
+            {
+                throw new FormatException(rm.GetString("InputValidation_IpPort"), fexception);
+            }
         }
 
         public static int CheckAutobusNr(string autobusNr)
