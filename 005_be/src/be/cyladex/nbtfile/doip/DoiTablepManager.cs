@@ -57,7 +57,7 @@ namespace be.cyladex.nbtfile.doip
 
                 OnDoipTableChanged();
 
-                OnPropertyChanged("Doi_Table");
+                OnPropertyChanged("DoipTable");
             }
         }
         readonly ICoolingSystemTypeService coolingSytemTypeService;
@@ -764,7 +764,7 @@ namespace be.cyladex.nbtfile.doip
                 return -1;
             }
             int item = TTOtherDevice.GenerateLookUpKey((byte)inputInterface.Address.CentralUnit, address);
-            if (this.DoipTable.audiozones.ContainsKey(item))
+            if (this.DoipTable.otherdevices.ContainsKey(item))
             {
                 return -1;
             }
@@ -807,8 +807,7 @@ namespace be.cyladex.nbtfile.doip
             {
                 return -1;
             }
-            int item = TTAudioZone.GenerateLookUpKey((byte)audioInterface.Address.CentralUnit, address);
-            if (this.DoipTable.audiozones.ContainsKey(item))
+            if (this.DoipTable.Audsources.Values.Any(x => x.Load == address && x.Centrale == (byte)audioInterface.Address.CentralUnit))
             {
                 return -1;
             }
@@ -865,7 +864,7 @@ namespace be.cyladex.nbtfile.doip
                 // For zones that can be linked only within one device, the candidates must share
                 // that device's zones and the central unit. Other linkable zones need only the
                 // same link type and central unit.
-                return (from x in this.DoipTable.audiozones.Values where x != audioZone where this.GetLinkType(x) == linkType where serialDevice.mZones.Any(y => y == x.Load) where x.Centrale == audioZone.Centrale select x).ToList();
+                return (from x in this.DoipTable.audiozones.Values where x != audioZone where this.GetLinkType(x) == linkType where serialDevice.mZones.Any(y => y == x.GetHashCode()) where x.Centrale == audioZone.Centrale select x).ToList();
 
             }
             return (from x in this.DoipTable.audiozones.Values where x != audioZone where this.GetLinkType(x) == linkType where x.Centrale == audioZone.Centrale select x).ToList();
