@@ -297,7 +297,7 @@ namespace be.cyladex.nbtfile.doip
                                 if (finfo.Name.StartsWith("NbtServ") &&
                                     finfo.Extension.Contains(".dat"))
                                 {
-                                    int index = int.Parse(finfo.Name.Substring(6, finfo.Name.IndexOf('.') - 6));
+                                    int index = int.Parse(finfo.Name.Substring(7, finfo.Name.IndexOf('.') - 7));
                                     LoadInterfaceFile(table, index, fs[i]);
                                 }
                             }
