@@ -729,6 +729,8 @@ namespace be.cyladex.nbtfile.doip
                                             ttbutton = ((InputInterface)@interface).GetButtonAtIndex(interfaceNbr);
                                             break;
                                         case 61:
+                                            ttoutput = null;
+                                            ttsensor = null;
                                             ttbutton = ((InputInterface)@interface).GetButtonAtIndex(interfaceNbr);
                                             break;
                                         default:
@@ -1020,6 +1022,8 @@ namespace be.cyladex.nbtfile.doip
                                             ttbutton = ((InputInterface)@interface).GetButtonAtIndex(interfaceNbr);
                                             break;
                                         case 61:
+                                            ttoutput = null;
+                                            ttsensor = null;
                                             ttbutton = ((InputInterface)@interface).GetButtonAtIndex(interfaceNbr);
                                             break;
                                         default:
@@ -1210,7 +1214,7 @@ namespace be.cyladex.nbtfile.doip
                                                 for (int l = 0; l < 8; l++)
                                                 {
                                                     TTOutput tTOutput = @interface.mDimmers[l];
-                                                    TTRelay tTRelay = @interface.mRelays[l];
+                                                    TTRelay tTRelay = outputInterface2.mRelays[l];
                                                     tTRelay.Room = tTOutput.Room;
                                                     tTRelay.Icon = tTOutput.Icon;
                                                     tTRelay.Name = tTOutput.Name;

@@ -887,6 +887,9 @@ namespace be.cyladex.nbtfile.doip
 
                                         break;
                                     case 61:
+                                        newOutput = null;
+                                        newSens = null;
+                                        newAudioZone = null;
                                         newButton = (iface as InputInterface).GetButtonAtIndex(num);
                                         break;
                                     case 16:
@@ -1179,6 +1182,9 @@ namespace be.cyladex.nbtfile.doip
 
                                         break;
                                     case 61:
+                                        newOutput = null;
+                                        newSens = null;
+                                        newAudioZone = null;
                                         newButton = (iface as InputInterface).GetButtonAtIndex(num);
                                         break;
                                     case 16:

@@ -954,6 +954,10 @@ namespace be.cyladex.nbtfile.doip
                                                 break;
                                             }
                                         case 61:
+                                            output = null;
+                                            audZone = null;
+                                            audSource = null;
+                                            sensor = null;
                                             button = ((InputInterface)inter).GetButtonAtIndex(func);
                                             break;
                                         case 16:
