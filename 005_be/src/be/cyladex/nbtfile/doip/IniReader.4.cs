@@ -1152,8 +1152,7 @@ namespace be.cyladex.nbtfile.doip
                                         {
                                             TTMotorFnc tTMotorFnc = (TTMotorFnc)ttfunction;
                                             tTMotorFnc.mAfwOmlaag = int.Parse(items3[1]);
-                                            // Both members take field 1.
-                                            tTMotorFnc.mAfwOmhoog = int.Parse(items3[1]);
+                                            tTMotorFnc.mAfwOmhoog = int.Parse(items3[2]);
                                         }
                                         else if (ttfunction.GetType() == typeof(TTFanFnc))
                                         {

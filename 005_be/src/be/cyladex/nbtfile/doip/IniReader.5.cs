@@ -243,7 +243,7 @@ namespace be.cyladex.nbtfile.doip
                                             relType = oldRelStart * 4 + 1;
                                             break;
                                         case 5:
-                                            audType = oldMotStart * 2 + 1;
+                                            audType = oldAudStart * 2 + 1;
                                             break;
                                     }
 
@@ -1366,7 +1366,7 @@ namespace be.cyladex.nbtfile.doip
                                     else if (temp.GetType() == typeof(TTMotorFnc))
                                     {
                                         (temp as TTMotorFnc).mAfwOmlaag = int.Parse(parsed[1]);
-                                        (temp as TTMotorFnc).mAfwOmhoog = int.Parse(parsed[1]);
+                                        (temp as TTMotorFnc).mAfwOmhoog = int.Parse(parsed[2]);
                                     }
                                     else if (temp.GetType() == typeof(TTFanFnc))
                                     {
