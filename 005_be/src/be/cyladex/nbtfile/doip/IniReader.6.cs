@@ -1517,7 +1517,7 @@ namespace be.cyladex.nbtfile.doip
                                             }
                                             else
                                             {
-                                                if (((AlbeNorInterface)inter).OldAudioSourceStart != -1 && ((AlbeNorInterface)inter).OldAudioSourceStart < 256 &&
+                                                if (inter is AlbeNorInterface && ((AlbeNorInterface)inter).OldAudioSourceStart != -1 && ((AlbeNorInterface)inter).OldAudioSourceStart < 256 &&
                                                     (func > 256))
                                                     func = func & 255;
                                                 audZone.mInputs[x] = new TTAudZoneInput(func, true, audZone.Centrale);
