@@ -106,6 +106,8 @@ namespace be.cyladex.nbtfile.doip
                         if (passwordCancelled)
                         {
                             passwordCancelled = false;
+                            s.Close();
+                            File.Delete(dataFolder + "filedownload.nbtdc");
                             return null;
                         }
 
