@@ -208,10 +208,10 @@ namespace be.cyladex.nbtfile.doip
                        }
                    }
                    // Only delays whose index is also the index of a written output are kept. The
-                   // loop stops at the count of written outputs, so if outputs 0 and 5 were
-                   // written, only delay 0 ends up in the line.
+                   // loop covers all ten outputs, so if outputs 0 and 5 were written, delays 0
+                   // and 5 end up in the line.
                    string delays = "";
-                   for (int delayIndex = 0; delayIndex < writtenOutputs.Count; delayIndex++)
+                   for (int delayIndex = 0; delayIndex < 10; delayIndex++)
                    {
                        if (writtenOutputs.Contains(delayIndex))
                        {
@@ -342,9 +342,8 @@ namespace be.cyladex.nbtfile.doip
                    }
                    string logicLine = StringResources.Text2.GetString(8594);
                    // This uses the same index rule as the timed mood delays: a logic value is
-                   // written only when its index is both below the written count and among the
-                   // written output indices.
-                   for (int logicIndex = 0; logicIndex < writtenConditionOutputs.Count; logicIndex++)
+                   // written only when its index is among the written output indices.
+                   for (int logicIndex = 0; logicIndex < 5; logicIndex++)
                    {
                        if (writtenConditionOutputs.Contains(logicIndex))
                        {
