@@ -170,11 +170,10 @@ namespace be.cyladex.nbtfile.doip
                 SortedList<int, OutputInterface> sortedList4 = new SortedList<int, OutputInterface>();
                 foreach (OutputInterface outputInterface6 in tabel.ointerfaces.Values) {
                     if (outputInterface6.GetGroup() == 4) {
-                        // Blinds shift the central unit by only 8 bits, unlike the 16 used
-                        // elsewhere. Central unit 1 with motor start 300 gives 556, the same key
-                        // as central unit 2 with start 44. Such a clash makes Add throw, and the
-                        // method returns false.
-                        sortedList4.Add(outputInterface6.Address.CentralUnit << 8 | outputInterface6.mMotStart, outputInterface6);
+                        // Blinds use the same high 16 bit central unit key as the relays, here
+                        // with mMotStart. A duplicate key makes Add throw, and the method
+                        // returns false.
+                        sortedList4.Add(outputInterface6.Address.CentralUnit << 16 | outputInterface6.mMotStart, outputInterface6);
                     }
                 }
                 foreach (OutputInterface outputInterface7 in sortedList4.Values) {
