@@ -1618,6 +1618,7 @@ namespace be.cyladex.nbtfile.doip
                     break;
 
                 case 2: //RF Thermostat  
+                    tds = (int)System.Math.Round(value, 0);
                     if (tds < 0 || tds > 100)
                         throw new InvalidValueException();
                     break;
