@@ -439,7 +439,7 @@ namespace be.cyladex.nbtfile.doip
 
         public void CheckUrl()
         {
-            if (!Url.StartsWith("http://") & !Url.Trim().Equals(""))
+            if (!Url.StartsWith("http://", StringComparison.OrdinalIgnoreCase) & !Url.StartsWith("https://", StringComparison.OrdinalIgnoreCase) & !Url.Trim().Equals(""))
             {
                 Url = "http://" + Url;
             }
