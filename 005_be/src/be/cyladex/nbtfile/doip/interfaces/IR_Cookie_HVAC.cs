@@ -177,7 +177,8 @@ namespace be.cyladex.nbtfile.doip.interfaces
 				mBrand = this.hvacDevice.mBrand,
 				mType = this.hvacDevice.mType
 			};
-			iR_Cookie_HVAC.SetHVAC(hvacDevice);
+			iR_Cookie_HVAC.hvacDevice = hvacDevice;
+			iR_Cookie_HVAC.hvacType = this.hvacType;
 			return iR_Cookie_HVAC;
 		}
 
