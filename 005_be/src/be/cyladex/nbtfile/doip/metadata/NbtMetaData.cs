@@ -117,9 +117,8 @@ namespace be.cyladex.nbtfile.doip.metadata
 			// The timestamp line is skipped.
 			reader.ReadLine();
 			versionInfo.SetVersion(FileVersionTypes.Nbt, int.Parse(reader.ReadLine()));
-			// Parsed as int, so a cloud identifier larger than int.MaxValue written from the long
-			// property fails to read.
-			CloudIdentifier = int.Parse(reader.ReadLine());
+			// Parsed as long, matching the property it is written from.
+			CloudIdentifier = long.Parse(reader.ReadLine());
 			reader.ReadLine();
 		}
 
