@@ -95,7 +95,7 @@ namespace be.cyladex.nbtfile.doip.metadata
 			string line = streamReader.ReadLine();
 			// Input without the expected header gives default counters and an empty identity, not
 			// an error.
-			if (!line.Equals(global::StringTable.StringTable.Get(12822)))
+			if (line == null || !line.Equals(global::StringTable.StringTable.Get(12822)))
 			{
 				return versionInfo;
 			}
