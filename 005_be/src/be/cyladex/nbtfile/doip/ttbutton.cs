@@ -247,9 +247,11 @@ namespace be.cyladex.nbtfile.doip
             // Activator needs a public parameterless constructor on the concrete type. TTButton
             // has none, so every derived class must declare one.
             TTButton p=(TTButton)Activator.CreateInstance(this.GetType());
-            // This throws if any function set, the comment or an engraving is null, because Clone
-            // and String.Copy are called on each of them.
-            p.Initialize(kort.Clone(), lang.Clone(), ExtraShort.Clone(), ExtraLong.Clone(), String.Copy(this.Comment), String.Copy(this.EngravingTop), String.Copy(this.EngravingBottom), this.EnableRemote, this.EnableButton, this.Invert, this.IsBistable);
+            // This throws if the short or long function set is null, because Clone is called on
+            // each of them. A null extra function set, comment or engraving is copied as null.
+            p.Initialize(kort.Clone(), lang.Clone(), ExtraShort == null ? null : ExtraShort.Clone(), ExtraLong == null ? null : ExtraLong.Clone(),
+                this.Comment == null ? null : String.Copy(this.Comment), this.EngravingTop == null ? null : String.Copy(this.EngravingTop),
+                this.EngravingBottom == null ? null : String.Copy(this.EngravingBottom), this.EnableRemote, this.EnableButton, this.Invert, this.IsBistable);
             return p;
         }
         
