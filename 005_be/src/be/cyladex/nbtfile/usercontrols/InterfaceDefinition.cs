@@ -28,9 +28,9 @@ namespace be.cyladex.nbtfile.userControls
                 mInterface.Name = NameTextBox.Text;
                 if (mInterface.Address.IsIpAddress())
                 {
-                    // An IP interface that already has a uuid keeps its address when the box is
-                    // empty; the name set above is the only change returned.
-                    if (mInterface.Address.HasUuid() && uuidTxtBx.Text == "") { return mInterface; } //if the uuid has already been set it should not be changed.
+                    // An IP interface that already has a uuid keeps its address; the name set above
+                    // is the only change returned.
+                    if (mInterface.Address.HasUuid()) { return mInterface; } //if the uuid has already been set it should not be changed.
                     // The typed uuid and port replace the address only when at least one output of
                     // the board's table drives a device; otherwise the IP address stays as it was.
                     if (mInterface.mIRtable.mOutputs.Where(o=>o.mDevices.Any()).Any())
