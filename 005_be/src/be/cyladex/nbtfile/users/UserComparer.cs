@@ -25,6 +25,7 @@ namespace be.cyladex.nbtfile.users
         {
             this.columnIndex = UserPropertyColumnIndex.Generic;
             this.propertyName = propertyName;
+            this.property = TypeDescriptor.GetProperties(typeof(UserModel))[propertyName];
         }
         public int Compare(UserModel x, UserModel y)
         {
