@@ -313,10 +313,10 @@ namespace be.cyladex.nbtfile.users
         /// </summary>
         public override void RestoreModelState()
         {
-            // ModelState is the snapshot taken earlier, and CopyFrom runs on the snapshot before
-            // the per-user merge below.
+            // ModelState is the snapshot taken earlier, and CopyFrom copies the snapshot into the
+            // table before the per-user merge below.
             UserTable resTable = (UserTable)ModelState;
-            resTable.CopyFrom(Table);
+            Table.CopyFrom(resTable);
 
             // Users are matched by IndexOf and not rebuilt, so a User object that other code still
             // holds keeps its identity. Users missing from the snapshot are removed, and i-- makes
