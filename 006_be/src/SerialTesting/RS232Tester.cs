@@ -57,8 +57,9 @@ namespace SerialTesting
 
                 serialport.Close();
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                RaiseInterfaceReplyReceived(InterfaceCommands.SendIR, ex.Message);
                 if(serialport != null)
                 {
                     if (serialport.IsOpen)
