@@ -23,6 +23,9 @@ namespace be.cyladex.belvevik.albenor
         private int current = 0;
         private FrmPollingCodes mFrmPollingCodes;
         public bool mCodesChanged;
+        private bool mAccepted;
+        private byte mRecByteStartOld;
+        private byte mRecByteStopOld;
 
         public FrmReceiveCodes(SerialTypeAV device)
         {
@@ -37,6 +40,8 @@ namespace be.cyladex.belvevik.albenor
             okCancelPanel1.OKButton.Click += new EventHandler(btnOk_Click);
 
             mDevice = device;
+            mRecByteStartOld = mDevice.mRecByteStart;
+            mRecByteStopOld = mDevice.mRecByteStop;
             mLangTable = new ResourceManager(typeof(ResourceStrings).FullName, typeof(ResourceStrings).Assembly);
             btnEdit.Enabled = false;
             BtnRemove.Enabled = false;
@@ -353,6 +358,12 @@ namespace be.cyladex.belvevik.albenor
 
         private void FrmReceiveCodes_FormClosing(object sender, FormClosingEventArgs e)
         {
+            if (!mAccepted)
+            {
+                mDevice.mRecByteStart = mRecByteStartOld;
+                mDevice.mRecByteStop = mRecByteStopOld;
+                return;
+            }
             TxtCharStop_Leave(TxtCharStop, e);
             TxtCharStart_Leave(TxtCharStart, e);
 
@@ -388,6 +399,7 @@ namespace be.cyladex.belvevik.albenor
 
         private void btnOk_Click(object sender, EventArgs e)
         {
+            mAccepted = true;
             Close();
         }
 
@@ -454,15 +466,20 @@ namespace be.cyladex.belvevik.albenor
             if (mBindedPollingCodes.Count > 0)
             {
                 current = dgvPollingCodes.SelectedRows[0].Index;
-                int n = current + 1;
-                if (!mBindedPollingCodes.ContainsKey("Poll" + n))
+                if (current >= mBindedPollingCodes.Count)
                 {
                     return;
                 }
-                mFrmPollingCodes = new FrmPollingCodes(mBindedPollingCodes["Poll" + n], mDevice, n);
+                string key = mBindedPollingCodes.Keys[current];
+                int n;
+                if (!int.TryParse(key.Substring(4), out n))
+                {
+                    return;
+                }
+                mFrmPollingCodes = new FrmPollingCodes(mBindedPollingCodes[key], mDevice, n);
                 if (mFrmPollingCodes.ShowDialog() == DialogResult.OK)
                 {
-                    mBindedPollingCodes["Poll" + n] = mFrmPollingCodes.GetResult();
+                    mBindedPollingCodes[key] = mFrmPollingCodes.GetResult();
                     DisplayPollingCodes(current);
                 }
             }
