@@ -95,6 +95,7 @@ namespace be.cyladex.belvevik.albenor.albenor
         {
             Thread t = new Thread(new ThreadStart(DoUPnPDiscovery));
             t.Name = "UPnP Discover";
+            t.IsBackground = true;
             // Started from Shown, not the constructor, so the form handle exists before the thread
             // calls Invoke.
             t.Start();
@@ -116,7 +117,7 @@ namespace be.cyladex.belvevik.albenor.albenor
             //2 == SSDP SEARCH COMPLETED
             SetFormStatus(2);
 
-            if (mUPnPDevices.Count < 1)
+            if (mUPnPDevices.Count < 1 && this.IsHandleCreated && !this.IsDisposed)
             {
                 // This message box is shown from the background thread, not through Invoke.
                 TTMessageBox.Show(mResourceManager.GetString("no_suitable_device") + Environment.NewLine + mResourceManager.GetString("no_suitable_device_end"), MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
@@ -134,10 +135,17 @@ namespace be.cyladex.belvevik.albenor.albenor
         private void AddAdresToList(BusAdres ip)
         {
             // Called from the discovery thread; list box changes are marshalled to the UI thread.
+            if (!this.IsHandleCreated || this.IsDisposed)
+                return;
             if (this.InvokeRequired)
             {
                 AddDeviceHandler d = new AddDeviceHandler(AddAdresToList);
-                this.Invoke(d, new object[] { ip });
+                try
+                {
+                    this.Invoke(d, new object[] { ip });
+                }
+                catch (ObjectDisposedException) { }
+                catch (InvalidOperationException) { }
             }
             else
             {
@@ -148,10 +156,17 @@ namespace be.cyladex.belvevik.albenor.albenor
 
         private void SetFormStatus(int e)
         {
+            if (!this.IsHandleCreated || this.IsDisposed)
+                return;
             if (this.InvokeRequired)
             {
                 StateChangedHandler d = new StateChangedHandler(SetFormStatus);
-                this.Invoke(d, new object[] { e });
+                try
+                {
+                    this.Invoke(d, new object[] { e });
+                }
+                catch (ObjectDisposedException) { }
+                catch (InvalidOperationException) { }
             }
             else
             {
