@@ -162,9 +162,6 @@ namespace be.cyladex.belvevik.albenor.albenor.forms
             // The "Previous" button is enabled only while Learning at an index above 0, so it is
             // greyed out on the first code and outside batch stepping.
             okButton.DataBindings.Add("Enabled", this, "PreviousButtonEnabled");
-            // The button caption is bound to the BatchRecord flag, so it shows the flag's text
-            // rather than the designer text "Previous".
-            okButton.DataBindings.Add("Text", this, "BatchRecord");
             lbCodeName.DataBindings.Add("Text", this, "CurrentCodeName");
             labelMessage.DataBindings.Add("Text", this, "Message");
         }
