@@ -197,17 +197,19 @@ namespace be.cyladex.belvevik.albenor.albenor
                 return;
             }
 
+            btnAddDevice.Enabled = true;
+
             for (int i = 0; i < mOutput.mDevices.Count; i++)
             {
                 if (!mOutput.mDevices[i].mBrand.Equals("") && !mOutput.mDevices[i].mType.Equals(""))
                 {
-                    // Any valid device locks the add button, which is how the one-device limit is
-                    // kept.
-                    btnAddDevice.Enabled = false;
-
                     try
                     {
                         Irtable.serialtype.SerialTypeAV sType = (Irtable.serialtype.SerialTypeAV)Irtable.SerialLibrary.mSerialBrands[mOutput.mDevices[i].mBrand].mTypes[mOutput.mDevices[i].mType];
+
+                        // Any valid device locks the add button, which is how the one-device limit is
+                        // kept.
+                        btnAddDevice.Enabled = false;
                         if (sType is Irtable.serialtype.SerialTypeAmplifier)
                         {
                             //Driver
