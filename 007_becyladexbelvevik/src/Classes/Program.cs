@@ -86,7 +86,7 @@ namespace be.cyladex.belvevik.classes
                 }
                 else if (versions != null && (versions[0] != BelvevikClass.Version[0] || versions[1] != BelvevikClass.Version[1]))
                 {
-                    showBelvevik = TryOldBelvevik(@"\BELVEVIK " + versions[0] + "." + versions[1] + @"\BELVEVIK" + versions[0] + versions[1].ToString("D2") + ".exe", "\"" + file + "\"");
+                    showBelvevik = TryOldBelvevik(@"\BELVEVIK " + versions[0] + "." + versions[1].ToString("D2") + @"\BELVEVIK" + versions[0] + versions[1].ToString("D2") + ".exe", "\"" + file + "\"");
                 }
             }
             if (showBelvevik)
