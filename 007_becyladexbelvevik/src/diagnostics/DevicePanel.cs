@@ -327,17 +327,21 @@ namespace be.cyladex.belvevik.diagnostics
             dtgErrors.AutoSizeColumnsMode = DataGridViewAutoSizeColumnsMode.Fill;
             // Key is a column index, value its fill weight. A null list keeps the default weights.
             // An index with no column is skipped silently.
+            // The weights are applied once the data source has created the columns.
             if (FillWeightPerColumn != null)
             {
-                foreach (KeyValuePair<int, int> kv in FillWeightPerColumn)
+                dtgErrors.DataBindingComplete += delegate(object sender, DataGridViewBindingCompleteEventArgs e)
                 {
-                    try
+                    foreach (KeyValuePair<int, int> kv in FillWeightPerColumn)
                     {
-                        dtgErrors.Columns[kv.Key].FillWeight = kv.Value;
+                        try
+                        {
+                            dtgErrors.Columns[kv.Key].FillWeight = kv.Value;
+                        }
+                        catch (Exception)
+                        { }
                     }
-                    catch (Exception)
-                    { }
-                }
+                };
             }
         }
 
