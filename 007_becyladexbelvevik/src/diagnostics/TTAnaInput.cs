@@ -199,9 +199,12 @@ namespace be.cyladex.belvevik.diagnostics
                 {
                     byte[] errors = new byte[errorLengte - 2];
                     Array.Copy(data, data.Length - errors.Length, errors, 0, errors.Length);
-                    mIsInError = true;
-                    mErrorMessage = "HVAC ERROR: ";
-                    mErrorMessage += UTF8Encoding.ASCII.GetString(errors);
+                    if (Array.Exists(errors, b => b != 0))
+                    {
+                        mIsInError = true;
+                        mErrorMessage = "HVAC ERROR: ";
+                        mErrorMessage += UTF8Encoding.ASCII.GetString(errors);
+                    }
                 }
 
                 this.Refresh();
