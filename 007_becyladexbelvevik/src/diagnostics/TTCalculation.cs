@@ -32,6 +32,12 @@ namespace be.cyladex.belvevik.diagnostics
         public override void SetState(byte errorLengte, byte[] data)
         {
 
+            if (data == null)
+            {
+                base.SetState(errorLengte, data);
+                return;
+            }
+
             Array.Reverse(data);
 
             // Offset 1 of the reversed array reads the eight bytes just before the last original
