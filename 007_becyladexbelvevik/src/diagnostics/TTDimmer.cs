@@ -123,7 +123,7 @@ namespace be.cyladex.belvevik.diagnostics
 
                     // A set main error code takes precedence. Ballast bytes only raise the error
                     // when the main byte is clear.
-                    if (!mIsInError)
+                    if (!mIsInError && mBallastErrors.Length > 1)
                     {
                         mIsInError = true;
                         mBar.IsInError = true;
