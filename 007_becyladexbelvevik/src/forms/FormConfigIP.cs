@@ -6,6 +6,7 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.NetworkInformation;
+using System.Net.Sockets;
 using System.Text;
 using System.Windows.Forms;
 
@@ -188,7 +189,7 @@ namespace be.cyladex.belvevik.forms
         }
 
         /// <summary>
-        /// Takes from each NIC the first unicast address that is not IPv6 link-local and the first
+        /// Takes from each NIC the first IPv4 unicast address and the first IPv4
         /// gateway. A NIC without one gets no entry under its key.
         /// </summary>
         private void GetPcInfo()
@@ -201,7 +202,7 @@ namespace be.cyladex.belvevik.forms
 
                 #region Get Ip Info
 
-                foreach (UnicastIPAddressInformation unicastIP in ipProps.UnicastAddresses.Where(x=>x.Address.IsIPv6LinkLocal == false))
+                foreach (UnicastIPAddressInformation unicastIP in ipProps.UnicastAddresses.Where(x=>x.Address.AddressFamily == AddressFamily.InterNetwork))
                 {
                     pcIpInfo.Add(i, unicastIP);
                     break;
@@ -209,7 +210,7 @@ namespace be.cyladex.belvevik.forms
                 #endregion
 
                 #region Get Gateway Info
-                foreach (GatewayIPAddressInformation gatewayIPAdredd in ipProps.GatewayAddresses)
+                foreach (GatewayIPAddressInformation gatewayIPAdredd in ipProps.GatewayAddresses.Where(x=>x.Address.AddressFamily == AddressFamily.InterNetwork))
                 {
                     pcGwInfo.Add(i, gatewayIPAdredd);
                     break;
