@@ -325,12 +325,12 @@ namespace be.cyladex.belvevik.forms
                 {
                     if (dtgCentralUnits.Rows[i].Selected == true)
                     {
-                        index = i;
+                        index = ((CmbObject)dtgCentralUnits.Rows[i].Cells[0].Value).Index - 1;
                         break;
                     }
                 }
 
-                // The unit is looked up by its row position plus one. The fields are reread from
+                // The unit is looked up by the number shown in the selected row. The fields are reread from
                 // the table after the search.
                 ConnectionDisplay connweb = new ConnectionDisplay(FrmMain.mConnector.GetConnectionForKey(index + 1), new FormCom(FrmMain), false, true);
                 connweb.btnSearch_Click();
@@ -350,7 +350,7 @@ namespace be.cyladex.belvevik.forms
                 {
                     if (dtgCentralUnits.Rows[i].Selected == true)
                     {
-                        index = i;
+                        index = ((CmbObject)dtgCentralUnits.Rows[i].Cells[0].Value).Index - 1;
                         break;
                     }
                 }
@@ -603,18 +603,18 @@ namespace be.cyladex.belvevik.forms
                                 Room room = tabel.rooms[idx];
                                 if (room.GetAudioZone() != 0)
                                 {
-                                    // The unit number goes into bits 8 and up and the low byte is
-                                    // kept: zone 0x0102 imported as unit 4 becomes 0x0402. A zone
-                                    // of 0 stays 0.
-                                    room.SetAudioZone(central.mNr << 8 | (t.rooms.Values[j].GetAudioZone() & 0xff));
+                                    // The unit number goes into bits 24 and up and the lower bits
+                                    // are kept: zone 0x011F0002 imported as unit 4 becomes
+                                    // 0x041F0002. A zone of 0 stays 0.
+                                    room.SetAudioZone(central.mNr << 24 | (t.rooms.Values[j].GetAudioZone() & 0xffffff));
                                 }
-                                // All five sensor zones of the room follow the same rule as the
-                                // audio zone.
+                                // All five sensor zones of the room take the unit number from
+                                // bit 12 up, as the input interfaces' sensor zones below.
                                 for (int i = 0; i < 5; i++)
                                 {
                                     if (room.GetSensorZone(i) != 0)
                                     {
-                                        room.SetSensorZone(i, central.mNr << 8 | (t.rooms.Values[j].GetSensorZone(i) & 0xff));
+                                        room.SetSensorZone(i, central.mNr << 12 | (t.rooms.Values[j].GetSensorZone(i) & 4095));
                                     }
                                 }
                             }
@@ -691,18 +691,18 @@ namespace be.cyladex.belvevik.forms
                         // From here on the imported objects get their references rewritten. This
                         // must come after every map above is filled, because a button, mood or
                         // condition may point to a function of any kind. The audio zone takes the
-                        // unit number from bit 8 up and the sensor zone from bit 12 up: for unit
-                        // 2, audio zone 5 becomes 0x0205 and sensor zone 5 becomes 0x2005. A zone
-                        // of 0 is left as 0.
+                        // unit number from bit 24 up and the sensor zone from bit 12 up: for unit
+                        // 2, audio zone 0x011F0005 becomes 0x021F0005 and sensor zone 0x1005
+                        // becomes 0x2005. A zone of 0 is left as 0.
                         foreach (InputInterface inf in t.iinterfaces.Values)
                         {
                             if (inf.mAudiozone != 0)
                             {
-                                inf.mAudiozone = central.mNr << 8 | inf.mAudiozone;
+                                inf.mAudiozone = central.mNr << 24 | (inf.mAudiozone & 0xffffff);
                             }
                             if (inf.mSensorzone != 0)
                             {
-                                inf.mSensorzone = central.mNr << 12 | inf.mSensorzone;
+                                inf.mSensorzone = central.mNr << 12 | (inf.mSensorzone & 4095);
                             }
                             if (inf.mRgbZone != 0)
                             {
