@@ -612,19 +612,19 @@ namespace be.cyladex.belvevik.forms
                     case Constants.Interfaces.LICHTSCENE:
                     case Constants.Interfaces.MOOD:
                     case Constants.Interfaces.SHUTTERSCENE:
-                        // Any Servus already stored at the target key is dropped first, so the Add
-                        // calls below cannot hit a duplicate key. Then the entry under the
+                        // Any Servus already stored at a target key other than mKey is dropped
+                        // first, so the Add calls below cannot hit a duplicate key. Then the entry under the
                         // previous mKey is moved across, or a new one is created.
-                        if (DoiTablepManager.Instance.DoipTable.servussen.ContainsKey(input))
+                        if (input != mKey && DoiTablepManager.Instance.DoipTable.servussen.ContainsKey(input))
                         {
                             DoiTablepManager.Instance.DoipTable.servussen.Remove(input);
                         }
-                        if (DoiTablepManager.Instance.DoipTable.servussen.ContainsKey(mKey))
+                        if (input != mKey && DoiTablepManager.Instance.DoipTable.servussen.ContainsKey(mKey))
                         {
                             DoiTablepManager.Instance.DoipTable.servussen.Add(input, DoiTablepManager.Instance.DoipTable.servussen[mKey]);
                             DoiTablepManager.Instance.DoipTable.servussen.Remove(mKey);
                         }
-                        else
+                        else if (!DoiTablepManager.Instance.DoipTable.servussen.ContainsKey(input))
                         {
                             DoiTablepManager.Instance.DoipTable.servussen.Add(input, new NBTTABLE.Servus());
                         }
