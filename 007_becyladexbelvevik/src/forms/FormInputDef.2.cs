@@ -672,8 +672,7 @@ namespace be.cyladex.belvevik.forms
 
                 if ( selected > 0 && selected <= 60 )
                 {
-                    AURUS_OLED_BASE interf2 = ( AURUS_OLED_BASE )mIInterface;
-                    interf2.SetDisplayTimeOut( selected );
+                    SetDisplayTimeOutValue( selected );
                 }
             }
             catch ( Exception )
@@ -690,8 +689,7 @@ namespace be.cyladex.belvevik.forms
 
                         if ( dr2 == DialogResult.Yes )
                         {
-                            AURUS_OLED_BASE interf2 = ( AURUS_OLED_BASE )mIInterface;
-                            interf2.SetDisplayTimeOut( 0 );
+                            SetDisplayTimeOutValue( 0 );
                         }
                     }
 
@@ -701,6 +699,13 @@ namespace be.cyladex.belvevik.forms
             {
                 SelectDisplayOffTimeout();
             }
+        }
+        private void SetDisplayTimeOutValue( int timeout )
+        {
+            if ( mIInterface is AURUS_TFT_Interface )
+                ( ( AURUS_TFT_Interface )mIInterface ).SetDisplayTimeOut( timeout );
+            else
+                ( ( AURUS_OLED_BASE )mIInterface ).SetDisplayTimeOut( timeout );
         }
         private void chbOledLedsOff_CheckedChanged( object sender , EventArgs e )
         {
