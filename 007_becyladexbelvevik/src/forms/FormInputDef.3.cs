@@ -418,6 +418,8 @@ namespace be.cyladex.belvevik.forms {
                     this.CheckFunctionSets();
                     break;
                 default:
+                    if ((mInputType == DefForm.DEFFORM_SWITCH) || (mInputType == DefForm.DEFFORM_AURUS_SWITCH_8) || (mInputType == DefForm.DEFFORM_AURUS_SWITCH_8_ALT))
+                        this.CheckFunctionSets();
                     break;
             }
             #endregion
