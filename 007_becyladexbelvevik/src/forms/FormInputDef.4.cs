@@ -530,7 +530,7 @@ namespace be.cyladex.belvevik.forms
                     // Loads come from the reserved range when the interface has one; otherwise, or
                     // when that range is full, they come from the free function addresses of kind
                     // 31.
-                    if (mIInterface.AudZoneStart > -1)
+                    if (mIInterface.AudZoneStart > 0)
                     {
                         nr = GetNextReservedAudioZoneLoad(mIInterface);
                         freenr = false;
