@@ -596,7 +596,7 @@ namespace be.cyladex.belvevik.forms
                 }
 
                 // initialize the value of the control from the database sens.SensMaxTemp
-                this.txtMaxTemperature.SelectedItem = this.txtMaxTemperature.Items.OfType<DudObject>().First(x => x.GetFloatIndex() == sens.SensMaxTemp);
+                this.SelectValueFromUpDownControl(this.txtMaxTemperature, sens.SensMaxTemp);
                 this.txtMaxTemperature.Tag = this.txtMaxTemperature.SelectedItem;
                 this.txtMaxTemperature.Text = this.txtMaxTemperature.SelectedItem.ToString();
 
