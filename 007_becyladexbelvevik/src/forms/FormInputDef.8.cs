@@ -63,11 +63,11 @@ namespace be.cyladex.belvevik.forms
                 {
                     // This restores the stored value through the combo, which raises this handler
                     // again. That second pass finds the pair available and stores the same value.
-                    cmbSystemAdr.SelectedKey = sensorzones[mIInterface.mSensors.Keys[mInputNr]].mSystemNr;
+                    cmbSystemAdr.SelectedKey = sensorzones[mIInterface.mSensors.Keys[mIInterface.mSensors.IndexOfValue(mInputNr)]].mSystemNr;
                     return;
                 }
 
-                sensorzones[mIInterface.mSensors.Keys[mInputNr]].mSystemNr = cmbSystemAdr.SelectedKey;
+                sensorzones[mIInterface.mSensors.Keys[mIInterface.mSensors.IndexOfValue(mInputNr)]].mSystemNr = cmbSystemAdr.SelectedKey;
 
                 if (mIInterface.Kind == Interfaces.NBT_HVAC_MODBUS)
                 {
@@ -90,11 +90,11 @@ namespace be.cyladex.belvevik.forms
             {
                 if (!CheckExternalSensorAvailable(cmbSystemAdr.SelectedKey, cmbZoneNr.SelectedKey))
                 {
-                    cmbZoneNr.SelectedKey = sensorzones[mIInterface.mSensors.Keys[mInputNr]].mExternalZoneNr;
+                    cmbZoneNr.SelectedKey = sensorzones[mIInterface.mSensors.Keys[mIInterface.mSensors.IndexOfValue(mInputNr)]].mExternalZoneNr;
                     return;
                 }
 
-                sensorzones[mIInterface.mSensors.Keys[mInputNr]].mExternalZoneNr = cmbZoneNr.SelectedKey;
+                sensorzones[mIInterface.mSensors.Keys[mIInterface.mSensors.IndexOfValue(mInputNr)]].mExternalZoneNr = cmbZoneNr.SelectedKey;
 
                 if (mIInterface.Kind == Interfaces.NBT_HVAC_MODBUS)
                 {
@@ -309,7 +309,7 @@ namespace be.cyladex.belvevik.forms
                     // and keeps the old value.
                     if (tmpNrStr.Length != 6)
                     {
-                        txbDaikinZoneNr.Text = sensorzones[mIInterface.mSensors[mInputNr]].GetExternalSensZoneStr(mIInterface.GetKind());
+                        txbDaikinZoneNr.Text = sensorzones[mIInterface.mSensors.Keys[mIInterface.mSensors.IndexOfValue(mInputNr)]].GetExternalSensZoneStr(mIInterface.GetKind());
                         return;
                     }
 
@@ -321,19 +321,19 @@ namespace be.cyladex.belvevik.forms
 
                     if (system < 1 || system > 2)
                     {
-                        txbDaikinZoneNr.Text = sensorzones[mIInterface.mSensors[mInputNr]].GetExternalSensZoneStr(mIInterface.GetKind());
+                        txbDaikinZoneNr.Text = sensorzones[mIInterface.mSensors.Keys[mIInterface.mSensors.IndexOfValue(mInputNr)]].GetExternalSensZoneStr(mIInterface.GetKind());
                         return;
                     }
 
                     if (wsid < 1 || wsid > 4)
                     {
-                        txbDaikinZoneNr.Text = sensorzones[mIInterface.mSensors[mInputNr]].GetExternalSensZoneStr(mIInterface.GetKind());
+                        txbDaikinZoneNr.Text = sensorzones[mIInterface.mSensors.Keys[mIInterface.mSensors.IndexOfValue(mInputNr)]].GetExternalSensZoneStr(mIInterface.GetKind());
                         return;
                     }
 
                     if (zone < 0 || zone > 15)
                     {
-                        txbDaikinZoneNr.Text = sensorzones[mIInterface.mSensors[mInputNr]].GetExternalSensZoneStr(mIInterface.GetKind());
+                        txbDaikinZoneNr.Text = sensorzones[mIInterface.mSensors.Keys[mIInterface.mSensors.IndexOfValue(mInputNr)]].GetExternalSensZoneStr(mIInterface.GetKind());
                         return;
                     }
 
@@ -345,7 +345,7 @@ namespace be.cyladex.belvevik.forms
                 }
                 catch (Exception)
                 {
-                    txbDaikinZoneNr.Text = sensorzones[mIInterface.mSensors.Keys[mInputNr]].GetExternalSensZoneStr(mIInterface.GetKind());
+                    txbDaikinZoneNr.Text = sensorzones[mIInterface.mSensors.Keys[mIInterface.mSensors.IndexOfValue(mInputNr)]].GetExternalSensZoneStr(mIInterface.GetKind());
                     return;
                 }
             }
@@ -357,7 +357,8 @@ namespace be.cyladex.belvevik.forms
                 }
                 catch (Exception)
                 {
-                    txbDaikinZoneNr.Text = sensorzones[mIInterface.mSensors.Keys[mInputNr]].GetExternalSensZoneStr(mIInterface.GetKind());
+                    txbDaikinZoneNr.Text = sensorzones[mIInterface.mSensors.Keys[mIInterface.mSensors.IndexOfValue(mInputNr)]].GetExternalSensZoneStr(mIInterface.GetKind());
+                    return;
                 }
             }            
 
@@ -366,16 +367,16 @@ namespace be.cyladex.belvevik.forms
                 // The system argument -1 means only the zone number is checked for a clash.
                 if (!CheckExternalSensorAvailable(-1, tmpNr))
                 {
-                    txbDaikinZoneNr.Text = sensorzones[mIInterface.mSensors.Keys[mInputNr]].GetExternalSensZoneStr(mIInterface.GetKind());
+                    txbDaikinZoneNr.Text = sensorzones[mIInterface.mSensors.Keys[mIInterface.mSensors.IndexOfValue(mInputNr)]].GetExternalSensZoneStr(mIInterface.GetKind());
                     return;
                 }
 
-                sensorzones[mIInterface.mSensors.Keys[mInputNr]].mExternalZoneNr = tmpNr;
+                sensorzones[mIInterface.mSensors.Keys[mIInterface.mSensors.IndexOfValue(mInputNr)]].mExternalZoneNr = tmpNr;
                 FillLsbExternalSensors(mInputNr);
             }
             catch (Exception)
             {
-                txbDaikinZoneNr.Text = sensorzones[mIInterface.mSensors.Keys[mInputNr]].GetExternalSensZoneStr(mIInterface.GetKind());
+                txbDaikinZoneNr.Text = sensorzones[mIInterface.mSensors.Keys[mIInterface.mSensors.IndexOfValue(mInputNr)]].GetExternalSensZoneStr(mIInterface.GetKind());
             }
         }
 
