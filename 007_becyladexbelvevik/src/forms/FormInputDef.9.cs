@@ -29,8 +29,10 @@ namespace be.cyladex.belvevik.forms
 			{
 				// The sensor is changed only after UpdateMaxPreview accepts the new configuration.
 				// On refusal the control is set back from the sensor so the form and the model
-				// stay the same. float.Parse throws on text that is not a number.
-				sensor.PulseCountPerTotalUnit = float.Parse(txbPulsesPerUnit.Text);
+				// stay the same. Text that is not a number is set back from the sensor.
+				float pulses;
+				if (float.TryParse(txbPulsesPerUnit.Text, out pulses)) sensor.PulseCountPerTotalUnit = pulses;
+				else txbPulsesPerUnit.Text = sensor.PulseCountPerTotalUnit.ToString();
 				InitSensorPresets(sensor);
 			}
 			else
@@ -185,7 +187,9 @@ namespace be.cyladex.belvevik.forms
 
 			if (UpdateMaxPreview(sensor.GetSensType()))
 			{
-				sensor.RTUnitsPerTotalUnit = float.Parse(txbRTUnitsPerUnit.Text);
+				float rtUnits;
+				if (float.TryParse(txbRTUnitsPerUnit.Text, out rtUnits)) sensor.RTUnitsPerTotalUnit = rtUnits;
+				else txbRTUnitsPerUnit.Text = sensor.RTUnitsPerTotalUnit.ToString();
 				InitSensorPresets(sensor);
 			}
 			else
