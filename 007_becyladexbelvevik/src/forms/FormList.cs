@@ -1030,12 +1030,12 @@ namespace be.cyladex.belvevik.forms
          }
       }
 
-      private void dtgList_KeyPress(object sender, KeyPressEventArgs e)
+      private void dtgList_KeyDown(object sender, KeyEventArgs e)
       {
-         if(e.KeyChar=='\r')
+         if(e.KeyCode==Keys.Enter)
          {
             int index=this.dtgList.SelectedRows[0].Index;
-            this.StartEdit(index-1);
+            this.StartEdit(index);
          }
       }
 
@@ -2629,7 +2629,7 @@ namespace be.cyladex.belvevik.forms
             this.dtgList.SelectionMode = DataGridViewSelectionMode.FullRowSelect;
             this.dtgList.CellDoubleClick += new DataGridViewCellEventHandler(this.dtgList_CellDoubleClick);
             this.dtgList.SelectionChanged += new EventHandler(this.dtgList_SelectionChanged);
-            this.dtgList.KeyPress += new KeyPressEventHandler(this.dtgList_KeyPress);
+            this.dtgList.KeyDown += new KeyEventHandler(this.dtgList_KeyDown);
             // 
             // grbInterfaces
             // 
