@@ -610,10 +610,9 @@ namespace be.cyladex.belvevik.forms
                     TreeNode node = new TreeNode(DoiTablepManager.Instance.DoipTable.GetDisplayString(item.Value, true, true), 2, 2);
                     node.Tag = new int[2] { (int)item.Value.mAdres.mFnc, item.Value.mAdres.mNr };
                     trnode.Nodes.Add(node);
-                    // A video door phone restarts the search with depth 0. That clears
-                    // mZoekFuncties and resets the root text, so loop detection for this branch
-                    // starts over. The icon passed is always tBedroom.
-                    ZoekFunctie((int)item.Value.mAdres.mFnc, (int)item.Value.mAdres.mNr, 0, (char)Icons.tBedroom, item.Value.Room, node, (int)item.Value.mAdres.Centrale, notUsed, noOutputs);
+                    // A video door phone continues the search at the current depth, so loop
+                    // detection also covers this branch. The icon passed is always tBedroom.
+                    ZoekFunctie((int)item.Value.mAdres.mFnc, (int)item.Value.mAdres.mNr, steps, (char)Icons.tBedroom, item.Value.Room, node, (int)item.Value.mAdres.Centrale, notUsed, noOutputs);
                     if (node.Nodes.Count == 0)
                         AddToNotUsed(item.Value.mAdres.mFnc, item.Key, notUsed);
                 }
