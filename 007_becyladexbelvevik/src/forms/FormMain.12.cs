@@ -410,10 +410,11 @@ namespace be.cyladex.belvevik.forms
                     // to the file after completion.
                     mCcd = new CredentialChangingDialog(RsmText.GetString("msbText83"));
                     mSaveAfterPwdEvent = true;
+                    mOldPassWord = mPassWord;
+                    mPassWord = "";
                     mConnector.PwdUpdateCompleteEvent += mConnector_PwdUpdateCompleteEvent;
                     mConnector.ClearPwd();
                     mCcd.ShowDialog();
-                    mPassWord = "";
                 }
                 else
                 {
