@@ -77,10 +77,10 @@ namespace be.cyladex.belvevik.forms
 						{
 							for(int j = 0; j < tmp.Values[i].mSensors.Count; j++)
 							{
-								if (tmp.Values[i].mSensors.ContainsKey(ld))
+								if (tmp.Values[i].mSensors.Keys[j] == ld)
 								{
 									FormInputDef fr = new FormInputDef(tmp.Keys[i], this);
-									fr.SetActiveInput(j ,DefForm.LightSensor);
+									fr.SetActiveInput(tmp.Values[i].mSensors.Values[j] ,DefForm.LightSensor);
 									fr.ShowDialog();
 									return;
 								}
@@ -167,15 +167,15 @@ namespace be.cyladex.belvevik.forms
 		
 		internal bool ReadyToOpen(string messageForSaveNeeded)
 		{
-			// Yes saves and then proceeds, and No proceeds without saving. Only Cancel stops the
-			// caller.
+			// Yes saves and proceeds only when the save succeeded, and No proceeds without saving.
+			// Cancel stops the caller.
 			if(!Saved)
 			{
 				DialogResult result = TTMessageBox.Show(messageForSaveNeeded, MessageBoxButtons.YesNoCancel, MessageBoxIcon.Warning, MessageBoxDefaultButton.Button1);
 				if(result == DialogResult.Yes)
 				{
 					saveToolStripMenuItem_Click(null, null);
-					return true;
+					return Saved;
 				}
 				else if(result == DialogResult.Cancel)
 				{
@@ -503,6 +503,7 @@ namespace be.cyladex.belvevik.forms
                 if (result == DialogResult.Yes)
 				{
 					saveToolStripMenuItem_Click(sender, e);
+					e.Cancel = !Saved;
 				}
                 else if (result == DialogResult.Cancel)
 				{
@@ -560,9 +561,12 @@ namespace be.cyladex.belvevik.forms
 					name += ".nbt";
 				}
 				SaveNBT(name);
-				mFilename = name;
-				this.Text = System.Windows.Forms.Application.ProductName + " - " + mFilename;
-				Saved = true;
+				if(Saved)
+				{
+					mFilename = name;
+					this.Text = System.Windows.Forms.Application.ProductName + " - " + mFilename;
+					Saved = true;
+				}
 			}
 			//to catch cancelclosing
 			else if(tmpRes == DialogResult.Cancel)
