@@ -21,7 +21,7 @@ namespace be.cyladex.belvevik.forms {
         /// <summary>
         /// Rebuilds the icon library from scratch. The Cyladex folder is read first, so its icons
         /// win when a later folder yields the same key. The shared library is read after that, and
-        /// the User folder is migrated into it only when the library folder does not yet exist.
+        /// the User folder is migrated into it whenever that folder still exists.
         /// </summary>
         private void ReadGuiIcons()
         {
@@ -47,11 +47,11 @@ namespace be.cyladex.belvevik.forms {
                     readGuiIconsFolder(GuiImageLibrary.GetLibraryPathForIcon(""), false);
                 }
                 //check if folder User exists, then move items to combined folder
-                else if (Directory.Exists(dirpath.DirectoryName + "\\GUI Icons\\User"))
+                if (Directory.Exists(dirpath.DirectoryName + "\\GUI Icons\\User"))
                 {
                     // Moves each User subfolder's files into a library folder of the same name.
-                    // Any failure abandons the rest of the move silently and leaves the User
-                    // folder in place.
+                    // Any failure abandons the rest of the move, leaves the User folder in place
+                    // and reads the icons still in it from there.
                     try
                     {
                         // Creating the root first lets the per-folder CreateDirectory calls below
@@ -81,7 +81,10 @@ namespace be.cyladex.belvevik.forms {
                         //delete User folder
                         Directory.Delete(dirpath.DirectoryName + "\\GUI Icons\\User", true);
                     }
-                    catch (Exception ex) { }
+                    catch (Exception ex)
+                    {
+                        readGuiIconsFolder(dirpath.DirectoryName + "\\GUI Icons\\User", false);
+                    }
                 }
                 // Runs for both branches above. Any icon already read is skipped through the
                 // ContainsKey check in readGuiIconsStates.
@@ -477,9 +480,9 @@ namespace be.cyladex.belvevik.forms {
             {
                 var dirpath = new FileInfo(Application.ExecutablePath);
 
-                if (addCamera)
+                if (addCamera && mGuiIcons.ContainsKey(GuiIconKey(dirpath.DirectoryName + "\\GUI Icons\\Cyladex\\Urls\\Camera002-S-on.gif")))
                 {
-                    // Throws if Camera002 was not loaded into mGuiIcons.
+                    // Skipped if Camera002 was not loaded into mGuiIcons.
                     GuiButton ndoor = new GuiButton(mGuiIcons[GuiIconKey(dirpath.DirectoryName + "\\GUI Icons\\Cyladex\\Urls\\Camera002-S-on.gif")], 7);
                     ndoor.mFncSet = new TTFncSet(216, 0, 0, 218, 0, 0);
                     ndoor.mDisplayName = "Video Doorphone";
