@@ -122,7 +122,7 @@ namespace be.cyladex.belvevik.forms
                 // aspect ratio of the button, so dragging further in one direction cannot distort
                 // it. For example, with a scaled size of 40x20 and a cursor asking for 80x30, the
                 // factors are 2.0 and 1.5, so the result is 60x30.
-                if (newScaleHeight < newScaleWidth)
+                if (newScaleHeight > newScaleWidth)
                 {
                     newWidth = mBut.mScaledWidth * newScaleWidth;
                     newHeight = mBut.mScaledHeight * newScaleWidth;
