@@ -381,7 +381,7 @@ namespace be.cyladex.belvevik.forms
                 {
                     e.Handled = true;
                     TTClockLine clock = DoiTablepManager.Instance.DoipTable.clocks[System.Convert.ToInt32(trvClocks.SelectedNode.Tag.ToString())];
-                    while (GetConflictinClockForClock(clock, clock.Date) != null && (clock.Date.TimeOfDay.Minutes != 59 && clock.Date.Hour != 23))
+                    while (GetConflictinClockForClock(clock, clock.Date) != null && (clock.Date.TimeOfDay.Minutes != 59 || clock.Date.Hour != 23))
                     {
                         clock.StepUp();						
                     }
