@@ -144,8 +144,9 @@ namespace be.cyladex.belvevik.forms
 
             //Fan coil
             TreeNode nodeFanCoil = new TreeNode(RsmText.GetString("LIST_FANCOIL"));
-            // Unlike the other groups, the fan coil group node is never added to trView, so
-            // whatever is filled in here does not show in the tree.
+            trView.Nodes.Add(nodeFanCoil);
+            // Like the other groups, the fan coil group node is added to trView, so
+            // whatever is filled in here shows in the tree.
             FillMultiSpeedFansHList(DoiTablepManager.Instance.DoipTable.fanCoilFunctions, Functions.FanCoil, cen, nodeFanCoil, notUsed, noOutputs);
 
             //Sensor
