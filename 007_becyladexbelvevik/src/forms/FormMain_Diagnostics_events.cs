@@ -176,6 +176,9 @@ namespace be.cyladex.belvevik.forms
         /// open.
         /// </summary>
         private void dtgDiagnostics_CellClick(object sender, DataGridViewCellEventArgs e) {
+            if (e.RowIndex < 0) {
+                return;
+            }
             switch (e.ColumnIndex) {
                 case 4:
                     InterfaceStatus s = (InterfaceStatus)dtgDiagnostics.Rows[e.RowIndex].Cells[e.ColumnIndex].Tag;
