@@ -582,9 +582,9 @@ namespace be.cyladex.belvevik.forms
             }
             if (SelectedIcon != actTDS)
             {
-                // The combo index is set from the icon number, so icon numbers are used here as
-                // list positions.
-                cmbIcons.SelectedIndex = SelectedIcon;
+                // The combo index is set from the icon number, mapping "all" (0) to the last entry
+                // and other icon numbers to their number minus one.
+                cmbIcons.SelectedIndex = SelectedIcon == 0 ? 7 : SelectedIcon - 1;
             }
         }
 
