@@ -192,9 +192,9 @@ namespace be.cyladex.belvevik.forms
 					catch (Exception)
 					{
 					}
-					// A GUI entry's key is the hash code of a bus address built from the GUI key;
-					// btnOk_Click stores it under that same key.
-					this.clbInterfaces.Items.Add(new CmbObject(new BusAdres(0, 5, DoiTablepManager.Instance.DoipTable.guis.Values[j].mKey).GetHashCode(), DoiTablepManager.Instance.DoipTable.guis.Values[j].GetName()), flag2);
+					// A GUI entry's key is its key in the GUI table, as CheckLcdInfo and the GUI files take
+					// it; btnOk_Click stores it under that same key.
+					this.clbInterfaces.Items.Add(new CmbObject(DoiTablepManager.Instance.DoipTable.guis.Keys[j], DoiTablepManager.Instance.DoipTable.guis.Values[j].GetName()), flag2);
 				}
 			}
 			this.dudBeeps.Items.Clear();
