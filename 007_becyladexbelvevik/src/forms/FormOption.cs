@@ -349,10 +349,9 @@ namespace be.cyladex.belvevik.forms
                 ResourceCmbObjectT<HeatingSystemType> heatingCmbObject = new ResourceCmbObjectT<HeatingSystemType>(heatingSystemType.Value, heatingSystemType.Alias, heatingSystemType, _listValuesResource);
                 this.cmbHeating.Items.Add(heatingCmbObject);
             }
-            // The selection is taken from the project table, not from the clone. Calling this
-            // again, as SetTabSensor does, resets the combobox to the saved type. If no Id
-            // matches, nothing is selected.
-            var selectedHeatingType = cmbHeating.Items.OfType<ResourceCmbObjectT<HeatingSystemType>>().FirstOrDefault(x => x.DataObject.Id == DoiTablepManager.Instance.DoipTable.glbVar.verwarming.Id);
+            // The selection is taken from the clone. Calling this again, as SetTabSensor does,
+            // keeps the type chosen in this dialog. If no Id matches, nothing is selected.
+            var selectedHeatingType = cmbHeating.Items.OfType<ResourceCmbObjectT<HeatingSystemType>>().FirstOrDefault(x => x.DataObject.Id == this.glbVar.verwarming.Id);
             cmbHeating.SelectedItem = selectedHeatingType;
 
 
@@ -362,7 +361,7 @@ namespace be.cyladex.belvevik.forms
                 ResourceCmbObjectT<CoolingSystemType> coolingCmbObject = new ResourceCmbObjectT<CoolingSystemType>(coolingSystemType.Value, coolingSystemType.Alias, coolingSystemType, _listValuesResource);
                 this.cmbCooling.Items.Add(coolingCmbObject);
             }
-            var selectedCoolingType = cmbCooling.Items.OfType<ResourceCmbObjectT<CoolingSystemType>>().FirstOrDefault(x => x.DataObject.Id == DoiTablepManager.Instance.DoipTable.glbVar.koeling.Id);
+            var selectedCoolingType = cmbCooling.Items.OfType<ResourceCmbObjectT<CoolingSystemType>>().FirstOrDefault(x => x.DataObject.Id == this.glbVar.koeling.Id);
             cmbCooling.SelectedItem = selectedCoolingType;
         }
 
