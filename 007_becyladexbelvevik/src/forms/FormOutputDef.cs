@@ -733,7 +733,7 @@ namespace be.cyladex.belvevik.forms
             Dispose();
         }
 
-        bool cancelled;
+        bool cancelled = true;
 
         /// <summary>
         /// Clearing ActiveOutput first unhooks the PropertyChanged handler from the output being
@@ -845,6 +845,7 @@ namespace be.cyladex.belvevik.forms
                 FrmList.FillDataGrid();
 
             FrmList.FrmMain.SetSaved(false);
+            cancelled = false;
 
             Close();
             Dispose();
@@ -909,7 +910,7 @@ namespace be.cyladex.belvevik.forms
 
                         for (int i = 1; i <= 3; i++)
                         {
-                            if (!DoiTablepManager.Instance.DoipTable.InterfaceFree(k + i, false) || k == mOldKey)
+                            if (!DoiTablepManager.Instance.DoipTable.InterfaceFree(k + i, false) && k != mOldKey)
                             {
                                 return false;
 
