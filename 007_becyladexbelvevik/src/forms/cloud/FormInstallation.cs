@@ -203,7 +203,7 @@ namespace be.cyladex.belvevik.forms.cloud
                 return false;
             foreach (var cu in installation.CentralUnits)
             {
-                if (!mTable.centrales[(int) cu.mNr].mSerialNr.Equals(cu.mSerialNr))
+                if (!mTable.centrales.ContainsKey((int) cu.mNr) || !mTable.centrales[(int) cu.mNr].mSerialNr.Equals(cu.mSerialNr))
                     return false;
             }
             return true;
