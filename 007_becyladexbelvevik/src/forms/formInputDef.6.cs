@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Windows.Forms;
 using System.Text;
+using System.Globalization;
 using be.cyladex.nbtfile.doip;
 using be.cyladex.nbtfile.doip.interfaces;
 using be.cyladex.nbtfile.exceptions;
@@ -363,7 +364,7 @@ namespace be.cyladex.belvevik.forms
                 case Sensors.SENS_LS_SUN:
                     // Light, analog, wind and counter sensors show the day and night presets only
                     // when function 0 is set.
-                    if (sens.GetFnc(0) == 0) // 'No'
+                    if (sens == null || sens.GetFnc(0) == 0) // 'No'
                     {
                         this.pnlPresets.Visible = false;
                     }
@@ -380,7 +381,7 @@ namespace be.cyladex.belvevik.forms
                     break;
                 case Sensors.SENS_ANALOGUE:					// Analoge  Analog Input UWData20
                 case Sensors.SENS_WIND:						// Wind Input UWData20
-                    if (sens.GetFnc(0) == 0) // 'No'
+                    if (sens == null || sens.GetFnc(0) == 0) // 'No'
                     {
                         this.pnlPresets.Visible = false;
                     }
@@ -397,7 +398,7 @@ namespace be.cyladex.belvevik.forms
                     break;
                 case Sensors.SENS_PULSE:					// Flow
                 case Sensors.SENS_POWER:					// Power
-                    if (sens.GetFnc(0) == 0) // 'No'
+                    if (sens == null || sens.GetFnc(0) == 0) // 'No'
                     {
                         this.pnlPresets.Visible = false;
                     }
@@ -580,9 +581,9 @@ namespace be.cyladex.belvevik.forms
                 try
                 {
                     // A free-typed value is read from its first token, cut at a space or an
-                    // 'L'/'l'. The dot is swapped for a comma before Single.Parse, so the parse
-                    // depends on a comma-decimal culture.
-                    text1 = Single.Parse(udPresetDay.Text.Split(new char[] { ' ', 'L', 'l' })[0].Replace('.', ','));
+                    // 'L'/'l'. A comma is swapped for a dot and the text is parsed with the
+                    // invariant culture.
+                    text1 = Single.Parse(udPresetDay.Text.Split(new char[] { ' ', 'L', 'l' })[0].Replace(',', '.'), CultureInfo.InvariantCulture);
                 }
                 catch (Exception)
                 {
@@ -601,7 +602,7 @@ namespace be.cyladex.belvevik.forms
             {
                 try
                 {
-                    text2 = Single.Parse(udPresetHysteris.Text.Split(new char[] { ' ', 'L', 'l' })[0].Replace('.', ','));
+                    text2 = Single.Parse(udPresetHysteris.Text.Split(new char[] { ' ', 'L', 'l' })[0].Replace(',', '.'), CultureInfo.InvariantCulture);
                 }
                 catch (Exception)
                 {
@@ -661,8 +662,8 @@ namespace be.cyladex.belvevik.forms
             // this zone in the same group. A groupnr of -1 matches any group.
             for (int i = 0; i < mIInterface.mSensors.Count; i++)
             {
-                // i counts mSensors entries, yet it is compared with mInputNr, an input number.
-                if (i != mInputNr)
+                // The input number of entry i is compared with mInputNr to skip the current sensor.
+                if (mIInterface.mSensors.Values[i] != mInputNr)
                 {
                     int index = mIInterface.mSensors.Keys[i];
 
