@@ -103,7 +103,9 @@ namespace be.cyladex.belvevik.forms.gui
             {
                 // The rooms collection outlives this row, so the handler stays attached until
                 // disposal.
-                DoiTablepManager.Instance.DoipTable.rooms.CollectionChanged += Rooms_CollectionChanged;
+                var rooms = DoiTablepManager.Instance.DoipTable.rooms;
+                rooms.CollectionChanged += Rooms_CollectionChanged;
+                Disposed += (s, e) => rooms.CollectionChanged -= Rooms_CollectionChanged;
                 // A synthetic Reset fills the room list with the rooms that already exist. Without
                 // an instance the room list stays empty.
                 Rooms_CollectionChanged(this, new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Reset));
