@@ -84,7 +84,7 @@ namespace be.cyladex.belvevik.forms.gui
             // 
             // pnlLoad1
             // 
-            this.pnlLoad1.LoadLabel = "1";
+            this.pnlLoad1.LoadLabel = "0";
             this.pnlLoad1.LoadNumber = 0;
             this.pnlLoad1.Location = new System.Drawing.Point(0, 20);
             this.pnlLoad1.Margin = new System.Windows.Forms.Padding(0);
