@@ -284,7 +284,7 @@ namespace be.cyladex.belvevik.forms.gui.OutputOptions
                 PowerFetDimmer.EdgeType = (EdgeType)lampType.LampTypeSettings.EdgeTypeId;
 
                 PowerFetDimmer.MinimumDimLevel = lampType.LampTypeSettings.MinimumDimLevel;
-                nudMinDimLevel.Value = (decimal)PowerFetDimmer.MinimumDimLevel;
+                nudMinDimLevel.Value = PowerFetDimmer.GetMinimumDimValue(MinimumDimLevelSupportType);
 
                 cmbAdvCurveType.SelectedItem = cmbAdvCurveType.Items.OfType<ResourceCmbObjectT<CurveType>>().FirstOrDefault(x => x.DataObject.Id == PowerFetDimmer.CurveType.Id);
 
