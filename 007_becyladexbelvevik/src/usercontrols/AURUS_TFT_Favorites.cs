@@ -32,6 +32,8 @@ namespace be.cyladex.belvevik.usercontrols
         /// </summary>
         public override void PaintToBitmap(IRenderedControl sender, bool refresh)
         {
+            if (this.mRenderedImage != null)
+                this.mRenderedImage.Dispose();
             this.mRenderedImage = new Bitmap(base.Width, base.Height);
             Graphics graphics = Graphics.FromImage(this.mRenderedImage);
             graphics.FillRectangle(new SolidBrush(Color.Transparent), new Rectangle(0, 0, base.Width, base.Height));

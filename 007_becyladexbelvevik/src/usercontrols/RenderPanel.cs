@@ -37,6 +37,8 @@ namespace be.cyladex.belvevik.usercontrols
         public virtual void PaintToBitmap(IRenderedControl sender, bool refresh)
         {
             // Create empty image the size of the render area
+            if (mRenderedImage != null)
+                mRenderedImage.Dispose();
             mRenderedImage = new Bitmap(Width, Height);
 
             // Get a renderer from the image

@@ -88,6 +88,8 @@ namespace be.cyladex.belvevik.usercontrols
         public override void PaintToBitmap(IRenderedControl sender, bool refresh)
         {
             // Create empty image the size of the render area
+            if (mRenderedImage != null)
+                mRenderedImage.Dispose();
             mRenderedImage = new Bitmap(Width, Height);
 
             // Get a renderer from the image

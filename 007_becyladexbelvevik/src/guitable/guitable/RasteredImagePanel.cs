@@ -96,6 +96,8 @@ namespace be.cyladex.guitable.guitable
 				mRenderedImage = null;
 				return;
 			}
+			if (mRenderedImage != null)
+				mRenderedImage.Dispose();
 			mRenderedImage = new Bitmap(Width < 1 ? 1 : Width, Height < 1 ? 1 : Height);
 			using (Graphics g = Graphics.FromImage(mRenderedImage))
 			{
