@@ -389,6 +389,10 @@ namespace be.cyladex.belvevik.usercontrols
             {
                 if (mustBeDrawn)
                 {
+                    if (mPaintMode == 1)
+                    {
+                        CreateClocksPerDay();
+                    }
                     DrawClock(mAllClocks[key], key);
                 }
             }
