@@ -195,11 +195,11 @@ namespace be.cyladex.belvevik.usercontrols
             {
                 if (FirstClockOfDay)
                 {
-                    if (mStartPos < xpos && xpos < Right)
+                    if (mStartPos + GetMinXPos(interval) < xpos && xpos < Right)
                     {
                         return mKey;
                     }
-                    else if (xpos < mStartPos)
+                    else if (xpos < mStartPos + GetMinXPos(interval))
                     {
                         // Clicks left of the split belong to the previous clock and are reported
                         // by its address hash. 0 means no hit.
