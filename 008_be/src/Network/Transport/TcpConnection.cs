@@ -187,7 +187,12 @@ namespace Network.Transport
 		{
 			if ( this.ActiveSocket != null )
 			{
-				ActiveSocket.Shutdown( SocketShutdown.Both );
+				try
+				{
+					ActiveSocket.Shutdown( SocketShutdown.Both );
+				}
+				catch ( Exception )
+				{ }
 				ActiveSocket.Close();
 				ActiveSocket = null;
 			}
