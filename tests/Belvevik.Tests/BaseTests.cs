@@ -34,6 +34,7 @@ namespace Belvevik.Tests
 		[Theory]
 		[InlineData("\tf\t2\t1\t12\t2\t60\t0\tFalse\t1\t2")]
 		[InlineData("\tc\t118\t1\t3\t7\t255\t0\tTrue")]
+		[InlineData("\tf\t30\t0\t0\t7\t255\t0\tFalse")]
 		public void FunctionSetLineIsReadAndWrittenBack(string line)
 		{
 			TTFncSet set = new TTFncSet(line.Split('\t'));

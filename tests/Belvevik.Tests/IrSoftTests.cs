@@ -109,6 +109,27 @@ namespace Belvevik.Tests
 			Assert.Equal(new[] { "Lysa TV-2 1" }, openedAv.mIRtable.mOutputs[2].mDevices.Select(d => d.mBrand + " " + d.mType + " " + d.mZones.Count));
 		}
 
+		// A player on a second AV interface takes the address after the first interface's source;
+		// a player added to the first then gets a free address, not that taken one.
+		[Fact]
+		public void ASourceAddedAfterAnotherInterfacesSourceGetsAFreeAddress()
+		{
+			SerialTypeSource player = new SerialTypeSource("BD-1", CarrierType.IR_36_TDS14042);
+			player.SetCounts(0, 1, 0);
+			SerialBrand brand = IrSoftFormTests.OnlyInLibrary("Lysa", player);
+			DoipTable table = Installation.NewTable();
+			AlbeNorInterface first = Installation.AddAvInterface(table);
+			AlbeNorInterface second = Installation.AddAvInterface(table);
+			foreach (AlbeNorInterface av in new[] { first, second, first })
+			{
+				SerialOutput flasher = av.mIRtable.mOutputs[2];
+				flasher.mDevices.Add(new TTSerialDevice("Lysa", player.mName));
+				Installation.Manager.AddAudioSources(av, brand, player, flasher, "");
+			}
+
+			Assert.Equal(3, table.Audsources.Values.Select(s => s.Load).Distinct().Count());
+		}
+
 		[Fact]
 		public void FlasherStandInGivesBackTheTestedCodeAsTheRecordedOne()
 		{
