@@ -297,6 +297,19 @@ namespace Belvevik.Tests
 			main.Dispose();
 		}
 
+		// Advanced chosen, then the form closed without OK: the installation keeps Basic.
+		[Fact]
+		public void CancelledUsersFormKeepsThePasswordManagement()
+		{
+			DoipTable table = WithReaders();
+			FormMain main = Timesoft(table);
+
+			Answering<FormUsers>(main, form => Field<RadioButton>(form, "rdbAdvanced").Checked = true, () => Call(main, "ShowFormUsers"));
+
+			Assert.Equal(1, table.users.PassWordManagement);
+			main.Dispose();
+		}
+
 		// A click on a row's first cell in the users grid: the grid's own mouse handling, then the
 		// form's.
 		private static void Click(FormUsers form, DataGridView grid, int row, MouseButtons button)

@@ -70,6 +70,37 @@ namespace Belvevik.Tests
 			Assert.Equal("Evening", opened.localmoods.Values[0].Name);
 		}
 
+		// A timed mood's delays stay with their outputs when an output before them is empty.
+		[Fact]
+		public void TimedMoodDelaysAfterAnEmptyOutputAreSaved()
+		{
+			DoipTable saved = Installation.Sample();
+			TTFncSet lamp = saved.localmoods.Values[0].mOutput[0];
+			short moodNr = (short)saved.GetNextFunctionAdress(9);
+			TTLocalMood hall = new TTLocalMood("Hall", moodNr, 9);
+			hall.mOutput[0] = lamp.Clone();
+			hall.mOutput[2] = lamp.Clone();
+			hall.mDelay = new[] { 5, 0, 40, 0, 0, 0, 0, 0, 0, 0 };
+			saved.timedlmoods.Add(moodNr, hall);
+			List<string> messages;
+			DoipTable opened = Installation.Open(Installation.Save(saved), out messages);
+
+			Assert.Equal(new[] { 5, 40 }, opened.timedlmoods[moodNr].mDelay.Take(2));
+		}
+
+		// A cloud identifier beyond the range of an int is read back as it was saved.
+		[Fact]
+		public void LargeCloudIdentifierIsReadBack()
+		{
+			DoipTable saved = Installation.Sample();
+			saved.NbtMetaData.CloudIdentifier = 3000000000L;
+			List<string> messages;
+			DoipTable opened = Installation.Open(Installation.Save(saved), out messages);
+
+			Assert.NotNull(opened);
+			Assert.Equal(3000000000L, opened.NbtMetaData.CloudIdentifier);
+		}
+
 		[Fact]
 		public void FileThatIsNoInstallationIsRefused()
 		{
