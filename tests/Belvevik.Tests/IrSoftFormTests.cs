@@ -504,5 +504,63 @@ namespace Belvevik.Tests
 			Assert.Equal(2, polls.Count);
 			Assert.Equal(System.Text.Encoding.ASCII.GetBytes("?Z2"), polls[1].GetBytesForSerialCodePart(1));
 		}
+
+		// An RS-232 amplifier of the ACP protocol whose polling codes are Poll2 ("?A") and Poll3
+		// ("?B"), as read from an IRDB whose Poll1 was removed.
+		private static SerialTypeAmplifier PolledAmp()
+		{
+			SerialTypeAmplifier amp = new SerialTypeAmplifier("AMP-2", CarrierType.RS232);
+			amp.SetCounts(2, 0, 0);
+			amp.mProtocolAsString = "ACP";
+			amp.mRecByteStart = 0x02;
+			amp.AddSerialCode("Poll2", DeviceTypeNames.Amplifier, "1").AddSerialCodePart(SerialOutputType.RS232, ProtocolDirection.OUTPUT, 1, Encoding.ASCII.GetBytes("?A"), false);
+			amp.AddSerialCode("Poll3", DeviceTypeNames.Amplifier, "1").AddSerialCodePart(SerialOutputType.RS232, ProtocolDirection.OUTPUT, 1, Encoding.ASCII.GetBytes("?B"), false);
+			amp.mQuerryCount = 2;
+			return amp;
+		}
+
+		[Fact]
+		public void EditingTheSecondPollingCodeInFrmReceiveCodesChangesThatCode()
+		{
+			SerialTypeAmplifier amp = PolledAmp();
+			using (FrmReceiveCodes form = new FrmReceiveCodes(amp))
+			{
+				Run(form, () =>
+				{
+					Field<TabControl>(form, "tabControl1").SelectedTab = Field<TabPage>(form, "tabPollingCodes");
+					DataGridView polls = Field<DataGridView>(form, "dgvPollingCodes");
+					polls.CurrentCell = polls.Rows[1].Cells[0];
+					WhenShown<FrmPollingCodes>(open =>
+					{
+						Field<DataGridView>(open, "dgvCodes").Rows[0].Cells[0].Value = "?C";
+						open.AcceptButton.PerformClick();
+					});
+					Field<Button>(form, "btnEdit").PerformClick();
+					form.AcceptButton.PerformClick();
+				});
+			}
+			Assert.Equal(Encoding.ASCII.GetBytes("?A"), amp.mSerialCodes.Find(c => c.mName == "Poll2").GetBytesForSerialCodePart(1));
+			Assert.Equal(Encoding.ASCII.GetBytes("?C"), amp.mSerialCodes.Find(c => c.mName == "Poll3").GetBytesForSerialCodePart(1));
+		}
+
+		[Fact]
+		public void FrmReceiveCodesClosedWithoutOkLeavesTheTypeAsItWas()
+		{
+			SerialTypeAmplifier amp = PolledAmp();
+			using (FrmReceiveCodes form = new FrmReceiveCodes(amp))
+			{
+				Run(form, () =>
+				{
+					Field<TabControl>(form, "tabControl1").SelectedTab = Field<TabPage>(form, "tabPollingCodes");
+					DataGridView polls = Field<DataGridView>(form, "dgvPollingCodes");
+					polls.CurrentCell = polls.Rows[0].Cells[0];
+					Field<Button>(form, "BtnRemove").PerformClick();
+					Assert.Equal(1, polls.RowCount);
+					form.Close();
+				});
+			}
+			Assert.Equal(2, amp.mQuerryCount);
+			Assert.Equal(new[] { "Poll2", "Poll3" }, amp.mSerialCodes.Select(c => c.mName));
+		}
 	}
 }
