@@ -248,6 +248,46 @@ namespace Belvevik.Tests
 			Assert.All(addresses, address => Assert.Contains(address.Autobus, buses));
 		}
 
+		// A light scene interface keeps its scenes when its address box is left on the address it has.
+		[Fact]
+		public void SceneInterfaceKeepsItsScenesOnItsOwnAddress()
+		{
+			NBTTABLE.Servus scenes = new NBTTABLE.Servus(), kept = null;
+			Answering(DialogResult.OK, () =>
+			{
+				FormList list = List(203);
+				DoipTable table = DoiTablepManager.Instance.DoipTable;
+				InputInterface scene = table.CreateInterface((int)Interfaces.LICHTSCENE, table.centrales[1]);
+				table.iinterfaces.Add(scene.Address.GetHashCode(), scene);
+				table.servussen.Add(scene.Address.GetHashCode(), scenes);
+				FormInputDef form = new FormInputDef(scene.Address.GetHashCode(), list);
+				Type(form, "txbAdress", "" + scene.Address.AutobusAddress);
+				kept = table.servussen[scene.Address.GetHashCode()];
+			});
+
+			Assert.Same(scenes, kept);
+		}
+
+		// An AURUS TFT panel takes a display timeout typed into its box.
+		[Fact]
+		public void TftPanelTakesATypedDisplayTimeout()
+		{
+			int timeout = -1;
+			Answering(DialogResult.OK, () =>
+			{
+				FormList list = List(203);
+				FormInputDef form = new FormInputDef((int)Interfaces.AURUS_TFT, -1, list, DoiTablepManager.Instance.DoipTable.centrales[1]);
+				form.Show();
+				ComboBox box = Get<ComboBox>(form, "cmbTftDisplayOFFTimeout");
+				box.SelectedIndex = -1;
+				box.Text = "25";
+				Click(form, "cmbTftDisplayOFFTimeout_Leave");
+				timeout = Get<AURUS_TFT_Interface>(form, "mIInterface").GetDisplayTimeOut();
+			});
+
+			Assert.Equal(25, timeout);
+		}
+
 		// An AURUS 4 TEMP panel that shows another sensor of the installation has its display
 		// sensor, also after Save and Open, so the input form does not ask again.
 		[Fact]
