@@ -288,6 +288,28 @@ namespace Belvevik.Tests
 			Assert.Equal(25, timeout);
 		}
 
+		// A new audio interface (Micro Serial Interface) in the input form: the name typed for
+		// its first audio zone makes the zone, and OK puts it in the table.
+		[Fact]
+		public void NewAudioInterfaceGetsANamedAudioZone()
+		{
+			string[] zones = null;
+			Answering(DialogResult.OK, () =>
+			{
+				FormList list = List(203);
+				DoipTable table = DoiTablepManager.Instance.DoipTable;
+				FormInputDef form = new FormInputDef((int)Interfaces.Micro_Serial_Interface, -1, list, table.centrales[1]);
+				form.Show();
+				Type(form, "txbName", "Audio");
+				form.SetActiveInput(0, DefForm.DEFFORM_AUDIO);
+				Type(form, "txbAudio", "Living");
+				Click(form, "btnOK_Click");
+				zones = DoiTablepManager.Instance.DoipTable.audiozones.Values.Select(z => z.Name).ToArray();
+			});
+
+			Assert.Equal(new[] { "Living" }, zones);
+		}
+
 		// An AURUS 4 TEMP panel that shows another sensor of the installation has its display
 		// sensor, also after Save and Open, so the input form does not ask again.
 		[Fact]
