@@ -310,6 +310,32 @@ namespace Belvevik.Tests
 			Assert.Equal(new[] { "Living" }, zones);
 		}
 
+		// A temperature sensor whose stored maximum (22.3, as a file can hold it) lies between the
+		// steps of the input form's list opens there with the nearest step shown.
+		[Fact]
+		public void SensorWithAMaximumBetweenTheStepsOpens()
+		{
+			float shown = 0;
+			Answering(DialogResult.OK, () =>
+			{
+				FormList list = List(203);
+				DoipTable table = DoiTablepManager.Instance.DoipTable;
+				InputInterface analog = table.CreateInterface((int)Interfaces.TypeIm1ShRe, table.centrales[1]);
+				table.iinterfaces.Add(analog.Address.GetHashCode(), analog);
+				TTSensor sensor = new TTSensor("Living", 1, (short)(analog.mSensStart + 4));
+				sensor.SetType(1);
+				sensor.SensMaxTemp = 22.3f;
+				table.sensors.Add(sensor.GetHashCode(), sensor);
+				analog.AddSensor(sensor, 4);
+				FormInputDef form = new FormInputDef((int)Interfaces.TypeIm1ShRe, analog.Address.GetHashCode(), list, table.centrales[1]);
+				form.Show();
+				form.SetActiveInput(4, DefForm.DEFFORM_SENSOR);
+				shown = ((DudObject)Get<DomainUpDown>(form, "txtMaxTemperature").SelectedItem).GetFloatIndex();
+			});
+
+			Assert.Equal(22.5f, shown);
+		}
+
 		// An AURUS 4 TEMP panel that shows another sensor of the installation has its display
 		// sensor, also after Save and Open, so the input form does not ask again.
 		[Fact]
