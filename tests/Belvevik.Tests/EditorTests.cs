@@ -9,6 +9,7 @@ using System.Windows.Forms;
 using be.cyladex.belvevik.Classes;
 using be.cyladex.belvevik.forms;
 using be.cyladex.belvevik.forms.gui;
+using be.cyladex.guitable.guitable;
 using be.cyladex.mjpg;
 using be.cyladex.nbtbase.classes;
 using be.cyladex.nbtbase.constants;
@@ -235,6 +236,29 @@ namespace Belvevik.Tests
 			Assert.Equal(new[] { "Fill in all the fields of the ventilation.", "Select at least one interface." }, messages);
 			Assert.Equal(new[] { 0, 0, 0 }, left);
 			Assert.Equal("Flag 1", flag);
+		}
+
+		// Functions > Messages > New (FormMessage): a message shown on a doorphone GUI keeps that
+		// GUI ticked on OK, under the GUI's key, and when it is edited again.
+		[Fact]
+		public void MessageKeepsTheGuiItIsShownOn()
+		{
+			bool kept = false, ticked = false;
+			Installation.AnsweringMessageBoxes(() =>
+			{
+				FormList list = List(206);
+				DoipTable table = DoiTablepManager.Instance.DoipTable;
+				DoipGuiTable gui = new DoipGuiTable { TDS = 15105 };
+				table.AddGUI(gui);
+				FormMessage form = new FormMessage(-1, list);
+				Get<CheckedListBox>(form, "clbInterfaces").SetItemChecked(0, true);
+				Click(form, "btnOk_Click");
+				kept = table.messages.Values.Single().mInterfaces.ContainsKey(gui.mKey) && table.messages.Values.Single().mInterfaces[gui.mKey].mVisible;
+				ticked = Get<CheckedListBox>(new FormMessage(table.messages.Keys[0], list), "clbInterfaces").GetItemChecked(0);
+			});
+
+			Assert.True(kept);
+			Assert.True(ticked);
 		}
 
 		// Extra > Hierarchic list (FormMain.FillHList): a local mood that reaches no output shows

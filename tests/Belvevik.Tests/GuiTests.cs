@@ -198,6 +198,36 @@ namespace Belvevik.Tests
 			Assert.Equal(new[] { "Kitchen", "Hall" }, rooms.Items.Cast<GuiRoom>().Select(room => room.ToString()));
 		}
 
+		// A doorphone screen's GUI (TDS 15105) offers each room the video doorphone when the
+		// library holds its icon; without that icon the rooms are built without it.
+		[Fact]
+		public void DoorphoneGuiOffersTheDoorphoneOnlyWithItsIcon()
+		{
+			FormMain main = null;
+			Answering(() => main = Main(), form => form.Close());
+			Answering(() => Handler(main, "tsbGuisoft_Click"), form =>
+			{
+				if (form is FormNewGui)
+				{
+					((RadioButton)form.Controls.Find("rdbTDS15105", true)[0]).Checked = true;
+					form.AcceptButton.PerformClick();
+				}
+				else if (form is FormGui)
+				{
+					Click(form, "OK");
+				}
+				else
+				{
+					form.DialogResult = DialogResult.OK;
+				}
+			});
+			Assert.Equal("Video Doorphone", RoomItems(main, 0).Last().Text);
+
+			main.mGuiIcons.Remove(main.mGuiIcons.Keys.Single(key => key.EndsWith("Camera002-S-on.gif")));
+			Answering(() => main.GetType().GetMethod("BuildGuiRoomList", PRIVATE).Invoke(main, null), form => form.Close());
+			Assert.DoesNotContain(RoomItems(main, 0), button => button.Text == "Video Doorphone");
+		}
+
 		[Fact]
 		public void ButtonsDroppedOnThePageLandInTheGui()
 		{
