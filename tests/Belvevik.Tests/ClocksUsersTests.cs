@@ -5,6 +5,7 @@ using System.Reflection;
 using System.Windows.Forms;
 using be.cyladex.belvevik.cardsoft;
 using be.cyladex.belvevik.forms;
+using be.cyladex.belvevik.usercontrols;
 using be.cyladex.nbtbase.classes;
 using be.cyladex.nbtbase.constants;
 using be.cyladex.nbtfile.doip;
@@ -148,12 +149,13 @@ namespace Belvevik.Tests
 			Assert.Equal("Wake", Assert.Single(table.clocks.Values).Name);
 		}
 
-		// A work day clock of the thermostat zone shown, at 06:30, from the toolbar.
-		private static List<string> AddZoneClock(FormMain main)
+		// A work day clock of the thermostat zone shown, at 06:30 or the hours given, from the
+		// toolbar.
+		private static List<string> AddZoneClock(FormMain main, double hours = 6.5)
 		{
 			return Answering<FormClock>(main, form =>
 			{
-				Field<DateTimePicker>(form, "dateTimePicker2").Value = DateTime.Today.AddHours(6.5);
+				Field<DateTimePicker>(form, "dateTimePicker2").Value = DateTime.Today.AddHours(hours);
 				Call(form, "dateTimePicker2_ValueChanged", form, EventArgs.Empty);
 				Press(form, "btnOK_Click");
 			}, () => Call(main, "newWorkClocktoolStripButton_Click", new ToolStripButton(), EventArgs.Empty));
@@ -185,6 +187,31 @@ namespace Belvevik.Tests
 			Assert.Equal(TTClockLine.FNC_SENSOR, clock.mOutput.mFnc);
 			Assert.Contains("06:30", Assert.Single(AddZoneClock(main)));
 			Assert.Single(Installation.Manager.DoipTable.clocks);
+			main.Dispose();
+		}
+
+		// The first thermostat clock of a day also shows the end of the clock before it: a click
+		// there, at 06:00 before the first clock's 06:30, picks the 18:00 clock.
+		[Fact]
+		public void ClickBeforeTheFirstThermostatClockOfADayPicksTheClockBefore()
+		{
+			DoipTable table = Installation.Sample();
+			table.clocks.Clear();
+			InputInterface buttons = table.iinterfaces.Values.First();
+			TTSensor living = new TTSensor("Living", 1, (short)(buttons.mSensStart + 3));
+			living.SetType(6);
+			table.sensors.Add(living.GetHashCode(), living);
+			buttons.AddSensor(living, 3);
+			FormMain main = Timesoft(table);
+			Call(main, "SetViewMode", 1);
+			AddZoneClock(main);
+			AddZoneClock(main, 18);
+			int evening = table.clocks.Single(c => c.Value.Date.Hour == 18).Key;
+
+			TIMESOFT_Day_Panel day = Field<TIMESOFT_Day_Panel[]>(main, "mDayPanels").First(p => Field<SortedList<int, TIMESOFT_ClockPanel>>(p, "mDrawnClocks").Count == 2);
+			float offset = (float)typeof(TIMESOFT_Day_Panel).GetField("mOffSet", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
+			float interval = (float)Call(day, "GetInterval");
+			Assert.Equal(new[] { evening }, (List<int>)Call(day, "GetClocksAtX", offset + interval * 7, false));
 			main.Dispose();
 		}
 
