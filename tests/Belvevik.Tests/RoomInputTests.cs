@@ -336,6 +336,41 @@ namespace Belvevik.Tests
 			Assert.Equal(22.5f, shown);
 		}
 
+		// A Daikin zone's day setpoint typed with a decimal point (21.5) is taken, not refused as
+		// out of the Daikin's range and set back.
+		[Fact]
+		public void DaikinDaySetpointTypedWithADecimalPointIsTaken()
+		{
+			float day = 0;
+			List<string> messages = Answering(DialogResult.OK, () =>
+			{
+				FormList list = List(203);
+				DoipTable table = DoiTablepManager.Instance.DoipTable;
+				InputInterface daikin = table.CreateInterface((int)Interfaces.PSU_DAIKIN_CONTROL, table.centrales[1]);
+				table.iinterfaces.Add(daikin.Address.GetHashCode(), daikin);
+				TTSensor zone = new TTSensor("Living", 1, (short)daikin.mSensStart);
+				zone.SetType(101);
+				zone.StepSize = 5;
+				zone.SetDay(20);
+				zone.SetNight(16);
+				zone.SetStandby(2.5f);
+				table.sensors.Add(zone.GetHashCode(), zone);
+				daikin.AddSensor(zone, 0);
+
+				FormInputDef form = new FormInputDef(daikin.Address.GetHashCode(), list);
+				form.Show();
+				form.SetActiveInput(0, DefForm.DEFFORM_SENSOR);
+				DomainUpDown preset = Get<DomainUpDown>(form, "udPresetDay");
+				preset.SelectedIndex = -1;
+				preset.Text = "21.5";
+				Click(form, "udPresetDay_Leave");
+				day = ((TTSensor)Call(form, "GetCurrentSensor")).GetDay();
+			});
+
+			Assert.Empty(messages);
+			Assert.Equal(21.5f, day);
+		}
+
 		// An AURUS 4 TEMP panel that shows another sensor of the installation has its display
 		// sensor, also after Save and Open, so the input form does not ask again.
 		[Fact]
