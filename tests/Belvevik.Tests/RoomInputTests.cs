@@ -248,6 +248,129 @@ namespace Belvevik.Tests
 			Assert.All(addresses, address => Assert.Contains(address.Autobus, buses));
 		}
 
+		// A light scene interface keeps its scenes when its address box is left on the address it has.
+		[Fact]
+		public void SceneInterfaceKeepsItsScenesOnItsOwnAddress()
+		{
+			NBTTABLE.Servus scenes = new NBTTABLE.Servus(), kept = null;
+			Answering(DialogResult.OK, () =>
+			{
+				FormList list = List(203);
+				DoipTable table = DoiTablepManager.Instance.DoipTable;
+				InputInterface scene = table.CreateInterface((int)Interfaces.LICHTSCENE, table.centrales[1]);
+				table.iinterfaces.Add(scene.Address.GetHashCode(), scene);
+				table.servussen.Add(scene.Address.GetHashCode(), scenes);
+				FormInputDef form = new FormInputDef(scene.Address.GetHashCode(), list);
+				Type(form, "txbAdress", "" + scene.Address.AutobusAddress);
+				kept = table.servussen[scene.Address.GetHashCode()];
+			});
+
+			Assert.Same(scenes, kept);
+		}
+
+		// An AURUS TFT panel takes a display timeout typed into its box.
+		[Fact]
+		public void TftPanelTakesATypedDisplayTimeout()
+		{
+			int timeout = -1;
+			Answering(DialogResult.OK, () =>
+			{
+				FormList list = List(203);
+				FormInputDef form = new FormInputDef((int)Interfaces.AURUS_TFT, -1, list, DoiTablepManager.Instance.DoipTable.centrales[1]);
+				form.Show();
+				ComboBox box = Get<ComboBox>(form, "cmbTftDisplayOFFTimeout");
+				box.SelectedIndex = -1;
+				box.Text = "25";
+				Click(form, "cmbTftDisplayOFFTimeout_Leave");
+				timeout = Get<AURUS_TFT_Interface>(form, "mIInterface").GetDisplayTimeOut();
+			});
+
+			Assert.Equal(25, timeout);
+		}
+
+		// A new audio interface (Micro Serial Interface) in the input form: the name typed for
+		// its first audio zone makes the zone, and OK puts it in the table.
+		[Fact]
+		public void NewAudioInterfaceGetsANamedAudioZone()
+		{
+			string[] zones = null;
+			Answering(DialogResult.OK, () =>
+			{
+				FormList list = List(203);
+				DoipTable table = DoiTablepManager.Instance.DoipTable;
+				FormInputDef form = new FormInputDef((int)Interfaces.Micro_Serial_Interface, -1, list, table.centrales[1]);
+				form.Show();
+				Type(form, "txbName", "Audio");
+				form.SetActiveInput(0, DefForm.DEFFORM_AUDIO);
+				Type(form, "txbAudio", "Living");
+				Click(form, "btnOK_Click");
+				zones = DoiTablepManager.Instance.DoipTable.audiozones.Values.Select(z => z.Name).ToArray();
+			});
+
+			Assert.Equal(new[] { "Living" }, zones);
+		}
+
+		// A temperature sensor whose stored maximum (22.3, as a file can hold it) lies between the
+		// steps of the input form's list opens there with the nearest step shown.
+		[Fact]
+		public void SensorWithAMaximumBetweenTheStepsOpens()
+		{
+			float shown = 0;
+			Answering(DialogResult.OK, () =>
+			{
+				FormList list = List(203);
+				DoipTable table = DoiTablepManager.Instance.DoipTable;
+				InputInterface analog = table.CreateInterface((int)Interfaces.TypeIm1ShRe, table.centrales[1]);
+				table.iinterfaces.Add(analog.Address.GetHashCode(), analog);
+				TTSensor sensor = new TTSensor("Living", 1, (short)(analog.mSensStart + 4));
+				sensor.SetType(1);
+				sensor.SensMaxTemp = 22.3f;
+				table.sensors.Add(sensor.GetHashCode(), sensor);
+				analog.AddSensor(sensor, 4);
+				FormInputDef form = new FormInputDef((int)Interfaces.TypeIm1ShRe, analog.Address.GetHashCode(), list, table.centrales[1]);
+				form.Show();
+				form.SetActiveInput(4, DefForm.DEFFORM_SENSOR);
+				shown = ((DudObject)Get<DomainUpDown>(form, "txtMaxTemperature").SelectedItem).GetFloatIndex();
+			});
+
+			Assert.Equal(22.5f, shown);
+		}
+
+		// A Daikin zone's day setpoint typed with a decimal point (21.5) is taken, not refused as
+		// out of the Daikin's range and set back.
+		[Fact]
+		public void DaikinDaySetpointTypedWithADecimalPointIsTaken()
+		{
+			float day = 0;
+			List<string> messages = Answering(DialogResult.OK, () =>
+			{
+				FormList list = List(203);
+				DoipTable table = DoiTablepManager.Instance.DoipTable;
+				InputInterface daikin = table.CreateInterface((int)Interfaces.PSU_DAIKIN_CONTROL, table.centrales[1]);
+				table.iinterfaces.Add(daikin.Address.GetHashCode(), daikin);
+				TTSensor zone = new TTSensor("Living", 1, (short)daikin.mSensStart);
+				zone.SetType(101);
+				zone.StepSize = 5;
+				zone.SetDay(20);
+				zone.SetNight(16);
+				zone.SetStandby(2.5f);
+				table.sensors.Add(zone.GetHashCode(), zone);
+				daikin.AddSensor(zone, 0);
+
+				FormInputDef form = new FormInputDef(daikin.Address.GetHashCode(), list);
+				form.Show();
+				form.SetActiveInput(0, DefForm.DEFFORM_SENSOR);
+				DomainUpDown preset = Get<DomainUpDown>(form, "udPresetDay");
+				preset.SelectedIndex = -1;
+				preset.Text = "21.5";
+				Click(form, "udPresetDay_Leave");
+				day = ((TTSensor)Call(form, "GetCurrentSensor")).GetDay();
+			});
+
+			Assert.Empty(messages);
+			Assert.Equal(21.5f, day);
+		}
+
 		// An AURUS 4 TEMP panel that shows another sensor of the installation has its display
 		// sensor, also after Save and Open, so the input form does not ask again.
 		[Fact]

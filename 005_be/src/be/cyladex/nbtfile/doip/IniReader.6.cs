@@ -954,6 +954,10 @@ namespace be.cyladex.nbtfile.doip
                                                 break;
                                             }
                                         case 61:
+                                            output = null;
+                                            audZone = null;
+                                            audSource = null;
+                                            sensor = null;
                                             button = ((InputInterface)inter).GetButtonAtIndex(func);
                                             break;
                                         case 16:
@@ -1513,7 +1517,7 @@ namespace be.cyladex.nbtfile.doip
                                             }
                                             else
                                             {
-                                                if (((AlbeNorInterface)inter).OldAudioSourceStart != -1 && ((AlbeNorInterface)inter).OldAudioSourceStart < 256 &&
+                                                if (inter is AlbeNorInterface && ((AlbeNorInterface)inter).OldAudioSourceStart != -1 && ((AlbeNorInterface)inter).OldAudioSourceStart < 256 &&
                                                     (func > 256))
                                                     func = func & 255;
                                                 audZone.mInputs[x] = new TTAudZoneInput(func, true, audZone.Centrale);
