@@ -17,7 +17,7 @@ using Xunit;
 
 namespace Belvevik.Tests
 {
-	// Issue 3: the base layer's rules as the file, the lists and the link use them.
+	// The base layer's rules as the file, the lists and the link use them.
 	public class BaseTests
 	{
 		private static string Written(TTFncSet set, char type)

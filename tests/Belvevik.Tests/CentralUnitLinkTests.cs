@@ -83,7 +83,7 @@ namespace Belvevik.Tests
 		}
 	}
 
-	// Issue 8: the link to the central unit through the CentraleConnector that FormMain makes and
+	// The link to the central unit through the CentraleConnector that FormMain makes and
 	// fills from the opened installation, whose central unit is the stand-in unit. The tests pump
 	// the main window's messages themselves; a timer closes each message box the program shows.
 	public class CentralUnitLinkTests : IClassFixture<StandInUnit>, IDisposable

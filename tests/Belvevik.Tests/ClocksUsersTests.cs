@@ -16,7 +16,7 @@ using Xunit;
 
 namespace Belvevik.Tests
 {
-	// Issue 10: clocks (the Timesoft mode of FormMain, FormClock) and users with cards and access
+	// Clocks (the Timesoft mode of FormMain, FormClock) and users with cards and access
 	// rules (Extra > Users: FormUsers; Cardsoft: FormCardSoft), through the forms' own handlers.
 	public class ClocksUsersTests
 	{
@@ -128,7 +128,7 @@ namespace Belvevik.Tests
 			main.Dispose();
 		}
 
-		// Issue 22: TIMESOFT > File > Import clocks puts what nbtLezer.ReadKlokken returns in place
+		// TIMESOFT > File > Import clocks puts what nbtLezer.ReadKlokken returns in place
 		// of the table's clocks: a file the clock reader refuses (an installation file) keeps them,
 		// a clock file as Save writes it (IniWriter.WriteClockFile) replaces them.
 		[Fact]

@@ -21,7 +21,7 @@ using static Belvevik.Tests.Installation;
 
 namespace Belvevik.Tests
 {
-	// Issue 9 (outputs, functions, hierarchic list, IP cameras): the editors' own handlers on the
+	// Outputs, functions, hierarchic list, IP cameras: the editors' own handlers on the
 	// table of DoiTablepManager, as the lists of the main window open them.
 	public class EditorTests
 	{

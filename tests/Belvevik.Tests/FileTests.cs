@@ -10,7 +10,7 @@ using Xunit;
 
 namespace Belvevik.Tests
 {
-	// Issue 6: Save (IniWriter.WriteToDisk) and Open (nbtLezer) of the installation file.
+	// Save (IniWriter.WriteToDisk) and Open (nbtLezer) of the installation file.
 	public class FileTests
 	{
 		private static string Sets(IEnumerable<TTFncSet> sets)

@@ -19,7 +19,7 @@ using Xunit;
 
 namespace Belvevik.Tests
 {
-	// Issue 11: the GUI designer of the main window (GUISOFT), its dialogs, the GUI files and the
+	// The GUI designer of the main window (GUISOFT), its dialogs, the GUI files and the
 	// licences, driven through FormMain's own handlers on a window thread.
 	public class GuiTests
 	{

@@ -15,7 +15,7 @@ using static Belvevik.Tests.Installation;
 
 namespace Belvevik.Tests
 {
-	// Issue 9 (rooms and inputs): the lists of the main window (FormList) and the editors they open,
+	// Rooms and inputs: the lists of the main window (FormList) and the editors they open,
 	// FormRoom and FormInputDef, driven through their own handlers on the table of DoiTablepManager.
 	public class RoomInputTests
 	{

@@ -15,7 +15,7 @@ using Xunit;
 
 namespace Belvevik.Tests
 {
-	// Issue 14: New, Open and Save of the main window, and the GUI icons it reads at its start.
+	// New, Open and Save of the main window, and the GUI icons it reads at its start.
 	public class StartTests
 	{
 		private const BindingFlags MEMBERS = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
@@ -95,7 +95,7 @@ namespace Belvevik.Tests
 			Assert.Equal("Ann", Table.users.Users[0].Name);
 		}
 
-		// Issue 19: the start dialog's "Open an installation...", a saved file opened in the file
+		// The start dialog's "Open an installation...", a saved file opened in the file
 		// dialog: the start dialog ends, the main window is usable with the file open.
 		[Fact]
 		public void StartDialogOpenEndsItWithTheFileOpen()

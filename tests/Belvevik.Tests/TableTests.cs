@@ -10,7 +10,7 @@ using Xunit;
 
 namespace Belvevik.Tests
 {
-	// Issue 4: the installation table as the editors fill it through DoiTablepManager.
+	// The installation table as the editors fill it through DoiTablepManager.
 	public class TableTests
 	{
 		[Fact]
