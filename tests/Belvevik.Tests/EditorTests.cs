@@ -85,8 +85,8 @@ namespace Belvevik.Tests
 			watch.Stop();
 		}
 
-		// The main window on a new installation with two rooms (FormMain.13 NewNBT), and the list
-		// with the code list (FormMain.12) that the editors are opened from.
+		// The main window on a new installation with two rooms (FormMain.FileMenu NewNBT), and the list
+		// with the code list (FormMain.ConnectionAndLists) that the editors are opened from.
 		private static FormList List(int list)
 		{
 			FormMain main = new FormMain();
@@ -262,7 +262,7 @@ namespace Belvevik.Tests
 		}
 
 		// Extra > Hierarchic list (FormMain.FillHList): a local mood that reaches no output shows
-		// under "No outputs"; Delete function (FormMain.12) takes it out of the table and the list.
+		// under "No outputs"; Delete function (FormMain.ConnectionAndLists) takes it out of the table and the list.
 		[Fact]
 		public void UnusedFunctionIsShownAndDeletedInTheHierarchicList()
 		{

@@ -21,7 +21,7 @@ using Xunit;
 namespace Belvevik.Tests
 {
 	// An installation as the program builds it: the table manager made from the embedded type
-	// lists (FormMain.7), a new table (FormMain.13 NewNBT) and the parts the editors add to it.
+	// lists (FormMain.Clocks), a new table (FormMain.FileMenu NewNBT) and the parts the editors add to it.
 	internal static class Installation
 	{
 		private static readonly object mLock = new object();
@@ -150,7 +150,7 @@ namespace Belvevik.Tests
 			return folder;
 		}
 
-		// FormMain.13 SaveNBT: a writer on the program's data folder, the project password set.
+		// FormMain.FileMenu SaveNBT: a writer on the program's data folder, the project password set.
 		internal static string Save(DoipTable table, string password = "")
 		{
 			string folder = NewFolder();
@@ -164,7 +164,7 @@ namespace Belvevik.Tests
 			return file;
 		}
 
-		// FormMain.13 TableFromFile: the reader of the data folder, the password asked for by the
+		// FormMain.FileMenu TableFromFile: the reader of the data folder, the password asked for by the
 		// Protected_File_Read event. The reader waits a minute after three wrong passwords; the
 		// answer to the last call ends that wait, as closing the program would. The texts of the
 		// message boxes it shows come back in messages.

@@ -26,7 +26,7 @@ namespace Belvevik.Tests
 			Click(form, box + "_Leave");
 		}
 
-		// The main window on a new installation and one of its lists, shown as FormMain.12 shows it.
+		// The main window on a new installation and one of its lists, shown as FormMain.ConnectionAndLists shows it.
 		private static FormList List(int list)
 		{
 			FormMain main = new FormMain();

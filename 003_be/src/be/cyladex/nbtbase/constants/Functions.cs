@@ -6,7 +6,7 @@ namespace be.cyladex.nbtbase.constants
 	/// hands out per table. Several members are other names of one number: Rel/Dim/Mot for the outputs,
 	/// Ven/VENFNC/CEILINGFAN for ventilation (19), FanCoil/FRFNC/FAN_COIL for fan coils (22), Mess for
 	/// messages (54), Aus for audio sources (119), Cal for calculations (23), Tem for sensors (20), and
-	/// the names the hierarchic list (FormMain.10) gives the functions it finds (tLocalMood for local
+	/// the names the hierarchic list (FormMain.SearchInFunctions) gives the functions it finds (tLocalMood for local
 	/// moods, dtComparator for process functions, ...).
 	/// </summary>
 	public enum Functions
