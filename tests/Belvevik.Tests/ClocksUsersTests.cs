@@ -54,7 +54,7 @@ namespace Belvevik.Tests
 		{
 			ComboBox functions = Field<ComboBox>(selector, "cmbFunction");
 			functions.SelectedIndex = functions.Items.Cast<CmbObject>().ToList().FindIndex(item => item.Index == fnc);
-			Field<ComboBox>(selector, "Ki6Di55qfY").SelectedIndex = 0;
+			Field<ComboBox>(selector, "cmbLoad").SelectedIndex = 0;
 		}
 
 		// Presses a button of a dialog from its own message loop, so that a box it shows can be

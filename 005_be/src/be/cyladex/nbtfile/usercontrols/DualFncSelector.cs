@@ -64,7 +64,7 @@ namespace be.cyladex.nbtfile.userControls
                 selector.New_Button_Clicked += Selector_New_Button_Clicked;
                 selector.Edit_Button_Clicked += Selector_Edit_Button_Clicked;
                 selector.TableChanged += Selector_TableChanged;
-                selector.ygQD7ZexvB += Selector_InterfaceNeedsToBeAdded;
+                selector.InterfaceNeedsToBeAdded += Selector_InterfaceNeedsToBeAdded;
             }
             fncShort.Changed += FncShort_Changed;
             fncLong.Changed += FncLong_Changed;
@@ -155,7 +155,7 @@ namespace be.cyladex.nbtfile.userControls
 
         public int ParentOption
         {
-            get { return fncShort.DXcDNgiwv1; }
+            get { return fncShort.mParentOpt; }
             set
             {
                 fncShort.setParentOpt(value);
@@ -165,11 +165,11 @@ namespace be.cyladex.nbtfile.userControls
 
         public BusAdres ParentBusAddress
         {
-            get { return fncShort.DsVDcisRwu; }
+            get { return fncShort.mParentBusAddress; }
             set
             {
-                fncShort.DsVDcisRwu = value;
-                fncLong.DsVDcisRwu = value;
+                fncShort.mParentBusAddress = value;
+                fncLong.mParentBusAddress = value;
             }
         }
 
@@ -226,12 +226,12 @@ namespace be.cyladex.nbtfile.userControls
                 return;
             }
             Table = mTable;
-            if (ShortTTFncSet.HasDevice() && fncShort.Ki6Di55qfY.SelectedItem == null)
+            if (ShortTTFncSet.HasDevice() && fncShort.cmbLoad.SelectedItem == null)
             {
                 ShortTTFncSet = new TTFncSet();
                 FncShort_Changed(fncShort);
             }
-            if (LongTTFncSet.HasDevice() && fncLong.Ki6Di55qfY.SelectedItem == null)
+            if (LongTTFncSet.HasDevice() && fncLong.cmbLoad.SelectedItem == null)
             {
                 LongTTFncSet = new TTFncSet();
                 FncLong_Changed(fncLong);

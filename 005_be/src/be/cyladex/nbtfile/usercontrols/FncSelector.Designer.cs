@@ -7,7 +7,7 @@ namespace be.cyladex.nbtfile.usercontrols
         private void InitializeComponent()
         {
             this.cmbFunction = new ComboBox();
-            this.Ki6Di55qfY = new ComboBox();
+            this.cmbLoad = new ComboBox();
             this.nudAction = new NumericUpDown();
             this.nudLevel = new NumericUpDown();
             this.btnCondition = new Button();
@@ -23,11 +23,11 @@ namespace be.cyladex.nbtfile.usercontrols
             this.cmbFunction.Name = "cmbFunction";
             this.cmbFunction.SelectedIndexChanged += new System.EventHandler(this.cmbFunction_SelectedIndexChanged);
             // 
-            // Ki6Di55qfY
+            // cmbLoad
             // 
-            this.Ki6Di55qfY.DropDownStyle = ComboBoxStyle.DropDownList;
-            this.Ki6Di55qfY.Name = "cmbLoad";
-            this.Ki6Di55qfY.SelectedIndexChanged += new System.EventHandler(this.Ki6Di55qfY_SelectedIndexChanged);
+            this.cmbLoad.DropDownStyle = ComboBoxStyle.DropDownList;
+            this.cmbLoad.Name = "cmbLoad";
+            this.cmbLoad.SelectedIndexChanged += new System.EventHandler(this.cmbLoad_SelectedIndexChanged);
             // 
             // nudAction
             // 
@@ -64,7 +64,7 @@ namespace be.cyladex.nbtfile.usercontrols
             // FncSelector
             // 
             this.Controls.Add(this.cmbFunction);
-            this.Controls.Add(this.Ki6Di55qfY);
+            this.Controls.Add(this.cmbLoad);
             this.Controls.Add(this.nudAction);
             this.Controls.Add(this.nudLevel);
             this.Controls.Add(this.btnCondition);

@@ -51,22 +51,22 @@ namespace be.cyladex.nbtfile.usercontrols
         /// <summary>
         /// Raised when the parent interface is not in the table yet while a set for it is asked.
         /// </summary>
-        internal event FncSelectorHandler ygQD7ZexvB;
+        internal event FncSelectorHandler InterfaceNeedsToBeAdded;
 
         /// <summary>The table the items come from.</summary>
-        internal DoipTable KShD8E7urh;
+        internal DoipTable mTable;
         /// <summary>The function set shown and edited.</summary>
-        internal TTFncSet HtoD21ps2f = new TTFncSet();
+        internal TTFncSet mFncSet = new TTFncSet();
         /// <summary>The list of items (loads) of the chosen function.</summary>
-        internal ComboBox Ki6Di55qfY;
+        internal ComboBox cmbLoad;
         /// <summary>The parent function.</summary>
-        internal int MA2Dwwi45N;
+        internal int mParentFnc;
         /// <summary>The parent option.</summary>
-        internal int DXcDNgiwv1;
+        internal int mParentOpt;
         /// <summary>The parent index: which part of the parent function this selector sets.</summary>
-        internal int V6hDToXBOA;
+        internal int mParentIndex;
         /// <summary>The bus address of the parent interface.</summary>
-        internal BusAdres DsVDcisRwu;
+        internal BusAdres mParentBusAddress;
 
         private ComboBox cmbFunction;
         private NumericUpDown nudAction;
@@ -167,13 +167,13 @@ namespace be.cyladex.nbtfile.usercontrols
 
         public void setTables(DoipTable table)
         {
-            KShD8E7urh = table;
+            mTable = table;
             FillFunctions();
         }
 
         public void setFncSet(TTFncSet fncSet)
         {
-            HtoD21ps2f = fncSet == null ? new TTFncSet() : fncSet;
+            mFncSet = fncSet == null ? new TTFncSet() : fncSet;
             FillFunctions();
         }
 
@@ -186,31 +186,31 @@ namespace be.cyladex.nbtfile.usercontrols
 
         public TTFncSet GetTTFncSet()
         {
-            return HtoD21ps2f;
+            return mFncSet;
         }
 
         public FncSet GetFncSet()
         {
-            FncSet fncSet = new FncSet(HtoD21ps2f.mFnc, HtoD21ps2f.Load, HtoD21ps2f.mCentrale);
-            fncSet.SetOpt(HtoD21ps2f.mOpt);
+            FncSet fncSet = new FncSet(mFncSet.mFnc, mFncSet.Load, mFncSet.mCentrale);
+            fncSet.SetOpt(mFncSet.mOpt);
             return fncSet;
         }
 
         public void setParentFnc(int fnc)
         {
-            MA2Dwwi45N = fnc;
+            mParentFnc = fnc;
             FillItems();
         }
 
         public void setParentOpt(int opt)
         {
-            DXcDNgiwv1 = opt;
+            mParentOpt = opt;
             FillItems();
         }
 
         public void setParentIndex(int index)
         {
-            V6hDToXBOA = index;
+            mParentIndex = index;
             FillItems();
         }
 
@@ -246,8 +246,8 @@ namespace be.cyladex.nbtfile.usercontrols
                 TTDevice device = entry.Value as TTDevice;
                 TTScreenDevice screenDevice = device as TTScreenDevice;
                 SortItem item = device == null
-                    ? new SortItem((int)this.HtoD21ps2f.mFnc, entry.Key, 0)
-                    : new SortItem((int)this.HtoD21ps2f.mFnc, entry.Key, screenDevice == null ? 0 : screenDevice.Room, screenDevice == null ? 0 : screenDevice.Icon, (int)device.Centrale);
+                    ? new SortItem((int)this.mFncSet.mFnc, entry.Key, 0)
+                    : new SortItem((int)this.mFncSet.mFnc, entry.Key, screenDevice == null ? 0 : screenDevice.Room, screenDevice == null ? 0 : screenDevice.Icon, (int)device.Centrale);
                 item.Device = device;
                 items.Add(item);
             }
@@ -298,11 +298,11 @@ namespace be.cyladex.nbtfile.usercontrols
                         continue;
                     }
                     bool known = Array.IndexOf(mOwnFunctions, fnc) >= 0;
-                    if (!known && KShD8E7urh != null)
+                    if (!known && mTable != null)
                     {
                         try
                         {
-                            known = KShD8E7urh.GetFunctionList((byte)fnc) != null;
+                            known = mTable.GetFunctionList((byte)fnc) != null;
                         }
                         catch (Exception)
                         {
@@ -351,7 +351,7 @@ namespace be.cyladex.nbtfile.usercontrols
             mFilling = true;
             try
             {
-                int fnc = HtoD21ps2f.GetFunctionSelectorFunction();
+                int fnc = mFncSet.GetFunctionSelectorFunction();
                 cmbFunction.SelectedIndex = -1;
                 for (int i = 0; i < cmbFunction.Items.Count; i++)
                 {
@@ -361,9 +361,9 @@ namespace be.cyladex.nbtfile.usercontrols
                         break;
                     }
                 }
-                nudAction.Value = HtoD21ps2f.Act;
-                nudLevel.Value = HtoD21ps2f.Lvl;
-                btnCondition.Text = HtoD21ps2f.ConditionString;
+                nudAction.Value = mFncSet.Act;
+                nudLevel.Value = mFncSet.Lvl;
+                btnCondition.Text = mFncSet.ConditionString;
             }
             finally
             {
@@ -378,16 +378,16 @@ namespace be.cyladex.nbtfile.usercontrols
         /// </summary>
         private void FillItems()
         {
-            if (Ki6Di55qfY == null)
+            if (cmbLoad == null)
             {
                 return;
             }
             mFilling = true;
             try
             {
-                Ki6Di55qfY.Items.Clear();
-                Ki6Di55qfY.Enabled = true;
-                if (KShD8E7urh == null)
+                cmbLoad.Items.Clear();
+                cmbLoad.Enabled = true;
+                if (mTable == null)
                 {
                     return;
                 }
@@ -397,23 +397,23 @@ namespace be.cyladex.nbtfile.usercontrols
                 {
                     try
                     {
-                        item.Text = KShD8E7urh.MakeString(item.Fnc, item.Load, item.Centrale);
+                        item.Text = mTable.MakeString(item.Fnc, item.Load, item.Centrale);
                     }
                     catch (Exception)
                     {
                         item.Text = item.Load.ToString();
                     }
-                    Ki6Di55qfY.Items.Add(item);
+                    cmbLoad.Items.Add(item);
                 }
                 foreach (SortItem item in items)
                 {
-                    if (item.Load == HtoD21ps2f.Load && (item.Centrale == HtoD21ps2f.mCentrale || item.Centrale == 0))
+                    if (item.Load == mFncSet.Load && (item.Centrale == mFncSet.mCentrale || item.Centrale == 0))
                     {
-                        Ki6Di55qfY.SelectedItem = item;
+                        cmbLoad.SelectedItem = item;
                         break;
                     }
                 }
-                btnEdit.Enabled = HtoD21ps2f.Load != -1 && Ki6Di55qfY.SelectedItem != null;
+                btnEdit.Enabled = mFncSet.Load != -1 && cmbLoad.SelectedItem != null;
             }
             finally
             {
@@ -431,7 +431,7 @@ namespace be.cyladex.nbtfile.usercontrols
             {
                 return;
             }
-            bool dimmed = HtoD21ps2f.mFnc == 2 || HtoD21ps2f.mFnc == 217;
+            bool dimmed = mFncSet.mFnc == 2 || mFncSet.mFnc == 217;
             bool level = dimmed ? mLevelVisible : mDelayVisible;
             bool showFunction = true, showAction = true, showCondition = false, showButtons = true, twoRows = false;
             switch (mLayOut)
@@ -449,7 +449,7 @@ namespace be.cyladex.nbtfile.usercontrols
                     level = false;
                     break;
                 case "Condition":
-                    showCondition = HtoD21ps2f.EnableCondition;
+                    showCondition = mFncSet.EnableCondition;
                     break;
                 case "Condition_Like":
                     break;
@@ -511,7 +511,7 @@ namespace be.cyladex.nbtfile.usercontrols
                     btnCondition.SetBounds(right, 0, 80, 23);
                 }
             }
-            Ki6Di55qfY.SetBounds(x, 0, Math.Max(40, right - x - 3), ROW_HEIGHT);
+            cmbLoad.SetBounds(x, 0, Math.Max(40, right - x - 3), ROW_HEIGHT);
             if (twoRows)
             {
                 if (showAction)
@@ -553,31 +553,31 @@ namespace be.cyladex.nbtfile.usercontrols
                 return;
             }
             byte fnc = (byte)((CmbObject)cmbFunction.SelectedItem).Index;
-            if (fnc == HtoD21ps2f.GetFunctionSelectorFunction())
+            if (fnc == mFncSet.GetFunctionSelectorFunction())
             {
                 return;
             }
-            HtoD21ps2f.mFnc = fnc;
-            HtoD21ps2f.Load = -1;
+            mFncSet.mFnc = fnc;
+            mFncSet.Load = -1;
             ShowFncSet();
             RaiseChanged();
         }
 
-        private void Ki6Di55qfY_SelectedIndexChanged(object sender, EventArgs e)
+        private void cmbLoad_SelectedIndexChanged(object sender, EventArgs e)
         {
-            SortItem item = Ki6Di55qfY.SelectedItem as SortItem;
+            SortItem item = cmbLoad.SelectedItem as SortItem;
             if (mFilling || item == null)
             {
                 return;
             }
             // Some functions list their items under another code (a sensor as 20, a source as
             // 119); the set takes the item's code.
-            if (item.Fnc != HtoD21ps2f.mFnc && item.Fnc != HtoD21ps2f.GetFunctionSelectorFunction())
+            if (item.Fnc != mFncSet.mFnc && item.Fnc != mFncSet.GetFunctionSelectorFunction())
             {
-                HtoD21ps2f.mFnc = (byte)item.Fnc;
+                mFncSet.mFnc = (byte)item.Fnc;
             }
-            HtoD21ps2f.Load = (short)item.Load;
-            HtoD21ps2f.mCentrale = (byte)item.Centrale;
+            mFncSet.Load = (short)item.Load;
+            mFncSet.mCentrale = (byte)item.Centrale;
             btnEdit.Enabled = true;
             RaiseChanged();
         }
@@ -588,8 +588,8 @@ namespace be.cyladex.nbtfile.usercontrols
             {
                 return;
             }
-            HtoD21ps2f.Act = (byte)nudAction.Value;
-            btnCondition.Text = HtoD21ps2f.ConditionString;
+            mFncSet.Act = (byte)nudAction.Value;
+            btnCondition.Text = mFncSet.ConditionString;
             ArrangeControls();
             RaiseChanged();
         }
@@ -600,7 +600,7 @@ namespace be.cyladex.nbtfile.usercontrols
             {
                 return;
             }
-            HtoD21ps2f.Lvl = (byte)nudLevel.Value;
+            mFncSet.Lvl = (byte)nudLevel.Value;
             RaiseChanged();
         }
 
@@ -619,8 +619,8 @@ namespace be.cyladex.nbtfile.usercontrols
 
         private void btnCondition_Click(object sender, EventArgs e)
         {
-            HtoD21ps2f.NextCondtion();
-            btnCondition.Text = HtoD21ps2f.ConditionString;
+            mFncSet.NextCondtion();
+            btnCondition.Text = mFncSet.ConditionString;
             RaiseChanged();
         }
 
@@ -631,18 +631,18 @@ namespace be.cyladex.nbtfile.usercontrols
         private void btnNew_Click(object sender, EventArgs e)
         {
             New_Button_Clicked?.Invoke(this);
-            setTables(KShD8E7urh);
+            setTables(mTable);
             TableChanged?.Invoke(this);
         }
 
         private void btnEdit_Click(object sender, EventArgs e)
         {
-            if (HtoD21ps2f.Load == -1)
+            if (mFncSet.Load == -1)
             {
                 return;
             }
             Edit_Button_Clicked?.Invoke(this);
-            setTables(KShD8E7urh);
+            setTables(mTable);
             TableChanged?.Invoke(this);
         }
 
@@ -661,15 +661,15 @@ namespace be.cyladex.nbtfile.usercontrols
             bool centraleSelected = false;
             try
             {
-                this.HtoD21ps2f.GetFunctionSelectorFunction();
+                this.mFncSet.GetFunctionSelectorFunction();
                 // The function code picks the case below. Most cases fill the SortItem with mFnc,
                 // but some use a fixed code (20, 52, 119, 129) whatever the selected function is.
-                byte b = this.HtoD21ps2f.GetFunctionSelectorFunction();
+                byte b = this.mFncSet.GetFunctionSelectorFunction();
                 switch (b)
                 {
                     case 0:
-                        this.Ki6Di55qfY.Text = "";
-                        this.Ki6Di55qfY.Enabled = false;
+                        this.cmbLoad.Text = "";
+                        this.cmbLoad.Enabled = false;
                         break;
                     case 1:
                     case 2:
@@ -678,18 +678,18 @@ namespace be.cyladex.nbtfile.usercontrols
                     case 103:
                     {
                         // A centrale of 0 means no unit was chosen. Mode 6 then falls back to the
-                        // unit stored in HtoD21ps2f, and every other mode walks all units.
+                        // unit stored in mFncSet, and every other mode walks all units.
                         if (centrale == 0)
                         {
-                            if (this.MA2Dwwi45N == 6)
+                            if (this.mParentFnc == 6)
                             {
-                                l_Item = FillScenarioItems(l_Item, this.HtoD21ps2f.mCentrale);
+                                l_Item = FillScenarioItems(l_Item, this.mFncSet.mCentrale);
                             }
                             else
                             {
                                 // Central units are numbered from 1 to Count here, so a unit
                                 // numbered outside that range is never listed.
-                                for (int i = 1; i <= this.KShD8E7urh.centrales.Count; i++)
+                                for (int i = 1; i <= this.mTable.centrales.Count; i++)
                                 {
                                     l_Item = FillScenarioItems(l_Item, i);
                                 }
@@ -706,16 +706,16 @@ namespace be.cyladex.nbtfile.usercontrols
                     }
                     case 22:
                     {
-                        var tempFunctions = this.KShD8E7urh.fanCoilFunctions;
+                        var tempFunctions = this.mTable.fanCoilFunctions;
                         // Mode 20 builds a separate filtered list so the project's fan coil
                         // collection itself is not changed.
-                        if (this.MA2Dwwi45N == 20)
+                        if (this.mParentFnc == 20)
                         {
                             tempFunctions = new TTDeviceList<int, TTFanCoil>();
                             foreach (var hPKeys3 in 
-                                    this.KShD8E7urh.fanCoilFunctions)
+                                    this.mTable.fanCoilFunctions)
                             {
-                                if (hPKeys3.Value.SupportsMode(this.DXcDNgiwv1))
+                                if (hPKeys3.Value.SupportsMode(this.mParentOpt))
                                 {
                                     tempFunctions.Add(hPKeys3.Key, hPKeys3.Value);
                                 }
@@ -725,9 +725,9 @@ namespace be.cyladex.nbtfile.usercontrols
                         break;
                     }
                     case 24:
-                        for (int i7 = 0; i7 < this.KShD8E7urh.sensors.Count; i7++)
+                        for (int i7 = 0; i7 < this.mTable.sensors.Count; i7++)
                         {
-                            TTSensor x9 = this.KShD8E7urh.sensors.Values[i7];
+                            TTSensor x9 = this.mTable.sensors.Values[i7];
                             // Only sensors of type 106 are offered here. They are stored under
                             // function 20, not the selected code.
                             if (x9.GetSensType() == 106)
@@ -739,11 +739,11 @@ namespace be.cyladex.nbtfile.usercontrols
                     case 217:
                     {
                         int i = 0;
-                        while (i < this.KShD8E7urh.rgbDimmers.Count)
+                        while (i < this.mTable.rgbDimmers.Count)
                         {
-                            l_Item.Add(new SortItem((int) this.HtoD21ps2f.mFnc, this.KShD8E7urh.rgbDimmers.Keys[i],
-                                this.KShD8E7urh.rgbDimmers.Values[i].Room, this.KShD8E7urh.rgbDimmers.Values[i].Icon,
-                                (int)this.KShD8E7urh.rgbDimmers.Values[i].Centrale));
+                            l_Item.Add(new SortItem((int) this.mFncSet.mFnc, this.mTable.rgbDimmers.Keys[i],
+                                this.mTable.rgbDimmers.Values[i].Room, this.mTable.rgbDimmers.Values[i].Icon,
+                                (int)this.mTable.rgbDimmers.Values[i].Centrale));
                             i++;
                         }
                         break;
@@ -754,10 +754,10 @@ namespace be.cyladex.nbtfile.usercontrols
                         // function.
                         l_Item = new List<SortItem>();
                         int i = 0;
-                        while (i < this.KShD8E7urh.generalmoods.Count)
+                        while (i < this.mTable.generalmoods.Count)
                         {
-                            TTGeneralMood s12 = this.KShD8E7urh.generalmoods.Values[i];
-                            l_Item.Add(new SortItem((int) this.HtoD21ps2f.mFnc, this.KShD8E7urh.generalmoods.Keys[i],
+                            TTGeneralMood s12 = this.mTable.generalmoods.Values[i];
+                            l_Item.Add(new SortItem((int) this.mFncSet.mFnc, this.mTable.generalmoods.Keys[i],
                                 s12.Room, s12.Icon, (int)s12.Centrale));
                             i++;
                         }
@@ -766,10 +766,10 @@ namespace be.cyladex.nbtfile.usercontrols
                     case 31:
                     case 66:
                     {
-                        for (int i = 0; i < this.KShD8E7urh.audiozones.Count; i++)
+                        for (int i = 0; i < this.mTable.audiozones.Count; i++)
                         {
-                            l_Item.Add(new SortItem((int) this.HtoD21ps2f.mFnc, (int)this.KShD8E7urh.audiozones.Values[i].Load,
-                                (int)this.KShD8E7urh.audiozones.Values[i].Centrale));
+                            l_Item.Add(new SortItem((int) this.mFncSet.mFnc, (int)this.mTable.audiozones.Values[i].Load,
+                                (int)this.mTable.audiozones.Values[i].Centrale));
                         }
                         break;
                     }
@@ -778,17 +778,17 @@ namespace be.cyladex.nbtfile.usercontrols
                     {
                         // Other devices come first, then audio sources, and both land in the same
                         // list. A blank or whitespace-only name hides the entry.
-                        for (int i = 0; i < this.KShD8E7urh.otherdevices.Count; i++)
+                        for (int i = 0; i < this.mTable.otherdevices.Count; i++)
                         {
-                            if (this.KShD8E7urh.otherdevices.Values[i].Name.Trim() != "")
+                            if (this.mTable.otherdevices.Values[i].Name.Trim() != "")
                             {
                                 bool IRtableknown = false;
-                                int key = this.KShD8E7urh.otherdevices.Keys[i];
+                                int key = this.mTable.otherdevices.Keys[i];
                                 TTSerialDevice spd = null;
                                 // Only the first interface that owns the key is searched; the
                                 // break below stops the loop even when no serial device on it
                                 // matches.
-                                foreach (InputInterface ooLQ in this.KShD8E7urh.iinterfaces.Values)
+                                foreach (InputInterface ooLQ in this.mTable.iinterfaces.Values)
                                 {
                                     if (ooLQ.mOtherDevs.ContainsKey(key))
                                     {
@@ -827,20 +827,20 @@ namespace be.cyladex.nbtfile.usercontrols
                                 {
                                     // Added with code 129 even when the selected function is 119.
                                     l_Item.Add(new SortItem(129,
-                                        (int)this.KShD8E7urh.otherdevices.Values[i].Load,
-                                        (int)this.KShD8E7urh.otherdevices.Values[i].Centrale));
+                                        (int)this.mTable.otherdevices.Values[i].Load,
+                                        (int)this.mTable.otherdevices.Values[i].Centrale));
                                 }
                             }
                         }
-                        for (int i = 0; i < this.KShD8E7urh.Audsources.Count; i++)
+                        for (int i = 0; i < this.mTable.Audsources.Count; i++)
                         {
-                            if (this.KShD8E7urh.Audsources.Values[i].Name.Trim() != "")
+                            if (this.mTable.Audsources.Values[i].Name.Trim() != "")
                             {
                                 bool IRtableknown = false;
-                                int key = this.KShD8E7urh.Audsources.Keys[i];
-                                var audSource = this.KShD8E7urh.Audsources.Values[i];
+                                int key = this.mTable.Audsources.Keys[i];
+                                var audSource = this.mTable.Audsources.Values[i];
                                 TTSerialDevice spd = null;
-                                foreach (InputInterface ooLQ in this.KShD8E7urh.iinterfaces.Values)
+                                foreach (InputInterface ooLQ in this.mTable.iinterfaces.Values)
                                 {
                                     // Audio sources are keyed on the interface by their hash code,
                                     // not by the Audsources key used below.
@@ -914,25 +914,25 @@ namespace be.cyladex.nbtfile.usercontrols
                         l_Item = new List<SortItem>();
                         // These modes list only thermostats on mCentrale, the field, not the
                         // centrale parameter.
-                        if (this.MA2Dwwi45N == 14 || (this.MA2Dwwi45N == 69 && this.DXcDNgiwv1 == 1))
+                        if (this.mParentFnc == 14 || (this.mParentFnc == 69 && this.mParentOpt == 1))
                         {
-                            for (int i = 0; i < this.KShD8E7urh.sensors.Count; i++)
+                            for (int i = 0; i < this.mTable.sensors.Count; i++)
                             {
-                                var sensor = this.KShD8E7urh.sensors.Values[i];
+                                var sensor = this.mTable.sensors.Values[i];
                                 if (sensor.IsThermostatOnCentralUnit(mCentrale))
                                 {
-                                    l_Item.Add(new SortItem((int) this.HtoD21ps2f.mFnc, this.KShD8E7urh.sensors.Keys[i],
+                                    l_Item.Add(new SortItem((int) this.mFncSet.mFnc, this.mTable.sensors.Keys[i],
                                         (int)sensor.Centrale));
                                 }
                             }
                             // In mode 69 with sub-mode 1 the list is filled but the field stays
                             // disabled.
-                            if (this.MA2Dwwi45N == 69 && this.DXcDNgiwv1 == 1) this.Ki6Di55qfY.Enabled = false;
+                            if (this.mParentFnc == 69 && this.mParentOpt == 1) this.cmbLoad.Enabled = false;
                         }
-                        else if (this.MA2Dwwi45N == 12 && this.V6hDToXBOA == 3)
+                        else if (this.mParentFnc == 12 && this.mParentIndex == 3)
                         {
                             foreach (var hPKeys8 in 
-                                    this.KShD8E7urh.sensors)
+                                    this.mTable.sensors)
                             {
                                 if (hPKeys8.Value.IsLightSensor())
                                 {
@@ -941,10 +941,10 @@ namespace be.cyladex.nbtfile.usercontrols
                                 }
                             }
                         }
-                        else if (this.MA2Dwwi45N == 23)
+                        else if (this.mParentFnc == 23)
                         {
                             foreach (var hPKeys10 in 
-                                    this.KShD8E7urh.sensors)
+                                    this.mTable.sensors)
                             {
                                 if (hPKeys10.Value.IsTemperatureSensor())
                                 {
@@ -955,22 +955,22 @@ namespace be.cyladex.nbtfile.usercontrols
                         }
                         else
                         {
-                            for (int i = 0; i < this.KShD8E7urh.sensors.Count; i++)
+                            for (int i = 0; i < this.mTable.sensors.Count; i++)
                             {
-                                TTSensor x13 = this.KShD8E7urh.sensors.Values[i];
+                                TTSensor x13 = this.mTable.sensors.Values[i];
                                 // A sensor that is not controlled still shows in the slot machine
                                 // designer view, in mode 1000, and in mode 100 for the listed
                                 // sub-modes. Sub-mode 51 qualifies only in Short selector mode.
                                 if (x13.IsControlled() || pViewForTT26 == Views.DesigerSlotMachine ||
-                                    this.MA2Dwwi45N == 1000 ||
-                                    this.MA2Dwwi45N == 100 &&
-                                    ((this.DXcDNgiwv1 == 51 && this.FncSelectorMode == FncSelectorMode.Short) ||
-                                     this.DXcDNgiwv1 == 48 || this.DXcDNgiwv1 == 62))
+                                    this.mParentFnc == 1000 ||
+                                    this.mParentFnc == 100 &&
+                                    ((this.mParentOpt == 51 && this.FncSelectorMode == FncSelectorMode.Short) ||
+                                     this.mParentOpt == 48 || this.mParentOpt == 62))
                                 {
                                     if (x13.Centrale == centrale || centrale == 0)
                                     {
                                         l_Item.Add(new SortItem(20,
-                                            this.KShD8E7urh.sensors.Keys[i], (int)x13.Centrale));
+                                            this.mTable.sensors.Keys[i], (int)x13.Centrale));
                                     }
                                 }
                                 // Set once any sensor exists and a unit was given, even if none of
@@ -989,17 +989,17 @@ namespace be.cyladex.nbtfile.usercontrols
                         // Fixed entries 0 to 5, all tied to the given centrale, which may be 0.
                         for (int i14 = 0; i14 < 6; i14++)
                         {
-                            l_Item.Add(new SortItem((int) this.HtoD21ps2f.mFnc, i14, centrale));
+                            l_Item.Add(new SortItem((int) this.mFncSet.mFnc, i14, centrale));
                         }
                         // Mode 100 adds the fixed entries 121 and 122, plus 51 when the sub-mode
                         // is 51.
-                        if (this.MA2Dwwi45N == 100)
+                        if (this.mParentFnc == 100)
                         {
-                            l_Item.Add(new SortItem((int) this.HtoD21ps2f.mFnc, 121, centrale));
-                            l_Item.Add(new SortItem((int) this.HtoD21ps2f.mFnc, 122, centrale));
-                            if (this.DXcDNgiwv1 == 51)
+                            l_Item.Add(new SortItem((int) this.mFncSet.mFnc, 121, centrale));
+                            l_Item.Add(new SortItem((int) this.mFncSet.mFnc, 122, centrale));
+                            if (this.mParentOpt == 51)
                             {
-                                l_Item.Add(new SortItem((int) this.HtoD21ps2f.mFnc, 51, centrale));
+                                l_Item.Add(new SortItem((int) this.mFncSet.mFnc, 51, centrale));
                             }
                         }
                         break;
@@ -1011,18 +1011,18 @@ namespace be.cyladex.nbtfile.usercontrols
                         if (pViewForTT26 == Views.DesigerSlotMachine)
                         {
                             l_Item = new List<SortItem>();
-                            for (int i = 0; i < this.KShD8E7urh.messages.Count; i++)
+                            for (int i = 0; i < this.mTable.messages.Count; i++)
                             {
-                                if (this.KShD8E7urh.messages.Values[i].mMessageType == 1)
+                                if (this.mTable.messages.Values[i].mMessageType == 1)
                                 {
-                                    l_Item.Add(new SortItem((int) this.HtoD21ps2f.mFnc, this.KShD8E7urh.messages.Keys[i], 0));
+                                    l_Item.Add(new SortItem((int) this.mFncSet.mFnc, this.mTable.messages.Keys[i], 0));
                                 }
                             }
                         }
                         else
                         {
-                            l_Item = this.ListToSortItemConvertor<TTMessage>(this.KShD8E7urh.messages);
-                            foreach (var kId in this.KShD8E7urh.GetMotorActions())
+                            l_Item = this.ListToSortItemConvertor<TTMessage>(this.mTable.messages);
+                            foreach (var kId in this.mTable.GetMotorActions())
                             {
                                 l_Item.Add(kId.Value.GetSortItem(kId.Key, kId.Value.Centrale));
                             }
@@ -1031,7 +1031,7 @@ namespace be.cyladex.nbtfile.usercontrols
                     }
                     case 53:
                     {
-                        l_Item = this.ListToSortItemConvertor<ServiceDevice>(this.KShD8E7urh.GetAuxDevices());
+                        l_Item = this.ListToSortItemConvertor<ServiceDevice>(this.mTable.GetAuxDevices());
                         break;
                     }
                     case 30:
@@ -1039,23 +1039,23 @@ namespace be.cyladex.nbtfile.usercontrols
                         l_Item = new List<SortItem>();
                         // The entries come from InputInterface for the current sub-mode, all on
                         // the given centrale.
-                        foreach (var data in InputInterface.GetInputStart(this.DXcDNgiwv1))
+                        foreach (var data in InputInterface.GetInputStart(this.mParentOpt))
                         {
-                            l_Item.Add(new SortItem((int) this.HtoD21ps2f.mFnc, data, centrale));
+                            l_Item.Add(new SortItem((int) this.mFncSet.mFnc, data, centrale));
                         }
                         break;
                     }
                     case 51:
                     {
                         l_Item = new List<SortItem>();
-                        for (int i = 0; i < this.KShD8E7urh.iinterfaces.Count; i++)
+                        for (int i = 0; i < this.mTable.iinterfaces.Count; i++)
                         {
                             // Only interfaces with buttons are offered, each on its own central
                             // unit.
-                            if (this.KShD8E7urh.iinterfaces.Values[i].HasButtons())
+                            if (this.mTable.iinterfaces.Values[i].HasButtons())
                             {
-                                l_Item.Add(new SortItem((int) this.HtoD21ps2f.mFnc, this.KShD8E7urh.iinterfaces.Keys[i],
-                                    this.KShD8E7urh.iinterfaces.Values[i].Address.CentralUnit));
+                                l_Item.Add(new SortItem((int) this.mFncSet.mFnc, this.mTable.iinterfaces.Keys[i],
+                                    this.mTable.iinterfaces.Values[i].Address.CentralUnit));
                             }
                         }
                         break;
@@ -1064,26 +1064,26 @@ namespace be.cyladex.nbtfile.usercontrols
                     {
                         l_Item = new List<SortItem>();
 
-                        if (this.MA2Dwwi45N == 100)
+                        if (this.mParentFnc == 100)
                         {
-                            if (this.DXcDNgiwv1 == 51 || this.DXcDNgiwv1 == 48 || this.DXcDNgiwv1 == 62)
+                            if (this.mParentOpt == 51 || this.mParentOpt == 48 || this.mParentOpt == 62)
                             {
-                                // When the interface at DsVDcisRwu is not in the project, the
+                                // When the interface at mParentBusAddress is not in the project, the
                                 // callback gets a chance to supply it before the check below.
-                                if (this.KShD8E7urh.iinterfaces.ContainsKey(this.DsVDcisRwu.GetHashCode()) == false &&
-                                    this.ygQD7ZexvB != null)
+                                if (this.mTable.iinterfaces.ContainsKey(this.mParentBusAddress.GetHashCode()) == false &&
+                                    this.InterfaceNeedsToBeAdded != null)
                                 {
-                                    this.ygQD7ZexvB(this);
+                                    this.InterfaceNeedsToBeAdded(this);
                                 }
                                 // When it exists, the function set is pointed at that one
                                 // interface. This break leaves the switch, so the list holds only
                                 // that item. Load is cut to short and the unit to byte.
-                                if (this.KShD8E7urh.iinterfaces.ContainsKey(this.DsVDcisRwu.GetHashCode()))
+                                if (this.mTable.iinterfaces.ContainsKey(this.mParentBusAddress.GetHashCode()))
                                 {
-                                    this.HtoD21ps2f.Load = (short) this.DsVDcisRwu.GetHashCodeNC();
-                                    this.HtoD21ps2f.mCentrale = (byte) this.DsVDcisRwu.CentralUnit;
-                                    l_Item.Add(new SortItem((int) this.HtoD21ps2f.mFnc, (int) this.HtoD21ps2f.Load,
-                                        (int) this.HtoD21ps2f.mCentrale));
+                                    this.mFncSet.Load = (short) this.mParentBusAddress.GetHashCodeNC();
+                                    this.mFncSet.mCentrale = (byte) this.mParentBusAddress.CentralUnit;
+                                    l_Item.Add(new SortItem((int) this.mFncSet.mFnc, (int) this.mFncSet.Load,
+                                        (int) this.mFncSet.mCentrale));
                                     break;
                                 }
                                 else
@@ -1095,21 +1095,21 @@ namespace be.cyladex.nbtfile.usercontrols
                             }
                         }
 
-                        foreach (var oBuc in this.KShD8E7urh.iinterfaces.Values)
+                        foreach (var oBuc in this.mTable.iinterfaces.Values)
                         {
                             // Only AURUS_SWITCH_2 interfaces and AURUS_OLED_BASE descendants are
                             // offered, plus GUIs whose TDS is 15105 on unit 0.
                             if (oBuc.Kind == Interfaces.AURUS_SWITCH_2 || oBuc is AURUS_OLED_BASE)
                             {
-                                l_Item.Add(new SortItem((int) this.HtoD21ps2f.mFnc, oBuc.Address.GetHashCodeNC(),
+                                l_Item.Add(new SortItem((int) this.mFncSet.mFnc, oBuc.Address.GetHashCodeNC(),
                                     oBuc.Address.CentralUnit));
                             }
                         }
-                        for (int i = 0; i < this.KShD8E7urh.guis.Count; i++)
+                        for (int i = 0; i < this.mTable.guis.Count; i++)
                         {
-                            if (this.KShD8E7urh.guis.Values[i].TDS == 15105)
+                            if (this.mTable.guis.Values[i].TDS == 15105)
                             {
-                                l_Item.Add(new SortItem((int) this.HtoD21ps2f.mFnc, this.KShD8E7urh.guis.Keys[i], 0));
+                                l_Item.Add(new SortItem((int) this.mFncSet.mFnc, this.mTable.guis.Keys[i], 0));
                             }
                         }
                         break;
@@ -1117,12 +1117,12 @@ namespace be.cyladex.nbtfile.usercontrols
                     case 218:
                     {
                         foreach (var hPKeys18 in 
-                                this.KShD8E7urh.videoDoorPhones)
+                                this.mTable.videoDoorPhones)
                         {
                             // Only video door phones that have a camera are listed, all on unit 0.
                             if (hPKeys18.Value.HasCamera)
                             {
-                                l_Item.Add(new SortItem((int) this.HtoD21ps2f.mFnc, hPKeys18.Key, 0));
+                                l_Item.Add(new SortItem((int) this.mFncSet.mFnc, hPKeys18.Key, 0));
                             }
                         }
                         break;
@@ -1138,16 +1138,16 @@ namespace be.cyladex.nbtfile.usercontrols
                         // A null list means the project has nothing for this code. The function is
                         // cleared and the field disabled, and whatever l_Item already held is
                         // kept.
-                        var tempFunctions = this.KShD8E7urh.GetFunctionList(this.HtoD21ps2f.GetFunctionSelectorFunction());
+                        var tempFunctions = this.mTable.GetFunctionList(this.mFncSet.GetFunctionSelectorFunction());
                         if (tempFunctions != null)
                         {
                             l_Item = this.ListToSortItemConvertor<TTDevice>(tempFunctions);
                         }
                         else
                         {
-                            this.HtoD21ps2f.mFnc = 0;
-                            this.Ki6Di55qfY.Text = "";
-                            this.Ki6Di55qfY.Enabled = false;
+                            this.mFncSet.mFnc = 0;
+                            this.cmbLoad.Text = "";
+                            this.cmbLoad.Enabled = false;
                         }
                         break;
                     }
@@ -1172,7 +1172,7 @@ namespace be.cyladex.nbtfile.usercontrols
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void FillDigitalInputItems(List<SortItem> l_Item)
         {
-            foreach (var oBuc in this.KShD8E7urh.iinterfaces.Values)
+            foreach (var oBuc in this.mTable.iinterfaces.Values)
             {
                 foreach (var hPKeys22 in oBuc.GetButtons())
                 {
@@ -1198,12 +1198,12 @@ namespace be.cyladex.nbtfile.usercontrols
         {
             try
             {
-                byte b = this.HtoD21ps2f.GetFunctionSelectorFunction();
+                byte b = this.mFncSet.GetFunctionSelectorFunction();
                 switch (b)
                 {
                     case 1:
                     {
-                        foreach (var oBuc in this.KShD8E7urh.ointerfaces.Values)
+                        foreach (var oBuc in this.mTable.ointerfaces.Values)
                         {
                             // Special relay interfaces are left out. Matching is on the
                             // interface's own unit, so centrale 0 matches only interfaces on unit
@@ -1230,7 +1230,7 @@ namespace be.cyladex.nbtfile.usercontrols
                     }
                     case 2:
                     {
-                        foreach (var oBuc in this.KShD8E7urh.ointerfaces.Values)
+                        foreach (var oBuc in this.mTable.ointerfaces.Values)
                         {
                             if (oBuc.Address.CentralUnit == centrale)
                             {
@@ -1253,7 +1253,7 @@ namespace be.cyladex.nbtfile.usercontrols
                         // Motor numbers are gathered first so they can be sorted across all
                         // interfaces before being added.
                         var temp = new List<int>();
-                        foreach (var oBuc in this.KShD8E7urh.ointerfaces.Values)
+                        foreach (var oBuc in this.mTable.ointerfaces.Values)
                         {
                             if (oBuc.mMotCount > 0 && oBuc.Address.CentralUnit == centrale)
                             {
@@ -1274,7 +1274,7 @@ namespace be.cyladex.nbtfile.usercontrols
                             l_Item.Add(new SortItem((int) b, item, centrale));
                         }
                         var lstMFncs = new List<SortItem>();
-                        foreach (var hPKeys35 in this.KShD8E7urh.motorfncs)
+                        foreach (var hPKeys35 in this.mTable.motorfncs)
                         {
                             // Bits 16 to 23 of the key hold the unit. For key 0x030005, (key &
                             // 0xFF0000) >> 16 is 3. Centrale 0 takes every motor function.
