@@ -69,7 +69,7 @@ namespace be.cyladex.nbtfile.classes
 			WriteValues(objects);
 		}
 
-		public void yW6HPs3Clt(object[] fields)
+		public void WriteRecord(object[] fields)
 		{
 			WriteValues(fields);
 		}
@@ -101,7 +101,7 @@ namespace be.cyladex.nbtfile.classes
 		/// <summary>
 		/// A key and its value on one line, such as the system line that follows the marker.
 		/// </summary>
-		public void dwkH0ac5Ht(string key, string value)
+		public void WriteKeyValue(string key, string value)
 		{
 			WriteValues(key, value);
 		}
@@ -156,7 +156,7 @@ namespace be.cyladex.nbtfile.classes
 			Close();
 		}
 
-		public void zXEHXkD6Z8()
+		public void CloseWriter()
 		{
 			Close();
 		}

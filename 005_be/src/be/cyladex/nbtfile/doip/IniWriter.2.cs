@@ -19,14 +19,14 @@ namespace be.cyladex.nbtfile.doip
                 be.cyladex.nbtfile.classes.NbtStreamWriter writer = new be.cyladex.nbtfile.classes.NbtStreamWriter(filename);
                 // Each record is one line of the fields IniReader.ReadSettingsV1 reads, in its
                 // order.
-                writer.dwkH0ac5Ht("totaalInstellingen", "" + oTable.mSystem);
-                writer.yW6HPs3Clt(new object[]{
+                writer.WriteKeyValue("totaalInstellingen", "" + oTable.mSystem);
+                writer.WriteRecord(new object[]{
                     "oldcentral", oTable.mOldCentral, oTable.mOldCentralBus});
                 for (int i = 0; i < oTable.centrales.Count; i++)
                 {
                     CentralUnit unit = oTable.centrales.Values[i];
                     // The key at index i is passed with the unit at the same index.
-                    writer.yW6HPs3Clt(new object[]{
+                    writer.WriteRecord(new object[]{
                         "centralv2", oTable.centrales.Keys[i], unit.mName, unit.mNr, unit.mSerialNr, unit.mType, unit.mMacAdres, unit.mIpAdres, unit.mPortNr,
                         unit.HasExtention() ? CentralUnit.AUTO_2 : CentralUnit.NO_EXT, unit.mUSBAdres, unit.mUSBCom,
                         unit.mBaudRates[0], unit.mBaudRates[1], unit.mBaudRates[2], unit.mBaudRates[3], unit.mBaudRates[4]
@@ -39,7 +39,7 @@ namespace be.cyladex.nbtfile.doip
                 }
                 foreach (NBTTABLE.Room room in oTable.rooms.Values)
                 {
-                    writer.yW6HPs3Clt(new object[]{
+                    writer.WriteRecord(new object[]{
                         "room", oTable.rooms.Keys[oTable.rooms.IndexOfValue(room)], room.Name, room.GetAudioZone(), room.GetSensorZone(0), room.GetSensorZone(1), room.GetSensorZone(2), room.GetSensorZone(3), room.GetSensorZone(4)
                     });
                 }
@@ -47,17 +47,17 @@ namespace be.cyladex.nbtfile.doip
                 // index.
                 for (int k = 0; k < oTable.tvs.frequentie.Length; k++)
                 {
-                    writer.yW6HPs3Clt(new object[]{ "tv", k, oTable.tvs.GetName(k), oTable.tvs.frequentie[k] });
+                    writer.WriteRecord(new object[]{ "tv", k, oTable.tvs.GetName(k), oTable.tvs.frequentie[k] });
                 }
                 for (int m = 0; m < oTable.radios.frequentie.Length; m++)
                 {
-                    writer.yW6HPs3Clt(new object[]{ "radio", m, oTable.radios.GetName(m), oTable.radios.frequentie[m] });
+                    writer.WriteRecord(new object[]{ "radio", m, oTable.radios.GetName(m), oTable.radios.frequentie[m] });
                 }
                 // The cam, fnc, ld and dtmf arrays are read at each frequentie index, so they must
                 // be at least as long.
                 for (int n = 0; n < oTable.cameras.frequentie.Length; n++)
                 {
-                    writer.yW6HPs3Clt(new object[]{
+                    writer.WriteRecord(new object[]{
                         "cam", n, oTable.cameras.GetName(n), oTable.cameras.frequentie[n], oTable.cameras.cen[n], oTable.cameras.fnc[n], oTable.cameras.ld[n], oTable.cameras.dtmfdoor[n], oTable.cameras.dtmftalk[n]
                     });
                 }
@@ -66,7 +66,7 @@ namespace be.cyladex.nbtfile.doip
                     TTVideoDoorPhone phoneini2 = oTable.videoDoorPhones.Values[I];
                     phoneini2.WriteToNbt(writer, oTable);
                 }
-                writer.zXEHXkD6Z8();
+                writer.CloseWriter();
                 // True is returned only after every section has been written, and any exception
                 // shows a message and returns false.
                 return true;

@@ -1743,7 +1743,7 @@ namespace be.cyladex.nbtfile.doip
                     break;
                 case 7:
                 case 102:
-                    writer.yW6HPs3Clt(new object[]
+                    writer.WriteRecord(new object[]
                         {
                             BelvevikClass._tag_RTSensor,
                             mSignalType, mDecimals, mUnit,
@@ -1757,7 +1757,7 @@ namespace be.cyladex.nbtfile.doip
                 case 9:
                     // For pulse counters the minimum and maximum slots carry the pulses and RT
                     // units per total unit.
-                    writer.yW6HPs3Clt(new object[]
+                    writer.WriteRecord(new object[]
                         {
                             BelvevikClass._tag_RTSensor,
                             PulseCountPerTotalUnit, mDecimals, mUnit, mRTUnit, ShowRealTime,
