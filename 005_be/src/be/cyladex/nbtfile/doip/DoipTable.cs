@@ -239,7 +239,7 @@ namespace be.cyladex.nbtfile.doip
 		/// The function address of the video door phone whose stream is at url, or -1 when no door
 		/// phone has it. GUI buttons of old files name the door phone by its url only.
 		/// </summary>
-		public short dYdQqSaXFR(string url)
+		public short GetVideoDoorPhoneLoad(string url)
 		{
 			foreach (TTVideoDoorPhone phone in videoDoorPhones.Values)
 			{

@@ -286,7 +286,7 @@ namespace be.cyladex.nbtfile.doip {
 					btn.mFncSet.mFnc = 218;
 					btn.mFncSet.Act = 113;
 					if(btn.mFncSet.Load <= 0) {
-						btn.mFncSet.Load = tabel.dYdQqSaXFR(btn.mTarget);
+						btn.mFncSet.Load = tabel.GetVideoDoorPhoneLoad(btn.mTarget);
 					}
 					break;
 				case 218:
