@@ -452,7 +452,7 @@ namespace be.cyladex.irtable.irtable
                     int toggle = 0;
                     foreach (TTIr code in codes)
                     {
-                        String TTDescr = code.TTDkQIH2o;
+                        String TTDescr = code.mDescription;
                         switch (TTDescr)
                         {
                             case "SYMBOL_ROW":
@@ -510,7 +510,7 @@ namespace be.cyladex.irtable.irtable
                         }
                         // Only the last code of the type decides repTime, because each pass
                         // overwrites it.
-                        repTime = int.Parse(code.jQ1QEIEOb);
+                        repTime = int.Parse(code.mKeyCodeValue);
                     }
                     string RepeatTime = "TIMING(36)";
                     // A begin marker wins over the others: 100 applies only with middle codes and
@@ -538,7 +538,7 @@ namespace be.cyladex.irtable.irtable
                         SerialType type = brand.mTypes[TypeName];
                         foreach (TTIr code in codes)
                         {
-                            type.AddIRCode(SerialOutputType.IR_TDS14042, code.TTDkQIH2o, code.NfTRqPNfX, RepeatTime, "EXEC", "END", code.obNsyhApQ, "END");
+                            type.AddIRCode(SerialOutputType.IR_TDS14042, code.mDescription, code.mCodeName, RepeatTime, "EXEC", "END", code.mCode, "END");
                         }
                     }
                     else

@@ -10,23 +10,23 @@ namespace be.cyladex.irtable.irtable
 		public string mBrand;
 		public string mType;
 		/// <summary>The code name.</summary>
-		public string NfTRqPNfX;
+		public string mCodeName;
 		/// <summary>The key code value, the repeat time of the code.</summary>
-		public string jQ1QEIEOb;
+		public string mKeyCodeValue;
 		/// <summary>The description, which says what the code does.</summary>
-		public string TTDkQIH2o;
+		public string mDescription;
 		/// <summary>The code bytes.</summary>
-		public byte[] obNsyhApQ;
+		public byte[] mCode;
 
 		public TTIr(int length, string brand, string type, string codeName, string keyCodeValue, string description, byte[] code)
 		{
 			mLength = length;
 			mBrand = brand;
 			mType = type;
-			NfTRqPNfX = codeName;
-			jQ1QEIEOb = keyCodeValue;
-			TTDkQIH2o = description;
-			obNsyhApQ = code;
+			mCodeName = codeName;
+			mKeyCodeValue = keyCodeValue;
+			mDescription = description;
+			mCode = code;
 		}
 	}
 }
