@@ -664,10 +664,10 @@ namespace be.cyladex.belvevik.albenor
 			((System.ComponentModel.ISupportInitialize)nudZoneCount).BeginInit();
 			grpHvac.SuspendLayout();
 			SuspendLayout();
-			componentResourceManager.ApplyResources(lblType, "N");
-			lblType.Name = "N";
-			componentResourceManager.ApplyResources(lblBrand, "T");
-			lblBrand.Name = "T";
+			componentResourceManager.ApplyResources(lblType, "lblType");
+			lblType.Name = "lblType";
+			componentResourceManager.ApplyResources(lblBrand, "lblBrand");
+			lblBrand.Name = "lblBrand";
 			cmbBrand.AutoCompleteMode = System.Windows.Forms.AutoCompleteMode.Suggest;
 			cmbBrand.AutoCompleteSource = System.Windows.Forms.AutoCompleteSource.ListItems;
 			cmbBrand.FormattingEnabled = true;
@@ -688,8 +688,8 @@ namespace be.cyladex.belvevik.albenor
 			txbComments.AcceptsReturn = true;
 			componentResourceManager.ApplyResources(txbComments, "txbComments");
 			txbComments.Name = "txbComments";
-			componentResourceManager.ApplyResources(lblComments, "O");
-			lblComments.Name = "O";
+			componentResourceManager.ApplyResources(lblComments, "lblComments");
+			lblComments.Name = "lblComments";
 			componentResourceManager.ApplyResources(grpOutputType, "grpOutputType");
 			grpOutputType.Controls.Add(rbRs232Network);
 			grpOutputType.Controls.Add(rbNetwork);
