@@ -22,7 +22,7 @@ using static Belvevik.Tests.Installation;
 namespace Belvevik.Tests
 {
 	// Outputs, functions, hierarchic list, IP cameras: the editors' own handlers on the
-	// table of DoiTablepManager, as the lists of the main window open them.
+	// table of DoipTableManager, as the lists of the main window open them.
 	public class EditorTests
 	{
 		// A name typed into an editor's name box, which takes it when the box is left.
@@ -100,7 +100,7 @@ namespace Belvevik.Tests
 		private static DoipTable Reopened()
 		{
 			List<string> messages;
-			return Installation.Open(Installation.Save(DoiTablepManager.Instance.DoipTable), out messages);
+			return Installation.Open(Installation.Save(DoipTableManager.Instance.DoipTable), out messages);
 		}
 
 		// Outputs > New (FormList.btnNew_Click, list 204): a TDS13512 relay interface, its name,
@@ -112,7 +112,7 @@ namespace Belvevik.Tests
 			Installation.AnsweringMessageBoxes(() =>
 			{
 				FormList list = List(204);
-				FormOutputDef form = new FormOutputDef((int)Interfaces.NETWORK_8xI, -1, list, DoiTablepManager.Instance.DoipTable.centrales[1]);
+				FormOutputDef form = new FormOutputDef((int)Interfaces.NETWORK_8xI, -1, list, DoipTableManager.Instance.DoipTable.centrales[1]);
 				Get<TextBox>(form, "txbName").Text = "Hall relays";
 				Click(form, "txbName_Leave");
 				OutputLoadItem load = Get<OutputLoadList>(form, "normalOutputLoadList")[1];
@@ -143,7 +143,7 @@ namespace Belvevik.Tests
 			OnWindowThread(() =>
 			{
 				FormList list = List(206);
-				DoipTable table = DoiTablepManager.Instance.DoipTable;
+				DoipTable table = DoipTableManager.Instance.DoipTable;
 				OutputInterface relays = Installation.AddOutput(table, Interfaces.AURUS_TUA4);
 				InputInterface display = table.CreateInterface((int)Interfaces.AURUS_TFT, table.centrales[1]);
 				table.iinterfaces.Add(display.Address.GetHashCode(), display);
@@ -194,7 +194,7 @@ namespace Belvevik.Tests
 			OnWindowThread(() =>
 			{
 				FormList list = List(206);
-				OutputInterface relays = Installation.AddOutput(DoiTablepManager.Instance.DoipTable, Interfaces.AURUS_TUA4);
+				OutputInterface relays = Installation.AddOutput(DoipTableManager.Instance.DoipTable, Interfaces.AURUS_TUA4);
 				FormLMD form = new FormLMD(-1, list, 8);
 				form.Show();
 				FncSelector row = Get<FncSelector>(form, "fncSelector0");
@@ -220,7 +220,7 @@ namespace Belvevik.Tests
 			List<string> messages = Installation.AnsweringMessageBoxes(() =>
 			{
 				FormList list = List(206);
-				DoipTable table = DoiTablepManager.Instance.DoipTable;
+				DoipTable table = DoipTableManager.Instance.DoipTable;
 				FormVentilation fan = new FormVentilation(-1, list);
 				Click(fan, "btnOk_Click");
 				Click(fan, "btnCancel_Click");
@@ -247,7 +247,7 @@ namespace Belvevik.Tests
 			Installation.AnsweringMessageBoxes(() =>
 			{
 				FormList list = List(206);
-				DoipTable table = DoiTablepManager.Instance.DoipTable;
+				DoipTable table = DoipTableManager.Instance.DoipTable;
 				DoipGuiTable gui = new DoipGuiTable { TDS = 15105 };
 				table.AddGUI(gui);
 				FormMessage form = new FormMessage(-1, list);
@@ -272,7 +272,7 @@ namespace Belvevik.Tests
 			Installation.AnsweringMessageBoxes(() =>
 			{
 				FormMain main = List(206).FrmMain;
-				DoipTable table = DoiTablepManager.Instance.DoipTable;
+				DoipTable table = DoipTableManager.Instance.DoipTable;
 				OutputInterface relays = Installation.AddOutput(table, Interfaces.AURUS_TUA4);
 				TTLocalMood evening = new TTLocalMood("Evening", 1, 8);
 				relays.mRelays[0].Name = "Lamp";
@@ -330,7 +330,7 @@ namespace Belvevik.Tests
 			Get<RadioButton>(form, "rdbServerStreaming").Checked = true;
 			form.ValidateChildren();
 			TTVideoDoorPhone camera = Get<TTVideoDoorPhone>(form, "mIPCamera");
-			FormSelectRoom rooms = new FormSelectRoom(camera.Room, DoiTablepManager.Instance.DoipTable.rooms);
+			FormSelectRoom rooms = new FormSelectRoom(camera.Room, DoipTableManager.Instance.DoipTable.rooms);
 			DataGridView grid = Get<DataGridView>(Get<Control>(rooms, "roomSelector1"), "dtgRooms");
 			grid.Rows.Cast<DataGridViewRow>().Single(row => (string)row.Cells[1].Value == "Hall").Cells[0].Value = true;
 			Click(rooms, "OKButton_Click");
@@ -358,8 +358,8 @@ namespace Belvevik.Tests
 			Installation.AnsweringMessageBoxes(() =>
 			{
 				FormList list = List(204);
-				OutputInterface taken = Installation.AddOutput(DoiTablepManager.Instance.DoipTable, Interfaces.AURUS_TUA2);
-				FormOutputDef form = new FormOutputDef((int)Interfaces.NETWORK_8xI, -1, list, DoiTablepManager.Instance.DoipTable.centrales[1]);
+				OutputInterface taken = Installation.AddOutput(DoipTableManager.Instance.DoipTable, Interfaces.AURUS_TUA2);
+				FormOutputDef form = new FormOutputDef((int)Interfaces.NETWORK_8xI, -1, list, DoipTableManager.Instance.DoipTable.centrales[1]);
 				TextBox address = Get<TextBox>(form, "txbAdress");
 				string free = address.Text;
 				address.Text = "" + (taken.Address.AutobusAddress - 100);

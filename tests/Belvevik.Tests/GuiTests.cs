@@ -114,7 +114,7 @@ namespace Belvevik.Tests
 		{
 			FormMain main = new FormMain();
 			Field<Thread>(main, "GuiThread").Join();
-			DoiTablepManager.Instance.DoipTable = Installation.Sample();
+			DoipTableManager.Instance.DoipTable = Installation.Sample();
 			SortedList<string, GuiIcon> library = main.mGuiIcons;
 			string[] files = { "Lights/SpotLight001-S-on", "Devices/WallSocket001-S-on", "Moods/Mood001-S-on", "Motors/SunShade001-S-opening", "Sensors/Thermostat008-S-on", "Audio/Speaker007-S-on", "Urls/Camera001-S-on", "Motors/Motor001-S-on", "Urls/Camera002-S-on" };
 			int[] kinds = { 1, 2, 3, 4, 5, 6, 7, 4, 7 };
@@ -188,7 +188,7 @@ namespace Belvevik.Tests
 
 			// Asked to make one, then the type, the licence note, and the GUI's properties.
 			Assert.Equal(new[] { "MessageBoxForm", "FormNewGui", "MessageBoxForm", "FormGui" }, dialogs);
-			DoipGuiTable gui = Assert.Single(DoiTablepManager.Instance.DoipTable.guis.Values);
+			DoipGuiTable gui = Assert.Single(DoipTableManager.Instance.DoipTable.guis.Values);
 			Assert.Same(gui, main.GetActiveGui());
 			Assert.Equal(15100, gui.TDS);
 			Assert.Equal("New GUI 1", gui.GetName());
@@ -468,8 +468,8 @@ namespace Belvevik.Tests
 				}
 			});
 			Assert.Equal(new[] { "FormLicentie", "DialogForm", "MessageBoxForm" }, dialogs);
-			Assert.Empty(DoiTablepManager.Instance.DoipTable.licenties);
-			Assert.Equal("", DoiTablepManager.Instance.DoipTable.centrales[1].mSerialNr);
+			Assert.Empty(DoipTableManager.Instance.DoipTable.licenties);
+			Assert.Equal("", DoipTableManager.Instance.DoipTable.centrales[1].mSerialNr);
 		}
 	}
 }

@@ -26,13 +26,13 @@ namespace Belvevik.Tests
 	{
 		private static readonly object mLock = new object();
 
-		internal static DoiTablepManager Manager
+		internal static DoipTableManager Manager
 		{
 			get
 			{
 				lock (mLock)
 				{
-					if (DoiTablepManager.Instance == null)
+					if (DoipTableManager.Instance == null)
 					{
 						Assembly program = typeof(DoipTable).Assembly;
 						const string CONFIG = "be.cyladex.resources.Resources.Configurations.";
@@ -48,9 +48,9 @@ namespace Belvevik.Tests
 						{
 							systems = new CoolHeatingSystemRepository(cooling, heating);
 						}
-						DoiTablepManager.Instance = new DoiTablepManager(lamps, lamps, systems, systems);
+						DoipTableManager.Instance = new DoipTableManager(lamps, lamps, systems, systems);
 					}
-					return DoiTablepManager.Instance;
+					return DoipTableManager.Instance;
 				}
 			}
 		}

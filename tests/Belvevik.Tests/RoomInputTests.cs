@@ -16,7 +16,7 @@ using static Belvevik.Tests.Installation;
 namespace Belvevik.Tests
 {
 	// Rooms and inputs: the lists of the main window (FormList) and the editors they open,
-	// FormRoom and FormInputDef, driven through their own handlers on the table of DoiTablepManager.
+	// FormRoom and FormInputDef, driven through their own handlers on the table of DoipTableManager.
 	public class RoomInputTests
 	{
 		// Text typed into a box of a form, which the form takes when the box is left.
@@ -81,7 +81,7 @@ namespace Belvevik.Tests
 		private static DoipTable Reopened()
 		{
 			List<string> messages;
-			return Installation.Open(Installation.Save(DoiTablepManager.Instance.DoipTable), out messages);
+			return Installation.Open(Installation.Save(DoipTableManager.Instance.DoipTable), out messages);
 		}
 
 		private static string[] Rows(FormList list)
@@ -112,7 +112,7 @@ namespace Belvevik.Tests
 				added = Rows(list);
 				editable = Get<DataGridView>(list, "dtgList").CurrentRow != null;
 
-				int key = DoiTablepManager.Instance.DoipTable.rooms.Single(r => r.Value.Name == "Kitchen").Key;
+				int key = DoipTableManager.Instance.DoipTable.rooms.Single(r => r.Value.Name == "Kitchen").Key;
 				FormRoom edit = new FormRoom(list, list.FrmMain.GlbVar, list.Rsm, list.RsmPS, key);
 				Type(edit, "txbName", "");
 				refused = Get<TextBox>(edit, "txbName").Text;
@@ -146,7 +146,7 @@ namespace Belvevik.Tests
 			Answering(DialogResult.OK, () =>
 			{
 				FormList list = List(203);
-				DoipTable table = DoiTablepManager.Instance.DoipTable;
+				DoipTable table = DoipTableManager.Instance.DoipTable;
 				short nr = (short)table.GetNextFunctionAdress(15);
 				table.flags.Add(nr, new TTFlag("Away", nr));
 				flag = new TTFncSet(15, nr, 1, 1, 0, 0);
@@ -179,7 +179,7 @@ namespace Belvevik.Tests
 			Answering(DialogResult.OK, () =>
 			{
 				FormList list = List(203);
-				DoipTable table = DoiTablepManager.Instance.DoipTable;
+				DoipTable table = DoipTableManager.Instance.DoipTable;
 				FormInputDef oled = new FormInputDef((int)Interfaces.AURUS_OLED, -1, list, table.centrales[1]);
 				oled.Show();
 				Type(oled, "txbName", "Hall OLED");
@@ -210,7 +210,7 @@ namespace Belvevik.Tests
 			Answering(DialogResult.OK, () =>
 			{
 				FormList list = List(203);
-				DoipTable table = DoiTablepManager.Instance.DoipTable;
+				DoipTable table = DoipTableManager.Instance.DoipTable;
 				InputInterface taken = table.CreateInterface((int)Interfaces.TypeIm1ShRe, table.centrales[1]);
 				table.iinterfaces.Add(taken.Address.GetHashCode(), taken);
 				FormInputDef form = new FormInputDef((int)Interfaces.TypeIm1ShRe, -1, list, table.centrales[1]);
@@ -235,7 +235,7 @@ namespace Belvevik.Tests
 			Answering(DialogResult.OK, () =>
 			{
 				FormList list = List(203);
-				DoipTable table = DoiTablepManager.Instance.DoipTable;
+				DoipTable table = DoipTableManager.Instance.DoipTable;
 				InputInterface analog = table.CreateInterface((int)Interfaces.TypeIm1ShRe, table.centrales[1]);
 				table.iinterfaces.Add(analog.Address.GetHashCode(), analog);
 				typeof(FormList).GetMethod("FillDataGrid", BindingFlags.Instance | BindingFlags.NonPublic, null, new[] { typeof(int) }, null).Invoke(list, new object[] { analog.Address.GetHashCode() });
@@ -256,7 +256,7 @@ namespace Belvevik.Tests
 			Answering(DialogResult.OK, () =>
 			{
 				FormList list = List(203);
-				DoipTable table = DoiTablepManager.Instance.DoipTable;
+				DoipTable table = DoipTableManager.Instance.DoipTable;
 				InputInterface scene = table.CreateInterface((int)Interfaces.LICHTSCENE, table.centrales[1]);
 				table.iinterfaces.Add(scene.Address.GetHashCode(), scene);
 				table.servussen.Add(scene.Address.GetHashCode(), scenes);
@@ -276,7 +276,7 @@ namespace Belvevik.Tests
 			Answering(DialogResult.OK, () =>
 			{
 				FormList list = List(203);
-				FormInputDef form = new FormInputDef((int)Interfaces.AURUS_TFT, -1, list, DoiTablepManager.Instance.DoipTable.centrales[1]);
+				FormInputDef form = new FormInputDef((int)Interfaces.AURUS_TFT, -1, list, DoipTableManager.Instance.DoipTable.centrales[1]);
 				form.Show();
 				ComboBox box = Get<ComboBox>(form, "cmbTftDisplayOFFTimeout");
 				box.SelectedIndex = -1;
@@ -297,14 +297,14 @@ namespace Belvevik.Tests
 			Answering(DialogResult.OK, () =>
 			{
 				FormList list = List(203);
-				DoipTable table = DoiTablepManager.Instance.DoipTable;
+				DoipTable table = DoipTableManager.Instance.DoipTable;
 				FormInputDef form = new FormInputDef((int)Interfaces.Micro_Serial_Interface, -1, list, table.centrales[1]);
 				form.Show();
 				Type(form, "txbName", "Audio");
 				form.SetActiveInput(0, DefForm.DEFFORM_AUDIO);
 				Type(form, "txbAudio", "Living");
 				Click(form, "btnOK_Click");
-				zones = DoiTablepManager.Instance.DoipTable.audiozones.Values.Select(z => z.Name).ToArray();
+				zones = DoipTableManager.Instance.DoipTable.audiozones.Values.Select(z => z.Name).ToArray();
 			});
 
 			Assert.Equal(new[] { "Living" }, zones);
@@ -319,7 +319,7 @@ namespace Belvevik.Tests
 			Answering(DialogResult.OK, () =>
 			{
 				FormList list = List(203);
-				DoipTable table = DoiTablepManager.Instance.DoipTable;
+				DoipTable table = DoipTableManager.Instance.DoipTable;
 				InputInterface analog = table.CreateInterface((int)Interfaces.TypeIm1ShRe, table.centrales[1]);
 				table.iinterfaces.Add(analog.Address.GetHashCode(), analog);
 				TTSensor sensor = new TTSensor("Living", 1, (short)(analog.mSensStart + 4));
@@ -345,7 +345,7 @@ namespace Belvevik.Tests
 			List<string> messages = Answering(DialogResult.OK, () =>
 			{
 				FormList list = List(203);
-				DoipTable table = DoiTablepManager.Instance.DoipTable;
+				DoipTable table = DoipTableManager.Instance.DoipTable;
 				InputInterface daikin = table.CreateInterface((int)Interfaces.PSU_DAIKIN_CONTROL, table.centrales[1]);
 				table.iinterfaces.Add(daikin.Address.GetHashCode(), daikin);
 				TTSensor zone = new TTSensor("Living", 1, (short)daikin.mSensStart);

@@ -46,7 +46,7 @@ namespace Belvevik.Tests
 
 		private static DoipTable Table
 		{
-			get { return DoiTablepManager.Instance.DoipTable; }
+			get { return DoipTableManager.Instance.DoipTable; }
 		}
 
 		// File > New > MICROS, NANOS and PICOS: each a table with its one central unit, under the
@@ -72,7 +72,7 @@ namespace Belvevik.Tests
 		{
 			string file = Installation.NewFolder() + "house.nbt";
 			FormMain main = Main();
-			DoiTablepManager.Instance.DoipTable = Installation.Sample();
+			DoipTableManager.Instance.DoipTable = Installation.Sample();
 			Table.centrales.Values[0].mName = "Villa";
 			List<string> rooms = new List<string>();
 			foreach (Room room in Table.rooms.Values)

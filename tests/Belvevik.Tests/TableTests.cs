@@ -10,7 +10,7 @@ using Xunit;
 
 namespace Belvevik.Tests
 {
-	// The installation table as the editors fill it through DoiTablepManager.
+	// The installation table as the editors fill it through DoipTableManager.
 	public class TableTests
 	{
 		[Fact]

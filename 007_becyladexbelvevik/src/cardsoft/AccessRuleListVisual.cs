@@ -91,7 +91,7 @@ namespace be.cyladex.belvevik.cardsoft
         /// </summary>
         internal void SetData(be.cyladex.nbtfile.users.UserGroupModelBase userGroupModel, be.cyladex.nbtfile.users.AccessRuleListModel model, be.cyladex.belvevik.forms.FormMain parent)
         {
-            this.mTable = be.cyladex.nbtfile.doip.DoiTablepManager.Instance.DoipTable;
+            this.mTable = be.cyladex.nbtfile.doip.DoipTableManager.Instance.DoipTable;
             this.frmMain = parent;
 
             this.mModel = model;

@@ -43,7 +43,7 @@ namespace be.cyladex.belvevik.cardsoft
 
 
             // The rules are edited through this model. RestoreModelState undoes them on cancel.
-            this.mModel = new be.cyladex.nbtfile.users.AccessRuleListModel(be.cyladex.nbtfile.doip.DoiTablepManager.Instance.DoipTable, model.AccesRules);
+            this.mModel = new be.cyladex.nbtfile.users.AccessRuleListModel(be.cyladex.nbtfile.doip.DoipTableManager.Instance.DoipTable, model.AccesRules);
             accesRuleVisual1.SetData(model, this.mModel, this.frmMain);
         }
 
@@ -65,13 +65,13 @@ namespace be.cyladex.belvevik.cardsoft
         {
             be.cyladex.nbtbase.classes.TTFncSet fnc = sender.GetTTFncSet();
             be.cyladex.belvevik.Classes.FunctionSelectorButtonHandler.TryHandle_Edit_Press(
-                be.cyladex.nbtfile.doip.DoiTablepManager.Instance.DoipTable, 
+                be.cyladex.nbtfile.doip.DoipTableManager.Instance.DoipTable, 
                 new be.cyladex.belvevik.forms.FormList(this.frmMain, (int)be.cyladex.belvevik.forms.EBelveVikMapping.FormList), 
                 fnc.mFnc, fnc.Load, fnc.mCentrale);
         }
         private void accesRuleVisual1_New_Button_Clicked(be.cyladex.nbtfile.usercontrols.FncSelector sender)
         {
-            be.cyladex.belvevik.Classes.FunctionSelectorButtonHandler.Handle_New_Press(be.cyladex.nbtfile.doip.DoiTablepManager.Instance.DoipTable, new be.cyladex.belvevik.forms.FormList(this.frmMain, (int)be.cyladex.belvevik.forms.EBelveVikMapping.FormList), sender.GetTTFncSet().mFnc );
+            be.cyladex.belvevik.Classes.FunctionSelectorButtonHandler.Handle_New_Press(be.cyladex.nbtfile.doip.DoipTableManager.Instance.DoipTable, new be.cyladex.belvevik.forms.FormList(this.frmMain, (int)be.cyladex.belvevik.forms.EBelveVikMapping.FormList), sender.GetTTFncSet().mFnc );
         }
 
         #endregion

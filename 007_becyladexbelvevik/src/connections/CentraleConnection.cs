@@ -675,7 +675,7 @@ namespace be.cyladex.belvevik.connections
 					continue;
 				}
 				string file = null;
-				foreach (be.cyladex.guitable.guitable.DoipGuiTable gui in DoiTablepManager.Instance.DoipTable.guis.Values)
+				foreach (be.cyladex.guitable.guitable.DoipGuiTable gui in DoipTableManager.Instance.DoipTable.guis.Values)
 				{
 					if (gui.TDS == screen.Key && !string.IsNullOrEmpty(gui.mSavePath))
 					{

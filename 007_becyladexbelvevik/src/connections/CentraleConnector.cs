@@ -121,7 +121,7 @@ namespace be.cyladex.belvevik.connections
 			Console.WriteLine("centrale connector Reset, fullReset = " + fullReset.ToString());
 			if (fullReset)
 			{
-				DoipTable table = DoiTablepManager.Instance.DoipTable;
+				DoipTable table = DoipTableManager.Instance.DoipTable;
 				foreach (CentraleConnection c in mConnections.Values)
 				{
 					c.Stop(false);
@@ -136,7 +136,7 @@ namespace be.cyladex.belvevik.connections
 			}
 			else
 			{
-				foreach (CentralUnit u in DoiTablepManager.Instance.DoipTable.centrales.Values)
+				foreach (CentralUnit u in DoipTableManager.Instance.DoipTable.centrales.Values)
 				{
 					if (mConnections.ContainsKey((int)u.mNr))
 					{
@@ -152,7 +152,7 @@ namespace be.cyladex.belvevik.connections
 				// into the current index.
 				for (int i = 0; i < mConnections.Count; i++)
 				{
-					if (!DoiTablepManager.Instance.DoipTable.centrales.ContainsKey(mConnections.Keys[i]))
+					if (!DoipTableManager.Instance.DoipTable.centrales.ContainsKey(mConnections.Keys[i]))
 					{
 						mConnections.Values[i].Stop(true);
 						mConnections.Remove(mConnections.Keys[i]);

@@ -334,7 +334,7 @@ namespace be.cyladex.belvevik.forms
                 {
                     this.mTables = new ListBoxObject(this.SshRes.GetString("LanraLio"), true);
                     this.clbTables.Items.Add(this.mTables, true);
-                    SortedList<int, InputInterface> items = DoiTablepManager.Instance.DoipTable.iinterfaces;
+                    SortedList<int, InputInterface> items = DoipTableManager.Instance.DoipTable.iinterfaces;
                     for (int i = 0; i < items.Count; i++)
                     {
                         // Every value in iinterfaces is cast to Interface, so a value of another
@@ -481,7 +481,7 @@ namespace be.cyladex.belvevik.forms
             // With a single controller the file is named by controller type (3, 6, or any other);
             // otherwise by controller name. Slashes in the date become dashes and colons in the
             // time become underscores, since neither is allowed in a file name.
-            if (DoiTablepManager.Instance.DoipTable.centrales.Count == 1)
+            if (DoipTableManager.Instance.DoipTable.centrales.Count == 1)
             {
                 if (this.mConnection.mCentral.mType == 3)
                     sfd.FileName = "Log MICROS " + DateTime.Now.ToShortDateString().Replace('/', '-') + " " +

@@ -42,7 +42,7 @@ namespace be.cyladex.belvevik.forms
 
             for (int i = 0; i < SET_COUNT; i++)
             {
-                mSelectors[i].setTables(DoiTablepManager.Instance.DoipTable);
+                mSelectors[i].setTables(DoipTableManager.Instance.DoipTable);
                 mSelectors[i].setParentFnc(FNC_CALCULATION);
                 mSelectors[i].setParentIndex(i);
                 mSelectors[i].setFncSet(mCalculation.GetFunctionSetAtIndex(i));
@@ -56,7 +56,7 @@ namespace be.cyladex.belvevik.forms
         {
             if (mNew)
             {
-                mKey = DoiTablepManager.Instance.DoipTable.GetNextFunctionAdress(FNC_CALCULATION);
+                mKey = DoipTableManager.Instance.DoipTable.GetNextFunctionAdress(FNC_CALCULATION);
                 if (mKey == -1)
                 {
                     throw new Exception("No free number is left for a calculation.");
@@ -65,25 +65,25 @@ namespace be.cyladex.belvevik.forms
             }
             else
             {
-                mCalculation = (TTCalculation)DoiTablepManager.Instance.DoipTable.calculations[mKey].Clone();
+                mCalculation = (TTCalculation)DoipTableManager.Instance.DoipTable.calculations[mKey].Clone();
             }
         }
 
         private void fncSelector_TableChanged(FncSelector sender)
         {
             foreach (FncSelector selector in mSelectors)
-                selector.setTables(DoiTablepManager.Instance.DoipTable);
+                selector.setTables(DoipTableManager.Instance.DoipTable);
         }
 
         private void fncSelector_New_Button_Clicked(FncSelector sender)
         {
-            FunctionSelectorButtonHandler.Handle_New_Press(DoiTablepManager.Instance.DoipTable, FrmList, sender.GetTTFncSet().mFnc);
+            FunctionSelectorButtonHandler.Handle_New_Press(DoipTableManager.Instance.DoipTable, FrmList, sender.GetTTFncSet().mFnc);
         }
 
         private void fncSelector_Edit_Button_Clicked(FncSelector sender)
         {
             TTFncSet fncSet = sender.GetTTFncSet();
-            FunctionSelectorButtonHandler.TryHandle_Edit_Press(DoiTablepManager.Instance.DoipTable, FrmList, fncSet.mFnc, fncSet.Load, fncSet.mCentrale);
+            FunctionSelectorButtonHandler.TryHandle_Edit_Press(DoipTableManager.Instance.DoipTable, FrmList, fncSet.mFnc, fncSet.Load, fncSet.mCentrale);
         }
 
         private void btnOK_Click(object sender, EventArgs e)
@@ -98,7 +98,7 @@ namespace be.cyladex.belvevik.forms
                 if (fncSet != null && fncSet.mFnc != 0)
                     calculation.SetFunctionSetAtIndex(fncSet, index++);
             }
-            DoiTablepManager.Instance.DoipTable.calculations[mKey] = calculation;
+            DoipTableManager.Instance.DoipTable.calculations[mKey] = calculation;
             FrmList.FrmMain.SetSaved(false);
             FrmList.FillDataGrid(mKey);
             Close();

@@ -95,7 +95,7 @@ namespace be.cyladex.belvevik.forms
             this.rsmClock = new ResourceManager("be.cyladex.resources.Resources.ClockForm", typeof(be.cyladex.resources.Resources.BelvevikNames).Assembly);
             // The same function number 69 is used by GetNextFunctionAdress in makeTempClock.
             fncSelector1.setParentFnc(69);
-            fncSelector1.setTables(DoiTablepManager.Instance.DoipTable);
+            fncSelector1.setTables(DoipTableManager.Instance.DoipTable);
             fncSelector1.Changed += new FncSelectorHandler(this.fncSelector1_Changed);
             fncSelector1.TableChanged += new FncSelectorHandler(fncSelector1_TableChanged);
             fncSelector1.New_Button_Clicked += fncSelector1_New_Button_Clicked;
@@ -198,7 +198,7 @@ namespace be.cyladex.belvevik.forms
         {
             if (mKey == -1)
             {
-                short mAdres = (short)DoiTablepManager.Instance.DoipTable.GetNextFunctionAdress(69, this.FrmMain.mCentrale.mNr);
+                short mAdres = (short)DoipTableManager.Instance.DoipTable.GetNextFunctionAdress(69, this.FrmMain.mCentrale.mNr);
                 // -1 means no free address is left; the exception leaves the constructor, so the
                 // dialog is never shown.
                 if (mAdres == -1)
@@ -220,18 +220,18 @@ namespace be.cyladex.belvevik.forms
                     mClock.mOutput.CheckTTFncSet();
                 }
 
-                mClock.SetDays(DoiTablepManager.Instance.DoipTable.glbVar.GetWorkWeekendDays());
+                mClock.SetDays(DoipTableManager.Instance.DoipTable.glbVar.GetWorkWeekendDays());
                 // A new clock's key is the hash of its address; btnOK_Click uses this key to
                 // decide between replacing and adding.
                 mKey = mClock.mAdres.GetHashCode();
             }
             else
             {
-                this.mOrgClock = DoiTablepManager.Instance.DoipTable.clocks[mKey];
+                this.mOrgClock = DoipTableManager.Instance.DoipTable.clocks[mKey];
                 // Edits go to a clone so Cancel leaves the stored clock untouched; mOrgClock is
                 // kept so CheckClock can skip it.
                 this.mClock = (TTClockLine)this.mOrgClock.Clone();
-                mClock.CheckDays(DoiTablepManager.Instance.DoipTable.glbVar.GetWorkWeekendDays());
+                mClock.CheckDays(DoipTableManager.Instance.DoipTable.glbVar.GetWorkWeekendDays());
             }
         }
 
@@ -306,19 +306,19 @@ namespace be.cyladex.belvevik.forms
         /// </summary>
         private void fncSelector1_TableChanged(object sender)
         {
-            fncSelector1.setTables(DoiTablepManager.Instance.DoipTable);
+            fncSelector1.setTables(DoipTableManager.Instance.DoipTable);
         }
 
         private void fncSelector1_New_Button_Clicked(FncSelector sender)
         {
-            be.cyladex.belvevik.Classes.FunctionSelectorButtonHandler.Handle_New_Press(DoiTablepManager.Instance.DoipTable,
+            be.cyladex.belvevik.Classes.FunctionSelectorButtonHandler.Handle_New_Press(DoipTableManager.Instance.DoipTable,
                 new FormList(FrmMain, 0), sender.GetTTFncSet().mFnc);
         }
 
         private void fncSelector1_Edit_Button_Clicked(FncSelector sender)
         {
             TTFncSet fncset = sender.GetTTFncSet();
-            be.cyladex.belvevik.Classes.FunctionSelectorButtonHandler.TryHandle_Edit_Press(DoiTablepManager.Instance.DoipTable,
+            be.cyladex.belvevik.Classes.FunctionSelectorButtonHandler.TryHandle_Edit_Press(DoipTableManager.Instance.DoipTable,
                 new FormList(FrmMain, 0), fncset.mFnc, fncset.Load, fncset.mCentrale);
         }
 
@@ -347,24 +347,24 @@ namespace be.cyladex.belvevik.forms
             if (conflicting != null)
             {
 
-                TTMessageBox.Show(string.Format(rsmClock.GetString("msb_Text2"), conflicting.MakeNodeText(DoiTablepManager.Instance.DoipTable, true)));
+                TTMessageBox.Show(string.Format(rsmClock.GetString("msb_Text2"), conflicting.MakeNodeText(DoipTableManager.Instance.DoipTable, true)));
                 return;
             }
             // The text box is empty whenever name editing is off, so the name is cleared in that
             // case.
             mClock.Name = txbClockName.Text;
 
-            mClock.CheckDays(DoiTablepManager.Instance.DoipTable.glbVar.GetWorkWeekendDays());
+            mClock.CheckDays(DoipTableManager.Instance.DoipTable.glbVar.GetWorkWeekendDays());
             mClock.RecalToPast();
             // Add would throw on an existing key, so an edited clock goes through the indexer
             // instead.
-            if (DoiTablepManager.Instance.DoipTable.clocks.ContainsKey(this.mKey))
+            if (DoipTableManager.Instance.DoipTable.clocks.ContainsKey(this.mKey))
             {
-                DoiTablepManager.Instance.DoipTable.clocks[this.mKey] = this.mClock;
+                DoipTableManager.Instance.DoipTable.clocks[this.mKey] = this.mClock;
             }
             else
             {
-                DoiTablepManager.Instance.DoipTable.clocks.Add(this.mKey, this.mClock);
+                DoipTableManager.Instance.DoipTable.clocks.Add(this.mKey, this.mClock);
             }
 
             FrmMain.SetSaved(false);
@@ -386,7 +386,7 @@ namespace be.cyladex.belvevik.forms
             // interval.
             if (mClock.ClockList == 2 || mClock.ClockList == 1)
             {
-                if (taggle) mClock.SetDays(DoiTablepManager.Instance.DoipTable.glbVar.GetWorkWeekendDays());
+                if (taggle) mClock.SetDays(DoipTableManager.Instance.DoipTable.glbVar.GetWorkWeekendDays());
                 pnlDays.Visible = true;
                 pnlRepeat.Visible = false;
 
@@ -413,7 +413,7 @@ namespace be.cyladex.belvevik.forms
         {
             // A day whose global clock table is not this list cannot be chosen; it is shown
             // disabled and indeterminate.
-            if (DoiTablepManager.Instance.DoipTable.glbVar.getClockTable(dayofweek) != mClock.ClockList)
+            if (DoipTableManager.Instance.DoipTable.glbVar.getClockTable(dayofweek) != mClock.ClockList)
             {
                
                 chbDay.Enabled = false;
@@ -456,7 +456,7 @@ namespace be.cyladex.belvevik.forms
         {
             // Thermostat clocks always allow user changes, so the checkbox is forced on and
             // locked.
-            if (mClock.IsThermoStatClock(DoiTablepManager.Instance.DoipTable))
+            if (mClock.IsThermoStatClock(DoipTableManager.Instance.DoipTable))
             {
                 chbAllowUserChanges.Checked = true;
                 chbAllowUserChanges.Enabled = false;
@@ -506,7 +506,7 @@ namespace be.cyladex.belvevik.forms
         /// </summary>
         private bool CheckClock()
         {
-            if (!mClock.IsThermoStatClock(DoiTablepManager.Instance.DoipTable))
+            if (!mClock.IsThermoStatClock(DoipTableManager.Instance.DoipTable))
             {
                 if (mClock.AllowUserChanges && txbClockName.Text.Trim().Length == 0)
                 {
@@ -519,7 +519,7 @@ namespace be.cyladex.belvevik.forms
             TTAdres thermoAdres = fncSelector1.GetTTFncSet().GetTTAdres();
 
             int[] overlap = new int[7];
-            foreach (TTClockLine clock in DoiTablepManager.Instance.DoipTable.clocks.Values)
+            foreach (TTClockLine clock in DoipTableManager.Instance.DoipTable.clocks.Values)
             {
                 // Reference comparison with the clock being edited; for a new clock mOrgClock is
                 // null, so nothing is skipped.
@@ -564,9 +564,9 @@ namespace be.cyladex.belvevik.forms
         private bool IsSensorPresetAction(TTFncSet fs)
         {
             byte action = fs.Act;
-            if (action == (byte)DoiTablepManager.CommandType.SELECT_PRESET4 ||
-                action == (byte)DoiTablepManager.CommandType.SELECT_SENSOR_PRESET ||
-                action == (byte)DoiTablepManager.CommandType.SCREENSAVER_PRESET)
+            if (action == (byte)DoipTableManager.CommandType.SELECT_PRESET4 ||
+                action == (byte)DoipTableManager.CommandType.SELECT_SENSOR_PRESET ||
+                action == (byte)DoipTableManager.CommandType.SCREENSAVER_PRESET)
             {
                 return true;
             }
@@ -585,7 +585,7 @@ namespace be.cyladex.belvevik.forms
             {
                 // Turning user changes on replaces any earlier name with the function's display
                 // text.
-                mClock.Name = DoiTablepManager.Instance.DoipTable.GetDisplayString(this.mClock.mOutput);
+                mClock.Name = DoipTableManager.Instance.DoipTable.GetDisplayString(this.mClock.mOutput);
             }            
             EnableClockNameVisuals(mClock.AllowUserChanges);
 
@@ -595,7 +595,7 @@ namespace be.cyladex.belvevik.forms
         {
             // Thermostat clocks never get an editable name; enable is forced false so the text is
             // cleared below.
-            if (this.mClock.IsThermoStatClock(DoiTablepManager.Instance.DoipTable))
+            if (this.mClock.IsThermoStatClock(DoipTableManager.Instance.DoipTable))
             {
                 //always disable the thermostat clocks.
                 lblClockName.Enabled = false;

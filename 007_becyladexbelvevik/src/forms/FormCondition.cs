@@ -42,7 +42,7 @@ namespace be.cyladex.belvevik.forms
 
             for (int i = 0; i < TTCondition.OUTPUT_COUNT; i++)
             {
-                mSelectors[i].setTables(DoiTablepManager.Instance.DoipTable);
+                mSelectors[i].setTables(DoipTableManager.Instance.DoipTable);
                 mSelectors[i].setParentFnc(FNC_CONDITION);
                 mSelectors[i].setParentIndex(i);
                 mSelectors[i].setFncSet(mCondition.GetOutput(i));
@@ -59,7 +59,7 @@ namespace be.cyladex.belvevik.forms
         {
             if (mNew)
             {
-                mKey = DoiTablepManager.Instance.DoipTable.GetNextFunctionAdress(FNC_CONDITION);
+                mKey = DoipTableManager.Instance.DoipTable.GetNextFunctionAdress(FNC_CONDITION);
                 if (mKey == -1)
                 {
                     throw new Exception("No free number is left for a condition.");
@@ -68,7 +68,7 @@ namespace be.cyladex.belvevik.forms
             }
             else
             {
-                mCondition = (TTCondition)DoiTablepManager.Instance.DoipTable.conditions[mKey].Clone();
+                mCondition = (TTCondition)DoipTableManager.Instance.DoipTable.conditions[mKey].Clone();
             }
         }
 
@@ -87,25 +87,25 @@ namespace be.cyladex.belvevik.forms
         private void fncSelector_TableChanged(FncSelector sender)
         {
             foreach (FncSelector selector in mSelectors)
-                selector.setTables(DoiTablepManager.Instance.DoipTable);
+                selector.setTables(DoipTableManager.Instance.DoipTable);
         }
 
         private void fncSelector_New_Button_Clicked(FncSelector sender)
         {
-            FunctionSelectorButtonHandler.Handle_New_Press(DoiTablepManager.Instance.DoipTable, FrmList, sender.GetTTFncSet().mFnc);
+            FunctionSelectorButtonHandler.Handle_New_Press(DoipTableManager.Instance.DoipTable, FrmList, sender.GetTTFncSet().mFnc);
         }
 
         private void fncSelector_Edit_Button_Clicked(FncSelector sender)
         {
             TTFncSet fncSet = sender.GetTTFncSet();
-            FunctionSelectorButtonHandler.TryHandle_Edit_Press(DoiTablepManager.Instance.DoipTable, FrmList, fncSet.mFnc, fncSet.Load, fncSet.mCentrale);
+            FunctionSelectorButtonHandler.TryHandle_Edit_Press(DoipTableManager.Instance.DoipTable, FrmList, fncSet.mFnc, fncSet.Load, fncSet.mCentrale);
         }
 
         private void btnOK_Click(object sender, EventArgs e)
         {
             // Moving the focus lets the name box store a pending edit.
             okCancelPanel1.OKButton.Focus();
-            DoiTablepManager.Instance.DoipTable.conditions[mKey] = mCondition;
+            DoipTableManager.Instance.DoipTable.conditions[mKey] = mCondition;
             FrmList.FrmMain.SetSaved(false);
             FrmList.FillDataGrid(mKey);
             Close();

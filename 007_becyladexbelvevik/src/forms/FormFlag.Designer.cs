@@ -65,7 +65,7 @@ namespace be.cyladex.belvevik.forms
         {
             if (mNew)
             {
-                mKey = DoiTablepManager.Instance.DoipTable.GetNextFunctionAdress(15);
+                mKey = DoipTableManager.Instance.DoipTable.GetNextFunctionAdress(15);
                 if (mKey == -1)
                 {
                     throw new Exception(RsmF.GetString("msbText1"));
@@ -75,7 +75,7 @@ namespace be.cyladex.belvevik.forms
             }
             else
             {
-                mFlag = (TTFlag)DoiTablepManager.Instance.DoipTable.flags[mKey].Clone();
+                mFlag = (TTFlag)DoipTableManager.Instance.DoipTable.flags[mKey].Clone();
             }
         }
 
@@ -91,7 +91,7 @@ namespace be.cyladex.belvevik.forms
             this.cmbRoom.Items.Clear();
             this.cmbIcon.Items.Clear();
 
-            ObjectList<int, Room> tmp = DoiTablepManager.Instance.DoipTable.rooms;
+            ObjectList<int, Room> tmp = DoipTableManager.Instance.DoipTable.rooms;
             if (tmp == null) tmp = new ObjectList<int, Room>();
             for (int i = 0; i < tmp.Count; i++)
             {
@@ -232,7 +232,7 @@ namespace be.cyladex.belvevik.forms
         {
             if (mNew)
             {
-                DoiTablepManager.Instance.DoipTable.flags.Remove(mKey);
+                DoipTableManager.Instance.DoipTable.flags.Remove(mKey);
             }
             FrmList.FillDataGrid();
             this.Close();
@@ -245,12 +245,12 @@ namespace be.cyladex.belvevik.forms
             FrmList.FrmMain.SetSaved(false);
             if (mNew)
             {
-                DoiTablepManager.Instance.DoipTable.flags.Add(mKey, mFlag);
+                DoipTableManager.Instance.DoipTable.flags.Add(mKey, mFlag);
                 FrmList.FillDataGrid(mKey);
             }
             else
             {
-                DoiTablepManager.Instance.DoipTable.flags[mKey] = mFlag;
+                DoipTableManager.Instance.DoipTable.flags[mKey] = mFlag;
                 FrmList.FillDataGrid();
             }
             this.Close();

@@ -85,7 +85,7 @@ namespace be.cyladex.belvevik.forms
             // need no undo.
             if (this.mNew)
             {
-                DoiTablepManager.Instance.DoipTable.generalmoods.Remove(this.mKey);
+                DoipTableManager.Instance.DoipTable.generalmoods.Remove(this.mKey);
             }
             this.FrmList.FillDataGrid();
             base.Close();
@@ -111,7 +111,7 @@ namespace be.cyladex.belvevik.forms
             int count = this.cmbRooms.Items.Count;
             // Read before the room dialog opens; if the list grew, the room with this key is
             // selected, on the assumption that the new room took it.
-            int num3 = DoiTablepManager.Instance.DoipTable.RoomFree();
+            int num3 = DoipTableManager.Instance.DoipTable.RoomFree();
             new FormRoom(this.FrmList, this.FrmList.FrmMain.GlbVar, this.FrmList.Rsm, this.FrmList.RsmPS, -1).ShowDialog();
             this.FillcmbRooms();
             if (this.cmbRooms.Items.Count > count)
@@ -150,7 +150,7 @@ namespace be.cyladex.belvevik.forms
             }
             // Storing the working copy here is the only point where edits reach the shared table;
             // for an existing mood mGMD is a clone, so Cancel leaves the table untouched.
-            DoiTablepManager.Instance.DoipTable.generalmoods[this.mKey] = this.mGMD;
+            DoipTableManager.Instance.DoipTable.generalmoods[this.mKey] = this.mGMD;
             if (this.mNew)
             {
                 this.FrmList.FillDataGrid(this.mKey);
@@ -167,7 +167,7 @@ namespace be.cyladex.belvevik.forms
 
         private void CheckGlobalVisible()
         {
-            if (DoiTablepManager.Instance.DoipTable.centrales.Count > 1)
+            if (DoipTableManager.Instance.DoipTable.centrales.Count > 1)
             {
                 this.grbGlobal.Visible = true;
                 // The unit selector only shows when there is more than one central unit. The
@@ -263,7 +263,7 @@ namespace be.cyladex.belvevik.forms
                     // Centrale 0 with the global flag means "all central units". The display combo
                     // is set to the mood's previous unit before Centrale is cleared, so the grids
                     // keep showing that unit's outputs.
-                    if (DoiTablepManager.Instance.DoipTable.GlobalGmdFree(this.mKey))
+                    if (DoipTableManager.Instance.DoipTable.GlobalGmdFree(this.mKey))
                     {
                         this.selectCentrale(this.mGMD.Centrale, this.cmbDisplayCentrale);
                         this.mGMD.Centrale = 0;
@@ -279,7 +279,7 @@ namespace be.cyladex.belvevik.forms
                         this.mInit = false;
                     }
                 }
-                else if (DoiTablepManager.Instance.DoipTable.GmdFree(index))
+                else if (DoipTableManager.Instance.DoipTable.GmdFree(index))
                 {
                     this.mGMD.Centrale = (byte) index;
                     this.mGMD.SetGlobal(false);
@@ -456,7 +456,7 @@ namespace be.cyladex.belvevik.forms
                     {
                         // The typed value goes through PrcTo256 before the list lookup and is then
                         // applied to the selected rows as if picked from the list.
-                        num = DoiTablepManager.Instance.DoipTable.PrcTo256[num];
+                        num = DoipTableManager.Instance.DoipTable.PrcTo256[num];
                         this.FillDudDLevel(num);
                         this.dudDLevel_SelectedItemChanged(sender, e);
                     }
@@ -542,7 +542,7 @@ namespace be.cyladex.belvevik.forms
 
         private void FillcmbRooms()
         {
-            ObjectList<int, Room> rooms = DoiTablepManager.Instance.DoipTable.rooms;
+            ObjectList<int, Room> rooms = DoipTableManager.Instance.DoipTable.rooms;
             if (rooms == null)
             {
                 rooms = new ObjectList<int, Room>();
@@ -556,7 +556,7 @@ namespace be.cyladex.belvevik.forms
         private void FillDimmer(int centrale)
         {
             this.dtgDList.Rows.Clear();
-            SortedList<int, OutputInterface> ointerfaces = DoiTablepManager.Instance.DoipTable.ointerfaces;
+            SortedList<int, OutputInterface> ointerfaces = DoipTableManager.Instance.DoipTable.ointerfaces;
             // Rows are keyed by absolute dimmer number (mDimStart plus the local key); only named
             // dimmers on interfaces of the given unit are listed.
             SortedList<int, object[]> list2 = new SortedList<int, object[]>();
@@ -573,7 +573,7 @@ namespace be.cyladex.belvevik.forms
                             if (!pair.Value.Name.Equals(""))
                             {
                                 string text2 = this.mGMD.GetLevelString(this.mGMD.GetDlvl(interface3.mDimStart + pair.Key, num2));
-                                string text1 = DoiTablepManager.Instance.DoipTable.MakeString(2, interface3.mDimStart + pair.Key, num2);
+                                string text1 = DoipTableManager.Instance.DoipTable.MakeString(2, interface3.mDimStart + pair.Key, num2);
                                 list2.Add(interface3.mDimStart + pair.Key, new object[] { new CmbObject(this.mGMD.GetDlvl(interface3.mDimStart + pair.Key, num2), text2), new CmbObject(interface3.mDimStart + pair.Key, text1) });
                             }
                         }
@@ -669,7 +669,7 @@ namespace be.cyladex.belvevik.forms
 
         private void FillFunction(FncSelector fncsel)
         {
-            fncsel.setTables(DoiTablepManager.Instance.DoipTable);
+            fncsel.setTables(DoipTableManager.Instance.DoipTable);
             fncsel.Changed += new FncSelectorHandler(this.fncsel_Changed);
             fncsel.TableChanged += new FncSelectorHandler(this.fncsel_TableChanged);
             fncsel.Edit_Button_Clicked += new FncSelectorHandler(this.fncsel_Edit_Button_Clicked);
@@ -696,7 +696,7 @@ namespace be.cyladex.belvevik.forms
             // Rows are keyed by absolute relay number (mRelStart plus the local key), so the grid
             // is sorted by that number whatever order the interfaces come in.
             SortedList<int, object[]> list = new SortedList<int, object[]>();
-            SortedList<int, OutputInterface> ointerfaces = DoiTablepManager.Instance.DoipTable.ointerfaces;
+            SortedList<int, OutputInterface> ointerfaces = DoipTableManager.Instance.DoipTable.ointerfaces;
             for (int i = 0; i < ointerfaces.Count; i++)
             {
                 int num2 = ointerfaces.Values[i].Address.CentralUnit;
@@ -723,7 +723,7 @@ namespace be.cyladex.belvevik.forms
                     }
                     int lvl = this.mGMD.GetRlvl(interface2.mRelStart + pair.Key, num2);
                     string text2 = this.mGMD.GetLevelString(lvl);
-                    string text1 = DoiTablepManager.Instance.DoipTable.MakeString(1, interface2.mRelStart + pair.Key, num2);
+                    string text1 = DoipTableManager.Instance.DoipTable.MakeString(1, interface2.mRelStart + pair.Key, num2);
                     list.Add(interface2.mRelStart + pair.Key, new object[] { new CmbObject(lvl, text2), new CmbObject(interface2.mRelStart + pair.Key, text1) });
                 }
             }
@@ -746,12 +746,12 @@ namespace be.cyladex.belvevik.forms
         private void fncsel_Edit_Button_Clicked(FncSelector sender)
         {
             TTFncSet tTFncSet = sender.GetTTFncSet();
-            FunctionSelectorButtonHandler.TryHandle_Edit_Press(DoiTablepManager.Instance.DoipTable, this.FrmList, tTFncSet.mFnc, tTFncSet.Load, tTFncSet.mCentrale);
+            FunctionSelectorButtonHandler.TryHandle_Edit_Press(DoipTableManager.Instance.DoipTable, this.FrmList, tTFncSet.mFnc, tTFncSet.Load, tTFncSet.mCentrale);
         }
 
         private void fncsel_New_Button_Clicked(FncSelector sender)
         {
-            FunctionSelectorButtonHandler.Handle_New_Press(DoiTablepManager.Instance.DoipTable, this.FrmList, sender.GetTTFncSet().mFnc);
+            FunctionSelectorButtonHandler.Handle_New_Press(DoipTableManager.Instance.DoipTable, this.FrmList, sender.GetTTFncSet().mFnc);
         }
 
         /// <summary>
@@ -760,11 +760,11 @@ namespace be.cyladex.belvevik.forms
         /// </summary>
         private void fncsel_TableChanged(object sender)
         {
-            this.fncSelector1.setTables(DoiTablepManager.Instance.DoipTable);
-            this.fncSelector2.setTables(DoiTablepManager.Instance.DoipTable);
-            this.fncSelector3.setTables(DoiTablepManager.Instance.DoipTable);
-            this.fncSelector4.setTables(DoiTablepManager.Instance.DoipTable);
-            this.fncSelector5.setTables(DoiTablepManager.Instance.DoipTable);
+            this.fncSelector1.setTables(DoipTableManager.Instance.DoipTable);
+            this.fncSelector2.setTables(DoipTableManager.Instance.DoipTable);
+            this.fncSelector3.setTables(DoipTableManager.Instance.DoipTable);
+            this.fncSelector4.setTables(DoipTableManager.Instance.DoipTable);
+            this.fncSelector5.setTables(DoipTableManager.Instance.DoipTable);
         }
 
         private void Initialize()
@@ -814,7 +814,7 @@ namespace be.cyladex.belvevik.forms
                     break;
                 }
             }
-            foreach (CentralUnit current in DoiTablepManager.Instance.DoipTable.centrales.Values)
+            foreach (CentralUnit current in DoipTableManager.Instance.DoipTable.centrales.Values)
             {
                 this.cmbCentralUnit.Items.Add(new CmbObject((int) current.mNr, current.ToLongString()));
                 this.cmbDisplayCentrale.Items.Add(new CmbObject((int) current.mNr, current.ToLongString()));
@@ -1135,7 +1135,7 @@ namespace be.cyladex.belvevik.forms
                 // The key is taken from the free function addresses of the unit active in the main
                 // window; -1 means none is free, and the exception then leaves the constructor, so
                 // no dialog is built.
-                this.mKey = DoiTablepManager.Instance.DoipTable.GetNextFunctionAdress(10, this.FrmList.FrmMain.mCentrale.mNr);
+                this.mKey = DoipTableManager.Instance.DoipTable.GetNextFunctionAdress(10, this.FrmList.FrmMain.mCentrale.mNr);
                 if (this.mKey == -1)
                 {
                     throw new Exception(this.RsmG.GetString("msbText1"));
@@ -1145,11 +1145,11 @@ namespace be.cyladex.belvevik.forms
                 this.mGMD = new TTGeneralMood(this.FrmList.FrmMain.GlbVar.FncShort[10] + " " + this.mKey, this.FrmList.FrmMain.mCentrale.mNr, (short) this.mKey, false);
                 // Added at once so the key counts as taken while the dialog is open;
                 // btnCancel_Click removes it.
-                DoiTablepManager.Instance.DoipTable.generalmoods.Add(this.mKey, this.mGMD);
+                DoipTableManager.Instance.DoipTable.generalmoods.Add(this.mKey, this.mGMD);
             }
             else
             {
-                TTDevice tTDevice = DoiTablepManager.Instance.DoipTable.generalmoods[this.mKey];
+                TTDevice tTDevice = DoipTableManager.Instance.DoipTable.generalmoods[this.mKey];
                 this.mGMD = (TTGeneralMood) tTDevice.Clone();
             }
         }

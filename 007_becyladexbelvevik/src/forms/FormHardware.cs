@@ -35,7 +35,7 @@ namespace be.cyladex.belvevik.forms
             btnImport.Enabled = true;
             btnNew.Enabled = true;
             FrmMain = parent;
-            tabel = DoiTablepManager.Instance.DoipTable;
+            tabel = DoipTableManager.Instance.DoipTable;
 
             // The dialog opens with unit 1 selected.
             FillCentralUnits(1);

@@ -31,7 +31,7 @@ namespace be.cyladex.belvevik.forms
             makeTempIPCamera(key);
 
             fncSelector1.setParentFnc(TTFnc.Dev_VideoDoorPhone);
-            fncSelector1.setTables(DoiTablepManager.Instance.DoipTable);
+            fncSelector1.setTables(DoipTableManager.Instance.DoipTable);
             fncSelector1.Changed += new FncSelectorHandler(fncSelector1_Changed);
             fncSelector1.TableChanged += new FncSelectorHandler(fncSelector1_TableChanged);
             fncSelector1.New_Button_Clicked += new FncSelectorHandler(fncSelector_New_Button_Clicked);
@@ -77,10 +77,10 @@ namespace be.cyladex.belvevik.forms
             if (mKey == -1) {
                 // A new device is stored under its Load value, and mKey takes that value so the
                 // list can select the new row.
-                DoiTablepManager.Instance.DoipTable.videoDoorPhones.Add(mIPCamera.Load, mIPCamera);
+                DoipTableManager.Instance.DoipTable.videoDoorPhones.Add(mIPCamera.Load, mIPCamera);
                 mKey = mIPCamera.Load;
             } else {
-                DoiTablepManager.Instance.DoipTable.videoDoorPhones[mKey] = mIPCamera;
+                DoipTableManager.Instance.DoipTable.videoDoorPhones[mKey] = mIPCamera;
             }
 
             // Marks the project as unsaved and refreshes the list around the saved key.
@@ -91,11 +91,11 @@ namespace be.cyladex.belvevik.forms
 
         void makeTempIPCamera(short key) {
             if (key == -1) {
-                mIPCamera = DoiTablepManager.Instance.DoipTable.CreateIPCamera();
+                mIPCamera = DoipTableManager.Instance.DoipTable.CreateIPCamera();
             } else {
                 // The dialog edits a clone, so Cancel leaves the stored device untouched; only OK
                 // writes the copy back over the original.
-                mIPCamera = (TTVideoDoorPhone)DoiTablepManager.Instance.DoipTable.videoDoorPhones[key].Clone();
+                mIPCamera = (TTVideoDoorPhone)DoipTableManager.Instance.DoipTable.videoDoorPhones[key].Clone();
             }
             mKey = key;
         }
@@ -105,21 +105,21 @@ namespace be.cyladex.belvevik.forms
         }
 
         void fncSelector1_TableChanged(object sender) {
-            fncSelector1.setTables(DoiTablepManager.Instance.DoipTable);
+            fncSelector1.setTables(DoipTableManager.Instance.DoipTable);
         }
 
         void fncSelector_New_Button_Clicked(FncSelector sender) {
-            FunctionSelectorButtonHandler.Handle_New_Press(DoiTablepManager.Instance.DoipTable, new FormList(mFormList.FrmMain, 0),
+            FunctionSelectorButtonHandler.Handle_New_Press(DoipTableManager.Instance.DoipTable, new FormList(mFormList.FrmMain, 0),
                 sender.GetTTFncSet().mFnc);
         }
 
         void fncSelector_Edit_Button_Clicked(FncSelector sender) {
             TTFncSet fncSet = sender.GetTTFncSet();
-            FunctionSelectorButtonHandler.TryHandle_Edit_Press(DoiTablepManager.Instance.DoipTable, new FormList(mFormList.FrmMain, 0), fncSet.mFnc, fncSet.Load, fncSet.mCentrale);
+            FunctionSelectorButtonHandler.TryHandle_Edit_Press(DoipTableManager.Instance.DoipTable, new FormList(mFormList.FrmMain, 0), fncSet.mFnc, fncSet.Load, fncSet.mCentrale);
         }
 
         void btnRooms_Click(object sender, EventArgs e) {
-            FormSelectRoom frmSelectRoom = new FormSelectRoom(mIPCamera.Room, DoiTablepManager.Instance.DoipTable.rooms);
+            FormSelectRoom frmSelectRoom = new FormSelectRoom(mIPCamera.Room, DoipTableManager.Instance.DoipTable.rooms);
             frmSelectRoom.ShowDialog();
         }
 

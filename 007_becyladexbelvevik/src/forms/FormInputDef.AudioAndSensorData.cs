@@ -46,7 +46,7 @@ namespace be.cyladex.belvevik.forms
                 {
                     // With no linked zone, the text box is only enabled when a free audio zone is
                     // left on this centrale.
-                    if (!DoiTablepManager.Instance.DoipTable.AudioFree(mCentrale,audiozones))
+                    if (!DoipTableManager.Instance.DoipTable.AudioFree(mCentrale,audiozones))
                     {
                         grbAudioZone.Enabled = false;
                         txbAudio.Enabled = false;
@@ -330,7 +330,7 @@ namespace be.cyladex.belvevik.forms
                         UpdateMaxPreview(sens.GetSensType());
                         UpdateMinPreview(sens.GetSensType());
                         UpdateResolution();
-                        fncSelectorSens.setTables(DoiTablepManager.Instance.DoipTable);
+                        fncSelectorSens.setTables(DoipTableManager.Instance.DoipTable);
                         // 20 is the parent function passed to the selector for sensor actions.
                         // Each branch builds its FncSet from function slot 0 in the same way.
                         fncSelectorSens.setParentFnc(20);
@@ -409,7 +409,7 @@ namespace be.cyladex.belvevik.forms
                         udDecimalPlacesPulse.Value = sens.mDecimals;
                         UpdateMaxPreview(sens.GetSensType());
 
-                        fncSelectorSens.setTables(DoiTablepManager.Instance.DoipTable);
+                        fncSelectorSens.setTables(DoipTableManager.Instance.DoipTable);
                         fncSelectorSens.setParentFnc(20);
                         FncSet fn2 = new FncSet();
                         fn2.SetFnc(sens.GetFnc(0));
@@ -432,7 +432,7 @@ namespace be.cyladex.belvevik.forms
                                 break;
                         }
                         SetSensDefinitionsVisibility(true, false);
-                        fncSelectorSens.setTables(DoiTablepManager.Instance.DoipTable);
+                        fncSelectorSens.setTables(DoipTableManager.Instance.DoipTable);
                         fncSelectorSens.setParentFnc(20);
                         FncSet fn1 = new FncSet();
                         fn1.SetFnc(sens.GetFnc(0));
@@ -490,7 +490,7 @@ namespace be.cyladex.belvevik.forms
 
             // The auto mode checkbox follows the sensor only when auto mode is enabled globally;
             // otherwise it is cleared and locked.
-            if (DoiTablepManager.Instance.DoipTable.glbVar.AutoModeEnabled)
+            if (DoipTableManager.Instance.DoipTable.glbVar.AutoModeEnabled)
             {
                 this.chbAutoMode.Enabled = true;
                 this.chbAutoMode.Checked = sensor.mExternalAutoMode;
@@ -518,7 +518,7 @@ namespace be.cyladex.belvevik.forms
                 this.cmbHeating.SelectedItem = useCustomValueObject;
                 // Using the default copies the global heating type into the sensor, so the sensor
                 // follows the global setting.
-                sensor.HeatingSystemType = DoiTablepManager.Instance.DoipTable.glbVar.verwarming;
+                sensor.HeatingSystemType = DoipTableManager.Instance.DoipTable.glbVar.verwarming;
             }
             else
             {
@@ -530,7 +530,7 @@ namespace be.cyladex.belvevik.forms
             if (sensor.UseDeafultCoolingType)
             {
                 this.cmbCooling.SelectedItem = useCustomValueObject;
-                sensor.CoolingSystemType = DoiTablepManager.Instance.DoipTable.glbVar.koeling;
+                sensor.CoolingSystemType = DoipTableManager.Instance.DoipTable.glbVar.koeling;
             }
             else
             {
@@ -552,14 +552,14 @@ namespace be.cyladex.belvevik.forms
             ResourceCmbObjectT<ResourceKeyWrapper> defaultHeatOption = new ResourceCmbObjectT<ResourceKeyWrapper>(-1, "DEFAULT", valuesResourceKeyWrapper, this._listValuesResource);
             
             this.cmbHeating.Items.Add(defaultHeatOption);
-            foreach (HeatingSystemType heatingSystemType in DoiTablepManager.Instance.HeatingSystemTypeService.GetHeatingSystemTypes().OrderBy(x => x.Order))
+            foreach (HeatingSystemType heatingSystemType in DoipTableManager.Instance.HeatingSystemTypeService.GetHeatingSystemTypes().OrderBy(x => x.Order))
             {
                 this.cmbHeating.Items.Add(new ResourceCmbObjectT<HeatingSystemType>(heatingSystemType.Value, heatingSystemType.Alias, heatingSystemType,
                     _listValuesResource));
             }
 
             this.cmbCooling.Items.Add(new ResourceCmbObjectT<ResourceKeyWrapper>(-1, "DEFAULT", valuesResourceKeyWrapper, this._listValuesResource));
-            foreach (CoolingSystemType coolingSystemType in DoiTablepManager.Instance.CoolingSystemTypeService.GetCoolingSystemTypes().OrderBy(x => x.Order))
+            foreach (CoolingSystemType coolingSystemType in DoipTableManager.Instance.CoolingSystemTypeService.GetCoolingSystemTypes().OrderBy(x => x.Order))
             {
                 this.cmbCooling.Items.Add(new ResourceCmbObjectT<CoolingSystemType>(coolingSystemType.Value, coolingSystemType.Alias, coolingSystemType,
                     _listValuesResource));

@@ -34,7 +34,7 @@ namespace be.cyladex.belvevik.forms
                 // HVAC device before the interface is made.
                 if ( mType == 241 )
                 {
-                    newInterface = ( InputInterface )DoiTablepManager.Instance.DoipTable.CreateInterface( mType , mCentrale );
+                    newInterface = ( InputInterface )DoipTableManager.Instance.DoipTable.CreateInterface( mType , mCentrale );
                     CheckModbusSlaveSelected( newInterface );
                 }
                 else if ( mType == 60 || mType == 59 )
@@ -44,12 +44,12 @@ namespace be.cyladex.belvevik.forms
                     }
                     else
                     {
-                        newInterface = ( InputInterface )DoiTablepManager.Instance.DoipTable.CreateInterface( mType , mCentrale );
+                        newInterface = ( InputInterface )DoipTableManager.Instance.DoipTable.CreateInterface( mType , mCentrale );
                     }
                 }
                 else
                 {
-                    newInterface = ( InputInterface )DoiTablepManager.Instance.DoipTable.CreateInterface( mType , mCentrale );
+                    newInterface = ( InputInterface )DoipTableManager.Instance.DoipTable.CreateInterface( mType , mCentrale );
                 }
 
                 if ( newInterface.Address != null )
@@ -59,7 +59,7 @@ namespace be.cyladex.belvevik.forms
                 return ( InputInterface )newInterface;
             }
             else
-                return ( InputInterface )DoiTablepManager.Instance.DoipTable.iinterfaces[ mKey ].Clone();
+                return ( InputInterface )DoipTableManager.Instance.DoipTable.iinterfaces[ mKey ].Clone();
         }
         private void FormInputDef_Shown( object sender , EventArgs e )
         {
@@ -114,7 +114,7 @@ namespace be.cyladex.belvevik.forms
         }
         private int GetOledIcon( TTFncSet fs )
         {
-            return DoiTablepManager.Instance.DoipTable.GetOledIcon( fs );
+            return DoipTableManager.Instance.DoipTable.GetOledIcon( fs );
         }
 
         private void CheckOLEDCoupling()
@@ -231,8 +231,8 @@ namespace be.cyladex.belvevik.forms
         /// </summary>
         private void RemoveOLEDCoupling( int coupleNr )
         {
-            mIInterface.SetFncSet( coupleNr , true , new TTFncSet() , DoiTablepManager.Instance.DoipTable );
-            mIInterface.SetFncSet( coupleNr , false , new TTFncSet() , DoiTablepManager.Instance.DoipTable );
+            mIInterface.SetFncSet( coupleNr , true , new TTFncSet() , DoipTableManager.Instance.DoipTable );
+            mIInterface.SetFncSet( coupleNr , false , new TTFncSet() , DoipTableManager.Instance.DoipTable );
 
             // mButtons holds the 8 buttons of one page, so input numbers are reduced modulo 8. The
             // selected tab decides which page is edited.
@@ -318,14 +318,14 @@ namespace be.cyladex.belvevik.forms
             TTFncSet longFs = mIInterface.GetFncSet( mInputNr , isShort: false);
             if ( fs.mFnc != (int)FunctionsOledLCD.OLED && fs.Load != -1 )
             {
-                TTDevice device = DoiTablepManager.Instance.DoipTable.GetDevice( fs.GetTTAdres() );
+                TTDevice device = DoipTableManager.Instance.DoipTable.GetDevice( fs.GetTTAdres() );
                 if ( device == null )
                     return false;
                 result = device.CanUseCoupledOledButtons( ( Actions )fs.Act , isShort: true);
             }
             else if ( longFs.mFnc != (int)FunctionsOledLCD.OLED && longFs.Load != -1 )
             {
-                TTDevice device = DoiTablepManager.Instance.DoipTable.GetDevice( longFs.GetTTAdres() );
+                TTDevice device = DoipTableManager.Instance.DoipTable.GetDevice( longFs.GetTTAdres() );
                 if ( device == null )
                     return false;
                 result = device.CanUseCoupledOledButtons( ( Actions )longFs.Act , isShort: true);
@@ -620,7 +620,7 @@ namespace be.cyladex.belvevik.forms
 
         private void SetMitsubishiSpeedTable()
         {
-            dtgMitsubishiSpeed.DataSource = DoiTablepManager.Instance.DoipTable.mitsubishiSpeeds.mSpeedTable;
+            dtgMitsubishiSpeed.DataSource = DoipTableManager.Instance.DoipTable.mitsubishiSpeeds.mSpeedTable;
         }
 
         private void cmbLedsOn_SelectedIndexChanged( object sender , EventArgs e )
@@ -761,12 +761,12 @@ namespace be.cyladex.belvevik.forms
             {
                 td = "0" + td;
             }
-            DoiTablepManager.Instance.DoipTable.glbVar.TeltoNummer[ 0 ] = int.Parse( td.Substring( 5 , 1 ) );
-            DoiTablepManager.Instance.DoipTable.glbVar.TeltoNummer[ 1 ] = int.Parse( td.Substring( 4 , 1 ) );
-            DoiTablepManager.Instance.DoipTable.glbVar.TeltoNummer[ 2 ] = int.Parse( td.Substring( 3 , 1 ) );
-            DoiTablepManager.Instance.DoipTable.glbVar.TeltoNummer[ 3 ] = int.Parse( td.Substring( 2 , 1 ) );
-            DoiTablepManager.Instance.DoipTable.glbVar.TeltoNummer[ 4 ] = int.Parse( td.Substring( 1 , 1 ) );
-            DoiTablepManager.Instance.DoipTable.glbVar.TeltoNummer[ 5 ] = int.Parse( td.Substring( 0 , 1 ) );
+            DoipTableManager.Instance.DoipTable.glbVar.TeltoNummer[ 0 ] = int.Parse( td.Substring( 5 , 1 ) );
+            DoipTableManager.Instance.DoipTable.glbVar.TeltoNummer[ 1 ] = int.Parse( td.Substring( 4 , 1 ) );
+            DoipTableManager.Instance.DoipTable.glbVar.TeltoNummer[ 2 ] = int.Parse( td.Substring( 3 , 1 ) );
+            DoipTableManager.Instance.DoipTable.glbVar.TeltoNummer[ 3 ] = int.Parse( td.Substring( 2 , 1 ) );
+            DoipTableManager.Instance.DoipTable.glbVar.TeltoNummer[ 4 ] = int.Parse( td.Substring( 1 , 1 ) );
+            DoipTableManager.Instance.DoipTable.glbVar.TeltoNummer[ 5 ] = int.Parse( td.Substring( 0 , 1 ) );
         }
 
         private void SetAdvancedOptionGroupBoxVisible( System.Windows.Forms.Control c , int column , int row , int columnSpan = 1 , int rowSpan = 1 )

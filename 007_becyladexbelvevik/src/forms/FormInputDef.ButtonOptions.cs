@@ -54,15 +54,15 @@ namespace be.cyladex.belvevik.forms
                     // The touch-screen dialog edits a clone; the interface is replaced only when
                     // the dialog ends with OK, so Cancel leaves the original untouched.
                     var clone = (AURUS_TFT_Interface)mIInterface.Clone();
-                    var visualiser = new ScreenVisualiser(DoiTablepManager.Instance.DoipTable);
-                    visualiser.init((TftTable)clone.GetScreenTable(DoiTablepManager.Instance.DoipTable));
+                    var visualiser = new ScreenVisualiser(DoipTableManager.Instance.DoipTable);
+                    visualiser.init((TftTable)clone.GetScreenTable(DoipTableManager.Instance.DoipTable));
                     var formTouch = new FormTouchScreen(visualiser, clone, FrmList.FrmMain);
                     formTouch.ShowDialog();
                     if (formTouch.DialogResult == DialogResult.OK)
                         mIInterface = formTouch.GetInterface();
                     break;
                 default:
-                    var lcdForm = new FormLCD(mIInterface, DoiTablepManager.Instance.DoipTable.sensors);
+                    var lcdForm = new FormLCD(mIInterface, DoipTableManager.Instance.DoipTable.sensors);
                     lcdForm.ShowDialog();
                     break;
             }
@@ -368,8 +368,8 @@ namespace be.cyladex.belvevik.forms
                     // it is this input or the partner.
                     if (firstButton)
                     {
-                        mIInterface.SetFncSet((Int32)mInputNr, true, setFirstButtonShort, DoiTablepManager.Instance.DoipTable);
-                        mIInterface.SetFncSet((Int32)coupleNr, true, setSecondButtonShort, DoiTablepManager.Instance.DoipTable);
+                        mIInterface.SetFncSet((Int32)mInputNr, true, setFirstButtonShort, DoipTableManager.Instance.DoipTable);
+                        mIInterface.SetFncSet((Int32)coupleNr, true, setSecondButtonShort, DoipTableManager.Instance.DoipTable);
 
                         if (tempLCD)
                         {
@@ -378,8 +378,8 @@ namespace be.cyladex.belvevik.forms
                         }
                         else
                         {
-                            mIInterface.SetFncSet((int)mInputNr, false, setFirstButtonLong, DoiTablepManager.Instance.DoipTable);
-                            mIInterface.SetFncSet((int)coupleNr, false, setSecondButtonLong, DoiTablepManager.Instance.DoipTable);
+                            mIInterface.SetFncSet((int)mInputNr, false, setFirstButtonLong, DoipTableManager.Instance.DoipTable);
+                            mIInterface.SetFncSet((int)coupleNr, false, setSecondButtonLong, DoipTableManager.Instance.DoipTable);
                         }
 
                         ((AURUS_OLED_Interface)mIInterface).mOledTable.getButton((int)mInputNr).SetCoupledLayout(setFirstButtonShort, setFirstButtonLong,
@@ -389,8 +389,8 @@ namespace be.cyladex.belvevik.forms
                     }
                     else
                     {
-                        mIInterface.SetFncSet(mInputNr, true, setSecondButtonShort, DoiTablepManager.Instance.DoipTable);
-                        mIInterface.SetFncSet(coupleNr, true, setFirstButtonShort, DoiTablepManager.Instance.DoipTable);
+                        mIInterface.SetFncSet(mInputNr, true, setSecondButtonShort, DoipTableManager.Instance.DoipTable);
+                        mIInterface.SetFncSet(coupleNr, true, setFirstButtonShort, DoipTableManager.Instance.DoipTable);
 
                         if (tempLCD)
                         {
@@ -399,8 +399,8 @@ namespace be.cyladex.belvevik.forms
                         }
                         else
                         {
-                            mIInterface.SetFncSet(mInputNr, false, setSecondButtonLong, DoiTablepManager.Instance.DoipTable);
-                            mIInterface.SetFncSet(coupleNr, false, setFirstButtonLong, DoiTablepManager.Instance.DoipTable);
+                            mIInterface.SetFncSet(mInputNr, false, setSecondButtonLong, DoipTableManager.Instance.DoipTable);
+                            mIInterface.SetFncSet(coupleNr, false, setFirstButtonLong, DoipTableManager.Instance.DoipTable);
                         }
 
                         ((AURUS_OLED_Interface)mIInterface).mOledTable.getButton((int)mInputNr).SetCoupledLayout(setSecondButtonShort, setSecondButtonLong,
@@ -492,7 +492,7 @@ namespace be.cyladex.belvevik.forms
 
 			int key = TTAudioZone.GenerateLookUpKey((byte)inputInterface.Address.CentralUnit, newNr);
 			// A load already taken in the same central unit counts as no free slot.
-			if (DoiTablepManager.Instance.DoipTable.audiozones.ContainsKey(key))
+			if (DoipTableManager.Instance.DoipTable.audiozones.ContainsKey(key))
 				return -1;
 
 			return (Int16)newNr;
@@ -521,7 +521,7 @@ namespace be.cyladex.belvevik.forms
                 {//aangemaakt moet worden
                     // Creation stops and the text is cleared when the central unit has no free
                     // audio zone.
-                    if (!DoiTablepManager.Instance.DoipTable.AudioFree(mCentrale, audiozones))
+                    if (!DoipTableManager.Instance.DoipTable.AudioFree(mCentrale, audiozones))
                     {
                         txbAudio.Text = "";
                         return;
@@ -538,9 +538,9 @@ namespace be.cyladex.belvevik.forms
                     if (nr == -1)
                     {
                         if (freenr)
-                            nr = DoiTablepManager.Instance.DoipTable.GetNextFunctionAdresses(31, (byte)mIInterface.Address.CentralUnit, mIInterface.mAudZoneCount, true)[0];
+                            nr = DoipTableManager.Instance.DoipTable.GetNextFunctionAdresses(31, (byte)mIInterface.Address.CentralUnit, mIInterface.mAudZoneCount, true)[0];
                         else
-                            nr = DoiTablepManager.Instance.DoipTable.GetNextFunctionAdresses(31, (byte)mIInterface.Address.CentralUnit, 1, true)[0];
+                            nr = DoipTableManager.Instance.DoipTable.GetNextFunctionAdresses(31, (byte)mIInterface.Address.CentralUnit, 1, true)[0];
                     }
                     mAudioZone = new TTAudioZone(txbAudio.Text, mIInterface.Address.CentralUnit, (short)nr);
                     // The zone's hash code becomes the key in both the interface's list and the

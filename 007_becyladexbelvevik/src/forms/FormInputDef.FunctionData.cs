@@ -552,7 +552,7 @@ namespace be.cyladex.belvevik.forms {
 
         private void FillFunctionDataToSelector(nbtfile.userControls.DualFncSelector dualFncSelector, TTFncSet shortFncSet, TTFncSet longFncSet)
         {
-            dualFncSelector.Table = DoiTablepManager.Instance.DoipTable;
+            dualFncSelector.Table = DoipTableManager.Instance.DoipTable;
             // Each input takes two slots in the parent index (short and long), so input 3 gives
             // index 6.
             dualFncSelector.ParentIndex = mInputNr * 2;
@@ -733,7 +733,7 @@ namespace be.cyladex.belvevik.forms {
         private void dualFncSelectorButton_FncSetShortChangedEvent(TTFncSet fsShort, TTFncSet fslong, bool fsNew)
         {
             // use clone version of FncSet to pass as argument; this avoid problems when changing ButtonType
-            mIInterface.SetFncSet(mInputNr, true, fsShort.Clone(), DoiTablepManager.Instance.DoipTable);
+            mIInterface.SetFncSet(mInputNr, true, fsShort.Clone(), DoipTableManager.Instance.DoipTable);
 
             if (fsShort.IsEdgeTriggeredRequired())
             {
@@ -753,7 +753,7 @@ namespace be.cyladex.belvevik.forms {
 
             if (fslong != null)
             {
-                mIInterface.SetFncSet(mInputNr, false, fslong, DoiTablepManager.Instance.DoipTable);
+                mIInterface.SetFncSet(mInputNr, false, fslong, DoipTableManager.Instance.DoipTable);
             }
             else
             {
@@ -789,7 +789,7 @@ namespace be.cyladex.belvevik.forms {
                 }
             }
 
-            mIInterface.SetFncSet(mInputNr, false, fslong, DoiTablepManager.Instance.DoipTable);
+            mIInterface.SetFncSet(mInputNr, false, fslong, DoipTableManager.Instance.DoipTable);
 
             if ((mIInterface is AURUS_OLED_Interface) && fsNew)
             {
@@ -821,8 +821,8 @@ namespace be.cyladex.belvevik.forms {
         private void fncSelector_TableChanged(object sender)
         {
             this.SuspendLayout();
-            dualFncSelectorButton.Table = DoiTablepManager.Instance.DoipTable;
-            dualFncSelectorExtra.Table = DoiTablepManager.Instance.DoipTable;
+            dualFncSelectorButton.Table = DoipTableManager.Instance.DoipTable;
+            dualFncSelectorExtra.Table = DoipTableManager.Instance.DoipTable;
             this.ResumeLayout();
         }
 
@@ -862,13 +862,13 @@ namespace be.cyladex.belvevik.forms {
 
         private void fncSelector_New_Button_Clicked(FncSelector sender)
         {
-            FunctionSelectorButtonHandler.Handle_New_Press(DoiTablepManager.Instance.DoipTable, FrmList, sender.GetTTFncSet().mFnc);
+            FunctionSelectorButtonHandler.Handle_New_Press(DoipTableManager.Instance.DoipTable, FrmList, sender.GetTTFncSet().mFnc);
         }
 
         private void fncSelector_Edit_Button_Clicked(FncSelector sender)
         {
             TTFncSet xfs = sender.GetTTFncSet();
-            FunctionSelectorButtonHandler.TryHandle_Edit_Press(DoiTablepManager.Instance.DoipTable, FrmList, xfs.mFnc, xfs.Load, xfs.mCentrale);
+            FunctionSelectorButtonHandler.TryHandle_Edit_Press(DoipTableManager.Instance.DoipTable, FrmList, xfs.mFnc, xfs.Load, xfs.mCentrale);
         }
         #endregion FncSetSwitch_ChangedEvent
     }

@@ -182,7 +182,7 @@ namespace be.cyladex.belvevik.forms
                     // kind.
                     if (index == (int)Constants.Interfaces.AURUS_TFT_READER_TX_TIMER)
                     {
-                        AURUS_Motion_Detector1.SetData((AURUS_SENSE_Interface)mIInterface, DoiTablepManager.Instance.DoipTable);
+                        AURUS_Motion_Detector1.SetData((AURUS_SENSE_Interface)mIInterface, DoipTableManager.Instance.DoipTable);
                         pnlMotionDetectorFeedBackOnIRLed.Visible = true;
                     }
                     SetInputPropertiesPanelsVisibility();
@@ -510,7 +510,7 @@ namespace be.cyladex.belvevik.forms
                     case Constants.Interfaces.SWITCH_BUTTON:
                         return 2;
                     case Constants.Interfaces.MEDIA_SOURCE:
-                        return ((Interface)(DoiTablepManager.Instance.DoipTable.iinterfaces[OldKey])).mOption;
+                        return ((Interface)(DoipTableManager.Instance.DoipTable.iinterfaces[OldKey])).mOption;
                     case Constants.Interfaces.ANALOGINDIC:
                     case Constants.Interfaces.AUDIO_TX_SOURCE:
                         {
@@ -518,7 +518,7 @@ namespace be.cyladex.belvevik.forms
                             // Counts the first address plus every following table entry that is an
                             // analog output. For example, if OldKey+1 and OldKey+2 are analog
                             // outputs and OldKey+3 is not, the result is 3.
-                            while (DoiTablepManager.Instance.DoipTable.iinterfaces.ContainsKey(OldKey + aant) && (((Interface)DoiTablepManager.Instance.DoipTable.iinterfaces[OldKey + aant]).Kind == Constants.Interfaces.ANALOG_OUTPUT_OUT_10 || ((Interface)DoiTablepManager.Instance.DoipTable.iinterfaces[OldKey + aant]).Kind == Constants.Interfaces.ANALOG_OUTPUT_OUT_25))
+                            while (DoipTableManager.Instance.DoipTable.iinterfaces.ContainsKey(OldKey + aant) && (((Interface)DoipTableManager.Instance.DoipTable.iinterfaces[OldKey + aant]).Kind == Constants.Interfaces.ANALOG_OUTPUT_OUT_10 || ((Interface)DoipTableManager.Instance.DoipTable.iinterfaces[OldKey + aant]).Kind == Constants.Interfaces.ANALOG_OUTPUT_OUT_25))
                             {
                                 aant++;
                             }
@@ -541,7 +541,7 @@ namespace be.cyladex.belvevik.forms
                         // because it has no stored followers to count yet.
                         if (mNewII)
                             return 4;
-                        while (DoiTablepManager.Instance.DoipTable.iinterfaces.ContainsKey(OldKey + aant) && (((Interface)DoiTablepManager.Instance.DoipTable.iinterfaces[OldKey + aant]).Kind == Constants.Interfaces.ANALOG_OUTPUT_OUT_10 || ((Interface)DoiTablepManager.Instance.DoipTable.iinterfaces[OldKey + aant]).Kind == Constants.Interfaces.ANALOG_OUTPUT_OUT_25))
+                        while (DoipTableManager.Instance.DoipTable.iinterfaces.ContainsKey(OldKey + aant) && (((Interface)DoipTableManager.Instance.DoipTable.iinterfaces[OldKey + aant]).Kind == Constants.Interfaces.ANALOG_OUTPUT_OUT_10 || ((Interface)DoipTableManager.Instance.DoipTable.iinterfaces[OldKey + aant]).Kind == Constants.Interfaces.ANALOG_OUTPUT_OUT_25))
                         {
                             aant++;
                         }
@@ -580,7 +580,7 @@ namespace be.cyladex.belvevik.forms
             }
             // An address counts as usable if the table reports it free, if it is the interface's
             // original key, or if it is one this interface already occupies.
-            if (DoiTablepManager.Instance.DoipTable.InterfaceFree(input, CountThis) || input == OldKey || AddressFromInterface(ba))
+            if (DoipTableManager.Instance.DoipTable.InterfaceFree(input, CountThis) || input == OldKey || AddressFromInterface(ba))
             {
                 //zien of het type toestel met meerdere adressen in gebruik neemt
                 switch (((Interface)mIInterface).Kind)
@@ -590,7 +590,7 @@ namespace be.cyladex.belvevik.forms
                     case Constants.Interfaces.AUDIO_SOURCE:
                     case Constants.Interfaces.SWITCH_BUTTON:
                         //zien of er al geadresseerd is in onze nieuwe interface
-                        if (!DoiTablepManager.Instance.DoipTable.NextInterfaceFree(input, CountThis) && input != OldKey && !(AddressFromInterface(new BusAdres(ba.CentralUnit, ba.Autobus, ba.AutobusAddress + 1))))
+                        if (!DoipTableManager.Instance.DoipTable.NextInterfaceFree(input, CountThis) && input != OldKey && !(AddressFromInterface(new BusAdres(ba.CentralUnit, ba.Autobus, ba.AutobusAddress + 1))))
                         {
                             return false;
                         }
@@ -605,7 +605,7 @@ namespace be.cyladex.belvevik.forms
                             return false;
                         for (int i = 1; i < aant; i++)
                         {
-                            if (!DoiTablepManager.Instance.DoipTable.InterfaceFree(input + i, CountThis))
+                            if (!DoipTableManager.Instance.DoipTable.InterfaceFree(input + i, CountThis))
                                 return false;
                         }
                         break;
@@ -615,18 +615,18 @@ namespace be.cyladex.belvevik.forms
                         // Any Servus already stored at a target key other than mKey is dropped
                         // first, so the Add calls below cannot hit a duplicate key. Then the entry under the
                         // previous mKey is moved across, or a new one is created.
-                        if (input != mKey && DoiTablepManager.Instance.DoipTable.servussen.ContainsKey(input))
+                        if (input != mKey && DoipTableManager.Instance.DoipTable.servussen.ContainsKey(input))
                         {
-                            DoiTablepManager.Instance.DoipTable.servussen.Remove(input);
+                            DoipTableManager.Instance.DoipTable.servussen.Remove(input);
                         }
-                        if (input != mKey && DoiTablepManager.Instance.DoipTable.servussen.ContainsKey(mKey))
+                        if (input != mKey && DoipTableManager.Instance.DoipTable.servussen.ContainsKey(mKey))
                         {
-                            DoiTablepManager.Instance.DoipTable.servussen.Add(input, DoiTablepManager.Instance.DoipTable.servussen[mKey]);
-                            DoiTablepManager.Instance.DoipTable.servussen.Remove(mKey);
+                            DoipTableManager.Instance.DoipTable.servussen.Add(input, DoipTableManager.Instance.DoipTable.servussen[mKey]);
+                            DoipTableManager.Instance.DoipTable.servussen.Remove(mKey);
                         }
-                        else if (!DoiTablepManager.Instance.DoipTable.servussen.ContainsKey(input))
+                        else if (!DoipTableManager.Instance.DoipTable.servussen.ContainsKey(input))
                         {
-                            DoiTablepManager.Instance.DoipTable.servussen.Add(input, new NBTTABLE.Servus());
+                            DoipTableManager.Instance.DoipTable.servussen.Add(input, new NBTTABLE.Servus());
                         }
                         break;
                 }
@@ -754,11 +754,11 @@ namespace be.cyladex.belvevik.forms
                 // When the address is taken on the new bus, free addresses are tried from 1 up to
                 // 99. Only the first lookup passes false as the second argument of
                 // GetNextIOAdress.
-                adres = DoiTablepManager.Instance.DoipTable.GetNextIOAdress(((CmbObject)cmbCentrale.SelectedItem).Index, false, ((CmbObject)cmbBusNr.SelectedItem).Index, ad);
+                adres = DoipTableManager.Instance.DoipTable.GetNextIOAdress(((CmbObject)cmbCentrale.SelectedItem).Index, false, ((CmbObject)cmbBusNr.SelectedItem).Index, ad);
                 while (!CheckAdres(adres, true) && ad < 99)
                 {
                     ad++;
-                    adres = DoiTablepManager.Instance.DoipTable.GetNextIOAdress(((CmbObject)cmbCentrale.SelectedItem).Index, true, ((CmbObject)cmbBusNr.SelectedItem).Index, ad);
+                    adres = DoipTableManager.Instance.DoipTable.GetNextIOAdress(((CmbObject)cmbCentrale.SelectedItem).Index, true, ((CmbObject)cmbBusNr.SelectedItem).Index, ad);
                 }
                 if (!CheckAdres(adres, true))
                 {
@@ -807,12 +807,12 @@ namespace be.cyladex.belvevik.forms
                 int i = 1;
                 for (; i < aantal; i++)
                 {
-                    if (!DoiTablepManager.Instance.DoipTable.InterfaceFree(mKey + i))
+                    if (!DoipTableManager.Instance.DoipTable.InterfaceFree(mKey + i))
                     {
                         // A following address may be taken only by an interface of the same kind
                         // whose mOption is 0, which means it is already a follower. Any other
                         // occupant blocks the new count.
-                        if ((((Interface)DoiTablepManager.Instance.DoipTable.iinterfaces[mKey + i]).Kind != ((Interface)mIInterface).Kind || (int)((Interface)DoiTablepManager.Instance.DoipTable.iinterfaces[mKey + i]).mOption != 0))
+                        if ((((Interface)DoipTableManager.Instance.DoipTable.iinterfaces[mKey + i]).Kind != ((Interface)mIInterface).Kind || (int)((Interface)DoipTableManager.Instance.DoipTable.iinterfaces[mKey + i]).mOption != 0))
                         {
                             bol = false; break;
                         }

@@ -58,12 +58,12 @@ namespace be.cyladex.belvevik.forms
         //Added to translate function numbers to names
         private string GetDeviceName(TTFncSet fs)
         {
-            return be.cyladex.nbtfile.doip.DoiTablepManager.Instance.DoipTable.GetName(fs);
+            return be.cyladex.nbtfile.doip.DoipTableManager.Instance.DoipTable.GetName(fs);
         }
 
         private TTDevice GetDevice(TTFncSet fs)
         {
-            return be.cyladex.nbtfile.doip.DoiTablepManager.Instance.DoipTable.GetDevice(fs.GetTTAdres());
+            return be.cyladex.nbtfile.doip.DoipTableManager.Instance.DoipTable.GetDevice(fs.GetTTAdres());
         }
 
         private InputStartOffsets GetNextLatch(int kind, bool addMInterface)
@@ -73,11 +73,11 @@ namespace be.cyladex.belvevik.forms
             // central unit number.
             if (mIInterface != null)
             {
-                iLatches = be.cyladex.nbtfile.doip.DoiTablepManager.Instance.DoipTable.GetNextILatch(kind, addMInterface, mIInterface, mIInterface.Address.CentralUnit);
+                iLatches = be.cyladex.nbtfile.doip.DoipTableManager.Instance.DoipTable.GetNextILatch(kind, addMInterface, mIInterface, mIInterface.Address.CentralUnit);
             }
             else
             {
-                iLatches = be.cyladex.nbtfile.doip.DoiTablepManager.Instance.DoipTable.GetNextILatch(kind, false, null, mCentrale.mNr);
+                iLatches = be.cyladex.nbtfile.doip.DoipTableManager.Instance.DoipTable.GetNextILatch(kind, false, null, mCentrale.mNr);
 
             }
 
@@ -244,9 +244,9 @@ namespace be.cyladex.belvevik.forms
                 // A new interface is keyed by the hash code of its address, and OldKey is
                 // overwritten with that key.
                 this.OldKey = mIInterface.Address.GetHashCode();
-                be.cyladex.nbtfile.doip.DoiTablepManager.Instance.DoipTable.iinterfaces.Add(OldKey, mIInterface);
+                be.cyladex.nbtfile.doip.DoipTableManager.Instance.DoipTable.iinterfaces.Add(OldKey, mIInterface);
 
-                mIInterface.AddExtraInterfaces(be.cyladex.nbtfile.doip.DoiTablepManager.Instance.DoipTable);
+                mIInterface.AddExtraInterfaces(be.cyladex.nbtfile.doip.DoipTableManager.Instance.DoipTable);
 
                 isNewII = true;
 
@@ -255,7 +255,7 @@ namespace be.cyladex.belvevik.forms
             {
                 // The interface is looked up by OldKey, so for a new interface this must run after
                 // it was added under its address hash above.
-                AURUS_Motion_Detector1.ConfirmData((AURUS_SENSE_Interface)be.cyladex.nbtfile.doip.DoiTablepManager.Instance.DoipTable.GetInputInterface(OldKey));
+                AURUS_Motion_Detector1.ConfirmData((AURUS_SENSE_Interface)be.cyladex.nbtfile.doip.DoipTableManager.Instance.DoipTable.GetInputInterface(OldKey));
             }
 
             // A changed key overwrites the entry at OldKey and moves the timers from OldKey to
@@ -263,10 +263,10 @@ namespace be.cyladex.belvevik.forms
             if (mKey != OldKey)
             {
                 //Add new interface
-                be.cyladex.nbtfile.doip.DoiTablepManager.Instance.DoipTable.iinterfaces[OldKey] = mIInterface;
+                be.cyladex.nbtfile.doip.DoipTableManager.Instance.DoipTable.iinterfaces[OldKey] = mIInterface;
 
                 //move timers
-                be.cyladex.nbtfile.doip.DoiTablepManager.Instance.DoipTable.ChangeAddresForInputInterface(this.OldKey, mKey);
+                be.cyladex.nbtfile.doip.DoipTableManager.Instance.DoipTable.ChangeAddresForInputInterface(this.OldKey, mKey);
                 isNewII = true;
             }
             else
@@ -274,28 +274,28 @@ namespace be.cyladex.belvevik.forms
                 if (!mNewII)
                 {
                     //change interface
-                    be.cyladex.nbtfile.doip.DoiTablepManager.Instance.DoipTable.iinterfaces[mKey] = mIInterface;
+                    be.cyladex.nbtfile.doip.DoipTableManager.Instance.DoipTable.iinterfaces[mKey] = mIInterface;
                 }
                 //else ->Already added
             }
 
             //save deltatemp
-            be.cyladex.nbtfile.doip.DoiTablepManager.Instance.DoipTable.glbVar.SetDeltaTemp(mDeltaTempVal);
+            be.cyladex.nbtfile.doip.DoipTableManager.Instance.DoipTable.glbVar.SetDeltaTemp(mDeltaTempVal);
 
             // A null zone list was not edited here; the table keeps its current list.
             if (audiozones != null)
             {
-                be.cyladex.nbtfile.doip.DoiTablepManager.Instance.DoipTable.audiozones = audiozones;
+                be.cyladex.nbtfile.doip.DoipTableManager.Instance.DoipTable.audiozones = audiozones;
             }
 
             if (sensorzones != null)
             {
-                be.cyladex.nbtfile.doip.DoiTablepManager.Instance.DoipTable.sensors = sensorzones;
+                be.cyladex.nbtfile.doip.DoipTableManager.Instance.DoipTable.sensors = sensorzones;
             }
 
             if (seczones != null)
             {
-                be.cyladex.nbtfile.doip.DoiTablepManager.Instance.DoipTable.seczones = seczones;
+                be.cyladex.nbtfile.doip.DoipTableManager.Instance.DoipTable.seczones = seczones;
             }
             // New or re-keyed interfaces pass mKey to the grid refill; an unchanged key refills
             // with no argument.
@@ -318,7 +318,7 @@ namespace be.cyladex.belvevik.forms
             // the dialog was open are dropped.
             if (this.DialogResult != DialogResult.OK)
             {
-                be.cyladex.nbtfile.doip.DoiTablepManager.Instance.DoipTable.sensors = this.OriginalSensorZones;
+                be.cyladex.nbtfile.doip.DoipTableManager.Instance.DoipTable.sensors = this.OriginalSensorZones;
             }
         }
 
@@ -355,7 +355,7 @@ namespace be.cyladex.belvevik.forms
         private void btnCancel_Click(object sender, EventArgs e)
         {
             // Cancel restores the sensor zones itself, so it does not rely on the closing handler.
-            be.cyladex.nbtfile.doip.DoiTablepManager.Instance.DoipTable.sensors = this.OriginalSensorZones; //we closed editing, so back in action
+            be.cyladex.nbtfile.doip.DoipTableManager.Instance.DoipTable.sensors = this.OriginalSensorZones; //we closed editing, so back in action
             this.Visible = false;
             this.Dispose();
         }

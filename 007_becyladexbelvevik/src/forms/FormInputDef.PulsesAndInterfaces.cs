@@ -229,7 +229,7 @@ namespace be.cyladex.belvevik.forms
 		{
 			SerialFunctionType serialFunctionType = SerialFunctionType.HVAC;
 			Flasher flasher = new Flasher(1, SerialOutputType.IR);
-			FrmSelectDevice frmSelectDevice = new FrmSelectDevice(flasher, 1, serialFunctionType, FrmList.FrmMain.GetTdsPortList(), DoiTablepManager.Instance);
+			FrmSelectDevice frmSelectDevice = new FrmSelectDevice(flasher, 1, serialFunctionType, FrmList.FrmMain.GetTdsPortList(), DoipTableManager.Instance);
 			frmSelectDevice.SaveIRDBNeeded += delegate(object o, EventArgs i)
 			{
 				new SerialLibrary().SaveIRDB("", false);
@@ -253,7 +253,7 @@ namespace be.cyladex.belvevik.forms
 				}
 				mType = 59;
 			}
-			InputInterface inputInterface = DoiTablepManager.Instance.DoipTable.CreateInterface(mType, mCentrale);
+			InputInterface inputInterface = DoipTableManager.Instance.DoipTable.CreateInterface(mType, mCentrale);
 			if (inputInterface is IR_Cookie_HVAC)
 			{
 				((IR_Cookie_HVAC)inputInterface).SetHVAC(flasher.mDevices[0]);
@@ -264,9 +264,9 @@ namespace be.cyladex.belvevik.forms
 		private void FillInterfaceData()
 		{
 			txbName.Text = mIInterface.Name;
-			for (int i = 0; i < DoiTablepManager.Instance.DoipTable.centrales.Count; i++)
+			for (int i = 0; i < DoipTableManager.Instance.DoipTable.centrales.Count; i++)
 			{
-				cmbCentrale.Items.Add(new CmbObject(DoiTablepManager.Instance.DoipTable.centrales.Keys[i], DoiTablepManager.Instance.DoipTable.centrales.Values[i].ToLongString()));
+				cmbCentrale.Items.Add(new CmbObject(DoipTableManager.Instance.DoipTable.centrales.Keys[i], DoipTableManager.Instance.DoipTable.centrales.Values[i].ToLongString()));
 			}
 			for (int j = 0; j < cmbCentrale.Items.Count; j++)
 			{
@@ -280,7 +280,7 @@ namespace be.cyladex.belvevik.forms
 			// readable while disabled.
 			cmbCentrale.Enabled = false;
 			cmbCentrale.BackColor = Color.White;
-			var availableAutobusNumbers = DoiTablepManager.Instance.DoipTable.centrales[mIInterface.Address.CentralUnit].GetAvailableAutobusNumbers();
+			var availableAutobusNumbers = DoipTableManager.Instance.DoipTable.centrales[mIInterface.Address.CentralUnit].GetAvailableAutobusNumbers();
 			foreach (int value in availableAutobusNumbers)
 			{
 				cmbBusNr.Items.Add(new CmbObject(value, "AUTOBUS " + value));
@@ -296,9 +296,9 @@ namespace be.cyladex.belvevik.forms
 			txbAdress.Text = mIInterface.Address.AutobusAddress.ToString();
 			txbIpAdres.Text = mIInterface.Address.IpAddress;
 			txbPortNr.Text = mIInterface.Address.IpPort.ToString();
-			FillCmbIRZones(cmbAudioZone, DoiTablepManager.Instance.DoipTable.audiozones, mIInterface.mAudiozone);
-			FillCmbIRZones(cmbSensorZone, DoiTablepManager.Instance.DoipTable.sensors, mIInterface.mSensorzone);
-			FillCmbIRZones(cmbRgbZone, DoiTablepManager.Instance.DoipTable.rgbDimmers, mIInterface.mRgbZone);
+			FillCmbIRZones(cmbAudioZone, DoipTableManager.Instance.DoipTable.audiozones, mIInterface.mAudiozone);
+			FillCmbIRZones(cmbSensorZone, DoipTableManager.Instance.DoipTable.sensors, mIInterface.mSensorzone);
+			FillCmbIRZones(cmbRgbZone, DoipTableManager.Instance.DoipTable.rgbDimmers, mIInterface.mRgbZone);
 			chbIREnable.Checked = mIInterface.GetIREnable();
 			// When IR is disabled, the IR-dependent options are turned off, and beep-on-IR is
 			// cleared no matter what was stored.
@@ -343,7 +343,7 @@ namespace be.cyladex.belvevik.forms
 			chbOledLedsOff.Checked = mIInterface.mFeedBackLedsOFF;
 			// The ID code is built by joining the six stored digits from index 5 down to index 0,
 			// in reverse order.
-			txbIDCode.Text = string.Concat(DoiTablepManager.Instance.DoipTable.glbVar.TeltoNummer[5], DoiTablepManager.Instance.DoipTable.glbVar.TeltoNummer[4], DoiTablepManager.Instance.DoipTable.glbVar.TeltoNummer[3], DoiTablepManager.Instance.DoipTable.glbVar.TeltoNummer[2], DoiTablepManager.Instance.DoipTable.glbVar.TeltoNummer[1], DoiTablepManager.Instance.DoipTable.glbVar.TeltoNummer[0]);
+			txbIDCode.Text = string.Concat(DoipTableManager.Instance.DoipTable.glbVar.TeltoNummer[5], DoipTableManager.Instance.DoipTable.glbVar.TeltoNummer[4], DoipTableManager.Instance.DoipTable.glbVar.TeltoNummer[3], DoipTableManager.Instance.DoipTable.glbVar.TeltoNummer[2], DoipTableManager.Instance.DoipTable.glbVar.TeltoNummer[1], DoipTableManager.Instance.DoipTable.glbVar.TeltoNummer[0]);
 			SetMitsubishiSpeedTable();
 			FillModBusSlaveTypes();
 			FillModes();
@@ -365,7 +365,7 @@ namespace be.cyladex.belvevik.forms
 			// index passed in.
 			if (!mNewII)
 			{
-				index = DoiTablepManager.Instance.DoipTable.iinterfaces[mKey].GetKind();
+				index = DoipTableManager.Instance.DoipTable.iinterfaces[mKey].GetKind();
 			}
 			for (int i = 0; i < cmbInterfaces.Items.Count; i++)
 			{

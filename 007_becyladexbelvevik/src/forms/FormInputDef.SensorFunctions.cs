@@ -110,7 +110,7 @@ namespace be.cyladex.belvevik.forms
                             {
                                 mkInc++;
                                 // get earlier interface.
-                                mOption = DoiTablepManager.Instance.DoipTable.iinterfaces[mKey - mkInc].mOption;
+                                mOption = DoipTableManager.Instance.DoipTable.iinterfaces[mKey - mkInc].mOption;
                             }
                         }
                         // The zone index is derived from the module's option block: each option
@@ -197,7 +197,7 @@ namespace be.cyladex.belvevik.forms
         /// </summary>
         private bool CheckSensorFree()
         {
-            if (!DoiTablepManager.Instance.DoipTable.SensorFree(mCentrale, sensorzones))
+            if (!DoipTableManager.Instance.DoipTable.SensorFree(mCentrale, sensorzones))
             {
                 TTMessageBox.Show(RsmInt.GetString("msbtext5"), MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
                 return false;
@@ -250,7 +250,7 @@ namespace be.cyladex.belvevik.forms
             {
                 // The fan-coil function is looked up by the selected load number, so the load must
                 // be a valid index into fanCoilFunctions.
-                var f = DoiTablepManager.Instance.DoipTable.fanCoilFunctions[(int)ldFrom.GetTTFncSet().Load];
+                var f = DoipTableManager.Instance.DoipTable.fanCoilFunctions[(int)ldFrom.GetTTFncSet().Load];
                 s.SetFanCoilLd(index, ldFrom.GetFncSet().GetLd(), f);
                 // A fan coil that supports both modes 95 and 96 serves heating and cooling, so the
                 // opposite arrangement is switched to fan coil (22) and gets a copy of the same
@@ -285,8 +285,8 @@ namespace be.cyladex.belvevik.forms
 
         private void fncSelectorSens_TableChanged(object sender)
         {
-            dualFncSelectorButton.Table = DoiTablepManager.Instance.DoipTable;
-            dualFncSelectorExtra.Table = DoiTablepManager.Instance.DoipTable;
+            dualFncSelectorButton.Table = DoipTableManager.Instance.DoipTable;
+            dualFncSelectorExtra.Table = DoipTableManager.Instance.DoipTable;
         }
 
         private void cmbCooling_SelectedValueChanged(object sender, EventArgs e)
@@ -310,7 +310,7 @@ namespace be.cyladex.belvevik.forms
                 // Show help item which was the default.
                 var defaultCoolingSet = cmbCooling.Items.OfType<ResourceCmbObjectT<CoolingSystemType>>()
                     .FirstOrDefault(
-                        x => DoiTablepManager.Instance.DoipTable.glbVar.koeling.Id == x.DataObject.Id);
+                        x => DoipTableManager.Instance.DoipTable.glbVar.koeling.Id == x.DataObject.Id);
 
                 if (defaultCoolingSet != null)
                 {
@@ -350,7 +350,7 @@ namespace be.cyladex.belvevik.forms
                 // Show help item which was the default.
                 var defaultHeatingSet = cmbHeating.Items.OfType<ResourceCmbObjectT<HeatingSystemType>>()
                     .FirstOrDefault(
-                        x => DoiTablepManager.Instance.DoipTable.glbVar.verwarming.Id == x.DataObject.Id);
+                        x => DoipTableManager.Instance.DoipTable.glbVar.verwarming.Id == x.DataObject.Id);
 
                 if (defaultHeatingSet != null)
                 {
@@ -487,7 +487,7 @@ namespace be.cyladex.belvevik.forms
                     lbl2.Text = RsmInt.GetString("AnalogOutput") +
                                 Math.Round(
                                     50.0f /
-                                    DoiTablepManager.Instance.DoipTable.glbVar.getAnalogDeltaVal(), 0) +
+                                    DoipTableManager.Instance.DoipTable.glbVar.getAnalogDeltaVal(), 0) +
                                 RsmInt.GetString("percentage") + ")";
                     lbl1.Visible = true;
                     lbl2.Visible = true;
@@ -511,9 +511,9 @@ namespace be.cyladex.belvevik.forms
                     // The medium and high stage labels show half and the full analog delta; with a
                     // delta of 2 they read -1 and -2.
                     lbl2.Text = RsmInt.GetString("SpeedMed") + " -" +
-                                DoiTablepManager.Instance.DoipTable.glbVar.getAnalogDeltaVal() / 2f + RsmInt.GetString("SpeedEnd");
+                                DoipTableManager.Instance.DoipTable.glbVar.getAnalogDeltaVal() / 2f + RsmInt.GetString("SpeedEnd");
                     lbl3.Text = RsmInt.GetString("SpeedHigh") + " -" +
-                                DoiTablepManager.Instance.DoipTable.glbVar.getAnalogDeltaVal() + RsmInt.GetString("SpeedEnd");
+                                DoipTableManager.Instance.DoipTable.glbVar.getAnalogDeltaVal() + RsmInt.GetString("SpeedEnd");
                     lbl1.Visible = true;
                     lbl2.Visible = true;
                     lbl3.Visible = true;

@@ -143,7 +143,7 @@ namespace be.cyladex.belvevik.forms
 
         private void InitFncSelectorHeatCool(FncSelector fncsel, int parentopt, int parentindex)
         {
-            fncsel.setTables(DoiTablepManager.Instance.DoipTable);
+            fncsel.setTables(DoipTableManager.Instance.DoipTable);
             fncsel.setParentFnc(20);
             fncsel.setParentOpt(parentopt);
             fncsel.setParentIndex(parentindex);
@@ -619,7 +619,7 @@ namespace be.cyladex.belvevik.forms
                 // Daikin window: day minus hysteresis must stay at or above 16 and day plus
                 // hysteresis plus the global delta at or below 32. Example: day 20, hysteresis
                 // 2.5, delta 2 gives 17.5 and 24.5, which passes.
-                if (text1 - text2 < 16 || text1 + text2 + DoiTablepManager.Instance.DoipTable.glbVar.getDeltaTempVal() > 32)
+                if (text1 - text2 < 16 || text1 + text2 + DoipTableManager.Instance.DoipTable.glbVar.getDeltaTempVal() > 32)
                 {
                     TTMessageBox.Show(RsmInt.GetString("msbText10"));
                     // Rejected values are overwritten by reloading the stored presets, so the
@@ -632,7 +632,7 @@ namespace be.cyladex.belvevik.forms
             {
                 // Mitsubishi window is 17 to 30 on the same two sums. The lower bound matches the
                 // night default of 17 set for non-Daikin sensors in SetSensorDefaults.
-                if (text1 - text2 < 17 || text1 + text2 + DoiTablepManager.Instance.DoipTable.glbVar.getDeltaTempVal() > 30)
+                if (text1 - text2 < 17 || text1 + text2 + DoipTableManager.Instance.DoipTable.glbVar.getDeltaTempVal() > 30)
                 {
                     TTMessageBox.Show(RsmInt.GetString("msbText12"));
                     InitSensorPresets(sens);
@@ -644,7 +644,7 @@ namespace be.cyladex.belvevik.forms
                 // IR Cookie window is 16 to 30. When auto mode is enabled, day plus the global
                 // delta must also reach 21. Example: day 18 with delta 2 gives 20, which is
                 // rejected.
-                if (text1 - text2 < 16 || text1 + text2 + DoiTablepManager.Instance.DoipTable.glbVar.getDeltaTempVal() > 30 || (text1 + DoiTablepManager.Instance.DoipTable.glbVar.getDeltaTempVal() < 21 && DoiTablepManager.Instance.DoipTable.glbVar.AutoModeEnabled))
+                if (text1 - text2 < 16 || text1 + text2 + DoipTableManager.Instance.DoipTable.glbVar.getDeltaTempVal() > 30 || (text1 + DoipTableManager.Instance.DoipTable.glbVar.getDeltaTempVal() < 21 && DoipTableManager.Instance.DoipTable.glbVar.AutoModeEnabled))
                 {
                     TTMessageBox.Show(RsmInt.GetString("msbText16"));
                     InitSensorPresets(sens);

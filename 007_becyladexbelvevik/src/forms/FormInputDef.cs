@@ -313,9 +313,9 @@ namespace be.cyladex.belvevik.forms
             // The interface's address names its central unit, which is looked up in the shared
             // centrales table.
             mCentrale =
-                DoiTablepManager.Instance.DoipTable.centrales[
-                    ((Interface) DoiTablepManager.Instance.DoipTable.iinterfaces[key]).Address.CentralUnit];
-            mType = ((Interface) DoiTablepManager.Instance.DoipTable.iinterfaces[key]).GetKind();
+                DoipTableManager.Instance.DoipTable.centrales[
+                    ((Interface) DoipTableManager.Instance.DoipTable.iinterfaces[key]).Address.CentralUnit];
+            mType = ((Interface) DoipTableManager.Instance.DoipTable.iinterfaces[key]).GetKind();
             mKey = key;
             OldKey = key;
             Initialize();
@@ -331,9 +331,9 @@ namespace be.cyladex.belvevik.forms
             InitForm = true;
             FrmList = new FormList(parent, 203);
             mCentrale =
-                DoiTablepManager.Instance.DoipTable.centrales[
-                    ((Interface) DoiTablepManager.Instance.DoipTable.iinterfaces[key]).Address.CentralUnit];
-            mType = ((Interface) DoiTablepManager.Instance.DoipTable.iinterfaces[key]).GetKind();
+                DoipTableManager.Instance.DoipTable.centrales[
+                    ((Interface) DoipTableManager.Instance.DoipTable.iinterfaces[key]).Address.CentralUnit];
+            mType = ((Interface) DoipTableManager.Instance.DoipTable.iinterfaces[key]).GetKind();
             mKey = key;
             OldKey = key;
             Initialize();
@@ -400,12 +400,12 @@ namespace be.cyladex.belvevik.forms
             //
             // Get DoipTable Objects
             //
-            OriginalSensorZones = DoiTablepManager.Instance.DoipTable.sensors.Clone();
+            OriginalSensorZones = DoipTableManager.Instance.DoipTable.sensors.Clone();
             // Clones are edited while the form is open, so the shared table stays as it was unless
             // the changes are saved.
-            audiozones = DoiTablepManager.Instance.DoipTable.audiozones.Clone();
-            sensorzones = DoiTablepManager.Instance.DoipTable.sensors.Clone();
-            mDeltaTempVal = DoiTablepManager.Instance.DoipTable.glbVar.getDeltaTempVal();
+            audiozones = DoipTableManager.Instance.DoipTable.audiozones.Clone();
+            sensorzones = DoipTableManager.Instance.DoipTable.sensors.Clone();
+            mDeltaTempVal = DoipTableManager.Instance.DoipTable.glbVar.getDeltaTempVal();
 
             //
             // Make temporary interface
@@ -494,8 +494,8 @@ namespace be.cyladex.belvevik.forms
 
             // The function selectors need the shared table before any function data is loaded into
             // them.
-            dualFncSelectorButton.Table = DoiTablepManager.Instance.DoipTable;
-            dualFncSelectorExtra.Table = DoiTablepManager.Instance.DoipTable;
+            dualFncSelectorButton.Table = DoipTableManager.Instance.DoipTable;
+            dualFncSelectorExtra.Table = DoipTableManager.Instance.DoipTable;
             
             //
             // Initialize Sensor controls
@@ -521,7 +521,7 @@ namespace be.cyladex.belvevik.forms
                     //
                     FillCmbGalaxyZoneNr();
 
-                    seczones = DoiTablepManager.Instance.DoipTable.seczones.Clone();
+                    seczones = DoipTableManager.Instance.DoipTable.seczones.Clone();
                     //
                     // Find out if called interface has secundary sets, if so
                     // check if they're enabled or disabled.

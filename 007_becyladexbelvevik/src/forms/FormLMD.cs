@@ -123,7 +123,7 @@ namespace be.cyladex.belvevik.forms
             if (mKey == -1)
             {
                 mNew = true;
-                mKey = DoiTablepManager.Instance.DoipTable.GetNextFunctionAdress(mOption);
+                mKey = DoipTableManager.Instance.DoipTable.GetNextFunctionAdress(mOption);
                 if (mKey == -1)
                 {
                     if (mOption == 9)
@@ -152,7 +152,7 @@ namespace be.cyladex.belvevik.forms
             {
                 functionSelectors[x].setParentFnc(mOption);
                 functionSelectors[x].setParentIndex(x);
-                functionSelectors[x].setTables(DoiTablepManager.Instance.DoipTable);
+                functionSelectors[x].setTables(DoipTableManager.Instance.DoipTable);
                 functionSelectors[x].Changed += fncSelector_Changed;
                 functionSelectors[x].TableChanged += fncSelector_TableChanged;
                 functionSelectors[x].New_Button_Clicked += fncSelector_New_Button_Clicked;
@@ -223,21 +223,21 @@ namespace be.cyladex.belvevik.forms
             switch (mOption)
             {
                 case 8:
-                    DoiTablepManager.Instance.DoipTable.localmoods[mKey] = mLMD;
+                    DoipTableManager.Instance.DoipTable.localmoods[mKey] = mLMD;
                     if (mLMD.Dimmable)
                     {
-                        DoiTablepManager.Instance.DoipTable.UpdateDimmableGroup(mKey);
+                        DoipTableManager.Instance.DoipTable.UpdateDimmableGroup(mKey);
                     }
                     else
                     {
-                        DoiTablepManager.Instance.DoipTable.DeleteDimmableGroup(mKey);
+                        DoipTableManager.Instance.DoipTable.DeleteDimmableGroup(mKey);
                     }
                     break;
                 case 9:
-                    DoiTablepManager.Instance.DoipTable.timedlmoods[mKey] = mLMD;
+                    DoipTableManager.Instance.DoipTable.timedlmoods[mKey] = mLMD;
                     break;
                 case 118:
-                    DoiTablepManager.Instance.DoipTable.stepfuncties[mKey] = mLMD;
+                    DoipTableManager.Instance.DoipTable.stepfuncties[mKey] = mLMD;
                     break;
             }
 
@@ -279,13 +279,13 @@ namespace be.cyladex.belvevik.forms
                 switch (mOption)
                 {
                     case 8:
-                        DoiTablepManager.Instance.DoipTable.localmoods.Remove(mKey);
+                        DoipTableManager.Instance.DoipTable.localmoods.Remove(mKey);
                         break;
                     case 9:
-                        DoiTablepManager.Instance.DoipTable.timedlmoods.Remove(mKey);
+                        DoipTableManager.Instance.DoipTable.timedlmoods.Remove(mKey);
                         break;
                     case 118:
-                        DoiTablepManager.Instance.DoipTable.stepfuncties.Remove(mKey);
+                        DoipTableManager.Instance.DoipTable.stepfuncties.Remove(mKey);
                         break;
                 }
             }
@@ -302,7 +302,7 @@ namespace be.cyladex.belvevik.forms
         {
             int selected = cmbRooms.SelectedIndex;
             int count = cmbRooms.Items.Count;
-            int tocreate = DoiTablepManager.Instance.DoipTable.RoomFree();
+            int tocreate = DoipTableManager.Instance.DoipTable.RoomFree();
             FormRoom frm = new FormRoom(FrmList, FrmList.FrmMain.GlbVar, FrmList.Rsm, FrmList.RsmPS, -1);
             frm.ShowDialog();
             FillcmbRooms();
@@ -362,20 +362,20 @@ namespace be.cyladex.belvevik.forms
             SuspendLayout();
             for (int x = 0; x < 10; x++)
             {
-                functionSelectors[x].setTables(DoiTablepManager.Instance.DoipTable);
+                functionSelectors[x].setTables(DoipTableManager.Instance.DoipTable);
             }
             ResumeLayout();
         }
 
         private void fncSelector_New_Button_Clicked(FncSelector sender)
         {
-            FunctionSelectorButtonHandler.Handle_New_Press(DoiTablepManager.Instance.DoipTable, this.FrmList, sender.GetTTFncSet().mFnc);
+            FunctionSelectorButtonHandler.Handle_New_Press(DoipTableManager.Instance.DoipTable, this.FrmList, sender.GetTTFncSet().mFnc);
         }
 
         private void fncSelector_Edit_Button_Clicked(FncSelector sender)
         {
             var container = sender.GetTTFncSet();
-            FunctionSelectorButtonHandler.TryHandle_Edit_Press(DoiTablepManager.Instance.DoipTable, this.FrmList, container.mFnc, container.Load, container.mCentrale);
+            FunctionSelectorButtonHandler.TryHandle_Edit_Press(DoipTableManager.Instance.DoipTable, this.FrmList, container.mFnc, container.Load, container.mCentrale);
         }
 
         private void cmbRooms_SelectedIndexChanged(object sender, EventArgs e)
@@ -420,36 +420,36 @@ namespace be.cyladex.belvevik.forms
                         // A new mood is added to the table at once, so its key counts as taken.
                         // btnCancel_Click removes it again.
                         mLMD = new TTLocalMood("LMD " + mKey, (short)mKey, 8);
-                        DoiTablepManager.Instance.DoipTable.localmoods.Add(mKey, mLMD);
+                        DoipTableManager.Instance.DoipTable.localmoods.Add(mKey, mLMD);
                     }
                     else
                     {
                         // Existing entries are edited on a clone, so nothing reaches the table
                         // until OK writes the clone back under the same key.
-                        mLMD = (TTLocalMood)DoiTablepManager.Instance.DoipTable.localmoods[mKey].Clone();
+                        mLMD = (TTLocalMood)DoipTableManager.Instance.DoipTable.localmoods[mKey].Clone();
                     }
                     break;
                 case 9:
                     if (mNew)
                     {
                         mLMD = new TTLocalMood("TLM " + mKey, (short)mKey, 9);
-                        DoiTablepManager.Instance.DoipTable.timedlmoods.Add(mKey, mLMD);
+                        DoipTableManager.Instance.DoipTable.timedlmoods.Add(mKey, mLMD);
                         mLMD.mToggle = false;
                     }
                     else
                     {
-                        mLMD = (TTLocalMood)DoiTablepManager.Instance.DoipTable.timedlmoods[mKey].Clone();
+                        mLMD = (TTLocalMood)DoipTableManager.Instance.DoipTable.timedlmoods[mKey].Clone();
                     }
                     break;
                 case 118:
                     if (mNew)
                     {
                         mLMD = new TTLocalMood("STEP " + mKey, (short)mKey, 118);
-                        DoiTablepManager.Instance.DoipTable.stepfuncties.Add(mKey, mLMD);
+                        DoipTableManager.Instance.DoipTable.stepfuncties.Add(mKey, mLMD);
                     }
                     else
                     {
-                        mLMD = (TTLocalMood)DoiTablepManager.Instance.DoipTable.stepfuncties[mKey].Clone();
+                        mLMD = (TTLocalMood)DoipTableManager.Instance.DoipTable.stepfuncties[mKey].Clone();
                     }
                     break;
             }
@@ -458,7 +458,7 @@ namespace be.cyladex.belvevik.forms
         private void FillcmbRooms()
         {
             cmbRooms.Items.Clear();
-            ObjectList<int, Room> rooms = DoiTablepManager.Instance.DoipTable.rooms;
+            ObjectList<int, Room> rooms = DoipTableManager.Instance.DoipTable.rooms;
 
             if (rooms == null)
             {

@@ -258,7 +258,7 @@ namespace be.cyladex.belvevik.forms
           bool showCentrale = false;
           // The central unit name is put in front of numbers only when the project holds more than
           // one central unit.
-          if (DoiTablepManager.Instance.DoipTable.centrales.Count > 1)
+          if (DoipTableManager.Instance.DoipTable.centrales.Count > 1)
               showCentrale = true;
           switch (this.mKind)
           {
@@ -267,7 +267,7 @@ namespace be.cyladex.belvevik.forms
               
               case 211:                                              //I-Interfaces
                   SetupDataGrid(2);
-                  SortedList<int, InputInterface> iinterfaces = DoiTablepManager.Instance.DoipTable.iinterfaces;
+                  SortedList<int, InputInterface> iinterfaces = DoipTableManager.Instance.DoipTable.iinterfaces;
                   for (int i = 0; i < iinterfaces.Count; i++)
                   {
                       if (iinterfaces.Values[i].Address.CentralUnit == central.mNr)
@@ -280,7 +280,7 @@ namespace be.cyladex.belvevik.forms
                   break;
               case 214:                                              //Input List
                   SetupDataGrid(2);
-                  SortedList<int, InputInterface> iinterfaces_2 = DoiTablepManager.Instance.DoipTable.iinterfaces;
+                  SortedList<int, InputInterface> iinterfaces_2 = DoipTableManager.Instance.DoipTable.iinterfaces;
                   for (int i = 0; i < iinterfaces_2.Count; i++)
                   {
                       if (iinterfaces_2.Values[i].Address.CentralUnit == central.mNr)
@@ -310,46 +310,46 @@ namespace be.cyladex.belvevik.forms
               case 212:                                              //Audio Zone List
                   SetupDataGrid(2);
                   sortlist = new List<SortItem>();
-                  for (int i = 0; i < DoiTablepManager.Instance.DoipTable.audiozones.Count; i++)
+                  for (int i = 0; i < DoipTableManager.Instance.DoipTable.audiozones.Count; i++)
                   {
-                      if (DoiTablepManager.Instance.DoipTable.audiozones.Values[i].Centrale == FrmMain.mCentrale.mNr)
+                      if (DoipTableManager.Instance.DoipTable.audiozones.Values[i].Centrale == FrmMain.mCentrale.mNr)
                       {
                           string name = "";
                           if (showCentrale)
                               name = CentralUnit.GetCentralUnitName((int)central.mNr) + " ";
                           // Audio zones are numbered by their Load, while sensor zones below are
                           // numbered by their key.
-                          name += DoiTablepManager.Instance.DoipTable.audiozones.Values[i].Load;
+                          name += DoipTableManager.Instance.DoipTable.audiozones.Values[i].Load;
                           name = name.PadLeft(2, '0');
                           sortlist.Add(new SortItem(FrmMain.GlbVar.FncShort[31] + " " + name,
-                                           new CmbObject(DoiTablepManager.Instance.DoipTable.audiozones.Keys[i],
-                                                         DoiTablepManager.Instance.DoipTable.audiozones.Values[i].Name)));
+                                           new CmbObject(DoipTableManager.Instance.DoipTable.audiozones.Keys[i],
+                                                         DoipTableManager.Instance.DoipTable.audiozones.Values[i].Name)));
                       }
                   }
                   break;
               case 213:                                              //Sensor Zone List
                   SetupDataGrid(2);
                   sortlist = new List<SortItem>();
-                  for (int i = 0; i < DoiTablepManager.Instance.DoipTable.sensors.Count; i++)
+                  for (int i = 0; i < DoipTableManager.Instance.DoipTable.sensors.Count; i++)
                   {
-                      if (DoiTablepManager.Instance.DoipTable.sensors.Values[i].Centrale == FrmMain.mCentrale.mNr)
+                      if (DoipTableManager.Instance.DoipTable.sensors.Values[i].Centrale == FrmMain.mCentrale.mNr)
                       {
                           string name = "";
                           if (showCentrale)
                               name = CentralUnit.GetCentralUnitName((int)central.mNr) + " ";
                           // Only the low 12 bits of the sensor key are shown: key 0x1005 shows as
                           // 5, then padded to "05".
-                          name += DoiTablepManager.Instance.DoipTable.sensors.Keys[i] & 0x0FFF;
+                          name += DoipTableManager.Instance.DoipTable.sensors.Keys[i] & 0x0FFF;
                           name = name.PadLeft(2, '0');
                           sortlist.Add(new SortItem(FrmMain.GlbVar.FncShort[20] + " " + name,
-                                           new CmbObject(DoiTablepManager.Instance.DoipTable.sensors.Keys[i],
-                                                         DoiTablepManager.Instance.DoipTable.sensors.Values[i].Name)));
+                                           new CmbObject(DoipTableManager.Instance.DoipTable.sensors.Keys[i],
+                                                         DoipTableManager.Instance.DoipTable.sensors.Values[i].Name)));
                       }
                   }
                   break;
                 case 207:                                              //Outputs
                   SetupDataGrid(2);
-                  SortedList<int, OutputInterface> mInterfaces = DoiTablepManager.Instance.DoipTable.ointerfaces;
+                  SortedList<int, OutputInterface> mInterfaces = DoipTableManager.Instance.DoipTable.ointerfaces;
                   for (int i = 0; i < mInterfaces.Count; i++)
                   {
                       if (mInterfaces.Values[i].Address.CentralUnit == central.mNr)
@@ -364,7 +364,7 @@ namespace be.cyladex.belvevik.forms
               case 208:                                              //Relay List
 
                   SetupDataGrid(4);
-                  SortedList<int, OutputInterface> OInterfaces = DoiTablepManager.Instance.DoipTable.ointerfaces;
+                  SortedList<int, OutputInterface> OInterfaces = DoipTableManager.Instance.DoipTable.ointerfaces;
                   for (int i = 0; i < OInterfaces.Count; i++)
                   {
                       if (OInterfaces.Values[i].mRelays.Count > 0 && OInterfaces.Values[i].Address.CentralUnit == central.mNr)
@@ -384,8 +384,8 @@ namespace be.cyladex.belvevik.forms
                                           else
                                               shortname += ((inter.mRelStart + pair.Key));
 
-                                          roomobj = new CmbObject(pair.Value.Room, DoiTablepManager.Instance.DoipTable.GetRoomName(pair.Value.Room));
-                                          iconobj = new CmbObject(pair.Value.Icon, DoiTablepManager.Instance.DoipTable.GetIconName(pair.Value.Icon));
+                                          roomobj = new CmbObject(pair.Value.Room, DoipTableManager.Instance.DoipTable.GetRoomName(pair.Value.Room));
+                                          iconobj = new CmbObject(pair.Value.Icon, DoipTableManager.Instance.DoipTable.GetIconName(pair.Value.Icon));
                                           nameobj = new CmbObject(inter.mRelStart + pair.Key, pair.Value.Name);
                                           sortlist.Add(new SortItem(shortname, roomobj, iconobj, nameobj));
                                       }
@@ -397,7 +397,7 @@ namespace be.cyladex.belvevik.forms
                   break;
               case 209:                                              //Dimmer List
                   SetupDataGrid(4);
-                  SortedList<int, OutputInterface> OInterfaces2 = DoiTablepManager.Instance.DoipTable.ointerfaces;
+                  SortedList<int, OutputInterface> OInterfaces2 = DoipTableManager.Instance.DoipTable.ointerfaces;
                   for (int i = 0; i < OInterfaces2.Count; i++)
                   {
                       if (OInterfaces2.Values[i].mDimmers.Count > 0 && OInterfaces2.Values[i].Address.CentralUnit == central.mNr)
@@ -411,8 +411,8 @@ namespace be.cyladex.belvevik.forms
                               else
                                   shortname += ((inter.mDimStart + pair.Key));
 
-                              roomobj = new CmbObject(pair.Value.Room, DoiTablepManager.Instance.DoipTable.GetRoomName(pair.Value.Room));
-                              iconobj = new CmbObject(pair.Value.Icon, DoiTablepManager.Instance.DoipTable.GetIconName(pair.Value.Icon));
+                              roomobj = new CmbObject(pair.Value.Room, DoipTableManager.Instance.DoipTable.GetRoomName(pair.Value.Room));
+                              iconobj = new CmbObject(pair.Value.Icon, DoipTableManager.Instance.DoipTable.GetIconName(pair.Value.Icon));
                               nameobj = new CmbObject(inter.mDimStart + pair.Key, pair.Value.Name);
                               sortlist.Add(new SortItem(shortname, roomobj, iconobj, nameobj));
                           }
@@ -422,7 +422,7 @@ namespace be.cyladex.belvevik.forms
               case 210:                                              //Motor List
 
                   SetupDataGrid(4);
-                  SortedList<int, OutputInterface> OInterfaces3 = DoiTablepManager.Instance.DoipTable.ointerfaces;
+                  SortedList<int, OutputInterface> OInterfaces3 = DoipTableManager.Instance.DoipTable.ointerfaces;
                   for (int i = 0; i < OInterfaces3.Count; i++)
                   {
                       if (OInterfaces3.Values[i].mMotors.Count > 0 && OInterfaces3.Values[i].Address.CentralUnit == central.mNr)
@@ -436,8 +436,8 @@ namespace be.cyladex.belvevik.forms
                               else
                                   shortname += ((inter.mMotStart + pair.Key));
 
-                              roomobj = new CmbObject(pair.Value.Room, DoiTablepManager.Instance.DoipTable.GetRoomName(pair.Value.Room));
-                              iconobj = new CmbObject(pair.Value.Icon, DoiTablepManager.Instance.DoipTable.GetIconName(pair.Value.Icon));
+                              roomobj = new CmbObject(pair.Value.Room, DoipTableManager.Instance.DoipTable.GetRoomName(pair.Value.Room));
+                              iconobj = new CmbObject(pair.Value.Icon, DoipTableManager.Instance.DoipTable.GetIconName(pair.Value.Icon));
                               nameobj = new CmbObject(inter.mMotStart + pair.Key, pair.Value.Name);
                               sortlist.Add(new SortItem(shortname, roomobj, iconobj, nameobj));
                           }
@@ -452,84 +452,84 @@ namespace be.cyladex.belvevik.forms
                   break;
               case 8:                                                //Local Moods
                    SetupDataGrid(4);
-                  sortlist = FillDataGridRows(DoiTablepManager.Instance.DoipTable.localmoods, FrmMain.GlbVar.FncShort[8], false);
+                  sortlist = FillDataGridRows(DoipTableManager.Instance.DoipTable.localmoods, FrmMain.GlbVar.FncShort[8], false);
                   break;
               case 217: //RGB Dimmers
                   SetupDataGrid(4);
-                  sortlist = FillDataGridRows(DoiTablepManager.Instance.DoipTable.rgbDimmers, FrmMain.GlbVar.FncShort[217], showCentrale, true);
+                  sortlist = FillDataGridRows(DoipTableManager.Instance.DoipTable.rgbDimmers, FrmMain.GlbVar.FncShort[217], showCentrale, true);
                   break;
                 
                 case 12:                                               //Motion Detectors
                   SetupDataGrid(2);
-                  sortlist = FillDataGridRows(DoiTablepManager.Instance.DoipTable.motionDetectors, FrmMain.GlbVar.FncShort[12], false);
+                  sortlist = FillDataGridRows(DoipTableManager.Instance.DoipTable.motionDetectors, FrmMain.GlbVar.FncShort[12], false);
                   break;
                 case 5:                                                //Timed Functions
                   SetupDataGrid(4);
-                  sortlist = FillDataGridRows(DoiTablepManager.Instance.DoipTable.timedfncs, FrmMain.GlbVar.FncShort[5], false);
+                  sortlist = FillDataGridRows(DoipTableManager.Instance.DoipTable.timedfncs, FrmMain.GlbVar.FncShort[5], false);
                   break;
               case 218:                                                //IP-Cameras
                   SetupDataGrid(2);
-                  sortlist = FillDataGridRows(DoiTablepManager.Instance.DoipTable.videoDoorPhones, FrmMain.GlbVar.FncShort[218], false);
+                  sortlist = FillDataGridRows(DoipTableManager.Instance.DoipTable.videoDoorPhones, FrmMain.GlbVar.FncShort[218], false);
                   break;
                 case 6:                                                //Motor Functions
                   SetupDataGrid(4);
-                  sortlist = FillDataGridRows(DoiTablepManager.Instance.DoipTable.motorfncs, FrmMain.GlbVar.FncShort[6], showCentrale);
+                  sortlist = FillDataGridRows(DoipTableManager.Instance.DoipTable.motorfncs, FrmMain.GlbVar.FncShort[6], showCentrale);
                   break;
                 case 7:                                                //Fan Functions
                   SetupDataGrid(2);
-                  sortlist = FillDataGridRows(DoiTablepManager.Instance.DoipTable.fanfncs, FrmMain.GlbVar.FncShort[7], false);
+                  sortlist = FillDataGridRows(DoipTableManager.Instance.DoipTable.fanfncs, FrmMain.GlbVar.FncShort[7], false);
                   break;
                case 19:                                                // Ventilation functions
                   SetupDataGrid(4);
-                  sortlist = FillDataGridRows(DoiTablepManager.Instance.DoipTable.ventfncs, FrmMain.GlbVar.FncShort[19], showCentrale, true);
+                  sortlist = FillDataGridRows(DoipTableManager.Instance.DoipTable.ventfncs, FrmMain.GlbVar.FncShort[19], showCentrale, true);
                   break;
                case 22:                                                // FanCoil functions
                   SetupDataGrid(2);
-                  sortlist = FillDataGridRows(DoiTablepManager.Instance.DoipTable.fanCoilFunctions, FrmMain.GlbVar.FncShort[22], showCentrale, true);
+                  sortlist = FillDataGridRows(DoipTableManager.Instance.DoipTable.fanCoilFunctions, FrmMain.GlbVar.FncShort[22], showCentrale, true);
                   break;
               case 9:                                                //Timed Local Moods
                   SetupDataGrid(4);
-                  sortlist = FillDataGridRows(DoiTablepManager.Instance.DoipTable.timedlmoods, FrmMain.GlbVar.FncShort[9], false);
+                  sortlist = FillDataGridRows(DoipTableManager.Instance.DoipTable.timedlmoods, FrmMain.GlbVar.FncShort[9], false);
                   break;
               case 118:                                              //Step Functions
                   SetupDataGrid(4);
-                  sortlist = FillDataGridRows(DoiTablepManager.Instance.DoipTable.stepfuncties, FrmMain.GlbVar.FncShort[118], false);
+                  sortlist = FillDataGridRows(DoipTableManager.Instance.DoipTable.stepfuncties, FrmMain.GlbVar.FncShort[118], false);
                   break;
               case 10:                                               //General Moods
                   SetupDataGrid(4);
-                  sortlist = FillDataGridRows(DoiTablepManager.Instance.DoipTable.generalmoods, FrmMain.GlbVar.FncShort[10], false, true);
+                  sortlist = FillDataGridRows(DoipTableManager.Instance.DoipTable.generalmoods, FrmMain.GlbVar.FncShort[10], false, true);
                   break;
               case 11:                                               //Transitional Functions
                   SetupDataGrid(2);
-                  sortlist = FillDataGridRows(DoiTablepManager.Instance.DoipTable.transfncs, FrmMain.GlbVar.FncShort[11], false);
+                  sortlist = FillDataGridRows(DoipTableManager.Instance.DoipTable.transfncs, FrmMain.GlbVar.FncShort[11], false);
                   break;
               case 54:                                               //Messages
                   SetupDataGrid(2);
-                  sortlist = FillDataGridRows(DoiTablepManager.Instance.DoipTable.messages, FrmMain.GlbVar.FncShort[54], false);
+                  sortlist = FillDataGridRows(DoipTableManager.Instance.DoipTable.messages, FrmMain.GlbVar.FncShort[54], false);
                   break;
               case 60:                                               //Conditions
                   SetupDataGrid(2);
-                  sortlist = FillDataGridRows(DoiTablepManager.Instance.DoipTable.conditions, FrmMain.GlbVar.FncShort[60], false);
+                  sortlist = FillDataGridRows(DoipTableManager.Instance.DoipTable.conditions, FrmMain.GlbVar.FncShort[60], false);
                   break;
               case 3:                                                //Process Functions
                   SetupDataGrid(2);
-                  sortlist = FillDataGridRows(DoiTablepManager.Instance.DoipTable.procesfncs, FrmMain.GlbVar.FncShort[3], false);
+                  sortlist = FillDataGridRows(DoipTableManager.Instance.DoipTable.procesfncs, FrmMain.GlbVar.FncShort[3], false);
                   break;
               case 23:                                               //Calculation
                   SetupDataGrid(2);
-                  sortlist = FillDataGridRows(DoiTablepManager.Instance.DoipTable.calculations, FrmMain.GlbVar.FncShort[23], false);
+                  sortlist = FillDataGridRows(DoipTableManager.Instance.DoipTable.calculations, FrmMain.GlbVar.FncShort[23], false);
                   break;
               case 4:                                                //IfElse Statements
                   SetupDataGrid(2);
-                  sortlist = FillDataGridRows(DoiTablepManager.Instance.DoipTable.ifelsefncs, FrmMain.GlbVar.FncShort[4], false);
+                  sortlist = FillDataGridRows(DoipTableManager.Instance.DoipTable.ifelsefncs, FrmMain.GlbVar.FncShort[4], false);
                   break;
               case 15:                                               //Flags
                   SetupDataGrid(4);
-                  sortlist = FillDataGridRows(DoiTablepManager.Instance.DoipTable.flags, FrmMain.GlbVar.FncShort[15], false);
+                  sortlist = FillDataGridRows(DoipTableManager.Instance.DoipTable.flags, FrmMain.GlbVar.FncShort[15], false);
                   break;
               case 101:                                              //Rooms
                   SetupDataGrid(2);
-                  sortlist = FillDataGridRows(DoiTablepManager.Instance.DoipTable.rooms, FrmMain.GlbVar.FncShort[101], false);
+                  sortlist = FillDataGridRows(DoipTableManager.Instance.DoipTable.rooms, FrmMain.GlbVar.FncShort[101], false);
                   // The first room entry is dropped. This assumes the room table holds at least
                   // one entry; otherwise RemoveAt throws.
                   sortlist.RemoveAt(0);
@@ -548,7 +548,7 @@ namespace be.cyladex.belvevik.forms
         private List<SortItem> FillMultiSpeedFanDataGrid(Functions functions, bool showIconRoom, bool ShowCentrale, CentralUnit centralUnit)
         {
             List<SortItem> sortlist = new List<SortItem>();
-            foreach (OutputInterface inter in DoiTablepManager.Instance.DoipTable.ointerfaces.Values)
+            foreach (OutputInterface inter in DoipTableManager.Instance.DoipTable.ointerfaces.Values)
             {
                 if (inter.mFans.Count >= 0 && inter.Address.CentralUnit == centralUnit.mNr)
                 {
@@ -571,8 +571,8 @@ namespace be.cyladex.belvevik.forms
                             // The layout is chosen per fan. Ceiling fans show room and icon, while
                             // fan coils use two columns.
                             SetupDataGrid(4);
-                            CmbObject roomobj = new CmbObject(fanPair.Value.Room, DoiTablepManager.Instance.DoipTable.GetRoomName(fanPair.Value.Room));
-                            CmbObject iconobj = new CmbObject(fanPair.Value.Icon, DoiTablepManager.Instance.DoipTable.GetIconName(fanPair.Value.Icon));
+                            CmbObject roomobj = new CmbObject(fanPair.Value.Room, DoipTableManager.Instance.DoipTable.GetRoomName(fanPair.Value.Room));
+                            CmbObject iconobj = new CmbObject(fanPair.Value.Icon, DoipTableManager.Instance.DoipTable.GetIconName(fanPair.Value.Icon));
                             sortlist.Add(new SortItem(shortname, roomobj, iconobj, nameobj));
 
                         }
@@ -891,7 +891,7 @@ namespace be.cyladex.belvevik.forms
                case 203:
                   if (this.cmbList.SelectedItem.Index == 211)
                   {
-                      int kind = DoiTablepManager.Instance.DoipTable.iinterfaces[index].GetKind();
+                      int kind = DoipTableManager.Instance.DoipTable.iinterfaces[index].GetKind();
                       switch (kind)
                       {
                           case 1:
@@ -950,7 +950,7 @@ namespace be.cyladex.belvevik.forms
                 case 204:
                   if (this.cmbList.SelectedItem.Index == 207)
                   {
-                      int kind = DoiTablepManager.Instance.DoipTable.ointerfaces[index].GetKind();
+                      int kind = DoipTableManager.Instance.DoipTable.ointerfaces[index].GetKind();
                       switch (kind)
                       {
                           case 101:
@@ -992,8 +992,8 @@ namespace be.cyladex.belvevik.forms
                           // A motion detector can only be deleted or copied when it has no
                           // interface address, or when that interface no longer exists in the
                           // table.
-                          TTMotionDetector detector = (TTMotionDetector)DoiTablepManager.Instance.DoipTable.TryGetDevice(0, 12, mLd);
-                          if (detector.InterfaceAddress == null || DoiTablepManager.Instance.DoipTable.GetInputInterface(detector.InterfaceAddress) == null)
+                          TTMotionDetector detector = (TTMotionDetector)DoipTableManager.Instance.DoipTable.TryGetDevice(0, 12, mLd);
+                          if (detector.InterfaceAddress == null || DoipTableManager.Instance.DoipTable.GetInputInterface(detector.InterfaceAddress) == null)
                               detectorDeletable = true;
                           this.btnDelete.Enabled = detectorDeletable;
                           this.btnCopie.Enabled = detectorDeletable;
@@ -1004,7 +1004,7 @@ namespace be.cyladex.belvevik.forms
                           bool canDelete = true;
                           // A fan that still has an output interface in the table can't be deleted
                           // or copied on its own.
-                          if (DoiTablepManager.Instance.DoipTable.GetInterfaceFromMultiSpeedFan(mLd, fnc) != null)
+                          if (DoipTableManager.Instance.DoipTable.GetInterfaceFromMultiSpeedFan(mLd, fnc) != null)
                               canDelete = false;
                           this.btnDelete.Enabled = canDelete;
                           this.btnCopie.Enabled = canDelete;
@@ -1250,7 +1250,7 @@ namespace be.cyladex.belvevik.forms
          InterfaceGroup dimmer = new InterfaceGroup(true, RsmListValues.GetString("List_InterfaceCategory_Dimmer"));
          // A direct dimmer interface is only offered when the table allows adding one on this
          // central unit.
-         if(DoiTablepManager.Instance.DoipTable.AddDirectDimmerInterfacePossible(FrmMain.mCentrale))
+         if(DoipTableManager.Instance.DoipTable.AddDirectDimmerInterfacePossible(FrmMain.mCentrale))
             dimmer.AddData(252, RsmCatalog.GetString("MICROS_D"));
          dimmer.AddData(204, "TDS13609: " + RsmCatalog.GetString("TDS13609"));
          dimmer.AddData(250, "TDS13610: " + RsmCatalog.GetString("TDS13610"));
@@ -1366,19 +1366,19 @@ namespace be.cyladex.belvevik.forms
         switch(this.mIndex)
         {
             case 218:
-                TTVideoDoorPhone ipcam_src = DoiTablepManager.Instance.DoipTable.videoDoorPhones[index];
-                TTVideoDoorPhone ipcam = DoiTablepManager.Instance.DoipTable.CreateIPCamera();
+                TTVideoDoorPhone ipcam_src = DoipTableManager.Instance.DoipTable.videoDoorPhones[index];
+                TTVideoDoorPhone ipcam = DoipTableManager.Instance.DoipTable.CreateIPCamera();
                 // The freshly created camera only supplies the Load number. The copy made from the
                 // source is what gets stored under that Load.
                 ipcam = (TTVideoDoorPhone)ipcam_src.CreateCopy(ipcam.Load);
-                DoiTablepManager.Instance.DoipTable.videoDoorPhones.Add(ipcam.Load, ipcam);
+                DoipTableManager.Instance.DoipTable.videoDoorPhones.Add(ipcam.Load, ipcam);
                 FillDataGrid(ipcam.mAdres.GetHashCode());
                 break;
             case 203:
                 InputInterface mInpInter;
-                mInpInter = DoiTablepManager.Instance.DoipTable.iinterfaces[index];
+                mInpInter = DoipTableManager.Instance.DoipTable.iinterfaces[index];
                 bool allowed = true;
-                BusAdres newAdress = mInpInter.CreateAddress(DoiTablepManager.Instance.DoipTable.centrales[mInpInter.Address.CentralUnit], DoiTablepManager.Instance.DoipTable);
+                BusAdres newAdress = mInpInter.CreateAddress(DoipTableManager.Instance.DoipTable.centrales[mInpInter.Address.CentralUnit], DoipTableManager.Instance.DoipTable);
                 if (newAdress != null)
                 {
                     int startKey = newAdress.GetHashCode();
@@ -1404,8 +1404,8 @@ namespace be.cyladex.belvevik.forms
                             {
                                 try
                                 {
-                                    if ((int)DoiTablepManager.Instance.DoipTable.iinterfaces[index + added].Kind == 23 ||
-                                        (int)DoiTablepManager.Instance.DoipTable.iinterfaces[index + added].Kind == 28)
+                                    if ((int)DoipTableManager.Instance.DoipTable.iinterfaces[index + added].Kind == 23 ||
+                                        (int)DoipTableManager.Instance.DoipTable.iinterfaces[index + added].Kind == 28)
                                     {
                                         IConn++;
                                     }
@@ -1426,7 +1426,7 @@ namespace be.cyladex.belvevik.forms
                     // interface is copied completely or not at all.
                     for (int free = 0; free < IConn; free++)
                     {
-                        if (!DoiTablepManager.Instance.DoipTable.InterfaceFree(startKey + free))
+                        if (!DoipTableManager.Instance.DoipTable.InterfaceFree(startKey + free))
                         {
                             allowed = false;
                             break;
@@ -1439,8 +1439,8 @@ namespace be.cyladex.belvevik.forms
                             // This assumes consecutive bus addresses on one bus map to consecutive
                             // keys, since the entry at startKey + copy gets address AutobusAddress
                             // + copy.
-                            InputInterface mInpInter2 = (InputInterface)DoiTablepManager.Instance.DoipTable.iinterfaces[index + copy].CreateCopy(new BusAdres(newAdress.CentralUnit, newAdress.Autobus, newAdress.AutobusAddress + copy), DoiTablepManager.Instance.DoipTable);
-                            DoiTablepManager.Instance.DoipTable.iinterfaces.Add(startKey + copy, mInpInter2);
+                            InputInterface mInpInter2 = (InputInterface)DoipTableManager.Instance.DoipTable.iinterfaces[index + copy].CreateCopy(new BusAdres(newAdress.CentralUnit, newAdress.Autobus, newAdress.AutobusAddress + copy), DoipTableManager.Instance.DoipTable);
+                            DoipTableManager.Instance.DoipTable.iinterfaces.Add(startKey + copy, mInpInter2);
                         }
                         FillDataGrid(startKey);
                     }
@@ -1456,16 +1456,16 @@ namespace be.cyladex.belvevik.forms
                 break;
             case 204:
                 OutputInterface mOutInter;
-                mOutInter = DoiTablepManager.Instance.DoipTable.ointerfaces[index];
+                mOutInter = DoipTableManager.Instance.DoipTable.ointerfaces[index];
                 allowed = true;
-                newAdress = DoiTablepManager.Instance.DoipTable.GetNextIOAdress(
-                    DoiTablepManager.Instance.DoipTable.centrales[mOutInter.Address.CentralUnit], true);
+                newAdress = DoipTableManager.Instance.DoipTable.GetNextIOAdress(
+                    DoipTableManager.Instance.DoipTable.centrales[mOutInter.Address.CentralUnit], true);
                 if(newAdress != null)
                 {
-                    CentralUnit newCentral = DoiTablepManager.Instance.DoipTable.centrales[newAdress.CentralUnit];
+                    CentralUnit newCentral = DoipTableManager.Instance.DoipTable.centrales[newAdress.CentralUnit];
                     // The next free address may lie on another central unit, so with several units
                     // the user is told which one gets the copy.
-                    if (DoiTablepManager.Instance.DoipTable.centrales.Count > 1)
+                    if (DoipTableManager.Instance.DoipTable.centrales.Count > 1)
                         MessageBox.Show("Adding interface on central unit " + newCentral.mName);
                     int startKey = newAdress.GetHashCode();
                     int OConn = 1;
@@ -1484,7 +1484,7 @@ namespace be.cyladex.belvevik.forms
                     }
                     for (int free = 0; free < OConn; free++)
                     {
-                        if (!DoiTablepManager.Instance.DoipTable.InterfaceFree(startKey + free))
+                        if (!DoipTableManager.Instance.DoipTable.InterfaceFree(startKey + free))
                         {
                             allowed = false;
                             break;
@@ -1494,8 +1494,8 @@ namespace be.cyladex.belvevik.forms
                     {
                         for (int copy = 0; copy < OConn; copy++)
                         {
-                            OutputInterface inter = (OutputInterface)DoiTablepManager.Instance.DoipTable.ointerfaces[index + copy].CreateCopy(new BusAdres(newAdress.CentralUnit, newAdress.Autobus, newAdress.AutobusAddress + copy), DoiTablepManager.Instance.DoipTable);
-                            DoiTablepManager.Instance.DoipTable.ointerfaces.Add(startKey + copy, inter);
+                            OutputInterface inter = (OutputInterface)DoipTableManager.Instance.DoipTable.ointerfaces[index + copy].CreateCopy(new BusAdres(newAdress.CentralUnit, newAdress.Autobus, newAdress.AutobusAddress + copy), DoipTableManager.Instance.DoipTable);
+                            DoipTableManager.Instance.DoipTable.ointerfaces.Add(startKey + copy, inter);
                         }
                         FillDataGrid(startKey);
                     }
@@ -1514,72 +1514,72 @@ namespace be.cyladex.belvevik.forms
                 int listfnc = this.cmbList.SelectedItem.Index;
                 // A value of -1 means there is no free address for this function on the current
                 // central unit.
-                short newkey = (short)DoiTablepManager.Instance.DoipTable.GetNextFunctionAdress(listfnc, FrmMain.mCentrale.mNr);
+                short newkey = (short)DoipTableManager.Instance.DoipTable.GetNextFunctionAdress(listfnc, FrmMain.mCentrale.mNr);
                 if (newkey != -1)
                 {
                     switch (listfnc)
                     {
                         case 8:             //Local Moods
-                            TTLocalMood lm = (TTLocalMood)DoiTablepManager.Instance.DoipTable.localmoods[index];
-                            DoiTablepManager.Instance.DoipTable.localmoods.Add((int)newkey, (TTLocalMood)lm.CreateCopy(newkey));
+                            TTLocalMood lm = (TTLocalMood)DoipTableManager.Instance.DoipTable.localmoods[index];
+                            DoipTableManager.Instance.DoipTable.localmoods.Add((int)newkey, (TTLocalMood)lm.CreateCopy(newkey));
                             // A dimmable local mood also needs its dimmable group set up under the
                             // new key.
                             if (lm.Dimmable)
-                                DoiTablepManager.Instance.DoipTable.UpdateDimmableGroup(newkey);
+                                DoipTableManager.Instance.DoipTable.UpdateDimmableGroup(newkey);
                             break;
                         case 217:           //RGB Dimmers
-                            DoiTablepManager.Instance.DoipTable.rgbDimmers.Add((int)newkey, (TTRGBDimmer)DoiTablepManager.Instance.DoipTable.rgbDimmers[index].CreateCopy(newkey));
+                            DoipTableManager.Instance.DoipTable.rgbDimmers.Add((int)newkey, (TTRGBDimmer)DoipTableManager.Instance.DoipTable.rgbDimmers[index].CreateCopy(newkey));
                             break;
                         case 9:             //Timed Local Moods
-                            DoiTablepManager.Instance.DoipTable.timedlmoods.Add((int)newkey, (TTLocalMood)DoiTablepManager.Instance.DoipTable.timedlmoods[index].CreateCopy(newkey));
+                            DoipTableManager.Instance.DoipTable.timedlmoods.Add((int)newkey, (TTLocalMood)DoipTableManager.Instance.DoipTable.timedlmoods[index].CreateCopy(newkey));
                             break;
                         case 118:           //Step Functions
-                            DoiTablepManager.Instance.DoipTable.stepfuncties.Add((int)newkey, (TTLocalMood)DoiTablepManager.Instance.DoipTable.stepfuncties[index].CreateCopy(newkey));
+                            DoipTableManager.Instance.DoipTable.stepfuncties.Add((int)newkey, (TTLocalMood)DoipTableManager.Instance.DoipTable.stepfuncties[index].CreateCopy(newkey));
                             break;
                         case 7:             //Fan Functions
-                            DoiTablepManager.Instance.DoipTable.fanfncs.Add((int)newkey, (TTFanFnc)DoiTablepManager.Instance.DoipTable.fanfncs[index].CreateCopy(newkey));
+                            DoipTableManager.Instance.DoipTable.fanfncs.Add((int)newkey, (TTFanFnc)DoipTableManager.Instance.DoipTable.fanfncs[index].CreateCopy(newkey));
                             break;
                         case 22:            //FanCoil functions
-                            DoiTablepManager.Instance.DoipTable.fanCoilFunctions.Add((int)newkey, (TTFanCoil)DoiTablepManager.Instance.DoipTable.fanCoilFunctions[index].CreateCopy(newkey));
+                            DoipTableManager.Instance.DoipTable.fanCoilFunctions.Add((int)newkey, (TTFanCoil)DoipTableManager.Instance.DoipTable.fanCoilFunctions[index].CreateCopy(newkey));
                             break;
                         case 19:            //Ventilation functions
-                            DoiTablepManager.Instance.DoipTable.ventfncs.Add((int)newkey, (TTVentilation)DoiTablepManager.Instance.DoipTable.ventfncs[index].CreateCopy(newkey));
+                            DoipTableManager.Instance.DoipTable.ventfncs.Add((int)newkey, (TTVentilation)DoipTableManager.Instance.DoipTable.ventfncs[index].CreateCopy(newkey));
                             break;
                         case 4:             //IfElse Statements
-                            DoiTablepManager.Instance.DoipTable.ifelsefncs.Add((int)newkey, (TTIfElseFnc)DoiTablepManager.Instance.DoipTable.ifelsefncs[index].CreateCopy(newkey));
+                            DoipTableManager.Instance.DoipTable.ifelsefncs.Add((int)newkey, (TTIfElseFnc)DoipTableManager.Instance.DoipTable.ifelsefncs[index].CreateCopy(newkey));
                             break;
                         case 6:             //Motor Functions
                             // Motor functions are stored under the copy's own hash code, unlike
                             // the other kinds, which use newkey.
-                            TTMotorFnc motfunc = (TTMotorFnc)DoiTablepManager.Instance.DoipTable.motorfncs[index].CreateCopy(newkey);
-                            DoiTablepManager.Instance.DoipTable.motorfncs.Add(motfunc.GetHashCode(), motfunc);
+                            TTMotorFnc motfunc = (TTMotorFnc)DoipTableManager.Instance.DoipTable.motorfncs[index].CreateCopy(newkey);
+                            DoipTableManager.Instance.DoipTable.motorfncs.Add(motfunc.GetHashCode(), motfunc);
                             break;
                         case 12:            //Motion Detectors
-                            DoiTablepManager.Instance.DoipTable.motionDetectors.Add((int)newkey, (TTMotionDetector)DoiTablepManager.Instance.DoipTable.motionDetectors[index].CreateCopy(newkey));
+                            DoipTableManager.Instance.DoipTable.motionDetectors.Add((int)newkey, (TTMotionDetector)DoipTableManager.Instance.DoipTable.motionDetectors[index].CreateCopy(newkey));
                             break;
                         case 5:             //Timed Functions
-                            DoiTablepManager.Instance.DoipTable.timedfncs.Add((int)newkey, (TTTimedFnc)DoiTablepManager.Instance.DoipTable.timedfncs[index].CreateCopy(newkey));
+                            DoipTableManager.Instance.DoipTable.timedfncs.Add((int)newkey, (TTTimedFnc)DoipTableManager.Instance.DoipTable.timedfncs[index].CreateCopy(newkey));
                             break;
                         case 3:             //Process Functions
-                            DoiTablepManager.Instance.DoipTable.procesfncs.Add((int)newkey, (TTProcesFnc)DoiTablepManager.Instance.DoipTable.procesfncs[index].CreateCopy(newkey));
+                            DoipTableManager.Instance.DoipTable.procesfncs.Add((int)newkey, (TTProcesFnc)DoipTableManager.Instance.DoipTable.procesfncs[index].CreateCopy(newkey));
                             break;
                         case 23:            //Calculation
-                            DoiTablepManager.Instance.DoipTable.calculations.Add((int)newkey, (TTCalculation)DoiTablepManager.Instance.DoipTable.calculations[index].CreateCopy(newkey));
+                            DoipTableManager.Instance.DoipTable.calculations.Add((int)newkey, (TTCalculation)DoipTableManager.Instance.DoipTable.calculations[index].CreateCopy(newkey));
                             break;
                         case 11:            //Transitional Functions
-                            DoiTablepManager.Instance.DoipTable.transfncs.Add((int)newkey, (TTTransFnc)DoiTablepManager.Instance.DoipTable.transfncs[index].CreateCopy(newkey));
+                            DoipTableManager.Instance.DoipTable.transfncs.Add((int)newkey, (TTTransFnc)DoipTableManager.Instance.DoipTable.transfncs[index].CreateCopy(newkey));
                             break;
                         case 15:            //Flags
-                            DoiTablepManager.Instance.DoipTable.flags.Add((int)newkey, (TTFlag)DoiTablepManager.Instance.DoipTable.flags[index].CreateCopy(newkey));
+                            DoipTableManager.Instance.DoipTable.flags.Add((int)newkey, (TTFlag)DoipTableManager.Instance.DoipTable.flags[index].CreateCopy(newkey));
                             break;
                         case 54:            //Messages
-                            DoiTablepManager.Instance.DoipTable.messages.Add((int)newkey, (TTMessage)DoiTablepManager.Instance.DoipTable.messages[index].CreateCopy(newkey));
+                            DoipTableManager.Instance.DoipTable.messages.Add((int)newkey, (TTMessage)DoipTableManager.Instance.DoipTable.messages[index].CreateCopy(newkey));
                             break;
                         case 10:            //General Moods
-                            DoiTablepManager.Instance.DoipTable.generalmoods.Add((int)newkey, (TTGeneralMood)DoiTablepManager.Instance.DoipTable.generalmoods[index].CreateCopy(newkey));
+                            DoipTableManager.Instance.DoipTable.generalmoods.Add((int)newkey, (TTGeneralMood)DoipTableManager.Instance.DoipTable.generalmoods[index].CreateCopy(newkey));
                             break;
                         case 60:            //Conditions
-                            DoiTablepManager.Instance.DoipTable.conditions.Add((int)newkey, (TTCondition)DoiTablepManager.Instance.DoipTable.conditions[index].CreateCopy(newkey));
+                            DoipTableManager.Instance.DoipTable.conditions.Add((int)newkey, (TTCondition)DoipTableManager.Instance.DoipTable.conditions[index].CreateCopy(newkey));
                             break;
                     }
                     this.FillDataGrid((int)newkey);
@@ -1609,21 +1609,21 @@ namespace be.cyladex.belvevik.forms
            switch(this.mIndex)
            {
             case 203:
-                if (this.CheckInterfaceDelete(DoiTablepManager.Instance.DoipTable.iinterfaces[index]))
+                if (this.CheckInterfaceDelete(DoipTableManager.Instance.DoipTable.iinterfaces[index]))
                 {
-                    DoiTablepManager.Instance.DoipTable.DeleteIInterface(index);
+                    DoipTableManager.Instance.DoipTable.DeleteIInterface(index);
                     FrmMain.SetSaved(false);
                     FillDataGrid();
                 }
                 break;
             case 204:
-                if (this.CheckInterfaceDelete(DoiTablepManager.Instance.DoipTable.ointerfaces[index]))
+                if (this.CheckInterfaceDelete(DoipTableManager.Instance.DoipTable.ointerfaces[index]))
                 {
                     // Related fan functions are removed first, while the interface and its fans
                     // can still be read. Each helper returns at once for any other interface kind.
-                    DeleteCeilingFanFunctions(DoiTablepManager.Instance.DoipTable.ointerfaces[index]);
-                    DeleteFanCoilFunctions(DoiTablepManager.Instance.DoipTable.ointerfaces[index]);
-                    DoiTablepManager.Instance.DoipTable.DeleteOInterface(index);
+                    DeleteCeilingFanFunctions(DoipTableManager.Instance.DoipTable.ointerfaces[index]);
+                    DeleteFanCoilFunctions(DoipTableManager.Instance.DoipTable.ointerfaces[index]);
+                    DoipTableManager.Instance.DoipTable.DeleteOInterface(index);
                     FrmMain.SetSaved(false);
                     FillDataGrid();
                 }
@@ -1632,8 +1632,8 @@ namespace be.cyladex.belvevik.forms
                 int fnc = this.cmbList.SelectedItem.Index;
                 // A local mood's dimmable group is removed before the mood itself.
                 if (fnc == 8)  //Local Moods
-                    DoiTablepManager.Instance.DoipTable.DeleteDimmableGroup(index);
-                if (DoiTablepManager.Instance.DoipTable.DeleteFunction(fnc, index))
+                    DoipTableManager.Instance.DoipTable.DeleteDimmableGroup(index);
+                if (DoipTableManager.Instance.DoipTable.DeleteFunction(fnc, index))
                 {
                     FrmMain.SetSaved(false);
                     FillDataGrid();
@@ -1641,11 +1641,11 @@ namespace be.cyladex.belvevik.forms
                 break;
             case 218:
                 if (MessageBox.Show(this.Rsm.GetString("DELETE") + " " +
-                    DoiTablepManager.Instance.DoipTable.videoDoorPhones[index].Name,
+                    DoipTableManager.Instance.DoipTable.videoDoorPhones[index].Name,
                    "CYLADEX " + this.RsmPro.GetString("Domotic_System"), MessageBoxButtons.OKCancel, MessageBoxIcon.Exclamation)
                    == DialogResult.OK)
                 {
-                    DoiTablepManager.Instance.DoipTable.videoDoorPhones.Remove(index);
+                    DoipTableManager.Instance.DoipTable.videoDoorPhones.Remove(index);
                     this.FrmMain.SetSaved(false);
                     this.FillDataGrid();
                 }
@@ -1653,11 +1653,11 @@ namespace be.cyladex.belvevik.forms
 
             case 101:
                 if(MessageBox.Show(this.Rsm.GetString("DELETE") +" "+
-               DoiTablepManager.Instance.DoipTable.rooms[index].Name,
+               DoipTableManager.Instance.DoipTable.rooms[index].Name,
                "CYLADEX "+this.RsmPro.GetString("Domotic_System"),MessageBoxButtons.OKCancel,MessageBoxIcon.Exclamation)
                    ==DialogResult.OK)
                 {
-                    DoiTablepManager.Instance.DoipTable.rooms.Remove(index);
+                    DoipTableManager.Instance.DoipTable.rooms.Remove(index);
                     this.FrmMain.SetSaved(false);
                     this.FillDataGrid();
                 }
@@ -1690,8 +1690,8 @@ namespace be.cyladex.belvevik.forms
                 return;
             foreach (KeyValuePair<int, TTMultiSpeedFanBase> pair in mOInterface.mFans)
             {
-                if (DoiTablepManager.Instance.DoipTable.ventfncs.ContainsKey(pair.Key))
-                    DoiTablepManager.Instance.DoipTable.ventfncs.Remove(pair.Key);
+                if (DoipTableManager.Instance.DoipTable.ventfncs.ContainsKey(pair.Key))
+                    DoipTableManager.Instance.DoipTable.ventfncs.Remove(pair.Key);
             }
         }
 
@@ -1703,7 +1703,7 @@ namespace be.cyladex.belvevik.forms
                 return;
             foreach (KeyValuePair<int, TTMultiSpeedFanBase> pair in mOInterface.mFans)
             {
-                DoiTablepManager.Instance.DoipTable.fanCoilFunctions.Remove(pair.Key);
+                DoipTableManager.Instance.DoipTable.fanCoilFunctions.Remove(pair.Key);
             }
         }
 
@@ -1725,13 +1725,13 @@ namespace be.cyladex.belvevik.forms
                       // pin 3 on interface 5.
                       int pinnr = index % 16;
                       index = (index - pinnr) / 16;
-                      FormInputDef frmInpD = new FormInputDef(DoiTablepManager.Instance.DoipTable.iinterfaces[index].GetKind(), index, this, central);
+                      FormInputDef frmInpD = new FormInputDef(DoipTableManager.Instance.DoipTable.iinterfaces[index].GetKind(), index, this, central);
                       frmInpD.SetActiveInput(pinnr, DefForm.PINCHANGE);
                       frmInpD.ShowDialog();
                   }
                   else if (this.cmbList.SelectedItem.Index == 213)       //SensorZones
                   {
-                      SortedList<int, InputInterface> iinterfaces = DoiTablepManager.Instance.DoipTable.iinterfaces;
+                      SortedList<int, InputInterface> iinterfaces = DoipTableManager.Instance.DoipTable.iinterfaces;
                       // A sensor zone key is searched in every interface that has sensors. Each
                       // match opens that interface with the sensor active.
                       for (int i = 0; i < iinterfaces.Count; i++)
@@ -1752,7 +1752,7 @@ namespace be.cyladex.belvevik.forms
                   }
                   else if (this.cmbList.SelectedItem.Index == 212)       //AudioZones
                   {
-                      SortedList<int, InputInterface> iinterfaces = DoiTablepManager.Instance.DoipTable.iinterfaces;
+                      SortedList<int, InputInterface> iinterfaces = DoipTableManager.Instance.DoipTable.iinterfaces;
                       for (int i = 0; i < iinterfaces.Count; i++)
                       {
                           if (BelvevikClass.GetListGroup(iinterfaces.Values[i].GetKind()).Contains(4))   //interface has audiozones
@@ -1771,7 +1771,7 @@ namespace be.cyladex.belvevik.forms
                   }
                   else
                   {
-                      FormInputDef FrmIntDef = new FormInputDef(DoiTablepManager.Instance.DoipTable.iinterfaces[index].GetKind(), index, this, central);
+                      FormInputDef FrmIntDef = new FormInputDef(DoipTableManager.Instance.DoipTable.iinterfaces[index].GetKind(), index, this, central);
                       FrmIntDef.ShowDialog();
                   }
                   break;
@@ -1784,30 +1784,30 @@ namespace be.cyladex.belvevik.forms
                       case 208:         //Relay List
                           // Relay, dimmer and motor rows carry channel numbers. The owning output
                           // interface is looked up from the number and opened.
-                          key = DoiTablepManager.Instance.DoipTable.GetBusaddrFromRelais(index, central.mNr).GetHashCode();
-                          mOInterface = DoiTablepManager.Instance.DoipTable.ointerfaces[key];
+                          key = DoipTableManager.Instance.DoipTable.GetBusaddrFromRelais(index, central.mNr).GetHashCode();
+                          mOInterface = DoipTableManager.Instance.DoipTable.ointerfaces[key];
                           int start = mOInterface.mRelStart;
                           break;
                       case 209:         //Dimmer List
-                          key = DoiTablepManager.Instance.DoipTable.GetBusaddrFromDimmer(index, central.mNr).GetHashCode();
-                          mOInterface = DoiTablepManager.Instance.DoipTable.ointerfaces[key];
+                          key = DoipTableManager.Instance.DoipTable.GetBusaddrFromDimmer(index, central.mNr).GetHashCode();
+                          mOInterface = DoipTableManager.Instance.DoipTable.ointerfaces[key];
                           int dstart = mOInterface.mDimStart;
                           break;
                       case 210:         //Motor List
-                          key = DoiTablepManager.Instance.DoipTable.GetBusaddrFromMotor(index, central.mNr).GetHashCode();
-                          mOInterface = DoiTablepManager.Instance.DoipTable.ointerfaces[key];
+                          key = DoipTableManager.Instance.DoipTable.GetBusaddrFromMotor(index, central.mNr).GetHashCode();
+                          mOInterface = DoipTableManager.Instance.DoipTable.ointerfaces[key];
                           int mstart = mOInterface.mMotStart;
                           break;
                       case 219:
                       case 222:
                          // Fans are looked up by key together with the function kind.
-                         key = DoiTablepManager.Instance.DoipTable.GetBusAddressFromMultiSpeedFan(index, (Functions)listfnc).GetHashCode();
-                         mOInterface = DoiTablepManager.Instance.DoipTable.ointerfaces[key];
+                         key = DoipTableManager.Instance.DoipTable.GetBusAddressFromMultiSpeedFan(index, (Functions)listfnc).GetHashCode();
+                         mOInterface = DoipTableManager.Instance.DoipTable.ointerfaces[key];
                          int mmsstart = mOInterface.mFans.IndexOfKey(index);
                          break;
                       default: 
                           key=index;
-                          mOInterface = DoiTablepManager.Instance.DoipTable.ointerfaces[key];
+                          mOInterface = DoipTableManager.Instance.DoipTable.ointerfaces[key];
                           break;
                   }
                   // The editor is opened on the interface's key, whichever sub-list the row came
@@ -1822,7 +1822,7 @@ namespace be.cyladex.belvevik.forms
               case 206:
                   try
                   {
-                      FunctionSelectorButtonHandler.Handle_Edit_Press(DoiTablepManager.Instance.DoipTable, this, cmbList.SelectedItem.Index, index, central.mNr);
+                      FunctionSelectorButtonHandler.Handle_Edit_Press(DoipTableManager.Instance.DoipTable, this, cmbList.SelectedItem.Index, index, central.mNr);
                   }
                   catch (NotSupportedException)
                   {
@@ -2003,15 +2003,15 @@ namespace be.cyladex.belvevik.forms
             num = num.PadLeft(2, '0');
             num = shortname + " " + num;
             int roomkey = dev.Room;
-            if (!DoiTablepManager.Instance.DoipTable.rooms.ContainsKey(roomkey))
+            if (!DoipTableManager.Instance.DoipTable.rooms.ContainsKey(roomkey))
             {
                 // This writes back into the table. A device whose room no longer exists is moved
                 // to room 0 just by being listed.
                 dev.Room = 0;
                 roomkey = 0;
             }
-            CmbObject roomobj = new CmbObject(dev.Room, DoiTablepManager.Instance.DoipTable.GetRoomName(dev.Room));
-            CmbObject iconobj = new CmbObject(dev.Icon, DoiTablepManager.Instance.DoipTable.GetIconName(dev.Icon));
+            CmbObject roomobj = new CmbObject(dev.Room, DoipTableManager.Instance.DoipTable.GetRoomName(dev.Room));
+            CmbObject iconobj = new CmbObject(dev.Icon, DoipTableManager.Instance.DoipTable.GetIconName(dev.Icon));
             CmbObject nameobj = new CmbObject(key, dev.Name);
             sortlist.Add(new SortItem(num, roomobj, iconobj, nameobj));
         }
@@ -2085,7 +2085,7 @@ namespace be.cyladex.belvevik.forms
             switch (mFnc)
             {
                 case 10:            //General Moods
-                    central = DoiTablepManager.Instance.DoipTable.generalmoods[mLd].Centrale;
+                    central = DoipTableManager.Instance.DoipTable.generalmoods[mLd].Centrale;
                     break;
                 case 208:           //Relay List
                 case 209:           //Dimmer List
@@ -2224,7 +2224,7 @@ namespace be.cyladex.belvevik.forms
 
                     // Only toggling local moods may be set to another level. Others are forced
                     // back to the first entry.
-                    if (DoiTablepManager.Instance.DoipTable.localmoods[key].mToggle)
+                    if (DoipTableManager.Instance.DoipTable.localmoods[key].mToggle)
                         this.dudLevel.Enabled = true;
                     else
                     {
@@ -2251,7 +2251,7 @@ namespace be.cyladex.belvevik.forms
             }
             if (fnc == 52)
             {
-                SortedList<int, InputInterface> iinterfaces = DoiTablepManager.Instance.DoipTable.iinterfaces;
+                SortedList<int, InputInterface> iinterfaces = DoipTableManager.Instance.DoipTable.iinterfaces;
                 // Input-list keys arrive packed as interface key * 16 + pin, while the device
                 // addresses inputs by their absolute number. Key 83 on an interface with mInpStart
                 // 40 gives pin 3 and input 43.
@@ -2497,7 +2497,7 @@ namespace be.cyladex.belvevik.forms
                     central = FrmMain.mCentrale.mNr;
                     break;
                 case 10:            //General Moods
-                    central = DoiTablepManager.Instance.DoipTable.generalmoods[key].Centrale;
+                    central = DoipTableManager.Instance.DoipTable.generalmoods[key].Centrale;
                     break;
             }
 
@@ -2749,10 +2749,10 @@ namespace be.cyladex.belvevik.forms
                             // pins of different interfaces follow their real numbering. Key 83 on
                             // an interface with mInpStart 40 sorts as 43.
                             int pin = (i1 % 16);
-                            i1 = DoiTablepManager.Instance.DoipTable.iinterfaces[(i1 - pin) / 16].mInpStart + pin;
+                            i1 = DoipTableManager.Instance.DoipTable.iinterfaces[(i1 - pin) / 16].mInpStart + pin;
 
                             int pin2 = (i2 % 16);
-                            i2 = DoiTablepManager.Instance.DoipTable.iinterfaces[(i2 - pin2) / 16].mInpStart + pin2;
+                            i2 = DoipTableManager.Instance.DoipTable.iinterfaces[(i2 - pin2) / 16].mInpStart + pin2;
                             break;
                         default:
                             break;

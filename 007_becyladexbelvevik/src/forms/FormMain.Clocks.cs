@@ -369,7 +369,7 @@ namespace be.cyladex.belvevik.forms
                 {
                     e.Handled = true;
 					
-                    TTClockLine clock = DoiTablepManager.Instance.DoipTable.clocks[System.Convert.ToInt32(trvClocks.SelectedNode.Tag.ToString())];
+                    TTClockLine clock = DoipTableManager.Instance.DoipTable.clocks[System.Convert.ToInt32(trvClocks.SelectedNode.Tag.ToString())];
                     while (GetConflictinClockForClock(clock, clock.Date) != null && clock.Date.TimeOfDay.TotalMinutes > 0)
                     {
                         clock.StepDown();
@@ -380,7 +380,7 @@ namespace be.cyladex.belvevik.forms
                 else if (e.KeyCode == Keys.Right)
                 {
                     e.Handled = true;
-                    TTClockLine clock = DoiTablepManager.Instance.DoipTable.clocks[System.Convert.ToInt32(trvClocks.SelectedNode.Tag.ToString())];
+                    TTClockLine clock = DoipTableManager.Instance.DoipTable.clocks[System.Convert.ToInt32(trvClocks.SelectedNode.Tag.ToString())];
                     while (GetConflictinClockForClock(clock, clock.Date) != null && (clock.Date.TimeOfDay.Minutes != 59 || clock.Date.Hour != 23))
                     {
                         clock.StepUp();						
@@ -410,7 +410,7 @@ namespace be.cyladex.belvevik.forms
                     e.Handled = true;
                     int ClockIndex = System.Convert.ToInt32(trvClocks.SelectedNode.Tag.ToString());
 
-                    DoiTablepManager.Instance.DoipTable.clocks[ClockIndex].StepDown();
+                    DoipTableManager.Instance.DoipTable.clocks[ClockIndex].StepDown();
                     UpdateSelectedClock();
                     Saved = false;
                 }
@@ -419,7 +419,7 @@ namespace be.cyladex.belvevik.forms
                     e.Handled = true;
                     int ClockIndex = System.Convert.ToInt32(trvClocks.SelectedNode.Tag.ToString());
 
-                    DoiTablepManager.Instance.DoipTable.clocks[ClockIndex].StepUp();
+                    DoipTableManager.Instance.DoipTable.clocks[ClockIndex].StepUp();
                     UpdateSelectedClock();
                     Saved = false;
                 }
@@ -469,7 +469,7 @@ namespace be.cyladex.belvevik.forms
                     if (Remove)
                     {
                         Int32 pos = Convert.ToInt32(Node.Tag.ToString());
-                        DoiTablepManager.Instance.DoipTable.clocks.Remove(pos);
+                        DoipTableManager.Instance.DoipTable.clocks.Remove(pos);
                         UpdateAll();
                         Saved = false;
                     }
@@ -567,7 +567,7 @@ namespace be.cyladex.belvevik.forms
         /// </summary>
         private void InitCardSoft()
         {
-            usersOverviewVisual1.SetData(DoiTablepManager.Instance.DoipTable, this);
+            usersOverviewVisual1.SetData(DoipTableManager.Instance.DoipTable, this);
             SetCardsoftLayout();            
         }
 
@@ -577,10 +577,10 @@ namespace be.cyladex.belvevik.forms
         void SetCardsoftLayout()
         {
             usersOverviewVisual1.SetLayout(
-                DoiTablepManager.Instance.DoipTable.users.ManageCardSoftByUsers
-                | DoiTablepManager.Instance.DoipTable.users.ManageCardSoftByUsersAndGroups,
-                DoiTablepManager.Instance.DoipTable.users.ManageCardSoftByGroups
-                | DoiTablepManager.Instance.DoipTable.users.ManageCardSoftByUsersAndGroups);
+                DoipTableManager.Instance.DoipTable.users.ManageCardSoftByUsers
+                | DoipTableManager.Instance.DoipTable.users.ManageCardSoftByUsersAndGroups,
+                DoipTableManager.Instance.DoipTable.users.ManageCardSoftByGroups
+                | DoipTableManager.Instance.DoipTable.users.ManageCardSoftByUsersAndGroups);
         }
 
         /// <summary>
@@ -662,7 +662,7 @@ namespace be.cyladex.belvevik.forms
 
                 try
                 {
-                    DoiTablepManager.Instance.DoipTable.cards.Clear();                    
+                    DoipTableManager.Instance.DoipTable.cards.Clear();                    
                 }
                 catch (NullReferenceException)
                 { ;}
@@ -752,8 +752,8 @@ namespace be.cyladex.belvevik.forms
                 }
             }
 
-            DoiTablepManager.Instance = new DoiTablepManager(lampRepository, lampRepository, coolHeatingRepository, coolHeatingRepository);
-            FncSelector.DoipTableManager = DoiTablepManager.Instance;
+            DoipTableManager.Instance = new DoipTableManager(lampRepository, lampRepository, coolHeatingRepository, coolHeatingRepository);
+            FncSelector.DoipTableManager = DoipTableManager.Instance;
 
             // Every running instance gets its own temp directory
             string tempPath = Path.GetTempPath();

@@ -30,12 +30,12 @@ namespace be.cyladex.belvevik.forms
             if (key == -1)
             {
                 isFirst = true;
-                key = DoiTablepManager.Instance.DoipTable.centrales.Keys[0];
+                key = DoipTableManager.Instance.DoipTable.centrales.Keys[0];
             }
             ListCentralUnits.Items.Clear();
-            for (int i = 0; i < (DoiTablepManager.Instance.DoipTable.centrales.Count); i++)
+            for (int i = 0; i < (DoipTableManager.Instance.DoipTable.centrales.Count); i++)
             {
-                ListCentralUnits.Items.Add(new CmbObject(DoiTablepManager.Instance.DoipTable.centrales.Keys[i], DoiTablepManager.Instance.DoipTable.centrales.Values[i].ToLongString()));
+                ListCentralUnits.Items.Add(new CmbObject(DoipTableManager.Instance.DoipTable.centrales.Keys[i], DoipTableManager.Instance.DoipTable.centrales.Values[i].ToLongString()));
             }
             for (int i = 0; i < ListCentralUnits.Items.Count; i++)
             {
@@ -58,9 +58,9 @@ namespace be.cyladex.belvevik.forms
             }
             mConnector.Reset(isFirst);
 
-            for (int i = 0; i < DoiTablepManager.Instance.DoipTable.centrales.Count; i++)
+            for (int i = 0; i < DoipTableManager.Instance.DoipTable.centrales.Count; i++)
             {
-                CentralUnit c = DoiTablepManager.Instance.DoipTable.centrales.Values[i];
+                CentralUnit c = DoipTableManager.Instance.DoipTable.centrales.Values[i];
                 mConStates[i] = new StatusStrip();
                 mConStates[i].SizingGrip = false;
                 ToolStripStatusLabel CompanyName = new ToolStripStatusLabel(c.mName);
@@ -123,15 +123,15 @@ namespace be.cyladex.belvevik.forms
                 }
                 else if (mSystem == 3 && ld > 0 && ld < 5)
                 {
-                    LDesc += RsmText.GetString("Button") + " " + (((ld - 1) * 8 + sw + 1)) + " " + DoiTablepManager.Instance.DoipTable.iinterfaces.Values[ld].GetButtonForKey(sw).GetInfo();
+                    LDesc += RsmText.GetString("Button") + " " + (((ld - 1) * 8 + sw + 1)) + " " + DoipTableManager.Instance.DoipTable.iinterfaces.Values[ld].GetButtonForKey(sw).GetInfo();
                 }
                 else if (mSystem == 6 && ld > 0 && ld < 4)
                 {
-                    LDesc += RsmText.GetString("Button") + " " + (((ld - 1) * 8 + sw + 1)) + " " + DoiTablepManager.Instance.DoipTable.iinterfaces.Values[ld].GetButtonForKey(sw).GetInfo();
+                    LDesc += RsmText.GetString("Button") + " " + (((ld - 1) * 8 + sw + 1)) + " " + DoipTableManager.Instance.DoipTable.iinterfaces.Values[ld].GetButtonForKey(sw).GetInfo();
                 }
                 else
                 {
-                    LDesc += RsmText.GetString("Button") + " " + (sw + 1) + " " + DoiTablepManager.Instance.DoipTable.iinterfaces.Values[ld].GetButtonForKey(sw).GetInfo();
+                    LDesc += RsmText.GetString("Button") + " " + (sw + 1) + " " + DoipTableManager.Instance.DoipTable.iinterfaces.Values[ld].GetButtonForKey(sw).GetInfo();
                 }
                 return LDesc;
             }
@@ -163,7 +163,7 @@ namespace be.cyladex.belvevik.forms
                         mConStates[cc.mCentral.mNr - 1].Items[2].Text = cc.getStatusText();
                         // Cloud items show only when the project has a cloud identifier and the
                         // link is running; otherwise both are hidden.
-                        if (DoiTablepManager.Instance.DoipTable.NbtMetaData.CloudIdentifier != 0 && cc.ConnectionStatus == ConnectionStatus.RUNNING)
+                        if (DoipTableManager.Instance.DoipTable.NbtMetaData.CloudIdentifier != 0 && cc.ConnectionStatus == ConnectionStatus.RUNNING)
                         {
                             if (cc.CloudConnectionStatus == CloudConnectionStatus.CLOUD_CONNECTING){
                                 mConStates[cc.mCentral.mNr - 1].Items[4].Visible = true;
@@ -210,7 +210,7 @@ namespace be.cyladex.belvevik.forms
         {
             if (cc.MustCheckVersionInfo())
             {
-                IList<FileVersionTypes> list = cc.GetConflictingFileTypes(DoiTablepManager.Instance.DoipTable.NbtMetaData);
+                IList<FileVersionTypes> list = cc.GetConflictingFileTypes(DoipTableManager.Instance.DoipTable.NbtMetaData);
                 // Unique means the whole file differs (another file), which uses its own prompt
                 // instead of the per-type one.
                 if (list.Contains(FileVersionTypes.Unique))
@@ -311,15 +311,15 @@ namespace be.cyladex.belvevik.forms
             if (cc.IsConnectedOrRunning)
             {
                 bool cuUsesPwd = cc.mProtected;
-                bool nbtUsesPwd = DoiTablepManager.Instance.DoipTable.glbVar.mPwdProtect;
-                bool cuDisabledResetInPwd = !DoiTablepManager.Instance.DoipTable.glbVar.mEnablePwdReset;
+                bool nbtUsesPwd = DoipTableManager.Instance.DoipTable.glbVar.mPwdProtect;
+                bool cuDisabledResetInPwd = !DoipTableManager.Instance.DoipTable.glbVar.mEnablePwdReset;
                 if (nbtUsesPwd || cuUsesPwd)
                 {
                     // The unit is protected but the file is not, so the file takes the unit's
                     // setting and must be saved before work goes on.
                     if (cuUsesPwd && !nbtUsesPwd)
                     {
-                        DoiTablepManager.Instance.DoipTable.glbVar.mPwdProtect = true;
+                        DoipTableManager.Instance.DoipTable.glbVar.mPwdProtect = true;
                         ForceSaveFileOnPwdChange(
                             "This central unit requires a password protected .nbt file. The current .nbt file is not password protected, the .nbt file will now be saved with password protection");
                     }
@@ -340,7 +340,7 @@ namespace be.cyladex.belvevik.forms
                     // and saved.
                     if (cuEnablesReset && !cuDisabledResetInPwd)
                     {
-                        DoiTablepManager.Instance.DoipTable.glbVar.mEnablePwdReset = false;
+                        DoipTableManager.Instance.DoipTable.glbVar.mEnablePwdReset = false;
                         ForceSaveFileOnPwdChange(
                             "This central unit requires a password protected .nbt file in which the option 'Remove password on back to factory settings' is disabled. This option is enabled in the current .nbt file, the .nbt file will now be saved with this option disabled");
                     }
@@ -538,20 +538,20 @@ namespace be.cyladex.belvevik.forms
                 switch (option)
                 {
                     case 4:
-                        DoiTablepManager.Instance.DoipTable.glbVar.mEnablePwdReset = true;
+                        DoipTableManager.Instance.DoipTable.glbVar.mEnablePwdReset = true;
                         break;
 
                     case 5:
-                        DoiTablepManager.Instance.DoipTable.glbVar.mEnablePwdReset = false;
+                        DoipTableManager.Instance.DoipTable.glbVar.mEnablePwdReset = false;
                         break;
 
                     case 2:
                     case 3:
-                        DoiTablepManager.Instance.DoipTable.glbVar.mPwdProtect = true;
+                        DoipTableManager.Instance.DoipTable.glbVar.mPwdProtect = true;
                         break;
 
                     case 1:
-                        DoiTablepManager.Instance.DoipTable.glbVar.mPwdProtect = false;
+                        DoipTableManager.Instance.DoipTable.glbVar.mPwdProtect = false;
                         break;
                 }
 
@@ -893,7 +893,7 @@ namespace be.cyladex.belvevik.forms
                     }
                     try
                     {
-                        FunctionSelectorButtonHandler.Handle_Edit_Press(DoiTablepManager.Instance.DoipTable, this, u, g, (int)mCentrale.mNr, 206);
+                        FunctionSelectorButtonHandler.Handle_Edit_Press(DoipTableManager.Instance.DoipTable, this, u, g, (int)mCentrale.mNr, 206);
                     }
                     catch (NotSupportedException)
                     {
@@ -940,7 +940,7 @@ namespace be.cyladex.belvevik.forms
                 return;
             }
             int[] s = (int[])trvList.SelectedNode.Tag;
-            DoiTablepManager.Instance.DoipTable.DeleteFunction(s[0], s[1]);
+            DoipTableManager.Instance.DoipTable.DeleteFunction(s[0], s[1]);
             FillHList();
         }
 

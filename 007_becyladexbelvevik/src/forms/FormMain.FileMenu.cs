@@ -49,7 +49,7 @@ namespace be.cyladex.belvevik.forms
 				#endregion
 					#region pictures
 				case 100: //pictures
-					foreach (InputInterface inpinf in DoiTablepManager.Instance.DoipTable.iinterfaces.Values)
+					foreach (InputInterface inpinf in DoipTableManager.Instance.DoipTable.iinterfaces.Values)
 					{
 						// Finds the interface whose input range [mInpStart, mInpStart + mInpCount)
 						// contains ld and selects the input by its offset inside that range. A cen
@@ -69,7 +69,7 @@ namespace be.cyladex.belvevik.forms
 					#endregion
 					#region sensors
 				case 20: //sensors
-					SortedList<int, InputInterface> tmp = DoiTablepManager.Instance.DoipTable.iinterfaces;
+					SortedList<int, InputInterface> tmp = DoipTableManager.Instance.DoipTable.iinterfaces;
 
 					for ( int i = 0; i < tmp.Count; i++)
 					{
@@ -122,10 +122,10 @@ namespace be.cyladex.belvevik.forms
 						}
 						mood = new TTLocalMood("LMD "+localmoodNr, localmoodNr, 8);
                         mood.Room = 2;
-						DoiTablepManager.Instance.DoipTable.localmoods.Add(localmoodNr, mood);
+						DoipTableManager.Instance.DoipTable.localmoods.Add(localmoodNr, mood);
 					}
 					TTFlag flag = new TTFlag("Flag "+(i+1), (short)(i+1), 1, 1);
-					DoiTablepManager.Instance.DoipTable.flags.Add(i+1,flag);
+					DoipTableManager.Instance.DoipTable.flags.Add(i+1,flag);
 					if(mood != null){
 						mood.mOutput[i%9] = new TTFncSet(flag.mAdres, 0, 255, 0);
 					}
@@ -202,7 +202,7 @@ namespace be.cyladex.belvevik.forms
 				mFilename = DlgOpen.FileName; 
 				OpenFile (mFilename, true);
 			}
-			else if (DoiTablepManager.Instance.DoipTable == null)
+			else if (DoipTableManager.Instance.DoipTable == null)
 			{
 				NewNBT(TDSSystem);
 			}
@@ -230,7 +230,7 @@ namespace be.cyladex.belvevik.forms
 			// a new project is created only when there is no table at all.
 			if(doipToBe == null)
 			{
-				if(DoiTablepManager.Instance.DoipTable == null)
+				if(DoipTableManager.Instance.DoipTable == null)
 				{
 					NewNBT(TDSSystem);
 				}
@@ -258,19 +258,19 @@ namespace be.cyladex.belvevik.forms
 					mReceivedFile = true;
 				}
 
-				DoiTablepManager.Instance.DoipTable = doipToBe;
+				DoipTableManager.Instance.DoipTable = doipToBe;
 				// Takes the system type from the first central unit, so a loaded table must
 				// contain at least one.
-				TDSSystem = DoiTablepManager.Instance.DoipTable.centrales.Values[0].mType;
+				TDSSystem = DoipTableManager.Instance.DoipTable.centrales.Values[0].mType;
 			}
 			this.Text = System.Windows.Forms.Application.ProductName + " - " + mFilename;
 			ReadingFiles = false;
 			
 			// Projects carrying GUI licenses always show the license codes after loading.
-			if(DoiTablepManager.Instance.DoipTable.guilics.Count > 0)
+			if(DoipTableManager.Instance.DoipTable.guilics.Count > 0)
 			{
 				string guilic = "\n\n " + RsmText.GetString("msbText44");
-				foreach(GuiLicense lic in DoiTablepManager.Instance.DoipTable.guilics)
+				foreach(GuiLicense lic in DoipTableManager.Instance.DoipTable.guilics)
 				{
 					guilic = guilic + "\n - " + lic.mLicCode;
 				}
@@ -309,13 +309,13 @@ namespace be.cyladex.belvevik.forms
 				// mDirName. This needs a current table to take the system type from.
 				if(readVersion == null  &  fromCentral)
 				{
-					TDSSystem = DoiTablepManager.Instance.DoipTable.centrales.Values[0].mType;
+					TDSSystem = DoipTableManager.Instance.DoipTable.centrales.Values[0].mType;
 					IniReader ini2 = new IniReader (mDirName);
 					ini2.IRDB_Duplicates_Read += File_IRDB_Duplicates_Read;
 					ini2.OLED_Duplicates_Read += File_OLED_Duplicates_Read;
 					ini2.GUI_Button_V1_Read += nbtl_GUI_Button_V1_Read;
 					ini2.GUI_Duplicate_Image_Read += nbtl_GUI_Duplicate_Image_Read;
-					DoipTable table = ini2.ReadFiles (false, DoiTablepManager.Instance.CoolingSystemTypeService, DoiTablepManager.Instance.HeatingSystemTypeService);
+					DoipTable table = ini2.ReadFiles (false, DoipTableManager.Instance.CoolingSystemTypeService, DoipTableManager.Instance.HeatingSystemTypeService);
 					if (table == null)
 					{
 						MessageBox.Show(RsmText.GetString("CouldNotReceive"), "CYLADEX " + RsmPro.GetString("Domotic_System"));
@@ -360,7 +360,7 @@ namespace be.cyladex.belvevik.forms
 					}
 
 					IniReader ini = new IniReader (mDirName);
-					DoipTable doiptable = Nbtl.readTables (filename, ini, DoiTablepManager.Instance.CoolingSystemTypeService, DoiTablepManager.Instance.HeatingSystemTypeService);
+					DoipTable doiptable = Nbtl.readTables (filename, ini, DoipTableManager.Instance.CoolingSystemTypeService, DoipTableManager.Instance.HeatingSystemTypeService);
 					if(doiptable != null)
 					{
 						if(doiptable.clocks != null)
@@ -439,9 +439,9 @@ namespace be.cyladex.belvevik.forms
 				TDSSystem = 3;
 				mFilename = "MICROS.nbt";
 			}
-			DoiTablepManager.Instance.DoipTable = new DoipTable(system);
+			DoipTableManager.Instance.DoipTable = new DoipTable(system);
 			mOldFile = false;
-			DoiTablepManager.Instance.DoipTable.InitTabel();	
+			DoipTableManager.Instance.DoipTable.InitTabel();	
 			SetTimeSoftOptions ();	
 			mConnector.StopAndClear();
 			ReadingFiles = false;
@@ -621,7 +621,7 @@ namespace be.cyladex.belvevik.forms
 				IniWriter ini = new IniWriter (mDirName);
 				ini.mPwd = mPassWord;
 				// The old, half-old and received flags are cleared only when the write succeeds.
-				if(ini.WriteToDisk (filename, DoiTablepManager.Instance.DoipTable)){
+				if(ini.WriteToDisk (filename, DoipTableManager.Instance.DoipTable)){
 					mOldFile = false;
 					mHalfOldFile = false;
 					mReceivedFile = false;
@@ -733,7 +733,7 @@ namespace be.cyladex.belvevik.forms
 				IniReader Ini = new IniReader(mDirName);
 				Ini.IRDB_Duplicates_Read += File_IRDB_Duplicates_Read;
 				Ini.OLED_Duplicates_Read += File_OLED_Duplicates_Read;
-				Ini.ImportSettings(DlgOpen.FileName, DoiTablepManager.Instance.DoipTable);
+				Ini.ImportSettings(DlgOpen.FileName, DoipTableManager.Instance.DoipTable);
 				// The form closes after every import.
 				Close();
 			}
@@ -810,7 +810,7 @@ namespace be.cyladex.belvevik.forms
 								// Devices of this brand that pointed to the library type name are
 								// moved to the renamed copy, so the project keeps using the file's
 								// codes.
-								foreach(InputInterface ii in DoiTablepManager.Instance.DoipTable.iinterfaces.Values)
+								foreach(InputInterface ii in DoipTableManager.Instance.DoipTable.iinterfaces.Values)
 								{
 									if(ii.IsAlbeNorInterface() && ii.mIRtable != null)
 									{

@@ -562,7 +562,7 @@ namespace be.cyladex.belvevik.forms
                             {
                                 // A lookup failure, whether the device is missing or of another
                                 // type, leaves mTarget unchanged rather than aborting the drop.
-                                iBut.mTarget = ((TTVideoDoorPhone)DoiTablepManager.Instance.DoipTable.GetScreenDevice(new TTAdres(iBut.mFncSet.mCentrale, 218, iBut.mFncSet.Load))).Url;
+                                iBut.mTarget = ((TTVideoDoorPhone)DoipTableManager.Instance.DoipTable.GetScreenDevice(new TTAdres(iBut.mFncSet.mCentrale, 218, iBut.mFncSet.Load))).Url;
                             }
                             catch (Exception)
                             {
@@ -709,7 +709,7 @@ namespace be.cyladex.belvevik.forms
                             {//videostream
                                 try
                                 {
-                                    iBut.mTarget = ((TTVideoDoorPhone)DoiTablepManager.Instance.DoipTable.GetScreenDevice(iBut.mFncSet.GetTTAdres())).Url;
+                                    iBut.mTarget = ((TTVideoDoorPhone)DoipTableManager.Instance.DoipTable.GetScreenDevice(iBut.mFncSet.GetTTAdres())).Url;
                                 }
                                 catch (Exception)
                                 {

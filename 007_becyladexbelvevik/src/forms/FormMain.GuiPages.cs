@@ -44,7 +44,7 @@ namespace be.cyladex.belvevik.forms
                 this.pnlGuiScreen.Controls.Clear();
                 this.pnlGuiScreen.Controls.Add(this.pnlGUI);
 
-                DoipGuiTable table = DoiTablepManager.Instance.DoipTable.guis[((CmbObject)ListGuitoolStripComboBox.SelectedItem).Index];
+                DoipGuiTable table = DoipTableManager.Instance.DoipTable.guis[((CmbObject)ListGuitoolStripComboBox.SelectedItem).Index];
                 GuiPage gp = table.GetPageForRoomNr(this.mSelectedPageNr);
 
                 this.pnlGUI.mTDS = table.TDS;
@@ -125,7 +125,7 @@ namespace be.cyladex.belvevik.forms
                                 // TTVideoDoorPhone.
                                 if (gb.mFncSet.mFnc == (byte)eISGUIFnc.Miscellaneous && gb.mFncSet.Act == (byte)eISGUIMiscSub.Intercom)
                                 {
-                                    gb.mTarget = ((TTVideoDoorPhone)DoiTablepManager.Instance.DoipTable.GetScreenDevice(gb.mFncSet.GetTTAdres())).Url;
+                                    gb.mTarget = ((TTVideoDoorPhone)DoipTableManager.Instance.DoipTable.GetScreenDevice(gb.mFncSet.GetTTAdres())).Url;
                                 }
 
                                 gb.mTextLoc = (int)eIconTextLocation.Center;
@@ -253,7 +253,7 @@ namespace be.cyladex.belvevik.forms
 
         private void fillGuiIconList()
         {
-            if (ListGuitoolStripComboBox.SelectedItem == null || !DoiTablepManager.Instance.DoipTable.guis.ContainsKey(((CmbObject)ListGuitoolStripComboBox.SelectedItem).Index))
+            if (ListGuitoolStripComboBox.SelectedItem == null || !DoipTableManager.Instance.DoipTable.guis.ContainsKey(((CmbObject)ListGuitoolStripComboBox.SelectedItem).Index))
                 return;//Nothing in list
 
             this.Cursor = Cursors.WaitCursor;
@@ -265,7 +265,7 @@ namespace be.cyladex.belvevik.forms
             {
                 bool animation = true;
                 //no animation on sw5
-                if (DoiTablepManager.Instance.DoipTable.guis[((CmbObject)ListGuitoolStripComboBox.SelectedItem).Index].TDS == DoipGuiTable.TDS_SW5)
+                if (DoipTableManager.Instance.DoipTable.guis[((CmbObject)ListGuitoolStripComboBox.SelectedItem).Index].TDS == DoipGuiTable.TDS_SW5)
                     animation = false;
 
                 // The ImageIndex is the position in mGuiIcons, which matches the order in which
@@ -293,7 +293,7 @@ namespace be.cyladex.belvevik.forms
             int index = -1;
             bool animation = true;
             //no animation on sw5
-            if (DoiTablepManager.Instance.DoipTable.guis[((CmbObject)ListGuitoolStripComboBox.SelectedItem).Index].TDS == DoipGuiTable.TDS_SW5)
+            if (DoipTableManager.Instance.DoipTable.guis[((CmbObject)ListGuitoolStripComboBox.SelectedItem).Index].TDS == DoipGuiTable.TDS_SW5)
                 animation = false;
 
             foreach (GuiIcon icon in mGuiIcons.Values)
@@ -385,7 +385,7 @@ namespace be.cyladex.belvevik.forms
                 if (btnNr >= mPageButtons.Count)
                     btnNr -= mPageButtons.Count;
 
-                if (DoiTablepManager.Instance.DoipTable.guis[((CmbObject)ListGuitoolStripComboBox.SelectedItem).Index].TDS == DoipGuiTable.TDS_SW5)
+                if (DoipTableManager.Instance.DoipTable.guis[((CmbObject)ListGuitoolStripComboBox.SelectedItem).Index].TDS == DoipGuiTable.TDS_SW5)
                 {
 
                     // On SW5 every visible button sits at the same spot right of btnLeft, so only
@@ -421,8 +421,8 @@ namespace be.cyladex.belvevik.forms
         }
         private Size GetContentSize()
         {
-            int height = DoiTablepManager.Instance.DoipTable.guis[((CmbObject)ListGuitoolStripComboBox.SelectedItem).Index].mGuiDescription.mHeight;
-            int width = DoiTablepManager.Instance.DoipTable.guis[((CmbObject)ListGuitoolStripComboBox.SelectedItem).Index].mGuiDescription.mWidth;
+            int height = DoipTableManager.Instance.DoipTable.guis[((CmbObject)ListGuitoolStripComboBox.SelectedItem).Index].mGuiDescription.mHeight;
+            int width = DoipTableManager.Instance.DoipTable.guis[((CmbObject)ListGuitoolStripComboBox.SelectedItem).Index].mGuiDescription.mWidth;
 
             if (GetActiveGui() != null)
             {
@@ -432,14 +432,14 @@ namespace be.cyladex.belvevik.forms
                         // The content height leaves out the skin's bottom bar, plus 24 px more in
                         // fullscreen. SW2 also loses 67 px on the right, while SW1 keeps the full
                         // size.
-                        if (DoiTablepManager.Instance.DoipTable.guis[((CmbObject)ListGuitoolStripComboBox.SelectedItem).Index].mFullscreen)
+                        if (DoipTableManager.Instance.DoipTable.guis[((CmbObject)ListGuitoolStripComboBox.SelectedItem).Index].mFullscreen)
                             height -= 52 + 24;// Bottom part SW2 + IC_X108 bottom part
                         else
                             height -= 52;// Bottom part SW2
-                        width = DoiTablepManager.Instance.DoipTable.guis[((CmbObject)ListGuitoolStripComboBox.SelectedItem).Index].mGuiDescription.mWidth - 67;// Right part SW2
+                        width = DoipTableManager.Instance.DoipTable.guis[((CmbObject)ListGuitoolStripComboBox.SelectedItem).Index].mGuiDescription.mWidth - 67;// Right part SW2
                         break;
                     case (int)eSkin.SW5:// SW5
-                        if (DoiTablepManager.Instance.DoipTable.guis[((CmbObject)ListGuitoolStripComboBox.SelectedItem).Index].mFullscreen)
+                        if (DoipTableManager.Instance.DoipTable.guis[((CmbObject)ListGuitoolStripComboBox.SelectedItem).Index].mFullscreen)
                             height -= 45 + 24;// Bottom part SW5 + IC_X108 bottom part
                         else
                             height -= 45;// Bottom part SW5
@@ -557,7 +557,7 @@ namespace be.cyladex.belvevik.forms
             {
                 if (gi.mFncSet.mFnc != (int)eISGUIFnc.Miscellaneous)
                 {
-                    return DoiTablepManager.Instance.DoipTable.GetDisplayString(gi.mFncSet);
+                    return DoipTableManager.Instance.DoipTable.GetDisplayString(gi.mFncSet);
                 }
                 else
                 {
@@ -566,7 +566,7 @@ namespace be.cyladex.belvevik.forms
                     switch (gi.mFncSet.Act)
                     {
                         case (int)eISGUIMiscSub.Graph:
-                            return RsmGui.GetString("GRAPH") + ": " + DoiTablepManager.Instance.DoipTable.GetDisplayString(gi.mFncSet.GetExtraFncSet());
+                            return RsmGui.GetString("GRAPH") + ": " + DoipTableManager.Instance.DoipTable.GetDisplayString(gi.mFncSet.GetExtraFncSet());
                         case (int)eISGUIMiscSub.Url:
                         case (int)eISGUIMiscSub.Picture:
                         case (int)eISGUIMiscSub.Intercom:
@@ -602,7 +602,7 @@ namespace be.cyladex.belvevik.forms
             {
                 i++;
                 hasNameUsed = false;
-                foreach (DoipGuiTable gui2 in DoiTablepManager.Instance.DoipTable.guis.Values)
+                foreach (DoipGuiTable gui2 in DoipTableManager.Instance.DoipTable.guis.Values)
                 {
                     if (gui2.GetName().Equals(prefix + i))
                     {
@@ -614,14 +614,14 @@ namespace be.cyladex.belvevik.forms
             gui.SetName(prefix + i);
 
             //set ip
-            if (DoiTablepManager.Instance.DoipTable.centrales.Values[0] != null && DoiTablepManager.Instance.DoipTable.centrales.Values[0].mIpAdres != null)
+            if (DoipTableManager.Instance.DoipTable.centrales.Values[0] != null && DoipTableManager.Instance.DoipTable.centrales.Values[0].mIpAdres != null)
             {
                 try
                 {
-                    gui.mIPAddress = string.Copy(DoiTablepManager.Instance.DoipTable.centrales.Values[0].mIpAdres);
+                    gui.mIPAddress = string.Copy(DoipTableManager.Instance.DoipTable.centrales.Values[0].mIpAdres);
                     // The panel uses the first central's IP and the port one above that central's
                     // port.
-                    gui.mPortNr = DoiTablepManager.Instance.DoipTable.centrales.Values[0].mPortNr + 1;
+                    gui.mPortNr = DoipTableManager.Instance.DoipTable.centrales.Values[0].mPortNr + 1;
                 }
                 catch (Exception e)
                 {
@@ -629,7 +629,7 @@ namespace be.cyladex.belvevik.forms
             }
 
             gui.AutoGenerated = true;
-            ScreenBuilder sb = new ScreenBuilder(DoiTablepManager.Instance.DoipTable);
+            ScreenBuilder sb = new ScreenBuilder(DoipTableManager.Instance.DoipTable);
             sb.CheckScreenTable(gui);
 
             // If no pages are generated from the rooms, the user is told and the GUI is not added.
@@ -639,7 +639,7 @@ namespace be.cyladex.belvevik.forms
                 return;
             }
 
-            DoiTablepManager.Instance.DoipTable.AddGUI(gui);
+            DoipTableManager.Instance.DoipTable.AddGUI(gui);
         }
 
         #region GuiDragAndDrop
@@ -924,7 +924,7 @@ namespace be.cyladex.belvevik.forms
             if (this.ListGuitoolStripComboBox.SelectedItem == null)
                 return null;
             else
-                return DoiTablepManager.Instance.DoipTable.guis[((CmbObject)ListGuitoolStripComboBox.SelectedItem).Index];
+                return DoipTableManager.Instance.DoipTable.guis[((CmbObject)ListGuitoolStripComboBox.SelectedItem).Index];
         }
 
         #region ImportImages

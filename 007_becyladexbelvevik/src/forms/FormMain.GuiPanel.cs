@@ -301,7 +301,7 @@ namespace be.cyladex.belvevik.forms {
 	
 			try {
 				Cursor = System.Windows.Forms.Cursors.WaitCursor;
-				DoipGuiTable gui = DoiTablepManager.Instance.DoipTable.guis[((CmbObject)this.ListGuitoolStripComboBox.SelectedItem).Index];
+				DoipGuiTable gui = DoipTableManager.Instance.DoipTable.guis[((CmbObject)this.ListGuitoolStripComboBox.SelectedItem).Index];
 				bool noLisenceFile = true;
                 String GuiType="";
                 // Only these four TDS models get a licence type; any other model keeps an empty
@@ -321,9 +321,9 @@ namespace be.cyladex.belvevik.forms {
 						break;
 				}
 				//Check lisence.txt files
-				foreach (TTLicense  li in DoiTablepManager.Instance.DoipTable.licenties) {
+				foreach (TTLicense  li in DoipTableManager.Instance.DoipTable.licenties) {
 					if(li.getType().Equals(GuiType)){
-						foreach (CentralUnit cu in DoiTablepManager.Instance.DoipTable.centrales.Values) {
+						foreach (CentralUnit cu in DoipTableManager.Instance.DoipTable.centrales.Values) {
 							if (cu.mSerialNr.Equals(li.getCentraleSn())) {
 								noLisenceFile = false;
 								break;
@@ -337,11 +337,11 @@ namespace be.cyladex.belvevik.forms {
 				// counted against known central units and a single such GUI always passes.
 				if (!noLisenceFile && GuiType.Equals("TDS15101")) {
 					int numLicenses=0;
-					foreach (TTLicense li in DoiTablepManager.Instance.DoipTable.licenties) {
+					foreach (TTLicense li in DoipTableManager.Instance.DoipTable.licenties) {
 						if (li.getType().Equals("TDS15101")) {
 							String curCenSN=li.getCentraleSn();
-							for(int i=0; i<DoiTablepManager.Instance.DoipTable.centrales.Count;i++) {
-								if (DoiTablepManager.Instance.DoipTable.centrales.Values[i].mSerialNr.Equals(curCenSN)) {
+							for(int i=0; i<DoipTableManager.Instance.DoipTable.centrales.Count;i++) {
+								if (DoipTableManager.Instance.DoipTable.centrales.Values[i].mSerialNr.Equals(curCenSN)) {
 									numLicenses++;
 								}
 							}
@@ -349,7 +349,7 @@ namespace be.cyladex.belvevik.forms {
 					}
 					int numOLEDGui=0;
 					
-						foreach (DoipGuiTable tempgt in DoiTablepManager.Instance.DoipTable.guis.Values) {
+						foreach (DoipGuiTable tempgt in DoipTableManager.Instance.DoipTable.guis.Values) {
 							if (tempgt.TDS == 15101) {
 								numOLEDGui++;
 							}
@@ -392,7 +392,7 @@ namespace be.cyladex.belvevik.forms {
 					
 					IniWriter writer = new IniWriter(mDirName);
 
-					writer.WriteGui(gui, 2, DoiTablepManager.Instance.DoipTable);
+					writer.WriteGui(gui, 2, DoipTableManager.Instance.DoipTable);
 				    this.Cursor = System.Windows.Forms.Cursors.Default;
 				
 					if (
@@ -437,7 +437,7 @@ namespace be.cyladex.belvevik.forms {
         }
 
         internal void CheckGuiButtonPopUpSize(int skin, GuiButton gi) {
-            CheckGuiButtonPopUpSize(skin, gi, DoiTablepManager.Instance.DoipTable);
+            CheckGuiButtonPopUpSize(skin, gi, DoipTableManager.Instance.DoipTable);
         }
 
         internal void CheckGuiButtonPopUpSize(int skin, GuiButton gi, DoipTable table) {
@@ -629,12 +629,12 @@ namespace be.cyladex.belvevik.forms {
 
 		private void EditClock(int key) {
 			try {
-				if (DoiTablepManager.Instance.DoipTable.clocks.ContainsKey(key)) {
+				if (DoipTableManager.Instance.DoipTable.clocks.ContainsKey(key)) {
                     FormClock clock;
                     if (mViewMode == 1) {
-                        clock = new FormClock(key, DoiTablepManager.Instance.DoipTable.clocks[key].ClockList, this, DoiTablepManager.Instance.DoipTable.clocks[key].mOutput.GetTTAdres());
+                        clock = new FormClock(key, DoipTableManager.Instance.DoipTable.clocks[key].ClockList, this, DoipTableManager.Instance.DoipTable.clocks[key].mOutput.GetTTAdres());
                     } else {
-                        clock = new FormClock(key, DoiTablepManager.Instance.DoipTable.clocks[key].ClockList, this);
+                        clock = new FormClock(key, DoipTableManager.Instance.DoipTable.clocks[key].ClockList, this);
                     }
 					clock.ShowDialog();
 					UpdateAll();
@@ -672,7 +672,7 @@ namespace be.cyladex.belvevik.forms {
 			// not thermostat clocks, any other mode all clocks of the current central unit.
 			if (mViewMode == 1) {
 				if (mSensor != null) {
-					foreach (KeyValuePair<int, TTClockLine> curClockKeyPair in DoiTablepManager.Instance.DoipTable.clocks) {
+					foreach (KeyValuePair<int, TTClockLine> curClockKeyPair in DoipTableManager.Instance.DoipTable.clocks) {
 						if (curClockKeyPair.Value.Centrale == mCentrale.mNr && curClockKeyPair.Value.IsThermoStatForSensor(mSensor.mAdres)) {
 							clocks.Add(curClockKeyPair.Key, curClockKeyPair.Value);
 						}
@@ -680,13 +680,13 @@ namespace be.cyladex.belvevik.forms {
 				}
 			} else if (mViewMode == 2) {
 
-				foreach (KeyValuePair<int, TTClockLine> curClockKeyPair in DoiTablepManager.Instance.DoipTable.clocks) {
-					if (curClockKeyPair.Value.Centrale == mCentrale.mNr && !curClockKeyPair.Value.IsThermoStatClock(DoiTablepManager.Instance.DoipTable)) {
+				foreach (KeyValuePair<int, TTClockLine> curClockKeyPair in DoipTableManager.Instance.DoipTable.clocks) {
+					if (curClockKeyPair.Value.Centrale == mCentrale.mNr && !curClockKeyPair.Value.IsThermoStatClock(DoipTableManager.Instance.DoipTable)) {
                         clocks.Add(curClockKeyPair.Key, curClockKeyPair.Value);
 					}
 				}
 			} else {
-				foreach (KeyValuePair<int, TTClockLine> curClockKeyPair in DoiTablepManager.Instance.DoipTable.clocks) {
+				foreach (KeyValuePair<int, TTClockLine> curClockKeyPair in DoipTableManager.Instance.DoipTable.clocks) {
 					if (curClockKeyPair.Value.Centrale == mCentrale.mNr) {
 						clocks.Add(curClockKeyPair.Key, curClockKeyPair.Value);
 					}
@@ -728,7 +728,7 @@ namespace be.cyladex.belvevik.forms {
 					Brush colorBrush = System.Drawing.Brushes.Black;
 					// The dot colour follows the clock list number 0 to 4; any other number stays
 					// black.
-					switch (DoiTablepManager.Instance.DoipTable.clocks[(int)e.Node.Tag].ClockList) {
+					switch (DoipTableManager.Instance.DoipTable.clocks[(int)e.Node.Tag].ClockList) {
 						case 3:
 							colorBrush = System.Drawing.Brushes.Green;
 							break;
@@ -795,9 +795,9 @@ namespace be.cyladex.belvevik.forms {
 
 					// The imported file replaces all clocks of the table, and the clocks are then
 					// recalculated against it.
-					DoiTablepManager.Instance.DoipTable.clocks = 
-							ttl.ReadKlokken(filename, DoiTablepManager.Instance.DoipTable);
-					DoiTablepManager.Instance.DoipTable.RecalculateClocks();
+					DoipTableManager.Instance.DoipTable.clocks = 
+							ttl.ReadKlokken(filename, DoipTableManager.Instance.DoipTable);
+					DoipTableManager.Instance.DoipTable.RecalculateClocks();
 					Saved = false;
 
 

@@ -22,7 +22,7 @@ namespace be.cyladex.belvevik.forms
             //Impulse
             TreeNode nodeRele = new TreeNode(RsmText.GetString("LIST_REL"));
             trView.Nodes.Add(nodeRele);
-            foreach (OutputInterface interfac in DoiTablepManager.Instance.DoipTable.ointerfaces.Values)
+            foreach (OutputInterface interfac in DoipTableManager.Instance.DoipTable.ointerfaces.Values)
             {
                 if (interfac.Address.CentralUnit==cen)
                     foreach (KeyValuePair<int, TTRelay> entryRelay in interfac.mRelays)
@@ -32,7 +32,7 @@ namespace be.cyladex.belvevik.forms
                             if (interfac.Kind != Interfaces.LOGIC || !entryRelay.Value.Option)
                                 if (!interfac.IsSpecialRelayInterface())
                                 {
-                                    TreeNode node = new TreeNode(DoiTablepManager.Instance.DoipTable.GetDisplayString(entryRelay.Value, true, true), 0, 0);
+                                    TreeNode node = new TreeNode(DoipTableManager.Instance.DoipTable.GetDisplayString(entryRelay.Value, true, true), 0, 0);
                                     // Relay numbers are absolute: the interface's start plus the
                                     // relay's key within it. Interface start 16 and key 2 give
                                     // relay 18.
@@ -67,7 +67,7 @@ namespace be.cyladex.belvevik.forms
             //Dimmer
             TreeNode nodeDimmer = new TreeNode(RsmText.GetString("LIST_DIM"));
             trView.Nodes.Add(nodeDimmer);
-            foreach (OutputInterface interfac in DoiTablepManager.Instance.DoipTable.ointerfaces.Values)
+            foreach (OutputInterface interfac in DoipTableManager.Instance.DoipTable.ointerfaces.Values)
             {
                 // Interfaces without dimmers are skipped before their dimmer table is walked.
                 if (interfac.mDimCount > 0 && interfac.Address.CentralUnit == cen)
@@ -75,7 +75,7 @@ namespace be.cyladex.belvevik.forms
                     {
                         if (!entryDimmer.Value.Name.Equals(""))
                         {
-                            TreeNode node = new TreeNode(DoiTablepManager.Instance.DoipTable.GetDisplayString(entryDimmer.Value, true, true), 0, 0);
+                            TreeNode node = new TreeNode(DoipTableManager.Instance.DoipTable.GetDisplayString(entryDimmer.Value, true, true), 0, 0);
                             int dimNumber = interfac.mDimStart + entryDimmer.Key;
                             node.Tag = new int[] { (int)Functions.Dim, dimNumber };
                             bool written = false;
@@ -101,7 +101,7 @@ namespace be.cyladex.belvevik.forms
             //Motor
             TreeNode nodeMotor = new TreeNode(RsmText.GetString("LIST_MOTOR"));
             trView.Nodes.Add(nodeMotor);
-            foreach (OutputInterface interfac in DoiTablepManager.Instance.DoipTable.ointerfaces.Values)
+            foreach (OutputInterface interfac in DoipTableManager.Instance.DoipTable.ointerfaces.Values)
             {
                 // Interfaces without motors are skipped before their motor table is walked.
                 if (interfac.mMotCount > 0 && interfac.Address.CentralUnit == cen)
@@ -109,7 +109,7 @@ namespace be.cyladex.belvevik.forms
                     {
                         if (!entryMotor.Value.Name.Equals(""))
                         {
-                            TreeNode node = new TreeNode(DoiTablepManager.Instance.DoipTable.GetDisplayString(entryMotor.Value, true, true), 0, 0);
+                            TreeNode node = new TreeNode(DoipTableManager.Instance.DoipTable.GetDisplayString(entryMotor.Value, true, true), 0, 0);
                             int motNumber = interfac.mMotStart + entryMotor.Key;
                             node.Tag = new int[] { (int)Functions.Mot, motNumber };
                             bool written = false;
@@ -138,7 +138,7 @@ namespace be.cyladex.belvevik.forms
             TreeNode nodeFan = new TreeNode(RsmText.GetString("LIST_FAN"));
             trView.Nodes.Add(nodeFan);
             // Fans are added only when they belong to cen, have an interface and have a name.
-            FillMultiSpeedFansHList(DoiTablepManager.Instance.DoipTable.ventfncs, Functions.Ven,cen, nodeFan, notUsed, noOutputs);
+            FillMultiSpeedFansHList(DoipTableManager.Instance.DoipTable.ventfncs, Functions.Ven,cen, nodeFan, notUsed, noOutputs);
 
 
 
@@ -147,7 +147,7 @@ namespace be.cyladex.belvevik.forms
             trView.Nodes.Add(nodeFanCoil);
             // Like the other groups, the fan coil group node is added to trView, so
             // whatever is filled in here shows in the tree.
-            FillMultiSpeedFansHList(DoiTablepManager.Instance.DoipTable.fanCoilFunctions, Functions.FanCoil, cen, nodeFanCoil, notUsed, noOutputs);
+            FillMultiSpeedFansHList(DoipTableManager.Instance.DoipTable.fanCoilFunctions, Functions.FanCoil, cen, nodeFanCoil, notUsed, noOutputs);
 
             //Sensor
             TreeNode nodeSensor = new TreeNode(RsmText.GetString("LIST_SENSOR"));
@@ -155,29 +155,29 @@ namespace be.cyladex.belvevik.forms
             // Sensors are added in the order of the sensors list, not re-sorted. Each one is
             // searched under every sensor function code with its list key as the number, so one
             // node collects all its uses.
-            for (int i = 0; i < DoiTablepManager.Instance.DoipTable.sensors.Count; i++)
-                if (DoiTablepManager.Instance.DoipTable.sensors.Values[i].Centrale == cen)
+            for (int i = 0; i < DoipTableManager.Instance.DoipTable.sensors.Count; i++)
+                if (DoipTableManager.Instance.DoipTable.sensors.Values[i].Centrale == cen)
                 {
-                    TreeNode node = new TreeNode(DoiTablepManager.Instance.DoipTable.GetDisplayString(
-                        DoiTablepManager.Instance.DoipTable.sensors.Values[i], true, true), 2, 2);
+                    TreeNode node = new TreeNode(DoipTableManager.Instance.DoipTable.GetDisplayString(
+                        DoipTableManager.Instance.DoipTable.sensors.Values[i], true, true), 2, 2);
                     nodeSensor.Nodes.Add(node);
                     // These nodes carry no Tag, unlike the relay, dimmer and motor nodes.
-                    ZoekFunctie((int)Functions.Cal, DoiTablepManager.Instance.DoipTable.sensors.Keys[i], 0, node,
-                        (int)DoiTablepManager.Instance.DoipTable.sensors.Values[i].Centrale, notUsed, noOutputs);
-                    ZoekFunctie((int)Functions.Clo, DoiTablepManager.Instance.DoipTable.sensors.Keys[i], 0, node,
-                        (int)DoiTablepManager.Instance.DoipTable.sensors.Values[i].Centrale, notUsed, noOutputs);
-                    ZoekFunctie((int)Functions.Heu, DoiTablepManager.Instance.DoipTable.sensors.Keys[i], 0, node,
-                        (int)DoiTablepManager.Instance.DoipTable.sensors.Values[i].Centrale, notUsed, noOutputs);
-                    ZoekFunctie((int)Functions.Int, DoiTablepManager.Instance.DoipTable.sensors.Keys[i], 0, node,
-                        (int)DoiTablepManager.Instance.DoipTable.sensors.Values[i].Centrale, notUsed, noOutputs);
-                    ZoekFunctie((int)Functions.Rai, DoiTablepManager.Instance.DoipTable.sensors.Keys[i], 0, node,
-                        (int)DoiTablepManager.Instance.DoipTable.sensors.Values[i].Centrale, notUsed, noOutputs);
-                    ZoekFunctie((int)Functions.Son, DoiTablepManager.Instance.DoipTable.sensors.Keys[i], 0, node,
-                        (int)DoiTablepManager.Instance.DoipTable.sensors.Values[i].Centrale, notUsed, noOutputs);
-                    ZoekFunctie((int)Functions.Tem, DoiTablepManager.Instance.DoipTable.sensors.Keys[i], 0, node,
-                        (int)DoiTablepManager.Instance.DoipTable.sensors.Values[i].Centrale, notUsed, noOutputs);
-                    ZoekFunctie((int)Functions.City, DoiTablepManager.Instance.DoipTable.sensors.Keys[i], 0, node,
-                        (int)DoiTablepManager.Instance.DoipTable.sensors.Values[i].Centrale, notUsed, noOutputs);
+                    ZoekFunctie((int)Functions.Cal, DoipTableManager.Instance.DoipTable.sensors.Keys[i], 0, node,
+                        (int)DoipTableManager.Instance.DoipTable.sensors.Values[i].Centrale, notUsed, noOutputs);
+                    ZoekFunctie((int)Functions.Clo, DoipTableManager.Instance.DoipTable.sensors.Keys[i], 0, node,
+                        (int)DoipTableManager.Instance.DoipTable.sensors.Values[i].Centrale, notUsed, noOutputs);
+                    ZoekFunctie((int)Functions.Heu, DoipTableManager.Instance.DoipTable.sensors.Keys[i], 0, node,
+                        (int)DoipTableManager.Instance.DoipTable.sensors.Values[i].Centrale, notUsed, noOutputs);
+                    ZoekFunctie((int)Functions.Int, DoipTableManager.Instance.DoipTable.sensors.Keys[i], 0, node,
+                        (int)DoipTableManager.Instance.DoipTable.sensors.Values[i].Centrale, notUsed, noOutputs);
+                    ZoekFunctie((int)Functions.Rai, DoipTableManager.Instance.DoipTable.sensors.Keys[i], 0, node,
+                        (int)DoipTableManager.Instance.DoipTable.sensors.Values[i].Centrale, notUsed, noOutputs);
+                    ZoekFunctie((int)Functions.Son, DoipTableManager.Instance.DoipTable.sensors.Keys[i], 0, node,
+                        (int)DoipTableManager.Instance.DoipTable.sensors.Values[i].Centrale, notUsed, noOutputs);
+                    ZoekFunctie((int)Functions.Tem, DoipTableManager.Instance.DoipTable.sensors.Keys[i], 0, node,
+                        (int)DoipTableManager.Instance.DoipTable.sensors.Values[i].Centrale, notUsed, noOutputs);
+                    ZoekFunctie((int)Functions.City, DoipTableManager.Instance.DoipTable.sensors.Keys[i], 0, node,
+                        (int)DoipTableManager.Instance.DoipTable.sensors.Values[i].Centrale, notUsed, noOutputs);
                     
                 }
 
@@ -186,10 +186,10 @@ namespace be.cyladex.belvevik.forms
             trView.Nodes.Add(nodeAudio);
             // Each audio zone is searched under every audio command code, all keyed on the zone's
             // Load value.
-            foreach (TTAudioZone audioZone in DoiTablepManager.Instance.DoipTable.audiozones.Values)
+            foreach (TTAudioZone audioZone in DoipTableManager.Instance.DoipTable.audiozones.Values)
                 if (audioZone.Centrale == cen)
                 {
-                    TreeNode audioZNode = new TreeNode(DoiTablepManager.Instance.DoipTable.GetDisplayString(audioZone, true, true), 0, 0);
+                    TreeNode audioZNode = new TreeNode(DoipTableManager.Instance.DoipTable.GetDisplayString(audioZone, true, true), 0, 0);
                     nodeAudio.Nodes.Add(audioZNode);
                     ZoekFunctie((int)Functions.As_1M3, audioZone.Load, 0, audioZNode,
                         (int)audioZone.Centrale, notUsed, noOutputs);
@@ -246,11 +246,11 @@ namespace be.cyladex.belvevik.forms
             trView.Nodes.Add(nodeFlag);
             // Flags are not filtered by central unit. They are searched with cen -1, whereas
             // outputs pass their own central unit.
-            for (int i = 0; i < DoiTablepManager.Instance.DoipTable.flags.Count; i++)
+            for (int i = 0; i < DoipTableManager.Instance.DoipTable.flags.Count; i++)
             {
-                TreeNode node = new TreeNode(DoiTablepManager.Instance.DoipTable.GetDisplayString(DoiTablepManager.Instance.DoipTable.flags.Values[i], true, true), 0, 0);
+                TreeNode node = new TreeNode(DoipTableManager.Instance.DoipTable.GetDisplayString(DoipTableManager.Instance.DoipTable.flags.Values[i], true, true), 0, 0);
                 nodeFlag.Nodes.Add(node);
-                ZoekFunctie((int)Functions.Fla, DoiTablepManager.Instance.DoipTable.flags.Keys[i], 0, DoiTablepManager.Instance.DoipTable.flags.Values[i].Icon, DoiTablepManager.Instance.DoipTable.flags.Values[i].Room, node, -1, notUsed, noOutputs);
+                ZoekFunctie((int)Functions.Fla, DoipTableManager.Instance.DoipTable.flags.Keys[i], 0, DoipTableManager.Instance.DoipTable.flags.Values[i].Icon, DoipTableManager.Instance.DoipTable.flags.Values[i].Room, node, -1, notUsed, noOutputs);
             }
 
             //Regime
@@ -260,7 +260,7 @@ namespace be.cyladex.belvevik.forms
             // when nothing uses it.
             for (int i = 0; i < 6; i++)
             {
-                TreeNode node = new TreeNode(GlbVar.FncShort[(int)Functions.Reg]+" "+DoiTablepManager.Instance.DoipTable.MakeString((int)Functions.Reg, i, -1), 0, 0);
+                TreeNode node = new TreeNode(GlbVar.FncShort[(int)Functions.Reg]+" "+DoipTableManager.Instance.DoipTable.MakeString((int)Functions.Reg, i, -1), 0, 0);
                 nodeRegime.Nodes.Add(node);
                 // Regimes are searched with cen -1, the same as flags.
                 ZoekFunctie((int)Functions.Reg, i, 0, node, -1, notUsed, noOutputs);
@@ -271,20 +271,20 @@ namespace be.cyladex.belvevik.forms
             trView.Nodes.Add(nodeBeeper);
             // One beeper entry is made per input interface on cen. Bee and Bel are keyed on the
             // interface list key, while Beo is keyed on the interface address hash.
-            for (int i = 0; i < DoiTablepManager.Instance.DoipTable.iinterfaces.Count; i++)
-                if (DoiTablepManager.Instance.DoipTable.iinterfaces.Values[i].Address.CentralUnit==cen)
+            for (int i = 0; i < DoipTableManager.Instance.DoipTable.iinterfaces.Count; i++)
+                if (DoipTableManager.Instance.DoipTable.iinterfaces.Values[i].Address.CentralUnit==cen)
                 {
-                    TreeNode node = new TreeNode(GlbVar.FncShort[(int)Functions.Bel] + " " + DoiTablepManager.Instance.DoipTable.iinterfaces.Values[i].Name, 0, 0);
+                    TreeNode node = new TreeNode(GlbVar.FncShort[(int)Functions.Bel] + " " + DoipTableManager.Instance.DoipTable.iinterfaces.Values[i].Name, 0, 0);
                     nodeBeeper.Nodes.Add(node);
-                    ZoekFunctie((int)Functions.Bee, DoiTablepManager.Instance.DoipTable.iinterfaces.Keys[i], 0, node, DoiTablepManager.Instance.DoipTable.iinterfaces.Values[i].Address.CentralUnit, notUsed, noOutputs);
-                    ZoekFunctie((int)Functions.Bel, DoiTablepManager.Instance.DoipTable.iinterfaces.Keys[i], 0, node, DoiTablepManager.Instance.DoipTable.iinterfaces.Values[i].Address.CentralUnit, notUsed, noOutputs);
+                    ZoekFunctie((int)Functions.Bee, DoipTableManager.Instance.DoipTable.iinterfaces.Keys[i], 0, node, DoipTableManager.Instance.DoipTable.iinterfaces.Values[i].Address.CentralUnit, notUsed, noOutputs);
+                    ZoekFunctie((int)Functions.Bel, DoipTableManager.Instance.DoipTable.iinterfaces.Keys[i], 0, node, DoipTableManager.Instance.DoipTable.iinterfaces.Values[i].Address.CentralUnit, notUsed, noOutputs);
                     // Beo uses the address hash rather than the key, so its lookup must use the
                     // same GetHashCodeNC value.
-                    ZoekFunctie((int)Functions.Beo, DoiTablepManager.Instance.DoipTable.iinterfaces.Values[i].Address.GetHashCodeNC(), 0, node, DoiTablepManager.Instance.DoipTable.iinterfaces.Values[i].Address.CentralUnit, notUsed, noOutputs);
+                    ZoekFunctie((int)Functions.Beo, DoipTableManager.Instance.DoipTable.iinterfaces.Values[i].Address.GetHashCodeNC(), 0, node, DoipTableManager.Instance.DoipTable.iinterfaces.Values[i].Address.CentralUnit, notUsed, noOutputs);
                 }
             // Only screens whose TDS equals 0x3B01 get a beeper entry. They are searched with cen
             // 0 and the screen key, and they are not filtered by cen.
-            foreach (KeyValuePair<int, DoipGuiTable> screen in DoiTablepManager.Instance.DoipTable.guis)
+            foreach (KeyValuePair<int, DoipGuiTable> screen in DoipTableManager.Instance.DoipTable.guis)
                 if (screen.Value.TDS == 0x3B01)
                 {
                     TreeNode node = new TreeNode(GlbVar.FncShort[(int)Functions.Bel] + " " + screen.Value.GetName(), 0, 0);
@@ -299,14 +299,14 @@ namespace be.cyladex.belvevik.forms
             //Email
             TreeNode nodeEmail = new TreeNode(RsmText.GetString("Email"));
             trView.Nodes.Add(nodeEmail);
-            for (int i = 0; i < DoiTablepManager.Instance.DoipTable.messages.Count; i++)
-                if (DoiTablepManager.Instance.DoipTable.messages.Values[i].mMessageType == Message.Email)
+            for (int i = 0; i < DoipTableManager.Instance.DoipTable.messages.Count; i++)
+                if (DoipTableManager.Instance.DoipTable.messages.Values[i].mMessageType == Message.Email)
                 {
-                    TreeNode node = new TreeNode(GlbVar.FncShort[(int)Functions.Mess] + " " + DoiTablepManager.Instance.DoipTable.MakeString((int)Functions.Mess, DoiTablepManager.Instance.DoipTable.messages.Keys[i], -1), 2, 2);
+                    TreeNode node = new TreeNode(GlbVar.FncShort[(int)Functions.Mess] + " " + DoipTableManager.Instance.DoipTable.MakeString((int)Functions.Mess, DoipTableManager.Instance.DoipTable.messages.Keys[i], -1), 2, 2);
                     // Unlike sensors and flags, e-mail nodes keep a Tag of { function, key }.
-                    node.Tag = new int[] { (int)Functions.Mess, DoiTablepManager.Instance.DoipTable.messages.Keys[i] };
+                    node.Tag = new int[] { (int)Functions.Mess, DoipTableManager.Instance.DoipTable.messages.Keys[i] };
                     nodeEmail.Nodes.Add(node);
-                    ZoekFunctie((int)Functions.Mess, DoiTablepManager.Instance.DoipTable.messages.Keys[i], 0, node, -1, notUsed, noOutputs);
+                    ZoekFunctie((int)Functions.Mess, DoipTableManager.Instance.DoipTable.messages.Keys[i], 0, node, -1, notUsed, noOutputs);
                 }
             // Unused e-mails are dropped, and the group is removed when it ends up empty.
             RemoveEmptyNodes(nodeEmail);
@@ -316,16 +316,16 @@ namespace be.cyladex.belvevik.forms
             trView.Nodes.Add(nodeOthers);
             // Audio sources and other devices share the Others group. Neither is filtered by
             // central unit, and both are searched with cen -1.
-            foreach(KeyValuePair < int, TTAudioSource > audioSource in DoiTablepManager.Instance.DoipTable.Audsources)
+            foreach(KeyValuePair < int, TTAudioSource > audioSource in DoipTableManager.Instance.DoipTable.Audsources)
             {
-                TreeNode node = new TreeNode(GlbVar.FncShort[(int)Functions.Aus]+" "+DoiTablepManager.Instance.DoipTable.GetDisplayString(audioSource.Value), 2, 2);
+                TreeNode node = new TreeNode(GlbVar.FncShort[(int)Functions.Aus]+" "+DoipTableManager.Instance.DoipTable.GetDisplayString(audioSource.Value), 2, 2);
                 node.Tag = new int[] { (int)Functions.Aus, audioSource.Key};
                 nodeOthers.Nodes.Add(node);
                 ZoekFunctie((int)Functions.Aus, audioSource.Key, 0, node, -1, notUsed, noOutputs);
             }
-            foreach (KeyValuePair <int, TTOtherDevice> otherDevice in DoiTablepManager.Instance.DoipTable.otherdevices)
+            foreach (KeyValuePair <int, TTOtherDevice> otherDevice in DoipTableManager.Instance.DoipTable.otherdevices)
             {
-                TreeNode node = new TreeNode(GlbVar.FncShort[(int)Functions.Oth] + " " + DoiTablepManager.Instance.DoipTable.GetDisplayString(otherDevice.Value), 2, 2);
+                TreeNode node = new TreeNode(GlbVar.FncShort[(int)Functions.Oth] + " " + DoipTableManager.Instance.DoipTable.GetDisplayString(otherDevice.Value), 2, 2);
                 node.Tag = new int[] { (int)Functions.Oth, otherDevice.Key };
                 nodeOthers.Nodes.Add(node);
                 ZoekFunctie((int)Functions.Oth, otherDevice.Key, 0, node, -1, notUsed, noOutputs);
@@ -344,10 +344,10 @@ namespace be.cyladex.belvevik.forms
             foreach (KeyValuePair<int, T> fn in functions)
             {
                 if (fn.Value.Centrale == cen)
-                    if (DoiTablepManager.Instance.DoipTable.GetInterfaceFromMultiSpeedFan(fn.Key, fnc) != null)
+                    if (DoipTableManager.Instance.DoipTable.GetInterfaceFromMultiSpeedFan(fn.Key, fnc) != null)
                         if (!fn.Value.Name.Equals(""))
                         {
-                            TreeNode node = new TreeNode(DoiTablepManager.Instance.DoipTable.GetDisplayString(fn.Value, true, true), 0, 0);
+                            TreeNode node = new TreeNode(DoipTableManager.Instance.DoipTable.GetDisplayString(fn.Value, true, true), 0, 0);
                             fanNode.Nodes.Add(node);
                             ZoekFunctie((int)fnc, (int)fn.Value.Load, 0, node,
                                 (int)fn.Value.Centrale, notUsed, noOutputs);

@@ -75,7 +75,7 @@ namespace be.cyladex.belvevik.forms
 					// Every OLED interface in the table is rewritten, not only those from the
 					// loaded file. Any button that pointed at a renamed original now points at its
 					// renamed copy.
-					foreach (InputInterface inputInterface in DoiTablepManager.Instance.DoipTable.iinterfaces.Values)
+					foreach (InputInterface inputInterface in DoipTableManager.Instance.DoipTable.iinterfaces.Values)
 					{
 						bool isOled = inputInterface is AURUS_OLED_Interface;
 						if (isOled)
@@ -323,7 +323,7 @@ namespace be.cyladex.belvevik.forms
 			{
 				tstCentralUnit.Left = tstBelvevik.Right + 3;
 				tstCentralUnit.Top = tstGeneral.Top;
-				bool multipleUnits = DoiTablepManager.Instance.DoipTable != null && DoiTablepManager.Instance.DoipTable.centrales.Count > 1;
+				bool multipleUnits = DoipTableManager.Instance.DoipTable != null && DoipTableManager.Instance.DoipTable.centrales.Count > 1;
 				if (multipleUnits)
 				{
 					ListCentralUnits.Width = tstCentralUnit.Width - 16;
@@ -342,7 +342,7 @@ namespace be.cyladex.belvevik.forms
 				{
 					tstCentralUnit.Left = tstTimesoft.Right + 3;
 					tstCentralUnit.Top = tstGeneral.Top;
-					bool multipleUnits = DoiTablepManager.Instance.DoipTable != null && DoiTablepManager.Instance.DoipTable.centrales.Count > 1;
+					bool multipleUnits = DoipTableManager.Instance.DoipTable != null && DoipTableManager.Instance.DoipTable.centrales.Count > 1;
 					if (multipleUnits)
 					{
 						ListCentralUnits.Width = tstCentralUnit.Width - 16;
@@ -497,10 +497,10 @@ namespace be.cyladex.belvevik.forms
 			Cursor = Cursors.WaitCursor;
 			SetTimeSoftOptions();
 			// DoipTable itself must already exist here. Only a missing clock list is created.
-			bool noClocks = DoiTablepManager.Instance.DoipTable.clocks == null;
+			bool noClocks = DoipTableManager.Instance.DoipTable.clocks == null;
 			if (noClocks)
 			{
-				DoiTablepManager.Instance.DoipTable.clocks = new SortedList<int, TTClockLine>();
+				DoipTableManager.Instance.DoipTable.clocks = new SortedList<int, TTClockLine>();
 			}
 			mInitTimeSoft = false;
 			tsbAllClocks.Checked = true;
@@ -524,10 +524,10 @@ namespace be.cyladex.belvevik.forms
 			SetAlbeNorControls(false);
 			SetDaliSoftControls(false);
 			InitCardSoft();
-			bool noCards = DoiTablepManager.Instance.DoipTable.cards == null;
+			bool noCards = DoipTableManager.Instance.DoipTable.cards == null;
 			if (noCards)
 			{
-				DoiTablepManager.Instance.DoipTable.cards = new List<TTCard>();
+				DoipTableManager.Instance.DoipTable.cards = new List<TTCard>();
 			}
 			ShowAndEnableTransmit(true, true);
 			tsmCentralUnits.Visible = true;
@@ -546,12 +546,12 @@ namespace be.cyladex.belvevik.forms
 			GuiThread.Join();
 			Cursor = Cursors.Default;
 			bool createGui = false;
-			bool noGuiTable = DoiTablepManager.Instance.DoipTable.guis == null;
+			bool noGuiTable = DoipTableManager.Instance.DoipTable.guis == null;
 			if (noGuiTable)
 			{
-				DoiTablepManager.Instance.DoipTable.guis = new SortedList<int, DoipGuiTable>();
+				DoipTableManager.Instance.DoipTable.guis = new SortedList<int, DoipGuiTable>();
 			}
-			bool noGuis = DoiTablepManager.Instance.DoipTable.guis.Count == 0;
+			bool noGuis = DoipTableManager.Instance.DoipTable.guis.Count == 0;
 			if (noGuis)
 			{
 				bool confirmed = MessageBox.Show(RsmText.GetString("msbText17"), "CYLADEX " + RsmPro.GetString("Domotic_System"), MessageBoxButtons.OKCancel, MessageBoxIcon.Question, MessageBoxDefaultButton.Button1) == DialogResult.OK;
@@ -571,7 +571,7 @@ namespace be.cyladex.belvevik.forms
 			}
 			// This is checked again because the new-GUI step can end without creating a GUI. The
 			// mode switches only when at least one GUI exists.
-			bool stillNoGuis = DoiTablepManager.Instance.DoipTable.guis.Count == 0;
+			bool stillNoGuis = DoipTableManager.Instance.DoipTable.guis.Count == 0;
 			if (!stillNoGuis)
 			{
 				ClearModeButtonsBackground();
@@ -616,7 +616,7 @@ namespace be.cyladex.belvevik.forms
 			bool fromButton = sender != null;
 			if (fromButton)
 			{
-				pnlAlbeNor.ActivateIRsoft(null, DoiTablepManager.Instance.DoipTable, GetTdsPortList());
+				pnlAlbeNor.ActivateIRsoft(null, DoipTableManager.Instance.DoipTable, GetTdsPortList());
 			}
 			tsmCentralUnits.Visible = false;
 		}
@@ -646,7 +646,7 @@ namespace be.cyladex.belvevik.forms
 		{
 			SuspendLayout();
 			tsbIRsoft_Click(null, null);
-			pnlAlbeNor.ActivateIRsoft(mIInterface, DoiTablepManager.Instance.DoipTable, GetTdsPortList());
+			pnlAlbeNor.ActivateIRsoft(mIInterface, DoipTableManager.Instance.DoipTable, GetTdsPortList());
 			ResumeLayout();
 		}
 
@@ -680,7 +680,7 @@ namespace be.cyladex.belvevik.forms
 			if (hasSelection)
 			{
 				int index = ((CmbObject)ListCentralUnits.SelectedItem).Index;
-				mCentrale = DoiTablepManager.Instance.DoipTable.centrales[index];
+				mCentrale = DoipTableManager.Instance.DoipTable.centrales[index];
 				FncSelector.mCentrale = mCentrale.mNr;
 				FillThermostatViewMenu();
 				bool timesoftActive = tsbTimesoft.Checked;
@@ -811,9 +811,9 @@ namespace be.cyladex.belvevik.forms
 			}
 			else
 			{
-				InputInterface inputInterface = DoiTablepManager.Instance.DoipTable.CreateInterface(interfaceType, mCentrale);
+				InputInterface inputInterface = DoipTableManager.Instance.DoipTable.CreateInterface(interfaceType, mCentrale);
 				// Counts the interfaces of the same runtime type that are already in the table.
-				int sameTypeCount = DoiTablepManager.Instance.DoipTable.iinterfaces.Where(delegate(KeyValuePair<int, InputInterface> x)
+				int sameTypeCount = DoipTableManager.Instance.DoipTable.iinterfaces.Where(delegate(KeyValuePair<int, InputInterface> x)
 				{
 					return x.Value.GetType() == inputInterface.GetType();
 				}).Count<KeyValuePair<int, InputInterface>>();
@@ -828,7 +828,7 @@ namespace be.cyladex.belvevik.forms
 					{
 						// A name counts as taken if any existing name merely starts with it. So
 						// "Relay 1" is skipped when "Relay 10" exists.
-						bool nameFree = !DoiTablepManager.Instance.DoipTable.iinterfaces.Any(delegate(KeyValuePair<int, InputInterface> x)
+						bool nameFree = !DoipTableManager.Instance.DoipTable.iinterfaces.Any(delegate(KeyValuePair<int, InputInterface> x)
 						{
 							return x.Value.Name.StartsWith(newName);
 						});
@@ -843,7 +843,7 @@ namespace be.cyladex.belvevik.forms
 				}
 				// The key is the address hash, and Add throws if another interface already has
 				// that key.
-				DoiTablepManager.Instance.DoipTable.iinterfaces.Add(inputInterface.Address.GetHashCode(), inputInterface);
+				DoipTableManager.Instance.DoipTable.iinterfaces.Add(inputInterface.Address.GetHashCode(), inputInterface);
 				result = inputInterface;
 			}
 			return result;
@@ -856,7 +856,7 @@ namespace be.cyladex.belvevik.forms
 		/// </summary>
 		internal int ShowFormSelectInterface(List<InterfaceGroup> list, int height, bool output, string errorMessage)
 		{
-			bool noFreeInterface = !DoiTablepManager.Instance.DoipTable.InterfaceFree(mCentrale, output);
+			bool noFreeInterface = !DoipTableManager.Instance.DoipTable.InterfaceFree(mCentrale, output);
 			int result;
 			if (noFreeInterface)
 			{
@@ -871,7 +871,7 @@ namespace be.cyladex.belvevik.forms
 				{
 					// This extra per-type check applies only to outputs on a central unit whose
 					// mType is 6.
-					bool picosFull = mCentrale.mType == 6 && output && !DoiTablepManager.Instance.DoipTable.PicosOutputFree(mCentrale.mNr, formSelectInterface.GetInterfaceType());
+					bool picosFull = mCentrale.mType == 6 && output && !DoipTableManager.Instance.DoipTable.PicosOutputFree(mCentrale.mNr, formSelectInterface.GetInterfaceType());
 					if (picosFull)
 					{
 						MessageBox.Show(errorMessage, "CYLADEX " + RsmPro.GetString("Domotic_System"), MessageBoxButtons.OK, MessageBoxIcon.Asterisk);

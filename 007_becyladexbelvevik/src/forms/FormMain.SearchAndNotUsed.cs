@@ -29,7 +29,7 @@ namespace be.cyladex.belvevik.forms
         private void ZoekFunctieInISearchables(Functions searchableType, int fnc, int ld, int steps, TreeNode treenode, int cen, SortedList<int, List<int>> notUsed, SortedList<int, List<int>> noOutputs)
         {
             // GetFunctionList gives null for a kind the table keeps no list of: nothing to search.
-            foreach (var entry in DoiTablepManager.Instance.DoipTable.GetFunctionList((byte)searchableType) ?? new SortedList<int, TTDevice>())
+            foreach (var entry in DoipTableManager.Instance.DoipTable.GetFunctionList((byte)searchableType) ?? new SortedList<int, TTDevice>())
             {
                 try
                 {
@@ -37,7 +37,7 @@ namespace be.cyladex.belvevik.forms
                     {
                         noOutputs[(int)entry.Value.Fnc].Remove(entry.Key);
                         var node = new TreeNode(GlbVar.FncShort[(int)entry.Value.Fnc] + " "
-                                                + DoiTablepManager.Instance.DoipTable.GetDisplayString(entry.Value), 2, 2);
+                                                + DoipTableManager.Instance.DoipTable.GetDisplayString(entry.Value), 2, 2);
                         node.Tag = new int[] { (int)searchableType, entry.Key };
                         treenode.Nodes.Add(node);
                         int iconNr = 0;
@@ -65,7 +65,7 @@ namespace be.cyladex.belvevik.forms
         //Search functions a category from Users starting at a certain node of a treeview
         private void ZoekFunctieInUsersAndGroups(int fnc, int ld, int steps, int icon, int room, TreeNode trnode, int cen, SortedList<int, List<int>> notUsed, SortedList<int, List<int>> noOutputs)
         {
-            List<UserGroupBase> cards = DoiTablepManager.Instance.DoipTable.users.SearchDeviceInFunctionSets(cen, fnc, ld);
+            List<UserGroupBase> cards = DoipTableManager.Instance.DoipTable.users.SearchDeviceInFunctionSets(cen, fnc, ld);
 
             foreach (UserGroupBase user in cards)
             {
@@ -77,14 +77,14 @@ namespace be.cyladex.belvevik.forms
         //Search functions a category from Motors starting at a certain node of a treeview
         private void ZoekFunctieInMotors(int fnc, int ld, int steps, int icon, int room, TreeNode trnode, int cen, SortedList<int, List<int>> notUsed, SortedList<int, List<int>> noOutputs)
         {
-            TTDeviceList<int, TTMotorFnc> tmpList = DoiTablepManager.Instance.DoipTable.motorfncs;
+            TTDeviceList<int, TTMotorFnc> tmpList = DoipTableManager.Instance.DoipTable.motorfncs;
             for (int i = 0; i < tmpList.Count; i++)
             {
                 if (tmpList.Values[i].SearchDeviceInFunctionSets(cen, fnc, ld))
                 {
-                    noOutputs[(int)Functions.MOTOR].Remove(DoiTablepManager.Instance.DoipTable.motorfncs.Keys[i]);
+                    noOutputs[(int)Functions.MOTOR].Remove(DoipTableManager.Instance.DoipTable.motorfncs.Keys[i]);
                     TreeNode node = new TreeNode(GlbVar.FncShort[(int)Functions.MOTOR] + " "
-                        + DoiTablepManager.Instance.DoipTable.MakeString((int)Functions.MOTOR, tmpList.Keys[i], (int)tmpList.Values[i].Centrale), 2, 2);
+                        + DoipTableManager.Instance.DoipTable.MakeString((int)Functions.MOTOR, tmpList.Keys[i], (int)tmpList.Values[i].Centrale), 2, 2);
                     node.Tag = new int[] { (int)Functions.MOTOR, tmpList.Keys[i] };
                     trnode.Nodes.Add(node);
                     ZoekFunctie((int)Functions.MOTOR, tmpList.Keys[i] & 0xffff, steps, tmpList.Values[i].Icon, tmpList.Values[i].Room, node, (int)tmpList.Values[i].Centrale, notUsed, noOutputs);
@@ -96,13 +96,13 @@ namespace be.cyladex.belvevik.forms
                     }
                 }
             }
-            foreach (OutputInterface op in DoiTablepManager.Instance.DoipTable.ointerfaces.Values)
+            foreach (OutputInterface op in DoipTableManager.Instance.DoipTable.ointerfaces.Values)
             {
                 foreach (TTMotor motor in op.mMotors.Values)
                 {
                     if (motor.SearchDeviceInFunctionSets(cen, fnc, ld))
                     {
-                        TreeNode node = new TreeNode(DoiTablepManager.Instance.DoipTable.GetDisplayString(motor, true, true), 2, 2);
+                        TreeNode node = new TreeNode(DoipTableManager.Instance.DoipTable.GetDisplayString(motor, true, true), 2, 2);
                         trnode.Nodes.Add(node);
                     }
                 }
@@ -111,17 +111,17 @@ namespace be.cyladex.belvevik.forms
 
         private void AddSunAndWindNode(TTMotorBase motor, TreeNode trnode, SortedList<int, List<int>> notUsed, SortedList<int, List<int>> noOutputs)
         {
-            TTDevice sun = DoiTablepManager.Instance.DoipTable.GetDevice(motor.FunctionSetSun.GetTTAdres());
+            TTDevice sun = DoipTableManager.Instance.DoipTable.GetDevice(motor.FunctionSetSun.GetTTAdres());
             if (sun != null)
             {
-                TreeNode nodeSun = new TreeNode("SUN:  " + DoiTablepManager.Instance.DoipTable.GetDisplayString(sun, true, true), 2, 2);
+                TreeNode nodeSun = new TreeNode("SUN:  " + DoipTableManager.Instance.DoipTable.GetDisplayString(sun, true, true), 2, 2);
                 nodeSun.Tag = new int[] { sun.Fnc, sun.Load };
                 trnode.Nodes.Add(nodeSun);
             }
-            TTDevice wind = DoiTablepManager.Instance.DoipTable.GetDevice(motor.FunctionSetWind.GetTTAdres());
+            TTDevice wind = DoipTableManager.Instance.DoipTable.GetDevice(motor.FunctionSetWind.GetTTAdres());
             if (wind != null)
             {
-                TreeNode nodeWind = new TreeNode("WIND:  " + DoiTablepManager.Instance.DoipTable.GetDisplayString(wind, true, true), 2, 2);
+                TreeNode nodeWind = new TreeNode("WIND:  " + DoipTableManager.Instance.DoipTable.GetDisplayString(wind, true, true), 2, 2);
                 nodeWind.Tag = new int[] { wind.Fnc, wind.Load };
                 trnode.Nodes.Add(nodeWind);
             }
@@ -159,7 +159,7 @@ namespace be.cyladex.belvevik.forms
                         if (fnc.Load == ld)
                         {
                             noOutputs[(int)fan.Value.Fnc].Remove(fan.Key);
-                            TreeNode node = new TreeNode(DoiTablepManager.Instance.DoipTable.GetDisplayString(fan.Value, true, true), 2, 2);
+                            TreeNode node = new TreeNode(DoipTableManager.Instance.DoipTable.GetDisplayString(fan.Value, true, true), 2, 2);
                             node.Tag = new int[] { fan.Value.Fnc, fan.Key };
                             trnode.Nodes.Add(node);
                             ZoekFunctie((int)fan.Value.Fnc, fan.Key, steps, node, -1, notUsed, noOutputs);
@@ -177,7 +177,7 @@ namespace be.cyladex.belvevik.forms
         //Search functions a category from screens starting at a certain node of a treeview
         private void ZoekFunctieInTouchScreens(int fnc, int ld, int steps, int icon, List<int> rooms, TreeNode trnode, int cen, SortedList<int, List<int>> notUsed, SortedList<int, List<int>> noOutputs)
         {
-            foreach (InputInterface ainterface in DoiTablepManager.Instance.DoipTable.iinterfaces.Values)
+            foreach (InputInterface ainterface in DoipTableManager.Instance.DoipTable.iinterfaces.Values)
             {
                 if (ainterface.GetType() == typeof(AURUS_TFT_Interface)
                     && ((AURUS_TFT_Interface)ainterface).GetScreenTable() != null)
@@ -187,7 +187,7 @@ namespace be.cyladex.belvevik.forms
                         if (SearchInScreenTable(((AURUS_TFT_Interface)ainterface).GetScreenTable(), fnc, ld, cen, room))
                         {
                             TreeNode node4 = new TreeNode(GlbVar.FncShort[(int)Functions.COMMUNICATION_INTERFACE] + " "
-                                            + DoiTablepManager.Instance.DoipTable.MakeString((int)Functions.COMMUNICATION_INTERFACE, ainterface.Address.GetHashCode(), ainterface.Address.CentralUnit), 1, 1);
+                                            + DoipTableManager.Instance.DoipTable.MakeString((int)Functions.COMMUNICATION_INTERFACE, ainterface.Address.GetHashCode(), ainterface.Address.CentralUnit), 1, 1);
                             trnode.Nodes.Add(node4);
                             break;
                         }
@@ -195,10 +195,10 @@ namespace be.cyladex.belvevik.forms
                 }
             }
             
-            if (DoiTablepManager.Instance.DoipTable.guis == null)
-                DoiTablepManager.Instance.DoipTable.guis = new SortedList<int, DoipGuiTable>();
+            if (DoipTableManager.Instance.DoipTable.guis == null)
+                DoipTableManager.Instance.DoipTable.guis = new SortedList<int, DoipGuiTable>();
 
-            foreach (DoipGuiTable gui in DoiTablepManager.Instance.DoipTable.guis.Values)
+            foreach (DoipGuiTable gui in DoipTableManager.Instance.DoipTable.guis.Values)
             {
                 if (gui.TDS == 15101 && gui.AutoGenerated)
                 {
@@ -256,14 +256,14 @@ namespace be.cyladex.belvevik.forms
                     foreach (int ld in loads)
                     {
                         TreeNode childNode = new TreeNode(GlbVar.FncShort[fnc] + " "
-                            + DoiTablepManager.Instance.DoipTable.MakeString(fnc, ld, (int)((TTDevice)DoiTablepManager.Instance.DoipTable.generalmoods[ld]).Centrale));
+                            + DoipTableManager.Instance.DoipTable.MakeString(fnc, ld, (int)((TTDevice)DoipTableManager.Instance.DoipTable.generalmoods[ld]).Centrale));
                         childNode.Tag = new int[] { fnc, ld };
                         fncNode.Nodes.Add(childNode);
                         if (searchChilds)
                         {
                             SortedList<int, List<int>> noOutputs = new SortedList<int, List<int>>();
                             FillNoOutpustList(noOutputs);
-                            ZoekFunctie(fnc, ld, 0, childNode, (int)((TTDevice)DoiTablepManager.Instance.DoipTable.generalmoods[ld]).Centrale, new SortedList<int, List<int>>(), noOutputs);
+                            ZoekFunctie(fnc, ld, 0, childNode, (int)((TTDevice)DoipTableManager.Instance.DoipTable.generalmoods[ld]).Centrale, new SortedList<int, List<int>>(), noOutputs);
                         }
                     }
                     nuNode.Nodes.Add(fncNode);
@@ -355,7 +355,7 @@ namespace be.cyladex.belvevik.forms
         {
             foreach (int ld in loads)
             {
-                TreeNode childNode = new TreeNode(GlbVar.FncShort[fnc] + " " + DoiTablepManager.Instance.DoipTable.MakeString(fnc, ld, -1));
+                TreeNode childNode = new TreeNode(GlbVar.FncShort[fnc] + " " + DoipTableManager.Instance.DoipTable.MakeString(fnc, ld, -1));
                 childNode.Tag = new int[] { fnc, ld };
                 fncNode.Nodes.Add(childNode);
                 if (searchChilds)
@@ -369,23 +369,23 @@ namespace be.cyladex.belvevik.forms
 
         private void FillNoOutpustList(SortedList<int, List<int>> noOutputs)
         {
-            noOutputs.Add((int)Functions.LOCALMOOD, new List<int>(DoiTablepManager.Instance.DoipTable.localmoods.Keys));
-            noOutputs.Add((int)Functions.TIMEDLOCALMOOD, new List<int>(DoiTablepManager.Instance.DoipTable.timedlmoods.Keys));
-            noOutputs.Add((int)Functions.GENERALMOOD, new List<int>(DoiTablepManager.Instance.DoipTable.generalmoods.Keys));
-            noOutputs.Add((int)Functions.TIMER, new List<int>(DoiTablepManager.Instance.DoipTable.timedfncs.Keys));
-            noOutputs.Add((int)Functions.MOTION_DETECTOR, new List<int>(DoiTablepManager.Instance.DoipTable.motionDetectors.Keys));
-            noOutputs.Add((int)Functions.STEPFUNCTION, new List<int>(DoiTablepManager.Instance.DoipTable.stepfuncties.Keys));
-            noOutputs.Add((int)Functions.CONDITION, new List<int>(DoiTablepManager.Instance.DoipTable.conditions.Keys));
-            noOutputs.Add((int)Functions.FAN, new List<int>(DoiTablepManager.Instance.DoipTable.fanfncs.Keys));
-            noOutputs.Add((int)Functions.IFELSEFUNCTION, new List<int>(DoiTablepManager.Instance.DoipTable.ifelsefncs.Keys));
-            noOutputs.Add((int)Functions.MOTOR, new List<int>(DoiTablepManager.Instance.DoipTable.motorfncs.Keys));
-            noOutputs.Add((int)Functions.PROCESSTION, new List<int>(DoiTablepManager.Instance.DoipTable.procesfncs.Keys));
-            noOutputs.Add((int)Functions.CALCULATION, new List<int>(DoiTablepManager.Instance.DoipTable.calculations.Keys));
-            noOutputs.Add((int)Functions.RGB_DIMMER, new List<int>(DoiTablepManager.Instance.DoipTable.rgbDimmers.Keys));
-            noOutputs.Add((int)Functions.TRANSFNC, new List<int>(DoiTablepManager.Instance.DoipTable.transfncs.Keys));
+            noOutputs.Add((int)Functions.LOCALMOOD, new List<int>(DoipTableManager.Instance.DoipTable.localmoods.Keys));
+            noOutputs.Add((int)Functions.TIMEDLOCALMOOD, new List<int>(DoipTableManager.Instance.DoipTable.timedlmoods.Keys));
+            noOutputs.Add((int)Functions.GENERALMOOD, new List<int>(DoipTableManager.Instance.DoipTable.generalmoods.Keys));
+            noOutputs.Add((int)Functions.TIMER, new List<int>(DoipTableManager.Instance.DoipTable.timedfncs.Keys));
+            noOutputs.Add((int)Functions.MOTION_DETECTOR, new List<int>(DoipTableManager.Instance.DoipTable.motionDetectors.Keys));
+            noOutputs.Add((int)Functions.STEPFUNCTION, new List<int>(DoipTableManager.Instance.DoipTable.stepfuncties.Keys));
+            noOutputs.Add((int)Functions.CONDITION, new List<int>(DoipTableManager.Instance.DoipTable.conditions.Keys));
+            noOutputs.Add((int)Functions.FAN, new List<int>(DoipTableManager.Instance.DoipTable.fanfncs.Keys));
+            noOutputs.Add((int)Functions.IFELSEFUNCTION, new List<int>(DoipTableManager.Instance.DoipTable.ifelsefncs.Keys));
+            noOutputs.Add((int)Functions.MOTOR, new List<int>(DoipTableManager.Instance.DoipTable.motorfncs.Keys));
+            noOutputs.Add((int)Functions.PROCESSTION, new List<int>(DoipTableManager.Instance.DoipTable.procesfncs.Keys));
+            noOutputs.Add((int)Functions.CALCULATION, new List<int>(DoipTableManager.Instance.DoipTable.calculations.Keys));
+            noOutputs.Add((int)Functions.RGB_DIMMER, new List<int>(DoipTableManager.Instance.DoipTable.rgbDimmers.Keys));
+            noOutputs.Add((int)Functions.TRANSFNC, new List<int>(DoipTableManager.Instance.DoipTable.transfncs.Keys));
 
-            FillNoOutputMultiSpeedFansList<TTVentilation>(Functions.VENTILATION, noOutputs, DoiTablepManager.Instance.DoipTable.ventfncs);
-            FillNoOutputMultiSpeedFansList<TTFanCoil>(Functions.FANCOIL_CONTROLLER, noOutputs, DoiTablepManager.Instance.DoipTable.fanCoilFunctions);
+            FillNoOutputMultiSpeedFansList<TTVentilation>(Functions.VENTILATION, noOutputs, DoipTableManager.Instance.DoipTable.ventfncs);
+            FillNoOutputMultiSpeedFansList<TTFanCoil>(Functions.FANCOIL_CONTROLLER, noOutputs, DoipTableManager.Instance.DoipTable.fanCoilFunctions);
         }
 
         private void FillNoOutputMultiSpeedFansList<T>(Functions fnc, SortedList<int, List<int>> noOutputs, TTDeviceList<int, T> functions)
@@ -395,7 +395,7 @@ namespace be.cyladex.belvevik.forms
 
             foreach (var fan in functions)
             {
-                if (DoiTablepManager.Instance.DoipTable.GetInterfaceFromMultiSpeedFan(fan.Key, fnc) == null)
+                if (DoipTableManager.Instance.DoipTable.GetInterfaceFromMultiSpeedFan(fan.Key, fnc) == null)
                 {
                     fanNoOutputsLoads.Add(fan.Key);
                 }

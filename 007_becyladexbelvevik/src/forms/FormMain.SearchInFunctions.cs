@@ -80,7 +80,7 @@ namespace be.cyladex.belvevik.forms
                             int[] funcadd = mZoekFuncties.Values[i];
                             if (funcadd[2] > 0)
                             {
-                                funcs += DoiTablepManager.Instance.DoipTable.MakeString(funcadd[0], funcadd[1], sn.FncShort[funcadd[0]], cen);
+                                funcs += DoipTableManager.Instance.DoipTable.MakeString(funcadd[0], funcadd[1], sn.FncShort[funcadd[0]], cen);
                                 funcs += "\n";
                             }
                         }
@@ -117,8 +117,8 @@ namespace be.cyladex.belvevik.forms
             SortedList<int, InputInterface> iinterfaces;
 
             //Find in start function
-            if (DoiTablepManager.Instance.DoipTable.glbVar.outpStart.mFnc == fnc && DoiTablepManager.Instance.DoipTable.glbVar.outpStart.Load == ld)
-                if (DoiTablepManager.Instance.DoipTable.glbVar.outpStart.mCentrale == cen || cen == -1)
+            if (DoipTableManager.Instance.DoipTable.glbVar.outpStart.mFnc == fnc && DoipTableManager.Instance.DoipTable.glbVar.outpStart.Load == ld)
+                if (DoipTableManager.Instance.DoipTable.glbVar.outpStart.mCentrale == cen || cen == -1)
                 {
                     // The start and alarm functions are single global outputs, so their node tag
                     // uses a fixed index, 0 for start and 1 for alarm, instead of a table key.
@@ -129,8 +129,8 @@ namespace be.cyladex.belvevik.forms
                 }
 
             //Find in alarm functions
-            if (DoiTablepManager.Instance.DoipTable.glbVar.service.mAlarm.mFnc == fnc && DoiTablepManager.Instance.DoipTable.glbVar.service.mAlarm.Load == ld)
-                if (DoiTablepManager.Instance.DoipTable.glbVar.service.mAlarm.mCentrale == cen || cen == -1)
+            if (DoipTableManager.Instance.DoipTable.glbVar.service.mAlarm.mFnc == fnc && DoipTableManager.Instance.DoipTable.glbVar.service.mAlarm.Load == ld)
+                if (DoipTableManager.Instance.DoipTable.glbVar.service.mAlarm.mCentrale == cen || cen == -1)
                 {
                     TreeNode node = new TreeNode(GlbVar.FncShort[(int)Functions.tFunctions] + " " + RsmText.GetString("ALARM_FNC"));
                     node.Tag = new int[2] { (int)Functions.tFunctions, 1 };
@@ -139,13 +139,13 @@ namespace be.cyladex.belvevik.forms
 
 
             //Find in clocks on site
-            foreach (KeyValuePair<int, TTClockLine> item in DoiTablepManager.Instance.DoipTable.clocks)
+            foreach (KeyValuePair<int, TTClockLine> item in DoipTableManager.Instance.DoipTable.clocks)
             {
                 // For clocks the centrale wildcard test is left to AddresEquals. Clock nodes are
                 // not searched further.
                 if (item.Value.mOutput.AddresEquals(cen, fnc, ld))
                 {
-                    TreeNode node = new TreeNode(GlbVar.FncShort[(int)Functions.tClocks] + " " + item.Value.MakeNodeText(DoiTablepManager.Instance.DoipTable), 4, 4);
+                    TreeNode node = new TreeNode(GlbVar.FncShort[(int)Functions.tClocks] + " " + item.Value.MakeNodeText(DoipTableManager.Instance.DoipTable), 4, 4);
                     node.Tag = new int[2] { (int)Functions.tClocks, item.Key };
                     trnode.Nodes.Add(node);
                 }
@@ -155,7 +155,7 @@ namespace be.cyladex.belvevik.forms
             ZoekFunctieInUsersAndGroups(fnc, ld, steps, icon, room, trnode, cen, notUsed, noOutputs);
 
             //find in sensors
-            sensors = DoiTablepManager.Instance.DoipTable.sensors;
+            sensors = DoipTableManager.Instance.DoipTable.sensors;
             for (int i = 0; i < sensors.Count; i++)
             {
                 TTSensor sens = sensors.Values[i];
@@ -191,21 +191,21 @@ namespace be.cyladex.belvevik.forms
                                     default:
                                         continue;
                                 }
-                                sonNodes.Add(new TreeNode(GlbVar.FncShort[(int)Functions.tTempSensors] + " " + DoiTablepManager.Instance.DoipTable.MakeString((int)Functions.tTempSensors, sensors.Keys[i], (int)sens.Centrale), 2, 2));
+                                sonNodes.Add(new TreeNode(GlbVar.FncShort[(int)Functions.tTempSensors] + " " + DoipTableManager.Instance.DoipTable.MakeString((int)Functions.tTempSensors, sensors.Keys[i], (int)sens.Centrale), 2, 2));
                                 break;
 
                             case (int)Functions.tHeating:
                                 // For heating the load is compared against Ld2, not Ld1.
                                 if (sens.GetFnc(j) != (int)Functions.tHeating || sens.GetLd2(j) != ld || sens.Centrale != cen && cen != -1)
                                     continue;
-                                sonNodes.Add(new TreeNode(GlbVar.FncShort[(int)Functions.tTempSensors] + " " + DoiTablepManager.Instance.DoipTable.MakeString((int)Functions.tTempSensors, sensors.Keys[i], (int)sens.Centrale), 2, 2));
+                                sonNodes.Add(new TreeNode(GlbVar.FncShort[(int)Functions.tTempSensors] + " " + DoipTableManager.Instance.DoipTable.MakeString((int)Functions.tTempSensors, sensors.Keys[i], (int)sens.Centrale), 2, 2));
                                 break;
 
                             case (int)Functions.tRGBLed:
                             case (int)Functions.tColorLed:
                                 if (sens.GetFnc(j) == fnc && sens.GetLd1(j) == ld)
                                     if (sens.Centrale == cen || cen == -1)
-                                        sonNodes.Add(new TreeNode(GlbVar.FncShort[(int)Functions.tTempSensors] + " " + DoiTablepManager.Instance.DoipTable.MakeString((int)Functions.tTempSensors, sensors.Keys[i], (int)sens.Centrale), 2, 2));
+                                        sonNodes.Add(new TreeNode(GlbVar.FncShort[(int)Functions.tTempSensors] + " " + DoipTableManager.Instance.DoipTable.MakeString((int)Functions.tTempSensors, sensors.Keys[i], (int)sens.Centrale), 2, 2));
                                 break;
                             default:
                                 break;
@@ -237,7 +237,7 @@ namespace be.cyladex.belvevik.forms
                         if (sens.GetFnc(0) == fnc && sens.GetLd1(0) == ld)
                             if (sens.Centrale == cen || cen == -1)
                             {
-                                TreeNode node = new TreeNode(GlbVar.FncShort[(int)Functions.tTempSensors] + " " + DoiTablepManager.Instance.DoipTable.MakeString((int)Functions.tTempSensors, sensors.Keys[i], (int)sens.Centrale), 2, 2);
+                                TreeNode node = new TreeNode(GlbVar.FncShort[(int)Functions.tTempSensors] + " " + DoipTableManager.Instance.DoipTable.MakeString((int)Functions.tTempSensors, sensors.Keys[i], (int)sens.Centrale), 2, 2);
                                 node.Tag = new int[] { (int)Functions.tTempSensors, sensors.Keys[i] };
                                 trnode.Nodes.Add(node);
                                 ZoekFunctie((int)Functions.tSensIRVars, sensors.Keys[i], steps, node, (int)sens.Centrale, notUsed, noOutputs);
@@ -252,7 +252,7 @@ namespace be.cyladex.belvevik.forms
             }
 
             //find in general moods
-            generalmoods = DoiTablepManager.Instance.DoipTable.generalmoods;
+            generalmoods = DoipTableManager.Instance.DoipTable.generalmoods;
             for (int i = 0; i < generalmoods.Count; i++)
             {
                 bool found = false;
@@ -287,7 +287,7 @@ namespace be.cyladex.belvevik.forms
                     // from noOutputs marks that function as having an output. Removing a key that
                     // is absent does nothing, so it is safe to repeat.
                     noOutputs[10].Remove(generalmoods.Keys[i]);
-                    TreeNode node = new TreeNode(GlbVar.FncShort[(int)Functions.tFMood] + " " + DoiTablepManager.Instance.DoipTable.MakeString((int)Functions.tFMood, generalmoods.Keys[i], (int)generalmoods.Values[i].Centrale), 2, 2);
+                    TreeNode node = new TreeNode(GlbVar.FncShort[(int)Functions.tFMood] + " " + DoipTableManager.Instance.DoipTable.MakeString((int)Functions.tFMood, generalmoods.Keys[i], (int)generalmoods.Values[i].Centrale), 2, 2);
                     node.Tag = new int[2] { (int)Functions.tFMood, generalmoods.Keys[i] };
                     trnode.Nodes.Add(node);
                     // Recursion uses the mood's own icon, room and centrale, so the servus search
@@ -301,7 +301,7 @@ namespace be.cyladex.belvevik.forms
 
 
             //find in timed moods
-            timedlmoods = DoiTablepManager.Instance.DoipTable.timedlmoods;
+            timedlmoods = DoipTableManager.Instance.DoipTable.timedlmoods;
             for (int i = 0; i < timedlmoods.Count; i++)
             {
                 bool found = false;
@@ -325,7 +325,7 @@ namespace be.cyladex.belvevik.forms
                     if (!FunctionIsParent(trnode, (int)Functions.tTimedMood, timedlmoods.Keys[i]))
                     {
                         noOutputs[9].Remove(timedlmoods.Keys[i]);
-                        TreeNode node = new TreeNode(GlbVar.FncShort[(int)Functions.tTimedMood] + " " + DoiTablepManager.Instance.DoipTable.MakeString((int)Functions.tTimedMood, timedlmoods.Keys[i], -1), 2, 2);
+                        TreeNode node = new TreeNode(GlbVar.FncShort[(int)Functions.tTimedMood] + " " + DoipTableManager.Instance.DoipTable.MakeString((int)Functions.tTimedMood, timedlmoods.Keys[i], -1), 2, 2);
                         node.Tag = new int[2] { (int)Functions.tTimedMood, timedlmoods.Keys[i] };
                         trnode.Nodes.Add(node);
                         ZoekFunctie((int)Functions.tTimedMood, timedlmoods.Keys[i], steps, timedlmoods.Values[i].Icon, timedlmoods.Values[i].Room, node, -1, notUsed, noOutputs);
@@ -334,7 +334,7 @@ namespace be.cyladex.belvevik.forms
                     else
                     {
                         // The orange node gets no children and is not added to notUsed.
-                        TreeNode node = new TreeNode(GlbVar.FncShort[(int)Functions.tTimedMood] + " " + DoiTablepManager.Instance.DoipTable.MakeString((int)Functions.tTimedMood, timedlmoods.Keys[i], -1), 2, 2);
+                        TreeNode node = new TreeNode(GlbVar.FncShort[(int)Functions.tTimedMood] + " " + DoipTableManager.Instance.DoipTable.MakeString((int)Functions.tTimedMood, timedlmoods.Keys[i], -1), 2, 2);
                         node.ForeColor = Color.Orange;
                         node.Tag = new int[2] { (int)Functions.tTimedMood, timedlmoods.Keys[i] };
                         trnode.Nodes.Add(node);
@@ -343,7 +343,7 @@ namespace be.cyladex.belvevik.forms
             }
 
             //find in stepfuncs
-            stepFuncs = DoiTablepManager.Instance.DoipTable.stepfuncties;
+            stepFuncs = DoipTableManager.Instance.DoipTable.stepfuncties;
             for (int i = 0; i < stepFuncs.Count; i++)
             {
                 bool found = false;
@@ -360,7 +360,7 @@ namespace be.cyladex.belvevik.forms
                 if (found)
                 {
                     noOutputs[(int)Functions.tSwitchIndex].Remove(stepFuncs.Keys[i]);
-                    TreeNode node = new TreeNode(GlbVar.FncShort[(int)Functions.tSwitchIndex] + " " + DoiTablepManager.Instance.DoipTable.MakeString((int)Functions.tSwitchIndex, stepFuncs.Keys[i], -1), 2, 2);
+                    TreeNode node = new TreeNode(GlbVar.FncShort[(int)Functions.tSwitchIndex] + " " + DoipTableManager.Instance.DoipTable.MakeString((int)Functions.tSwitchIndex, stepFuncs.Keys[i], -1), 2, 2);
                     node.Tag = new int[2] { (int)Functions.tSwitchIndex, stepFuncs.Keys[i] };
                     trnode.Nodes.Add(node);
                     ZoekFunctie((int)Functions.tSwitchIndex, stepFuncs.Keys[i], steps, stepFuncs.Values[i].Icon, stepFuncs.Values[i].Room, node, -1, notUsed, noOutputs);
@@ -369,7 +369,7 @@ namespace be.cyladex.belvevik.forms
             }
 
             //find in localmoods
-            localmoods = DoiTablepManager.Instance.DoipTable.localmoods;
+            localmoods = DoipTableManager.Instance.DoipTable.localmoods;
             for (int i = 0; i < localmoods.Count; i++)
             {
                 bool found = false;
@@ -386,7 +386,7 @@ namespace be.cyladex.belvevik.forms
                 if (found)
                 {
                     noOutputs[(int)Functions.tLocalMood].Remove(localmoods.Keys[i]);
-                    TreeNode node = new TreeNode(GlbVar.FncShort[(int)Functions.tLocalMood] + " " + DoiTablepManager.Instance.DoipTable.MakeString((int)Functions.tLocalMood, localmoods.Keys[i], -1), 2, 2);
+                    TreeNode node = new TreeNode(GlbVar.FncShort[(int)Functions.tLocalMood] + " " + DoipTableManager.Instance.DoipTable.MakeString((int)Functions.tLocalMood, localmoods.Keys[i], -1), 2, 2);
                     node.Tag = new int[2] { (int)Functions.tLocalMood, localmoods.Keys[i] };
                     trnode.Nodes.Add(node);
                     ZoekFunctie((int)Functions.tLocalMood, localmoods.Keys[i], steps, localmoods.Values[i].Icon, localmoods.Values[i].Room, node, -1, notUsed, noOutputs);
@@ -395,7 +395,7 @@ namespace be.cyladex.belvevik.forms
             }
 
             //find in RGB dimmers
-            rgbDimmers = DoiTablepManager.Instance.DoipTable.rgbDimmers;
+            rgbDimmers = DoipTableManager.Instance.DoipTable.rgbDimmers;
             for (int i = 0; i < rgbDimmers.Count; i++)
             {
                 // RGB dimmers are only matched on dimmer loads. The red, green and blue channels
@@ -414,7 +414,7 @@ namespace be.cyladex.belvevik.forms
                     if (found)
                     {
                         noOutputs[(int)Functions.tOutpRGB].Remove(rgbDimmers.Keys[i]);
-                        TreeNode node = new TreeNode(GlbVar.FncShort[(int)Functions.tOutpRGB] + " " + DoiTablepManager.Instance.DoipTable.MakeString((int)Functions.tOutpRGB, rgbDimmers.Keys[i], -1), 2, 2);
+                        TreeNode node = new TreeNode(GlbVar.FncShort[(int)Functions.tOutpRGB] + " " + DoipTableManager.Instance.DoipTable.MakeString((int)Functions.tOutpRGB, rgbDimmers.Keys[i], -1), 2, 2);
                         node.Tag = new int[2] { (int)Functions.tOutpRGB, rgbDimmers.Keys[i] };
                         trnode.Nodes.Add(node);
                         ZoekFunctie((int)Functions.tOutpRGB, rgbDimmers.Keys[i], steps, rgbDimmers.Values[i].Icon, rgbDimmers.Values[i].Room, node, -1, notUsed, noOutputs);
@@ -427,7 +427,7 @@ namespace be.cyladex.belvevik.forms
             ZoekFunctieInMotors(fnc, ld, steps, icon, room, trnode, cen, notUsed, noOutputs);
 
             //find in fancontrols
-            fanfncs = DoiTablepManager.Instance.DoipTable.fanfncs;
+            fanfncs = DoipTableManager.Instance.DoipTable.fanfncs;
             for (int j = 0; j < fanfncs.Count; j++)
             {
                 // A fan control matches when either its light output or its fan output points at
@@ -435,7 +435,7 @@ namespace be.cyladex.belvevik.forms
                 if ((fanfncs.Values[j].mOutplight.mFnc == fnc && fanfncs.Values[j].mOutplight.Load == ld && (fanfncs.Values[j].mOutplight.mCentrale == cen || cen == -1)) || (fanfncs.Values[j].mOutpfan.mFnc == fnc && fanfncs.Values[j].mOutpfan.Load == ld && (fanfncs.Values[j].mOutpfan.mCentrale == cen || cen == -1)))
                 {
                     noOutputs[(int)Functions.tOutpFunctions].Remove(fanfncs.Keys[j]);
-                    TreeNode node = new TreeNode(GlbVar.FncShort[(int)Functions.tOutpFunctions] + " " + DoiTablepManager.Instance.DoipTable.MakeString((int)Functions.tOutpFunctions, fanfncs.Keys[j], -1), 2, 2);
+                    TreeNode node = new TreeNode(GlbVar.FncShort[(int)Functions.tOutpFunctions] + " " + DoipTableManager.Instance.DoipTable.MakeString((int)Functions.tOutpFunctions, fanfncs.Keys[j], -1), 2, 2);
                     node.Tag = new int[2] { (int)Functions.tOutpFunctions, fanfncs.Keys[j] };
                     trnode.Nodes.Add(node);
                     ZoekFunctie((int)Functions.tOutpFunctions, fanfncs.Keys[j], steps, node, -1, notUsed, noOutputs);
@@ -447,15 +447,15 @@ namespace be.cyladex.belvevik.forms
             if (fnc == (int)Functions.tOutpRelay)
             {
                 //find in ventilation
-                SearchRelayInMultiSpeedFans(DoiTablepManager.Instance.DoipTable.ventfncs, ld, steps, trnode, cen, notUsed, noOutputs);
+                SearchRelayInMultiSpeedFans(DoipTableManager.Instance.DoipTable.ventfncs, ld, steps, trnode, cen, notUsed, noOutputs);
 
                 //find in fancoils
-                SearchRelayInMultiSpeedFans(DoiTablepManager.Instance.DoipTable.fanCoilFunctions, ld, steps, trnode, cen, notUsed, noOutputs);
+                SearchRelayInMultiSpeedFans(DoipTableManager.Instance.DoipTable.fanCoilFunctions, ld, steps, trnode, cen, notUsed, noOutputs);
             }
 
 
             //find in conditions
-            conditions = DoiTablepManager.Instance.DoipTable.conditions;
+            conditions = DoipTableManager.Instance.DoipTable.conditions;
             for (int i = 0; i < conditions.Count; i++)
             {
                 // A condition matches on any of its five outputs. Each test needs function, load
@@ -463,7 +463,7 @@ namespace be.cyladex.belvevik.forms
                 if ((conditions.Values[i].GetOutput(0).mFnc == fnc && conditions.Values[i].GetOutput(0).Load == ld && (conditions.Values[i].GetOutput(0).mCentrale == cen || cen == -1) || (conditions.Values[i].GetOutput(1).mFnc == fnc && conditions.Values[i].GetOutput(1).Load == ld && (conditions.Values[i].GetOutput(1).mCentrale == cen || cen == -1) || (conditions.Values[i].GetOutput(2).mFnc == fnc && conditions.Values[i].GetOutput(2).Load == ld && (conditions.Values[i].GetOutput(2).mCentrale == cen || cen == -1) || (conditions.Values[i].GetOutput(3).mFnc == fnc && conditions.Values[i].GetOutput(3).Load == ld && (conditions.Values[i].GetOutput(3).mCentrale == cen || cen == -1) || (conditions.Values[i].GetOutput(4).mFnc == fnc && conditions.Values[i].GetOutput(4).Load == ld && (conditions.Values[i].GetOutput(4).mCentrale == cen || cen == -1)))))))
                 {
                     noOutputs[(int)Functions.tLogic].Remove(conditions.Keys[i]);
-                    TreeNode node = new TreeNode(GlbVar.FncShort[(int)Functions.tLogic] + " " + DoiTablepManager.Instance.DoipTable.MakeString((int)Functions.tLogic, conditions.Keys[i], -1), 2, 2);
+                    TreeNode node = new TreeNode(GlbVar.FncShort[(int)Functions.tLogic] + " " + DoipTableManager.Instance.DoipTable.MakeString((int)Functions.tLogic, conditions.Keys[i], -1), 2, 2);
                     node.Tag = new int[2] { (int)Functions.tLogic, conditions.Keys[i] };
                     trnode.Nodes.Add(node);
                     ZoekFunctie((int)Functions.tLogic, conditions.Keys[i], steps, node, -1, notUsed, noOutputs);
@@ -472,7 +472,7 @@ namespace be.cyladex.belvevik.forms
             }
 
             //find in if/else fncs
-            ifelsefncs = DoiTablepManager.Instance.DoipTable.ifelsefncs;
+            ifelsefncs = DoipTableManager.Instance.DoipTable.ifelsefncs;
             for (int i = 0; i < ifelsefncs.Count; i++)
             {
                 // An if/else function matches when the address is its condition or either of its
@@ -480,7 +480,7 @@ namespace be.cyladex.belvevik.forms
                 if ((ifelsefncs.Values[i].mCondition.mFnc == fnc && ifelsefncs.Values[i].mCondition.Load == ld && (ifelsefncs.Values[i].mCondition.mCentrale == cen || cen == -1) || (ifelsefncs.Values[i].mConfalse.mFnc == fnc && ifelsefncs.Values[i].mConfalse.Load == ld && (ifelsefncs.Values[i].mConfalse.mCentrale == cen || cen == -1) || (ifelsefncs.Values[i].mContrue.mFnc == fnc && ifelsefncs.Values[i].mContrue.Load == ld && (ifelsefncs.Values[i].mContrue.mCentrale == cen || cen == -1)))))
                 {
                     noOutputs[(int)Functions.tIfElse].Remove(ifelsefncs.Keys[i]);
-                    TreeNode node = new TreeNode(GlbVar.FncShort[(int)Functions.tIfElse] + " " + DoiTablepManager.Instance.DoipTable.MakeString((int)Functions.tIfElse, ifelsefncs.Keys[i], -1), 2, 2);
+                    TreeNode node = new TreeNode(GlbVar.FncShort[(int)Functions.tIfElse] + " " + DoipTableManager.Instance.DoipTable.MakeString((int)Functions.tIfElse, ifelsefncs.Keys[i], -1), 2, 2);
                     node.Tag = new int[2] { (int)Functions.tIfElse, ifelsefncs.Keys[i] };
                     trnode.Nodes.Add(node);
                     ZoekFunctie((int)Functions.tIfElse, ifelsefncs.Keys[i], steps, node, -1, notUsed, noOutputs);
@@ -492,7 +492,7 @@ namespace be.cyladex.belvevik.forms
             ZoekFunctieInISearchables(Functions.tSensAinVars, fnc, ld, steps, trnode, cen, notUsed, noOutputs);
 
             //find in procesfncs (comparators)
-            procesfncs = DoiTablepManager.Instance.DoipTable.procesfncs;
+            procesfncs = DoipTableManager.Instance.DoipTable.procesfncs;
             for (int i = 0; i < procesfncs.Count; i++)
             {
                 bool found = false;
@@ -514,7 +514,7 @@ namespace be.cyladex.belvevik.forms
                     {
                         noOutputs[(int)Functions.dtComparator].Remove(procesfncs.Keys[i]);
 
-                        TreeNode node = new TreeNode(GlbVar.FncShort[(int)Functions.dtComparator] + " " + DoiTablepManager.Instance.DoipTable.MakeString((int)Functions.dtComparator, procesfncs.Keys[i], -1), 2, 2);
+                        TreeNode node = new TreeNode(GlbVar.FncShort[(int)Functions.dtComparator] + " " + DoipTableManager.Instance.DoipTable.MakeString((int)Functions.dtComparator, procesfncs.Keys[i], -1), 2, 2);
                         node.Tag = new int[2] { (int)Functions.dtComparator, procesfncs.Keys[i] };
                         trnode.Nodes.Add(node);
                         ZoekFunctie((int)Functions.dtComparator, procesfncs.Keys[i], steps, node, -1, notUsed, noOutputs);
@@ -522,7 +522,7 @@ namespace be.cyladex.belvevik.forms
                     }
                     else
                     {
-                        TreeNode node = new TreeNode(GlbVar.FncShort[(int)Functions.dtComparator] + " " + DoiTablepManager.Instance.DoipTable.MakeString((int)Functions.dtComparator, procesfncs.Keys[i], -1), 2, 2);
+                        TreeNode node = new TreeNode(GlbVar.FncShort[(int)Functions.dtComparator] + " " + DoipTableManager.Instance.DoipTable.MakeString((int)Functions.dtComparator, procesfncs.Keys[i], -1), 2, 2);
                         node.ForeColor = Color.Orange;
                         node.Tag = new int[2] { (int)Functions.dtComparator, procesfncs.Keys[i] };
                         trnode.Nodes.Add(node);
@@ -531,7 +531,7 @@ namespace be.cyladex.belvevik.forms
             }
 
             //find in messages
-            messages = DoiTablepManager.Instance.DoipTable.messages;
+            messages = DoipTableManager.Instance.DoipTable.messages;
             // Messages are only linked when searching a condition. Here ld is used as the
             // interface key: the message must be visible on that interface, and the interface must
             // be a message panel or a GUI that supports messages.
@@ -541,9 +541,9 @@ namespace be.cyladex.belvevik.forms
                 {
                     if (messages.Values[i].mInterfaces.ContainsKey(ld) && messages.Values[i].mInterfaces[ld].mVisible)
                     {
-                        if (DoiTablepManager.Instance.DoipTable.iinterfaces.ContainsKey(ld) && DoiTablepManager.Instance.DoipTable.iinterfaces[ld].IsMessageTP() || DoiTablepManager.Instance.DoipTable.guis.ContainsKey(ld) && DoiTablepManager.Instance.DoipTable.guis[ld].SupportsMessages())
+                        if (DoipTableManager.Instance.DoipTable.iinterfaces.ContainsKey(ld) && DoipTableManager.Instance.DoipTable.iinterfaces[ld].IsMessageTP() || DoipTableManager.Instance.DoipTable.guis.ContainsKey(ld) && DoipTableManager.Instance.DoipTable.guis[ld].SupportsMessages())
                         {
-                            TreeNode node = new TreeNode(GlbVar.FncShort[(int)Functions.tMessage] + " " + DoiTablepManager.Instance.DoipTable.MakeString((int)Functions.tMessage, messages.Keys[i], -1), 2, 2);
+                            TreeNode node = new TreeNode(GlbVar.FncShort[(int)Functions.tMessage] + " " + DoipTableManager.Instance.DoipTable.MakeString((int)Functions.tMessage, messages.Keys[i], -1), 2, 2);
                             node.Tag = new int[2] { (int)Functions.tMessage, messages.Keys[i] };
                             trnode.Nodes.Add(node);
                             ZoekFunctie((int)Functions.tMessage, messages.Keys[i], steps, node, -1, notUsed, noOutputs);
@@ -555,14 +555,14 @@ namespace be.cyladex.belvevik.forms
             }
 
             //find in timedfncs
-            timedfncs = DoiTablepManager.Instance.DoipTable.timedfncs;
+            timedfncs = DoipTableManager.Instance.DoipTable.timedfncs;
             for (int i = 0; i < timedfncs.Count; i++)
             {
                 if (timedfncs.Values[i].mOutput.mFnc == fnc && timedfncs.Values[i].mOutput.Load == ld)
                     if (timedfncs.Values[i].mOutput.mCentrale == cen || cen == -1)
                     {
                         noOutputs[(int)Functions.tTimedOutput].Remove(timedfncs.Keys[i]);
-                        TreeNode node = new TreeNode(GlbVar.FncShort[(int)Functions.tTimedOutput] + " " + DoiTablepManager.Instance.DoipTable.MakeString((int)Functions.tTimedOutput, timedfncs.Keys[i], -1), 2, 2);
+                        TreeNode node = new TreeNode(GlbVar.FncShort[(int)Functions.tTimedOutput] + " " + DoipTableManager.Instance.DoipTable.MakeString((int)Functions.tTimedOutput, timedfncs.Keys[i], -1), 2, 2);
                         node.Tag = new int[2] { (int)Functions.tTimedOutput, timedfncs.Keys[i] };
                         trnode.Nodes.Add(node);
                         ZoekFunctie((int)Functions.tTimedOutput, timedfncs.Keys[i], steps, node, -1, notUsed, noOutputs);
@@ -571,14 +571,14 @@ namespace be.cyladex.belvevik.forms
             }
 
             //find in SensorMotionDetector
-            foreach (KeyValuePair<int, TTMotionDetector> item in DoiTablepManager.Instance.DoipTable.motionDetectors)
+            foreach (KeyValuePair<int, TTMotionDetector> item in DoipTableManager.Instance.DoipTable.motionDetectors)
             {
                 if ((item.Value.Output.mFnc == fnc && item.Value.Output.Load == ld && (item.Value.Output.mCentrale == cen || cen == -1)) ||
                     (item.Value.LightCondition.mFnc == fnc && item.Value.LightCondition.Load == ld && (item.Value.LightCondition.mCentrale == cen || cen == -1)) ||
                     (item.Value.ExtraCondition.mFnc == fnc && item.Value.ExtraCondition.Load == ld && (item.Value.ExtraCondition.mCentrale == cen || cen == -1)))
                 {
                     noOutputs[(int)Functions.dtAdvSensor].Remove(item.Key);
-                    TreeNode node = new TreeNode(GlbVar.FncShort[(int)Functions.dtAdvSensor] + " " + DoiTablepManager.Instance.DoipTable.MakeString((int)Functions.dtAdvSensor, item.Key, -1), 2, 2);
+                    TreeNode node = new TreeNode(GlbVar.FncShort[(int)Functions.dtAdvSensor] + " " + DoipTableManager.Instance.DoipTable.MakeString((int)Functions.dtAdvSensor, item.Key, -1), 2, 2);
                     node.Tag = new int[2] { (int)Functions.dtAdvSensor, item.Key };
                     trnode.Nodes.Add(node);
                     ZoekFunctie((int)Functions.dtAdvSensor, item.Key, steps, node, -1, notUsed, noOutputs);
@@ -588,14 +588,14 @@ namespace be.cyladex.belvevik.forms
 
 
             //find in transfncs
-            transfncs = DoiTablepManager.Instance.DoipTable.transfncs;
+            transfncs = DoipTableManager.Instance.DoipTable.transfncs;
             for (int i = 0; i < transfncs.Count; i++)
             {
                 if (transfncs.Values[i].mOutput.mFnc == fnc && transfncs.Values[i].mOutput.Load == ld)
                     if (transfncs.Values[i].mOutput.mCentrale == cen || cen == -1)
                     {
                         noOutputs[(int)Functions.tAutoTransmitter].Remove(transfncs.Keys[i]);
-                        TreeNode node = new TreeNode(GlbVar.FncShort[(int)Functions.tAutoTransmitter] + " " + DoiTablepManager.Instance.DoipTable.MakeString((int)Functions.tAutoTransmitter, transfncs.Keys[i], -1), 2, 2);
+                        TreeNode node = new TreeNode(GlbVar.FncShort[(int)Functions.tAutoTransmitter] + " " + DoipTableManager.Instance.DoipTable.MakeString((int)Functions.tAutoTransmitter, transfncs.Keys[i], -1), 2, 2);
                         node.Tag = new int[2] { (int)Functions.tAutoTransmitter, transfncs.Keys[i] };
                         trnode.Nodes.Add(node);
                         ZoekFunctie((int)Functions.tAutoTransmitter, transfncs.Keys[i], steps, node, -1, notUsed, noOutputs);
@@ -603,11 +603,11 @@ namespace be.cyladex.belvevik.forms
                     }
             }
             
-            foreach (KeyValuePair<int, TTVideoDoorPhone> item in DoiTablepManager.Instance.DoipTable.videoDoorPhones)
+            foreach (KeyValuePair<int, TTVideoDoorPhone> item in DoipTableManager.Instance.DoipTable.videoDoorPhones)
             {
                 if (item.Value.mFncSet.AddresEquals(cen, fnc, ld))
                 {
-                    TreeNode node = new TreeNode(DoiTablepManager.Instance.DoipTable.GetDisplayString(item.Value, true, true), 2, 2);
+                    TreeNode node = new TreeNode(DoipTableManager.Instance.DoipTable.GetDisplayString(item.Value, true, true), 2, 2);
                     node.Tag = new int[2] { (int)item.Value.mAdres.mFnc, item.Value.mAdres.mNr };
                     trnode.Nodes.Add(node);
                     // A video door phone continues the search at the current depth, so loop
@@ -618,7 +618,7 @@ namespace be.cyladex.belvevik.forms
                 }
             }
             //find in CylaDex interfaces
-            iinterfaces = DoiTablepManager.Instance.DoipTable.iinterfaces;
+            iinterfaces = DoipTableManager.Instance.DoipTable.iinterfaces;
             for (int i = 0; i < iinterfaces.Count; i++)
             {
                 InputInterface ii = iinterfaces.Values[i];
@@ -632,7 +632,7 @@ namespace be.cyladex.belvevik.forms
                         if ((but.getSFncSet().mFnc == fnc && but.getSFncSet().Load == ld && (but.getSFncSet().mCentrale == cen || cen == -1)) || (but.getLFncSet().mFnc == fnc && but.getLFncSet().Load == ld && (but.getLFncSet().mCentrale == cen || cen == -1)) || (but.ExtraShort.mFnc == fnc && but.ExtraShort.Load == ld && (but.ExtraShort.mCentrale == cen || cen == -1) || (but.ExtraLong.mFnc == fnc && but.ExtraLong.Load == ld && (but.ExtraLong.mCentrale == cen || cen == -1))))
                         {
                             string text = GetText(i, j);
-                            TreeNode node = new TreeNode(GlbVar.FncShort[(int)Functions.dtIntegration] + " " + DoiTablepManager.Instance.DoipTable.MakeString((int)Functions.dtIntegration, iinterfaces.Keys[i], iinterfaces.Values[i].Address.CentralUnit) + text, 1, 1);
+                            TreeNode node = new TreeNode(GlbVar.FncShort[(int)Functions.dtIntegration] + " " + DoipTableManager.Instance.DoipTable.MakeString((int)Functions.dtIntegration, iinterfaces.Keys[i], iinterfaces.Values[i].Address.CentralUnit) + text, 1, 1);
                             node.Tag = new int[3] { (int)Functions.dtIntegration, ii.mInpStart + j, ii.Address.CentralUnit };
                             trnode.Nodes.Add(node);
                         }
@@ -646,13 +646,13 @@ namespace be.cyladex.belvevik.forms
                     if (ii.mSensors.ContainsKey(ld))
                     {
                         string text = GetText(i, (int)IButtonText.tDrumS);
-                        TreeNode node = new TreeNode(GlbVar.FncShort[(int)Functions.dtIntegration] + " " + DoiTablepManager.Instance.DoipTable.MakeString((int)Functions.dtIntegration, iinterfaces.Keys[i], iinterfaces.Values[i].Address.CentralUnit) + text, 1, 1);
+                        TreeNode node = new TreeNode(GlbVar.FncShort[(int)Functions.dtIntegration] + " " + DoipTableManager.Instance.DoipTable.MakeString((int)Functions.dtIntegration, iinterfaces.Keys[i], iinterfaces.Values[i].Address.CentralUnit) + text, 1, 1);
                         trnode.Nodes.Add(node);
                     }
                     if (iinterfaces.Values[i].mSensorzone == ld)
                     {
                         string text = GetText(i, (int)IButtonText.tDrumSS);
-                        TreeNode node = new TreeNode(GlbVar.FncShort[(int)Functions.dtIntegration] + " " + DoiTablepManager.Instance.DoipTable.MakeString((int)Functions.dtIntegration, iinterfaces.Keys[i], iinterfaces.Values[i].Address.CentralUnit) + text, 1, 1);
+                        TreeNode node = new TreeNode(GlbVar.FncShort[(int)Functions.dtIntegration] + " " + DoipTableManager.Instance.DoipTable.MakeString((int)Functions.dtIntegration, iinterfaces.Keys[i], iinterfaces.Values[i].Address.CentralUnit) + text, 1, 1);
                         node.Tag = new int[2] { (int)Functions.dtIntegration, iinterfaces.Keys[i] * 8 };
                         trnode.Nodes.Add(node);
                     }
@@ -663,13 +663,13 @@ namespace be.cyladex.belvevik.forms
                     if (ii.mAudZones.ContainsKey(ld))
                     {
                         string text = GetText(i, (int)IButtonText.tAudioS);
-                        TreeNode node = new TreeNode(GlbVar.FncShort[(int)Functions.dtIntegration] + " " + DoiTablepManager.Instance.DoipTable.MakeString((int)Functions.dtIntegration, iinterfaces.Keys[i], iinterfaces.Values[i].Address.CentralUnit) + text, 1, 1);
+                        TreeNode node = new TreeNode(GlbVar.FncShort[(int)Functions.dtIntegration] + " " + DoipTableManager.Instance.DoipTable.MakeString((int)Functions.dtIntegration, iinterfaces.Keys[i], iinterfaces.Values[i].Address.CentralUnit) + text, 1, 1);
                         trnode.Nodes.Add(node);
                     }
                     if (iinterfaces.Values[i].mAudiozone == ld)
                     {
                         string text = GetText(i, (int)IButtonText.tAudioSS);
-                        TreeNode node = new TreeNode(GlbVar.FncShort[(int)Functions.dtIntegration] + " " + DoiTablepManager.Instance.DoipTable.MakeString((int)Functions.dtIntegration, iinterfaces.Keys[i], iinterfaces.Values[i].Address.CentralUnit) + text, 1, 1);
+                        TreeNode node = new TreeNode(GlbVar.FncShort[(int)Functions.dtIntegration] + " " + DoipTableManager.Instance.DoipTable.MakeString((int)Functions.dtIntegration, iinterfaces.Keys[i], iinterfaces.Values[i].Address.CentralUnit) + text, 1, 1);
                         node.Tag = new int[2] { (int)Functions.dtIntegration, iinterfaces.Keys[i] * 8 };
                         trnode.Nodes.Add(node);
                     }
@@ -679,7 +679,7 @@ namespace be.cyladex.belvevik.forms
                 if ((fnc == (int)Functions.tOutpRGB) && (iinterfaces.Values[i].mRgbZone == ld))
                 {
                     string text = GetText(i, (int)IButtonText.tRGBBat);
-                    TreeNode node = new TreeNode(GlbVar.FncShort[(int)Functions.dtIntegration] + " " + DoiTablepManager.Instance.DoipTable.MakeString((int)Functions.dtIntegration, iinterfaces.Keys[i], iinterfaces.Values[i].Address.CentralUnit) + text, 1, 1);
+                    TreeNode node = new TreeNode(GlbVar.FncShort[(int)Functions.dtIntegration] + " " + DoipTableManager.Instance.DoipTable.MakeString((int)Functions.dtIntegration, iinterfaces.Keys[i], iinterfaces.Values[i].Address.CentralUnit) + text, 1, 1);
                     node.Tag = new int[2] { (int)Functions.dtIntegration, iinterfaces.Keys[i] * 8 };
                     trnode.Nodes.Add(node);
                 }
@@ -689,13 +689,13 @@ namespace be.cyladex.belvevik.forms
             {
                 // Rooms are matched by zone too. A temperature sensor can occupy any of a room's
                 // five sensor zones, and each match adds its own node.
-                for (int i = 0; i < DoiTablepManager.Instance.DoipTable.rooms.Count; i++)
+                for (int i = 0; i < DoipTableManager.Instance.DoipTable.rooms.Count; i++)
                 {
-                    if ((fnc == (int)Functions.tAudFncVars) && (DoiTablepManager.Instance.DoipTable.rooms.Values[i].GetAudioZone() == ld))
+                    if ((fnc == (int)Functions.tAudFncVars) && (DoipTableManager.Instance.DoipTable.rooms.Values[i].GetAudioZone() == ld))
                     {
                         string text = GetText(i, (int)IButtonText.tAudioLL);
-                        TreeNode node = new TreeNode(GlbVar.FncShort[(int)Functions.dtRoom] + " " + DoiTablepManager.Instance.DoipTable.MakeString((int)Functions.dtRoom, DoiTablepManager.Instance.DoipTable.rooms.Keys[i], -1) + text, 1, 1);
-                        node.Tag = new int[2] { (int)Functions.dtRoom, DoiTablepManager.Instance.DoipTable.rooms.Keys[i] };
+                        TreeNode node = new TreeNode(GlbVar.FncShort[(int)Functions.dtRoom] + " " + DoipTableManager.Instance.DoipTable.MakeString((int)Functions.dtRoom, DoipTableManager.Instance.DoipTable.rooms.Keys[i], -1) + text, 1, 1);
+                        node.Tag = new int[2] { (int)Functions.dtRoom, DoipTableManager.Instance.DoipTable.rooms.Keys[i] };
                         trnode.Nodes.Add(node);
                     }
 
@@ -703,11 +703,11 @@ namespace be.cyladex.belvevik.forms
                     {
                         for (int j = 0; j < 5; j++)
                         {
-                            if (DoiTablepManager.Instance.DoipTable.rooms.Values[i].GetSensorZone(j) == ld)
+                            if (DoipTableManager.Instance.DoipTable.rooms.Values[i].GetSensorZone(j) == ld)
                             {
                                 string text = GetText(i, (int)IButtonText.tDrumSL);
-                                TreeNode node = new TreeNode(GlbVar.FncShort[(int)Functions.dtRoom] + " " + DoiTablepManager.Instance.DoipTable.MakeString((int)Functions.dtRoom, DoiTablepManager.Instance.DoipTable.rooms.Keys[i], -1) + text, 1, 1);
-                                node.Tag = new int[2] { (int)Functions.dtRoom, DoiTablepManager.Instance.DoipTable.rooms.Keys[i] };
+                                TreeNode node = new TreeNode(GlbVar.FncShort[(int)Functions.dtRoom] + " " + DoipTableManager.Instance.DoipTable.MakeString((int)Functions.dtRoom, DoipTableManager.Instance.DoipTable.rooms.Keys[i], -1) + text, 1, 1);
+                                node.Tag = new int[2] { (int)Functions.dtRoom, DoipTableManager.Instance.DoipTable.rooms.Keys[i] };
                                 trnode.Nodes.Add(node);
                             }
                         }
@@ -717,7 +717,7 @@ namespace be.cyladex.belvevik.forms
 
 
             //find in servussen (SR6000)
-            foreach (KeyValuePair<int, Servus> item in DoiTablepManager.Instance.DoipTable.servussen)
+            foreach (KeyValuePair<int, Servus> item in DoipTableManager.Instance.DoipTable.servussen)
             {
                 Servus s = item.Value;
                 switch (fnc)
@@ -726,13 +726,13 @@ namespace be.cyladex.belvevik.forms
                     // whose zone equals ld and for which SearchInServus also succeeds.
                     case (int)Functions.tTempSensors:
                         bool found1 = false;
-                        for (int i = 0; i < DoiTablepManager.Instance.DoipTable.rooms.Count; i++)
+                        for (int i = 0; i < DoipTableManager.Instance.DoipTable.rooms.Count; i++)
                         {
-                            for (int j = 0; j < DoiTablepManager.Instance.DoipTable.rooms.Values[i].GetSensorZones().Length; j++)
+                            for (int j = 0; j < DoipTableManager.Instance.DoipTable.rooms.Values[i].GetSensorZones().Length; j++)
                             {
-                                if (DoiTablepManager.Instance.DoipTable.rooms.Values[i].GetSensorZones()[j] == ld)
+                                if (DoipTableManager.Instance.DoipTable.rooms.Values[i].GetSensorZones()[j] == ld)
                                 {
-                                    if (SearchInServus(s, fnc, ld, cen, (int)IButtonType.tDrumS, DoiTablepManager.Instance.DoipTable.rooms.Keys[i]))
+                                    if (SearchInServus(s, fnc, ld, cen, (int)IButtonType.tDrumS, DoipTableManager.Instance.DoipTable.rooms.Keys[i]))
                                         found1 = true;
                                 }
 
@@ -748,18 +748,18 @@ namespace be.cyladex.belvevik.forms
                         {
                             // The servus key is used to index iinterfaces, so a servus is expected
                             // to have a matching interface under the same key.
-                            TreeNode node = new TreeNode(GlbVar.FncShort[(int)Functions.dtIntegration] + " " + DoiTablepManager.Instance.DoipTable.MakeString((int)Functions.dtIntegration, item.Key, DoiTablepManager.Instance.DoipTable.iinterfaces[item.Key].Address.CentralUnit), 1, 1);
+                            TreeNode node = new TreeNode(GlbVar.FncShort[(int)Functions.dtIntegration] + " " + DoipTableManager.Instance.DoipTable.MakeString((int)Functions.dtIntegration, item.Key, DoipTableManager.Instance.DoipTable.iinterfaces[item.Key].Address.CentralUnit), 1, 1);
                             trnode.Nodes.Add(node);
                         }
                         break;
 
                     case (int)Functions.tAudFncVars:
                         bool found2 = false;
-                        for (int i = 0; i < DoiTablepManager.Instance.DoipTable.rooms.Count; i++)
+                        for (int i = 0; i < DoipTableManager.Instance.DoipTable.rooms.Count; i++)
                         {
-                            if (DoiTablepManager.Instance.DoipTable.rooms.Values[i].GetAudioZone() == ld)
+                            if (DoipTableManager.Instance.DoipTable.rooms.Values[i].GetAudioZone() == ld)
                             {
-                                if (SearchInServus(s, fnc, ld, cen, (int)IButtonType.tAudioL, DoiTablepManager.Instance.DoipTable.rooms.Keys[i]))
+                                if (SearchInServus(s, fnc, ld, cen, (int)IButtonType.tAudioL, DoipTableManager.Instance.DoipTable.rooms.Keys[i]))
                                     found2 = true;
                             }
 
@@ -769,7 +769,7 @@ namespace be.cyladex.belvevik.forms
 
                         if (found2)
                         {
-                            TreeNode node = new TreeNode(GlbVar.FncShort[(int)Functions.dtIntegration] + " " + DoiTablepManager.Instance.DoipTable.MakeString((int)Functions.dtIntegration, item.Key, DoiTablepManager.Instance.DoipTable.iinterfaces[item.Key].Address.CentralUnit), 1, 1);
+                            TreeNode node = new TreeNode(GlbVar.FncShort[(int)Functions.dtIntegration] + " " + DoipTableManager.Instance.DoipTable.MakeString((int)Functions.dtIntegration, item.Key, DoipTableManager.Instance.DoipTable.iinterfaces[item.Key].Address.CentralUnit), 1, 1);
                             trnode.Nodes.Add(node);
                         }
                         break;
@@ -804,7 +804,7 @@ namespace be.cyladex.belvevik.forms
                             }
                             if (I != -1 && SearchInServus(s, fnc, ld, cen, I, room))
                             {
-                                TreeNode node = new TreeNode(GlbVar.FncShort[(int)Functions.dtIntegration] + " " + DoiTablepManager.Instance.DoipTable.MakeString((int)Functions.dtIntegration, item.Key, DoiTablepManager.Instance.DoipTable.iinterfaces[item.Key].Address.CentralUnit), 1, 1);
+                                TreeNode node = new TreeNode(GlbVar.FncShort[(int)Functions.dtIntegration] + " " + DoipTableManager.Instance.DoipTable.MakeString((int)Functions.dtIntegration, item.Key, DoipTableManager.Instance.DoipTable.iinterfaces[item.Key].Address.CentralUnit), 1, 1);
                                 trnode.Nodes.Add(node);
                             }
                         }

@@ -556,9 +556,9 @@ namespace be.cyladex.belvevik.forms
                     return;
                 }
 
-                if (DoiTablepManager.Instance.DoipTable.servussen.ContainsKey(status.mAdres.GetHashCode()))
+                if (DoipTableManager.Instance.DoipTable.servussen.ContainsKey(status.mAdres.GetHashCode()))
                 {
-                    DoiTablepManager.Instance.DoipTable.servussen[status.mAdres.GetHashCode()].version = status.GetVersion(0);
+                    DoipTableManager.Instance.DoipTable.servussen[status.mAdres.GetHashCode()].version = status.GetVersion(0);
                 }
                 TTInterface c = dTabel.GetInterface(status.mAdres);
                 if (null != c)

@@ -124,11 +124,11 @@ namespace be.cyladex.belvevik.forms
 
         private void CopyGuitoolStripButton_Click(object sender, EventArgs e)
         {
-            DoipGuiTable gui = (DoipGuiTable)DoiTablepManager.Instance.DoipTable.guis[((CmbObject)ListGuitoolStripComboBox.SelectedItem).Index].Clone();
+            DoipGuiTable gui = (DoipGuiTable)DoipTableManager.Instance.DoipTable.guis[((CmbObject)ListGuitoolStripComboBox.SelectedItem).Index].Clone();
             // Key zero on the clone lets AddGUI hand out a fresh key, which is then used to select
             // the copy in the list before its properties open.
             gui.mKey = 0;
-            DoiTablepManager.Instance.DoipTable.AddGUI(gui);
+            DoipTableManager.Instance.DoipTable.AddGUI(gui);
             fillGuiList();
             foreach (CmbObject o in ListGuitoolStripComboBox.Items)
             {
@@ -146,11 +146,11 @@ namespace be.cyladex.belvevik.forms
             // The keys are taken before the dialog so the new layout can be found afterwards as
             // the first key not in this list.
             List<int> oldKeys = new List<int>();
-            foreach (int key in DoiTablepManager.Instance.DoipTable.guis.Keys)
+            foreach (int key in DoipTableManager.Instance.DoipTable.guis.Keys)
             {
                 oldKeys.Add(key);
             }
-            var fng = new be.cyladex.belvevik.forms.gui.FormNewGui(DoiTablepManager.Instance.DoipTable);
+            var fng = new be.cyladex.belvevik.forms.gui.FormNewGui(DoipTableManager.Instance.DoipTable);
             fng.ShowDialog();
             if (fng.DialogResult != DialogResult.OK)
             {
@@ -165,7 +165,7 @@ namespace be.cyladex.belvevik.forms
                 int nTDS1504 = 0;
                 int nTDS1511 = 0;
 
-                foreach (TTLicense license in DoiTablepManager.Instance.DoipTable.licenties)
+                foreach (TTLicense license in DoipTableManager.Instance.DoipTable.licenties)
                 {
                     switch (license.getType())
                     {
@@ -188,7 +188,7 @@ namespace be.cyladex.belvevik.forms
                 // takes one TDS15100, a 15105 layout takes one TDS15105, or else a TDS15100 plus a
                 // TDS15104 pair when no TDS15105 is left and both of the others are still above
                 // zero.
-                foreach (DoipGuiTable item in DoiTablepManager.Instance.DoipTable.guis.Values)
+                foreach (DoipGuiTable item in DoipTableManager.Instance.DoipTable.guis.Values)
                 {
                     if (item.TDS == 15100)
                         nTDS1500 -= 1;
@@ -233,14 +233,14 @@ namespace be.cyladex.belvevik.forms
             else if(fng.mTDS == 15101)
             {
                 int nTDS1501 = 0;
-                foreach (TTLicense license in DoiTablepManager.Instance.DoipTable.licenties)
+                foreach (TTLicense license in DoipTableManager.Instance.DoipTable.licenties)
                 {
                     if (license.getType().Equals("TDS15101"))
                     {
                         String serial = license.getCentraleSn();
-                        for (int i = 0; i < DoiTablepManager.Instance.DoipTable.centrales.Count; i++)
+                        for (int i = 0; i < DoipTableManager.Instance.DoipTable.centrales.Count; i++)
                         {
-                            if (DoiTablepManager.Instance.DoipTable.centrales.Values[i].mSerialNr.Equals(serial))
+                            if (DoipTableManager.Instance.DoipTable.centrales.Values[i].mSerialNr.Equals(serial))
                             {
                                 // Every TDS15101 licence whose central serial number matches a
                                 // known central counts for five layouts; two matching licences
@@ -252,7 +252,7 @@ namespace be.cyladex.belvevik.forms
                 }
 
                 int nTDS1501InTable = 0;
-                foreach (DoipGuiTable item in DoiTablepManager.Instance.DoipTable.guis.Values)
+                foreach (DoipGuiTable item in DoipTableManager.Instance.DoipTable.guis.Values)
                 {
                     if (item.TDS == 15101)
                         nTDS1501InTable += 1;
@@ -286,12 +286,12 @@ namespace be.cyladex.belvevik.forms
                 }
             }
             fillGuiList();
-            if(DoiTablepManager.Instance.DoipTable.guis.Count > 0)
+            if(DoipTableManager.Instance.DoipTable.guis.Count > 0)
             {
                 // Falls back to the first layout when no new key appears, for example when the
                 // dialog was cancelled inside or the licence question ended creation.
-                var keynr = DoiTablepManager.Instance.DoipTable.guis.Keys[0];
-                foreach (int key in DoiTablepManager.Instance.DoipTable.guis.Keys)
+                var keynr = DoipTableManager.Instance.DoipTable.guis.Keys[0];
+                foreach (int key in DoipTableManager.Instance.DoipTable.guis.Keys)
                 {
                     if (!oldKeys.Contains(key))
                     {
@@ -313,14 +313,14 @@ namespace be.cyladex.belvevik.forms
 
         private void GuiProperties_Click(object sender, EventArgs e)
         {
-            if(DoiTablepManager.Instance.DoipTable.guis[((CmbObject)ListGuitoolStripComboBox.SelectedItem).Index].TDS == 15101)
+            if(DoipTableManager.Instance.DoipTable.guis[((CmbObject)ListGuitoolStripComboBox.SelectedItem).Index].TDS == 15101)
             {
-                var fg = new be.cyladex.belvevik.forms.gui.FormSmartGui(DoiTablepManager.Instance.DoipTable.guis[((CmbObject)ListGuitoolStripComboBox.SelectedItem).Index], this, ((CmbObject)ListGuitoolStripComboBox.SelectedItem).Index);
+                var fg = new be.cyladex.belvevik.forms.gui.FormSmartGui(DoipTableManager.Instance.DoipTable.guis[((CmbObject)ListGuitoolStripComboBox.SelectedItem).Index], this, ((CmbObject)ListGuitoolStripComboBox.SelectedItem).Index);
                 fg.ShowDialog();
             }
             else
             {
-                var fg = new be.cyladex.belvevik.forms.gui.FormGui(DoiTablepManager.Instance.DoipTable.guis[((CmbObject)ListGuitoolStripComboBox.SelectedItem).Index], this, ((CmbObject)ListGuitoolStripComboBox.SelectedItem).Index);
+                var fg = new be.cyladex.belvevik.forms.gui.FormGui(DoipTableManager.Instance.DoipTable.guis[((CmbObject)ListGuitoolStripComboBox.SelectedItem).Index], this, ((CmbObject)ListGuitoolStripComboBox.SelectedItem).Index);
                 fg.ShowDialog();
             }
             BuildGuiRoomList();
@@ -343,11 +343,11 @@ namespace be.cyladex.belvevik.forms
         private void DeleteGuitoolStripButton_Click(object sender, EventArgs e)
         {
             int key = ((CmbObject)ListGuitoolStripComboBox.SelectedItem).Index;
-            DoipGuiTable gui = DoiTablepManager.Instance.DoipTable.guis[key];
+            DoipGuiTable gui = DoipTableManager.Instance.DoipTable.guis[key];
             if (MessageBox.Show(string.Format(RsmText.GetString("msbText13"), gui), "CYLADEX " + RsmPro.GetString("Domotic_System"), MessageBoxButtons.OKCancel,
                                 MessageBoxIcon.Question, MessageBoxDefaultButton.Button2) == DialogResult.OK)
             {
-                DoiTablepManager.Instance.DoipTable.guis.Remove(key);
+                DoipTableManager.Instance.DoipTable.guis.Remove(key);
                 try
                 {
                     // The layout is removed from the table first; a failure to delete its folder

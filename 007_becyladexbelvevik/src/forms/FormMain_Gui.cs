@@ -60,7 +60,7 @@ namespace be.cyladex.belvevik.forms
             mIconChanging = false;
             // With no touch-panel screens defined, the designer controls stay disabled and
             // InitGuiLayOut is skipped, since it needs a selected screen.
-            if (DoiTablepManager.Instance.DoipTable.guis.Count == 0) {
+            if (DoipTableManager.Instance.DoipTable.guis.Count == 0) {
                 GuiPropertiestoolStripButton.Enabled = false;
                 DeleteGuitoolStripButton.Enabled = false;
                 ListGuitoolStripComboBox.Enabled = false;
@@ -94,7 +94,7 @@ namespace be.cyladex.belvevik.forms
         /// </summary>
         private void InitGuiLayOut()
         {
-            DoipGuiTable g = DoiTablepManager.Instance.DoipTable.guis[((CmbObject)ListGuitoolStripComboBox.SelectedItem).Index];
+            DoipGuiTable g = DoipTableManager.Instance.DoipTable.guis[((CmbObject)ListGuitoolStripComboBox.SelectedItem).Index];
 
             rdbLight.AutoSize = false;
             rdbLight.Size = new System.Drawing.Size(57, 57);
@@ -181,7 +181,7 @@ namespace be.cyladex.belvevik.forms
                 int guiWidth = 1024;
                 try
                 {
-                    guiWidth = DoiTablepManager.Instance.DoipTable.guis[((CmbObject)ListGuitoolStripComboBox.SelectedItem).Index].mGuiDescription.mWidth;
+                    guiWidth = DoipTableManager.Instance.DoipTable.guis[((CmbObject)ListGuitoolStripComboBox.SelectedItem).Index].mGuiDescription.mWidth;
                 }
                 catch (Exception) { }
 

@@ -30,14 +30,14 @@ namespace be.cyladex.belvevik.forms
         /// </summary>
         private void SetTimeSoftOptions()
         {
-            if (DoiTablepManager.Instance.DoipTable == null)
+            if (DoipTableManager.Instance.DoipTable == null)
             {
                 return;
             }
             // workdays holds monday (0) to sunday (6), the order of the day panels
             for (int i = 0; i < mDayPanels.Length; i++)
             {
-                mDayPanels[i].SetWorkday(DoiTablepManager.Instance.DoipTable.glbVar.workdays[i]);
+                mDayPanels[i].SetWorkday(DoipTableManager.Instance.DoipTable.glbVar.workdays[i]);
             }
             FillThermostatViewMenu();
             if (tsbTimesoft.Checked && mCentrale != null)
@@ -77,7 +77,7 @@ namespace be.cyladex.belvevik.forms
         /// </summary>
         private void UpdateAll()
         {
-            if (mCentrale == null || DoiTablepManager.Instance.DoipTable == null)
+            if (mCentrale == null || DoipTableManager.Instance.DoipTable == null)
             {
                 return;
             }
@@ -111,7 +111,7 @@ namespace be.cyladex.belvevik.forms
         /// </summary>
         public List<int> SortClocks(int centrale)
         {
-            SortedList<int, TTClockLine> clocks = DoiTablepManager.Instance.DoipTable.clocks;
+            SortedList<int, TTClockLine> clocks = DoipTableManager.Instance.DoipTable.clocks;
             List<int> keys = new List<int>();
             foreach (KeyValuePair<int, TTClockLine> clock in clocks)
             {
@@ -158,7 +158,7 @@ namespace be.cyladex.belvevik.forms
                 {
                     if (clocks.ContainsKey(key) && clocks[key].ClockList == list)
                     {
-                        TreeNode clockNode = new TreeNode(clocks[key].MakeNodeText(DoiTablepManager.Instance.DoipTable));
+                        TreeNode clockNode = new TreeNode(clocks[key].MakeNodeText(DoipTableManager.Instance.DoipTable));
                         clockNode.Tag = key;
                         listNode.Nodes.Add(clockNode);
                     }
@@ -175,7 +175,7 @@ namespace be.cyladex.belvevik.forms
         /// </summary>
         private void UpdateSelectedClock()
         {
-            if (!DoiTablepManager.Instance.DoipTable.clocks.ContainsKey(mSelectedClock))
+            if (!DoipTableManager.Instance.DoipTable.clocks.ContainsKey(mSelectedClock))
             {
                 return;
             }
@@ -186,7 +186,7 @@ namespace be.cyladex.belvevik.forms
             }
             if (trvClocks.SelectedNode != null && trvClocks.SelectedNode.Level != 0)
             {
-                trvClocks.SelectedNode.Text = DoiTablepManager.Instance.DoipTable.clocks[mSelectedClock].MakeNodeText(DoiTablepManager.Instance.DoipTable);
+                trvClocks.SelectedNode.Text = DoipTableManager.Instance.DoipTable.clocks[mSelectedClock].MakeNodeText(DoipTableManager.Instance.DoipTable);
             }
         }
 
@@ -205,7 +205,7 @@ namespace be.cyladex.belvevik.forms
                 return;
             }
             int key = Convert.ToInt32(node.Tag.ToString());
-            SelectedList = DoiTablepManager.Instance.DoipTable.clocks[key].ClockList;
+            SelectedList = DoipTableManager.Instance.DoipTable.clocks[key].ClockList;
             SelectedClock = key;
         }
 
@@ -216,7 +216,7 @@ namespace be.cyladex.belvevik.forms
         public TTClockLine GetConflictinClockForClock(TTClockLine clock, DateTime date)
         {
             TTAdres output = clock.mOutput.GetTTAdres();
-            foreach (TTClockLine other in DoiTablepManager.Instance.DoipTable.clocks.Values)
+            foreach (TTClockLine other in DoipTableManager.Instance.DoipTable.clocks.Values)
             {
                 if (other.mAdres.Equals(clock.mAdres) || other.Centrale != clock.Centrale)
                 {
@@ -271,7 +271,7 @@ namespace be.cyladex.belvevik.forms
             showThermostatClocksToolStripMenuItem.DropDownItems.Clear();
             cmsThermostatClocks.Items.Clear();
 
-            DoipTable table = DoiTablepManager.Instance.DoipTable;
+            DoipTable table = DoipTableManager.Instance.DoipTable;
             if (table != null && mCentrale != null)
             {
                 for (int i = 0; i < table.sensors.Count; i++)
@@ -336,7 +336,7 @@ namespace be.cyladex.belvevik.forms
                     cmbThermostatZone.SelectedIndexChanged -= new EventHandler(cmbThermoStatZone_SelectedIndexChanged);
                     cmbThermostatZone.SelectedIndex = 0;
                     cmbThermostatZone.SelectedIndexChanged += new EventHandler(cmbThermoStatZone_SelectedIndexChanged);
-                    mSensor = DoiTablepManager.Instance.DoipTable.sensors[cmbThermostatZone.SelectedKey];
+                    mSensor = DoipTableManager.Instance.DoipTable.sensors[cmbThermostatZone.SelectedKey];
                 }
                 else
                 {
@@ -408,7 +408,7 @@ namespace be.cyladex.belvevik.forms
             {
                 return;
             }
-            mSensor = DoiTablepManager.Instance.DoipTable.sensors[cmbThermostatZone.SelectedKey];
+            mSensor = DoipTableManager.Instance.DoipTable.sensors[cmbThermostatZone.SelectedKey];
             SetViewMode(1);
         }
 
@@ -525,10 +525,10 @@ namespace be.cyladex.belvevik.forms
             else if (clocks.Count == 1)
             {
                 SelectedClock = clocks[0];
-                if (forMove && DoiTablepManager.Instance.DoipTable.clocks.ContainsKey(clocks[0]))
+                if (forMove && DoipTableManager.Instance.DoipTable.clocks.ContainsKey(clocks[0]))
                 {
                     mMoveDay = day;
-                    mMoveOrgDate = DoiTablepManager.Instance.DoipTable.clocks[clocks[0]].Date;
+                    mMoveOrgDate = DoipTableManager.Instance.DoipTable.clocks[clocks[0]].Date;
                     mMoveStart = p;
                     MovingClock = true;
                 }
@@ -540,7 +540,7 @@ namespace be.cyladex.belvevik.forms
                 foreach (int key in clocks)
                 {
                     SelectedClocks.Add(key);
-                    cmsSelectClock.Items.Add(DoiTablepManager.Instance.DoipTable.clocks[key].MakeNodeText(DoiTablepManager.Instance.DoipTable));
+                    cmsSelectClock.Items.Add(DoipTableManager.Instance.DoipTable.clocks[key].MakeNodeText(DoipTableManager.Instance.DoipTable));
                 }
                 cmsSelectClock.Show(tlpWeek, p);
             }
@@ -585,11 +585,11 @@ namespace be.cyladex.belvevik.forms
                 return;
             }
             MovingClock = false;
-            if (!DoiTablepManager.Instance.DoipTable.clocks.ContainsKey(mSelectedClock))
+            if (!DoipTableManager.Instance.DoipTable.clocks.ContainsKey(mSelectedClock))
             {
                 return;
             }
-            TTClockLine clock = DoiTablepManager.Instance.DoipTable.clocks[mSelectedClock];
+            TTClockLine clock = DoipTableManager.Instance.DoipTable.clocks[mSelectedClock];
             Point p = GetWeekPoint();
             if (p.X == mMoveStart.X)
             {

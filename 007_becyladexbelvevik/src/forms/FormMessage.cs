@@ -139,7 +139,7 @@ namespace be.cyladex.belvevik.forms
 		{
 			if (this.mNew)
 			{
-				this.mKey = DoiTablepManager.Instance.DoipTable.GetNextFunctionAdress(54);
+				this.mKey = DoipTableManager.Instance.DoipTable.GetNextFunctionAdress(54);
 				if (this.mKey == -1)
 				{
 					throw new Exception(this.Rsm.GetString("msbText4"));
@@ -150,17 +150,17 @@ namespace be.cyladex.belvevik.forms
 			{
 				// Cloned so that typing, which updates mMessage at once, cannot change the stored
 				// message before OK.
-				this.mMessage = (TTMessage)DoiTablepManager.Instance.DoipTable.messages[this.mKey].Clone();
+				this.mMessage = (TTMessage)DoipTableManager.Instance.DoipTable.messages[this.mKey].Clone();
 			}
 		}
 
 		private void InitMessage()
 		{
-			this.mMessage.CheckLcdInfo(DoiTablepManager.Instance.DoipTable.iinterfaces, DoiTablepManager.Instance.DoipTable.guis, true);
+			this.mMessage.CheckLcdInfo(DoipTableManager.Instance.DoipTable.iinterfaces, DoipTableManager.Instance.DoipTable.guis, true);
 			this.clbInterfaces.Items.Clear();
-			SortedList<int, InputInterface> iinterfaces = DoiTablepManager.Instance.DoipTable.iinterfaces;
+			SortedList<int, InputInterface> iinterfaces = DoipTableManager.Instance.DoipTable.iinterfaces;
 			bool mbAddress = false;
-			if (DoiTablepManager.Instance.DoipTable.centrales.Count > 1)
+			if (DoipTableManager.Instance.DoipTable.centrales.Count > 1)
 			{
 				mbAddress = true;
 			}
@@ -180,21 +180,21 @@ namespace be.cyladex.belvevik.forms
 					this.clbInterfaces.Items.Add(new CmbObject(iinterfaces.Keys[i], iinterfaces.Values[i].Address.ToString(mbAddress) + " " + iinterfaces.Values[i].Name), flag);
 				}
 			}
-			for (int j = 0; j < DoiTablepManager.Instance.DoipTable.guis.Count; j++)
+			for (int j = 0; j < DoipTableManager.Instance.DoipTable.guis.Count; j++)
 			{
-				if (DoiTablepManager.Instance.DoipTable.guis.Values[j].SupportsMessages())
+				if (DoipTableManager.Instance.DoipTable.guis.Values[j].SupportsMessages())
 				{
 					bool flag2 = false;
 					try
 					{
-						flag2 = this.mMessage.mInterfaces[DoiTablepManager.Instance.DoipTable.guis.Keys[j]].mVisible;
+						flag2 = this.mMessage.mInterfaces[DoipTableManager.Instance.DoipTable.guis.Keys[j]].mVisible;
 					}
 					catch (Exception)
 					{
 					}
 					// A GUI entry's key is its key in the GUI table, as CheckLcdInfo and the GUI files take
 					// it; btnOk_Click stores it under that same key.
-					this.clbInterfaces.Items.Add(new CmbObject(DoiTablepManager.Instance.DoipTable.guis.Keys[j], DoiTablepManager.Instance.DoipTable.guis.Values[j].GetName()), flag2);
+					this.clbInterfaces.Items.Add(new CmbObject(DoipTableManager.Instance.DoipTable.guis.Keys[j], DoipTableManager.Instance.DoipTable.guis.Values[j].GetName()), flag2);
 				}
 			}
 			this.dudBeeps.Items.Clear();
@@ -249,7 +249,7 @@ namespace be.cyladex.belvevik.forms
 		{
 			if (this.rdbEmail.Checked)
 			{
-				if (DoiTablepManager.Instance.DoipTable.glbVar.mSMTPServer.Equals(""))
+				if (DoipTableManager.Instance.DoipTable.glbVar.mSMTPServer.Equals(""))
 				{
 					TTMessageBox.Show(this.Rsm.GetString("MailSettingNeeded"));
 				}
@@ -322,11 +322,11 @@ namespace be.cyladex.belvevik.forms
 			}
 			if (this.mNew)
 			{
-				DoiTablepManager.Instance.DoipTable.messages.Add(this.mKey, this.mMessage);
+				DoipTableManager.Instance.DoipTable.messages.Add(this.mKey, this.mMessage);
 			}
 			else
 			{
-				DoiTablepManager.Instance.DoipTable.messages[this.mKey] = this.mMessage;
+				DoipTableManager.Instance.DoipTable.messages[this.mKey] = this.mMessage;
 			}
 			if (this.mNew)
 			{

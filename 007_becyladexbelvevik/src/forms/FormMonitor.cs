@@ -108,7 +108,7 @@ namespace be.cyladex.belvevik.forms
             }
             
             LogWorker mLogWorker = new LogWorker(centralUnit, tds_Port);
-            mLogWorker.DoipTable = DoiTablepManager.Instance.DoipTable;
+            mLogWorker.DoipTable = DoipTableManager.Instance.DoipTable;
             mLogWorker.StartDownLoadLive();
             (mLogWorker.View as LogWorkerView).ShowHeader(false);
             mViews.Add(centralUnit, mLogWorker);
@@ -268,10 +268,10 @@ namespace be.cyladex.belvevik.forms
 
         private void centralToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            foreach (CentralUnit central in DoiTablepManager.Instance.DoipTable.centrales.Values)
+            foreach (CentralUnit central in DoipTableManager.Instance.DoipTable.centrales.Values)
             {
                 LogWorker lw = new LogWorker();
-                lw.DoipTable = DoiTablepManager.Instance.DoipTable;
+                lw.DoipTable = DoipTableManager.Instance.DoipTable;
                 lw.StartDownloadCentralLogs(central);
                 (lw.View as LogWorkerView).ShowHeader(false);
                 (lw.View as LogWorkerView).LogWorkerViewCloseEvent += new LogWorkerViewCloseDelegate(FormMonitor_LogWorkerViewCloseEvent);
@@ -296,7 +296,7 @@ namespace be.cyladex.belvevik.forms
         private void openFileziplogToolStripMenuItem_Click(object sender, EventArgs e)
         {
             LogWorker lw = new LogWorker();
-            lw.DoipTable = DoiTablepManager.Instance.DoipTable;
+            lw.DoipTable = DoipTableManager.Instance.DoipTable;
             lw.StartDownloadFiles();
             (lw.View as LogWorkerView).ShowHeader(false);
             (lw.View as LogWorkerView).LogWorkerViewCloseEvent += new LogWorkerViewCloseDelegate(FormMonitor_LogWorkerViewCloseEvent);
@@ -307,7 +307,7 @@ namespace be.cyladex.belvevik.forms
         private void openDirectoryToolStripMenuItem_Click(object sender, EventArgs e)
         {
             LogWorker lw = new LogWorker();
-            lw.DoipTable = DoiTablepManager.Instance.DoipTable;
+            lw.DoipTable = DoipTableManager.Instance.DoipTable;
             lw.StartDownloadDirectory();
             (lw.View as LogWorkerView).ShowHeader(false);
             (lw.View as LogWorkerView).LogWorkerViewCloseEvent += new LogWorkerViewCloseDelegate(FormMonitor_LogWorkerViewCloseEvent);

@@ -98,7 +98,7 @@ namespace be.cyladex.belvevik.forms {
         private void MakeTmpFunction() {
             if (this.mNew)
             {
-                this.mKey = DoiTablepManager.Instance.DoipTable.GetNextFunctionAdress(6, this.FrmList.FrmMain.mCentrale.mNr);
+                this.mKey = DoipTableManager.Instance.DoipTable.GetNextFunctionAdress(6, this.FrmList.FrmMain.mCentrale.mNr);
                 // -1 means no free address was found for this controller, and the dialog then
                 // fails while it is being constructed.
                 if (this.mKey == -1)
@@ -111,10 +111,10 @@ namespace be.cyladex.belvevik.forms {
                 this.mFunction = new TTMotorFnc(this.FrmList.FrmMain.GlbVar.FncShort[6] + " " + (this.mKey & 0xFFFF), 0, 0, this.FrmList.FrmMain.mCentrale.mNr, (short)this.mKey, 0, 0, 60);
                 // Stored under the hash code, but Cancel removes it by mKey, so the two must
                 // match.
-                DoiTablepManager.Instance.DoipTable.motorfncs.Add(this.mFunction.GetHashCode(), this.mFunction);
+                DoipTableManager.Instance.DoipTable.motorfncs.Add(this.mFunction.GetHashCode(), this.mFunction);
             } else
             {
-                this.mFunction = (TTMotorFnc)DoiTablepManager.Instance.DoipTable.motorfncs[this.mKey].Clone();
+                this.mFunction = (TTMotorFnc)DoipTableManager.Instance.DoipTable.motorfncs[this.mKey].Clone();
             }
         }
 
@@ -125,7 +125,7 @@ namespace be.cyladex.belvevik.forms {
             this.mMotorFunctionModel = new TTMotorFunctionModel(this.mFunction);
 
             this.fctDefinition1.Init(this.FrmList, this.mFunction);
-            this.motorDefinition1.setMotorModel(this.mMotorFunctionModel, DoiTablepManager.Instance.DoipTable);
+            this.motorDefinition1.setMotorModel(this.mMotorFunctionModel, DoipTableManager.Instance.DoipTable);
 
             this.FillCmbMotorFunctionType();
 
@@ -148,7 +148,7 @@ namespace be.cyladex.belvevik.forms {
 
         private void InitFunctionSelector(FncSelector fncSelector, TTFncSet functionSet, String visibleProperty, FncSelectorHandler changedHandler, int index)
         {
-            fncSelector.setTables(DoiTablepManager.Instance.DoipTable);
+            fncSelector.setTables(DoipTableManager.Instance.DoipTable);
             fncSelector.Changed += changedHandler;
             fncSelector.setParentFnc(6);
             fncSelector.setParentIndex(index);
@@ -189,7 +189,7 @@ namespace be.cyladex.belvevik.forms {
         {
             if (this.mNew)
             {
-                DoiTablepManager.Instance.DoipTable.motorfncs.Remove(this.mKey);
+                DoipTableManager.Instance.DoipTable.motorfncs.Remove(this.mKey);
             }
 
             this.FrmList.FillDataGrid();
@@ -207,7 +207,7 @@ namespace be.cyladex.belvevik.forms {
             }
 
             // For an existing function, this replaces the original entry with the edited clone.
-            DoiTablepManager.Instance.DoipTable.motorfncs[this.mFunction.GetHashCode()] = this.mFunction;
+            DoipTableManager.Instance.DoipTable.motorfncs[this.mFunction.GetHashCode()] = this.mFunction;
             this.FrmList.FillDataGrid(this.mKey);
             // Marks the configuration as having unsaved changes.
             this.FrmList.FrmMain.SetSaved(false);
@@ -223,11 +223,11 @@ namespace be.cyladex.belvevik.forms {
 
         private void  motorDefinition1_Edit_Button_Clicked(FncSelector sender) {
 	        TTFncSet fncSelected = sender.GetTTFncSet();
-            FunctionSelectorButtonHandler.TryHandle_Edit_Press(DoiTablepManager.Instance.DoipTable, this.FrmList, fncSelected.mFnc, fncSelected.Load, fncSelected.mCentrale);
+            FunctionSelectorButtonHandler.TryHandle_Edit_Press(DoipTableManager.Instance.DoipTable, this.FrmList, fncSelected.mFnc, fncSelected.Load, fncSelected.mCentrale);
         }
 
         private void  motorDefinition1_New_Button_Clicked(FncSelector sender) {
-            FunctionSelectorButtonHandler.Handle_New_Press(DoiTablepManager.Instance.DoipTable, this.FrmList, sender.GetTTFncSet().mFnc);
+            FunctionSelectorButtonHandler.Handle_New_Press(DoipTableManager.Instance.DoipTable, this.FrmList, sender.GetTTFncSet().mFnc);
         }
     }
 }

@@ -137,7 +137,7 @@ namespace be.cyladex.belvevik.forms
             mInit = true;
             grbButton.Text = "Button " + (panel.mButtonNr + 1);
             TTButton sw = mInterface.GetButtonForKey(panel.mPageNr * OLEDPage.BUTTONS + panel.mButtonNr);
-            lblFunction.Text = sw == null ? "" : DoiTablepManager.Instance.DoipTable.GetName(sw.getSFncSet());
+            lblFunction.Text = sw == null ? "" : DoipTableManager.Instance.DoipTable.GetName(sw.getSFncSet());
             txbText1.Text = button.mText.Count > 0 ? button.mText[0] : "";
             txbText2.Text = button.mText.Count > 1 ? button.mText[1] : "";
             int icon = button.mImageName == null ? -1 : cmbIcon.Items.IndexOf(button.mImageName);

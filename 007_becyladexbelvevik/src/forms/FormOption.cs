@@ -164,9 +164,9 @@ namespace be.cyladex.belvevik.forms
             this.FrmMain = parent;
             this.clsGlb = this.FrmMain.Glb;
             // Clones, so a cancelled dialog leaves the loaded project untouched. Reads in this
-            // class that go to DoiTablepManager...glbVar still see the old values until OK.
-            this.glbVar = DoiTablepManager.Instance.DoipTable.glbVar.Clone();
-            this.mUsers = (UserTable)DoiTablepManager.Instance.DoipTable.users.Clone();
+            // class that go to DoipTableManager...glbVar still see the old values until OK.
+            this.glbVar = DoipTableManager.Instance.DoipTable.glbVar.Clone();
+            this.mUsers = (UserTable)DoipTableManager.Instance.DoipTable.users.Clone();
             this.InitializeComponent();
             this.RsmOpt = new ResourceManager("be.cyladex.resources.Resources.OptionForm", typeof(be.cyladex.resources.Resources.BelvevikNames).Assembly);
             // Enter runs btnOK_Click and Escape closes through btnCancel_Click.
@@ -276,7 +276,7 @@ namespace be.cyladex.belvevik.forms
             // Centrale types 3 and 6 get a selectable direct long-press time. The bus long-press
             // box is then disabled and only mirrors it. Values[0] requires at least one centrale
             // in the table.
-            if (DoiTablepManager.Instance.DoipTable.centrales.Values[0].mType == 3 || DoiTablepManager.Instance.DoipTable.centrales.Values[0].mType == 6)
+            if (DoipTableManager.Instance.DoipTable.centrales.Values[0].mType == 3 || DoipTableManager.Instance.DoipTable.centrales.Values[0].mType == 6)
             {
                 this.lblDirectLong.Visible = true;
                 this.dudDirectLong.Visible = true;
@@ -317,9 +317,9 @@ namespace be.cyladex.belvevik.forms
             }
             this.fncSelector1.LayOut = "Service";
             this.fncSelector1.setParentFnc(0x35);
-            this.fncSelector1.setTables(be.cyladex.nbtfile.doip.DoiTablepManager.Instance.DoipTable);
+            this.fncSelector1.setTables(be.cyladex.nbtfile.doip.DoipTableManager.Instance.DoipTable);
             this.fncSelector2.setParentFnc(0x35);
-            this.fncSelector2.setTables(be.cyladex.nbtfile.doip.DoiTablepManager.Instance.DoipTable);
+            this.fncSelector2.setTables(be.cyladex.nbtfile.doip.DoipTableManager.Instance.DoipTable);
             this.fncSelector1.setFncSet(this.glbVar.outpStart);
             this.fncSelector2.setFncSet(this.glbVar.service.mAlarm);
             this.fncSelector1.Changed += new FncSelectorHandler(this.fncSelector1_Changed);
@@ -343,7 +343,7 @@ namespace be.cyladex.belvevik.forms
             // The list is sorted by Order, and RecalHeatPWM and RecalCoolPWM switch on the
             // resulting index. Changing the order or count of types changes which formula each
             // entry gets.
-            var heatingSystemTypes = DoiTablepManager.Instance.HeatingSystemTypeService.GetHeatingSystemTypes().OrderBy(x => x.Order).ToList();
+            var heatingSystemTypes = DoipTableManager.Instance.HeatingSystemTypeService.GetHeatingSystemTypes().OrderBy(x => x.Order).ToList();
             foreach (HeatingSystemType heatingSystemType in heatingSystemTypes)
             {
                 ResourceCmbObjectT<HeatingSystemType> heatingCmbObject = new ResourceCmbObjectT<HeatingSystemType>(heatingSystemType.Value, heatingSystemType.Alias, heatingSystemType, _listValuesResource);
@@ -355,7 +355,7 @@ namespace be.cyladex.belvevik.forms
             cmbHeating.SelectedItem = selectedHeatingType;
 
 
-            var coolingSystemTypes = DoiTablepManager.Instance.CoolingSystemTypeService.GetCoolingSystemTypes().OrderBy(x => x.Order).ToList();
+            var coolingSystemTypes = DoipTableManager.Instance.CoolingSystemTypeService.GetCoolingSystemTypes().OrderBy(x => x.Order).ToList();
             foreach (CoolingSystemType coolingSystemType in coolingSystemTypes)
             {
                 ResourceCmbObjectT<CoolingSystemType> coolingCmbObject = new ResourceCmbObjectT<CoolingSystemType>(coolingSystemType.Value, coolingSystemType.Alias, coolingSystemType, _listValuesResource);
@@ -418,9 +418,9 @@ namespace be.cyladex.belvevik.forms
 
             // With any RCNTC interface, automatic mode cannot be changed here, whatever the stored
             // delta.
-            for (int i = 0; i < DoiTablepManager.Instance.DoipTable.iinterfaces.Count; i++)
+            for (int i = 0; i < DoipTableManager.Instance.DoipTable.iinterfaces.Count; i++)
             {
-                if (((Interface) DoiTablepManager.Instance.DoipTable.iinterfaces.Values[i]).Kind == Interfaces.RCNTC)
+                if (((Interface) DoipTableManager.Instance.DoipTable.iinterfaces.Values[i]).Kind == Interfaces.RCNTC)
                 {
                     this.chbAutoModus.Enabled = false;
                     this.dudDelta.Enabled = false;
@@ -549,7 +549,7 @@ namespace be.cyladex.belvevik.forms
         {
             // The sorting and TV page is only kept when the project has a Servus. Otherwise the
             // page is removed and its controls are never filled.
-            if (DoiTablepManager.Instance.DoipTable.HasServus())
+            if (DoipTableManager.Instance.DoipTable.HasServus())
             {
                 // Sort codes 1, 2 and 3 match the radio button Tags read by
                 // Sorting_CheckedChanged. Anything else counts as no sorting.
@@ -593,7 +593,7 @@ namespace be.cyladex.belvevik.forms
             }
             for (int j = 0; j < this.cmbTimeZone.Items.Count; j++)
             {
-                if (this.cmbTimeZone.Items[j].ToString().Equals(DoiTablepManager.Instance.DoipTable.glbVar.getTimeZone()))
+                if (this.cmbTimeZone.Items[j].ToString().Equals(DoipTableManager.Instance.DoipTable.glbVar.getTimeZone()))
                 {
                     this.cmbTimeZone.SelectedIndex = j;
                     break;
@@ -605,7 +605,7 @@ namespace be.cyladex.belvevik.forms
                 this.glbVar.setTimeZone("Europe/Brussels");
                 for (int k = 0; k < this.cmbTimeZone.Items.Count; k++)
                 {
-                    if (this.cmbTimeZone.Items[k].ToString().Equals(DoiTablepManager.Instance.DoipTable.glbVar.getTimeZone()))
+                    if (this.cmbTimeZone.Items[k].ToString().Equals(DoipTableManager.Instance.DoipTable.glbVar.getTimeZone()))
                     {
                         this.cmbTimeZone.SelectedIndex = k;
                         break;
@@ -692,7 +692,7 @@ namespace be.cyladex.belvevik.forms
             bool flag = true;
             for (int i = 0; i < this.glbVar.workdays.Length; i++)
             {
-                if (this.glbVar.workdays[i] != DoiTablepManager.Instance.DoipTable.glbVar.workdays[i])
+                if (this.glbVar.workdays[i] != DoipTableManager.Instance.DoipTable.glbVar.workdays[i])
                 {
                     flag = false;
                     break;
@@ -704,9 +704,9 @@ namespace be.cyladex.belvevik.forms
             {
                 int a = 0;
                 int num3 = 0;
-                for (int j = 0; j < DoiTablepManager.Instance.DoipTable.glbVar.workdays.Length; j++)
+                for (int j = 0; j < DoipTableManager.Instance.DoipTable.glbVar.workdays.Length; j++)
                 {
-                    if (DoiTablepManager.Instance.DoipTable.glbVar.workdays[j] > 0)
+                    if (DoipTableManager.Instance.DoipTable.glbVar.workdays[j] > 0)
                     {
                         a |= (int) (((int) 1) << j);
                     }
@@ -729,7 +729,7 @@ namespace be.cyladex.belvevik.forms
                     }
                 }
                 List<TTClockLine> list = new List<TTClockLine>();
-                foreach (TTClockLine line in DoiTablepManager.Instance.DoipTable.clocks.Values)
+                foreach (TTClockLine line in DoipTableManager.Instance.DoipTable.clocks.Values)
                 {
                     // Clock list 1 follows the workday masks and list 2 the non-workday masks.
                     // Lines in other lists are not checked.
@@ -750,7 +750,7 @@ namespace be.cyladex.belvevik.forms
                     string text = this.RsmOpt.GetString("ClocksRecalculate") + "\n\n";
                     foreach (TTClockLine line2 in list)
                     {
-                        text = text + line2.MakeNodeText(DoiTablepManager.Instance.DoipTable) + "\n";
+                        text = text + line2.MakeNodeText(DoipTableManager.Instance.DoipTable) + "\n";
                     }
                     TTMessageBox.Show(text);
                 }
@@ -974,20 +974,20 @@ namespace be.cyladex.belvevik.forms
 
             // From here the project uses the edited copies. The dialog's references now point at
             // live objects.
-            DoiTablepManager.Instance.DoipTable.glbVar = glbVar;
-            DoiTablepManager.Instance.DoipTable.users = mUsers;
+            DoipTableManager.Instance.DoipTable.glbVar = glbVar;
+            DoipTableManager.Instance.DoipTable.users = mUsers;
 
             // Runs after the swap, so sensors that follow the defaults get the newly chosen
             // heating and cooling types.
-            foreach (TTSensor sensor in DoiTablepManager.Instance.DoipTable.sensors.Values.Where(x => x.UseDeafultCoolingType || x.UseDefaultHeatingType))
+            foreach (TTSensor sensor in DoipTableManager.Instance.DoipTable.sensors.Values.Where(x => x.UseDeafultCoolingType || x.UseDefaultHeatingType))
             {
                 if (sensor.UseDeafultCoolingType)
                 {
-                    sensor.CoolingSystemType = DoiTablepManager.Instance.DoipTable.glbVar.koeling;
+                    sensor.CoolingSystemType = DoipTableManager.Instance.DoipTable.glbVar.koeling;
                 }
                 if (sensor.UseDefaultHeatingType)
                 {
-                    sensor.HeatingSystemType = DoiTablepManager.Instance.DoipTable.glbVar.verwarming;
+                    sensor.HeatingSystemType = DoipTableManager.Instance.DoipTable.glbVar.verwarming;
                 }
             }
 
@@ -1198,19 +1198,19 @@ namespace be.cyladex.belvevik.forms
         /// </summary>
         private void fncSelector_TableChanged(FncSelector sender)
         {
-            this.fncSelector1.setTables(be.cyladex.nbtfile.doip.DoiTablepManager.Instance.DoipTable);
-            this.fncSelector2.setTables(be.cyladex.nbtfile.doip.DoiTablepManager.Instance.DoipTable);
+            this.fncSelector1.setTables(be.cyladex.nbtfile.doip.DoipTableManager.Instance.DoipTable);
+            this.fncSelector2.setTables(be.cyladex.nbtfile.doip.DoipTableManager.Instance.DoipTable);
         }
 
         private void fncSelector_New_Button_Clicked(FncSelector sender)
         {
-            be.cyladex.belvevik.Classes.FunctionSelectorButtonHandler.Handle_New_Press(DoiTablepManager.Instance.DoipTable, new FormList(FrmMain, 0), sender.GetTTFncSet().mFnc);
+            be.cyladex.belvevik.Classes.FunctionSelectorButtonHandler.Handle_New_Press(DoipTableManager.Instance.DoipTable, new FormList(FrmMain, 0), sender.GetTTFncSet().mFnc);
         }
 
         private void fncSelector_Edit_Button_Clicked(FncSelector sender)
         {
             TTFncSet set = sender.GetTTFncSet();
-            belvevik.Classes.FunctionSelectorButtonHandler.TryHandle_Edit_Press(DoiTablepManager.Instance.DoipTable, new FormList(FrmMain, 0), set.mFnc, set.Load, set.mCentrale);
+            belvevik.Classes.FunctionSelectorButtonHandler.TryHandle_Edit_Press(DoipTableManager.Instance.DoipTable, new FormList(FrmMain, 0), set.mFnc, set.Load, set.mCentrale);
         }
 
         private void cmbLanguage_SelectedIndexChanged(object sender, EventArgs e)
@@ -1361,11 +1361,11 @@ namespace be.cyladex.belvevik.forms
                     nbtLezer lezer;
                     lezer = new nbtLezer(FormMain.mDirName);
                     string fileName = dialog.FileName;
-                    table = lezer.readTables(fileName, true, null, DoiTablepManager.Instance.CoolingSystemTypeService, DoiTablepManager.Instance.HeatingSystemTypeService);
+                    table = lezer.readTables(fileName, true, null, DoipTableManager.Instance.CoolingSystemTypeService, DoipTableManager.Instance.HeatingSystemTypeService);
                     if (table != null)
                     {
-                        DoiTablepManager.Instance.DoipTable.tvs = table.tvs;
-                        DoiTablepManager.Instance.DoipTable.radios = table.radios;
+                        DoipTableManager.Instance.DoipTable.tvs = table.tvs;
+                        DoipTableManager.Instance.DoipTable.radios = table.radios;
                     }
                 }
                 catch (Exception)
@@ -1569,14 +1569,14 @@ namespace be.cyladex.belvevik.forms
         private void btnEnergyManagement_Click(object sender, EventArgs e)
         {
             FormEnergy energy;
-            energy = new FormEnergy(DoiTablepManager.Instance.DoipTable);
+            energy = new FormEnergy(DoipTableManager.Instance.DoipTable);
             energy.ShowDialog();
         }
 
         private void btnCharts_Click(object sender, EventArgs e)
         {
             FormGrafieken grafieken;
-            grafieken = new FormGrafieken(DoiTablepManager.Instance.DoipTable);
+            grafieken = new FormGrafieken(DoipTableManager.Instance.DoipTable);
             grafieken.ShowDialog();
         }
 

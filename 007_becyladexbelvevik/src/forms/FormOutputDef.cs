@@ -103,7 +103,7 @@ namespace be.cyladex.belvevik.forms
 
             if (mOInterface.GetGroup() == 4)
             {
-                motorDefinition1.setMotorModel(new TTMotorModel((TTMotor)ActiveOutput), DoiTablepManager.Instance.DoipTable);
+                motorDefinition1.setMotorModel(new TTMotorModel((TTMotor)ActiveOutput), DoipTableManager.Instance.DoipTable);
             }
         }
 
@@ -223,8 +223,8 @@ namespace be.cyladex.belvevik.forms
             daliOutputLoadList.SetNamesResourceManager(Classes.Resources.NamesRsm);
             daliOutputLoadList.SetTTInterface(mOInterface.Kind);
 
-            for (int i = 0; i < DoiTablepManager.Instance.DoipTable.centrales.Count; i++)
-                cmbCentrale.Items.Add(new CmbObject((int)DoiTablepManager.Instance.DoipTable.centrales.Keys[i], DoiTablepManager.Instance.DoipTable.centrales.Values[i].ToLongString()));
+            for (int i = 0; i < DoipTableManager.Instance.DoipTable.centrales.Count; i++)
+                cmbCentrale.Items.Add(new CmbObject((int)DoipTableManager.Instance.DoipTable.centrales.Keys[i], DoipTableManager.Instance.DoipTable.centrales.Values[i].ToLongString()));
 
             for (int i = 0; i < cmbCentrale.Items.Count; i++)
             {
@@ -488,9 +488,9 @@ namespace be.cyladex.belvevik.forms
                 case (int)Interfaces.DIM4: picOutputType.Image = (Bitmap)RsmPic.GetObject("TDS10009O4"); break;
                 case (int)Interfaces.COMFORTMODE: picOutputType.Image = (Bitmap)RsmPic.GetObject("TDS10012O4"); break;
                 case (int)Interfaces.OUT_DIMMER_88:
-                    if (DoiTablepManager.Instance.DoipTable.mOldCentral == -1)
+                    if (DoipTableManager.Instance.DoipTable.mOldCentral == -1)
                         picOutputType.Image = (Bitmap)RsmPic.GetObject("TDS10115");
-                    else if (DoiTablepManager.Instance.DoipTable.mOldCentral == 1)
+                    else if (DoipTableManager.Instance.DoipTable.mOldCentral == 1)
                         picOutputType.Image = (Bitmap)RsmPic.GetObject("TDS10040D");
                     else
                         picOutputType.Image = (Bitmap)RsmPic.GetObject("TDS10110");
@@ -528,7 +528,7 @@ namespace be.cyladex.belvevik.forms
             if (mOInterface.Kind == Interfaces.TELELOOP_DIMMER || mOInterface.Kind == Interfaces.TELELOOP_DIMMER_EXTENDED)
             {
                 //indien voorbij 254 stellen we vast dat er geen 2 plaatsjes meer vrij zijn dus te veel, tenzij het het oude nummer is
-                if (!mInit && !DoiTablepManager.Instance.DoipTable.NextInterfaceFree(mOInterface.Address.GetHashCode()))
+                if (!mInit && !DoipTableManager.Instance.DoipTable.NextInterfaceFree(mOInterface.Address.GetHashCode()))
                 {
                     // The reported address is the shown address plus one, the slot that is already
                     // taken.
@@ -547,7 +547,7 @@ namespace be.cyladex.belvevik.forms
                     //bovenstaande alle adressen testen
                     for (int i = 1; i <= 3; i++)
                     {
-                        if (!DoiTablepManager.Instance.DoipTable.InterfaceFree(new BusAdres(addr.CentralUnit, addr.Autobus, addr.AutobusAddress + i).GetHashCode()))
+                        if (!DoipTableManager.Instance.DoipTable.InterfaceFree(new BusAdres(addr.CentralUnit, addr.Autobus, addr.AutobusAddress + i).GetHashCode()))
                         {
                             MessageBox.Show(RsmInt.GetString("msbtext3") + " " + (int.Parse(txbAdress.Text) + i) + " " + RsmInt.GetString("msbtext4"), "CYLADEX " + FrmList.FrmMain.RsmPro.GetString("Domotic_System"), MessageBoxButtons.OK, MessageBoxIcon.Information);
                             selectInterface(oldM);
@@ -579,7 +579,7 @@ namespace be.cyladex.belvevik.forms
                     txbAdress.Text = "" + (mOInterface.Address.AutobusAddress - 100);
                     return;
                 }
-                if (DoiTablepManager.Instance.DoipTable.mOldCentral != -1 && mOInterface.Address.Autobus == DoiTablepManager.Instance.DoipTable.mOldCentral
+                if (DoipTableManager.Instance.DoipTable.mOldCentral != -1 && mOInterface.Address.Autobus == DoipTableManager.Instance.DoipTable.mOldCentral
                     && bus > 66)
                 {
                     txbAdress.Text = "" + (mOInterface.Address.AutobusAddress - 100);
@@ -607,7 +607,7 @@ namespace be.cyladex.belvevik.forms
         {
             if (mInit) return;
             BusAdres ba;
-            if (DoiTablepManager.Instance.DoipTable.mOldCentral != -1 && ((CmbObject)cmbBusnr.SelectedItem).Index == DoiTablepManager.Instance.DoipTable.mOldCentral && mOInterface.Address.AutobusAddress > 166)
+            if (DoipTableManager.Instance.DoipTable.mOldCentral != -1 && ((CmbObject)cmbBusnr.SelectedItem).Index == DoipTableManager.Instance.DoipTable.mOldCentral && mOInterface.Address.AutobusAddress > 166)
             {
                 for (int i = 0; i < cmbBusnr.Items.Count; i++)
                 {
@@ -626,11 +626,11 @@ namespace be.cyladex.belvevik.forms
                 // When the current address is taken on the new bus, addresses 101 to 199 are tried
                 // in turn. The first one CheckAdres accepts is committed.
                 int k = 101;
-                ba = DoiTablepManager.Instance.DoipTable.GetNextIOAdress(((CmbObject)cmbCentrale.SelectedItem).Index, true, ((CmbObject)cmbBusnr.SelectedItem).Index, k);
+                ba = DoipTableManager.Instance.DoipTable.GetNextIOAdress(((CmbObject)cmbCentrale.SelectedItem).Index, true, ((CmbObject)cmbBusnr.SelectedItem).Index, k);
                 while (!CheckAdres(ba, true) && k < 199)
                 {
                     k++;
-                    ba = DoiTablepManager.Instance.DoipTable.GetNextIOAdress(((CmbObject)cmbCentrale.SelectedItem).Index, true, ((CmbObject)cmbBusnr.SelectedItem).Index, k);
+                    ba = DoipTableManager.Instance.DoipTable.GetNextIOAdress(((CmbObject)cmbCentrale.SelectedItem).Index, true, ((CmbObject)cmbBusnr.SelectedItem).Index, k);
                 }
                 // If nothing is free, the previous bus is selected again.
                 if (!CheckAdres(ba, true))
@@ -750,7 +750,7 @@ namespace be.cyladex.belvevik.forms
             if (mNew)
             {
 
-                DoiTablepManager.Instance.DoipTable.ointerfaces.Add(mKey, mOInterface);
+                DoipTableManager.Instance.DoipTable.ointerfaces.Add(mKey, mOInterface);
                 //we need to create extra interfaces
                 
                 if(FrmList.IsMultipleType(mOInterface.GetKind()))
@@ -768,11 +768,11 @@ namespace be.cyladex.belvevik.forms
                 OutputInterface[] oldINTFs = new OutputInterface[aCounter];
                 for (int i = 1; i < aCounter; i++)
                 {
-                    oldINTFs[i - 1] = (OutputInterface)DoiTablepManager.Instance.DoipTable.ointerfaces[mOldKey + i].Clone();
+                    oldINTFs[i - 1] = (OutputInterface)DoipTableManager.Instance.DoipTable.ointerfaces[mOldKey + i].Clone();
                     oldINTFs[i - 1].SetOutputInterfaceAddress(new BusAdres(mOInterface.Address.CentralUnit, mOInterface.Address.Autobus, mOInterface.Address.AutobusAddress + i));
                 }
 
-                DoiTablepManager.Instance.DoipTable.DeleteOInterface(mOldKey);
+                DoipTableManager.Instance.DoipTable.DeleteOInterface(mOldKey);
 
                 AddExtraInterfaces();
 
@@ -782,29 +782,29 @@ namespace be.cyladex.belvevik.forms
                 for (int i = 1; i < aCounter; i++)
                 {
                         //enkel uitvoeren indien het original nog het zelfde type had                    
-                        if(((OutputInterface)DoiTablepManager.Instance.DoipTable.ointerfaces[mKey + i]).GetKind() == oldINTFs[i-1].GetKind())
+                        if(((OutputInterface)DoipTableManager.Instance.DoipTable.ointerfaces[mKey + i]).GetKind() == oldINTFs[i-1].GetKind())
                         {
-                            DoiTablepManager.Instance.DoipTable.ointerfaces[mKey + i] = oldINTFs[i - 1];                        
+                            DoipTableManager.Instance.DoipTable.ointerfaces[mKey + i] = oldINTFs[i - 1];                        
                         }                    
                 }
 
 
 
-                DoiTablepManager.Instance.DoipTable.ointerfaces.Add(mKey, mOInterface);
+                DoipTableManager.Instance.DoipTable.ointerfaces.Add(mKey, mOInterface);
             }
             else
-                DoiTablepManager.Instance.DoipTable.ointerfaces[mKey] = mOInterface;
+                DoipTableManager.Instance.DoipTable.ointerfaces[mKey] = mOInterface;
 
 
 
 
             if (mOInterface.Kind == Interfaces.OUTX_FAN_CONTROL)
             {
-                CopyMultiSpeedFanFunctions(DoiTablepManager.Instance.DoipTable.ventfncs);
+                CopyMultiSpeedFanFunctions(DoipTableManager.Instance.DoipTable.ventfncs);
             }
             else if (mOInterface.Kind == Interfaces.NETWORK_16A_FAN_COIL)
             {
-                CopyMultiSpeedFanFunctions(DoiTablepManager.Instance.DoipTable.fanCoilFunctions);
+                CopyMultiSpeedFanFunctions(DoipTableManager.Instance.DoipTable.fanCoilFunctions);
             }
             else if (mOInterface.Kind == Interfaces.TELELOOP_DIMMER)
             {
@@ -813,7 +813,7 @@ namespace be.cyladex.belvevik.forms
                 // icon reset to 0. A missing sub-interface or unmatched key is ignored.
                 try
                 {
-                    OutputInterface tl = DoiTablepManager.Instance.DoipTable.ointerfaces[mKey + 1];
+                    OutputInterface tl = DoipTableManager.Instance.DoipTable.ointerfaces[mKey + 1];
                     if (tl.Kind == Interfaces.TELELOOP_RELAY)
                     {
                         foreach (var tlrel in tl.mRelays)
@@ -872,12 +872,12 @@ namespace be.cyladex.belvevik.forms
         private void fncSelector_Edit_Button_Clicked(be.cyladex.nbtfile.usercontrols.FncSelector sender)
         {
             TTFncSet set = sender.GetTTFncSet();
-            Classes.FunctionSelectorButtonHandler.TryHandle_Edit_Press(DoiTablepManager.Instance.DoipTable, FrmList, set.mFnc, set.Load, set.mCentrale);
+            Classes.FunctionSelectorButtonHandler.TryHandle_Edit_Press(DoipTableManager.Instance.DoipTable, FrmList, set.mFnc, set.Load, set.mCentrale);
         }
 
         private void fncSelector_New_Button_Clicked(be.cyladex.nbtfile.usercontrols.FncSelector sender)
         {
-            Classes.FunctionSelectorButtonHandler.Handle_New_Press(DoiTablepManager.Instance.DoipTable, FrmList, sender.GetTTFncSet().mFnc);
+            Classes.FunctionSelectorButtonHandler.Handle_New_Press(DoipTableManager.Instance.DoipTable, FrmList, sender.GetTTFncSet().mFnc);
         }
 
         #endregion
@@ -892,14 +892,14 @@ namespace be.cyladex.belvevik.forms
         {
             if (ba == null) return false;
             int k = ba.GetHashCode();
-            if (DoiTablepManager.Instance.DoipTable.InterfaceFree(k, countThis) || k == mOldKey)
+            if (DoipTableManager.Instance.DoipTable.InterfaceFree(k, countThis) || k == mOldKey)
             {
                 switch (mOInterface.Kind)
                 {
                     // A TELELOOP_DIMMER also occupies the next address for its relay
                     // sub-interface, so that slot must be free as well.
                     case Interfaces.TELELOOP_DIMMER:
-                        if (DoiTablepManager.Instance.DoipTable.NextInterfaceFree(k, countThis) || k == mOldKey)
+                        if (DoipTableManager.Instance.DoipTable.NextInterfaceFree(k, countThis) || k == mOldKey)
                         {
                             mKey = k;
                             mOInterface.SetOutputInterfaceAddress(ba);
@@ -910,7 +910,7 @@ namespace be.cyladex.belvevik.forms
 
                         for (int i = 1; i <= 3; i++)
                         {
-                            if (!DoiTablepManager.Instance.DoipTable.InterfaceFree(k + i, false) && k != mOldKey)
+                            if (!DoipTableManager.Instance.DoipTable.InterfaceFree(k + i, false) && k != mOldKey)
                             {
                                 return false;
 
@@ -963,7 +963,7 @@ namespace be.cyladex.belvevik.forms
         {
             if (IsOldDirectOInterface(mOInterface.GetKind()))
             {
-                if (DoiTablepManager.Instance.DoipTable.mOldCentral == -1)
+                if (DoipTableManager.Instance.DoipTable.mOldCentral == -1)
                     mOInterface.Address.Autobus = 0;
 
                 txbAdress.Enabled = false;
@@ -976,7 +976,7 @@ namespace be.cyladex.belvevik.forms
                 switch (mOInterface.Kind)
                 {
                     case Interfaces.COMFORTMODE:
-                        if (DoiTablepManager.Instance.DoipTable.mOldCentral == -1)
+                        if (DoipTableManager.Instance.DoipTable.mOldCentral == -1)
                         {
                             mOInterface.Address.Autobus = 0;
                             mOInterface.Address.AutobusAddress = 107;
@@ -1225,7 +1225,7 @@ namespace be.cyladex.belvevik.forms
                     uY = 16; uH = 24; x = 16; y = 0; h = 61; b = 305; sT = 145; dX1 = -1;
                     break;
                 case Interfaces.OUT_DIMMER_88:
-                    if (DoiTablepManager.Instance.DoipTable.mSystem == 3)
+                    if (DoipTableManager.Instance.DoipTable.mSystem == 3)
                     {
                         uY = 28;
                         uH = 32;
@@ -1336,8 +1336,8 @@ namespace be.cyladex.belvevik.forms
         {
             if (!mNew)
             {
-                mOInterface = (OutputInterface)DoiTablepManager.Instance.DoipTable.ointerfaces[mKey].Clone();
-                mCentrale = DoiTablepManager.Instance.DoipTable.centrales[mOInterface.Address.CentralUnit];
+                mOInterface = (OutputInterface)DoipTableManager.Instance.DoipTable.ointerfaces[mKey].Clone();
+                mCentrale = DoipTableManager.Instance.DoipTable.centrales[mOInterface.Address.CentralUnit];
             }
             else
             {
@@ -1348,7 +1348,7 @@ namespace be.cyladex.belvevik.forms
                 }
                 else
                 {
-                    nextFreeAddress = DoiTablepManager.Instance.DoipTable.GetNextIOAdress(mCentrale, true);
+                    nextFreeAddress = DoipTableManager.Instance.DoipTable.GetNextIOAdress(mCentrale, true);
                 }
 
                 // These kinds need consecutive free addresses: 2 for TELELOOP_DIMMER and 4 for
@@ -1371,7 +1371,7 @@ namespace be.cyladex.belvevik.forms
                             // never hold four slots.
                             if (nextFreeAddress.AutobusAddress + i >= 200) { found = false; break; }
                             BusAdres bsM = new BusAdres(nextFreeAddress.CentralUnit, nextFreeAddress.Autobus, nextFreeAddress.AutobusAddress + i);
-                            if (!DoiTablepManager.Instance.DoipTable.InterfaceFree(bsM.GetHashCode(), false))
+                            if (!DoipTableManager.Instance.DoipTable.InterfaceFree(bsM.GetHashCode(), false))
                             {
                                 found = false;
                                 break;
@@ -1379,7 +1379,7 @@ namespace be.cyladex.belvevik.forms
                         }
                         if (!found)
                         {
-                            nextFreeAddress = DoiTablepManager.Instance.DoipTable.GetNextFreeAddress(nextFreeAddress);
+                            nextFreeAddress = DoipTableManager.Instance.DoipTable.GetNextFreeAddress(nextFreeAddress);
                             // When no further free address exists the search stops,
                             // nextFreeAddress stays null and mKey ends up as -1.
                             if (nextFreeAddress == null) break;
@@ -1424,7 +1424,7 @@ namespace be.cyladex.belvevik.forms
         /// </summary>
         private void CreateFanCoilFunctions(OutputInterface mOInterface, BusAdres busAddress)
         {
-            int key = DoiTablepManager.Instance.DoipTable.GetNextFunctionAdress((int)Functions.FRFNC, FrmList.FrmMain.mCentrale.mNr);
+            int key = DoipTableManager.Instance.DoipTable.GetNextFunctionAdress((int)Functions.FRFNC, FrmList.FrmMain.mCentrale.mNr);
 
             if (key == -1)
                 throw new Exception("error finding next available function address");
@@ -1446,7 +1446,7 @@ namespace be.cyladex.belvevik.forms
                 load = mOInterface.mRelays[(i * 5) + 4].Load;
                 fanCoils.FunctionSetList.Add(5, new TTFncSet((byte)1, load, (byte)busAddress.CentralUnit, 0, 255, 0));
 
-                DoiTablepManager.Instance.DoipTable.fanCoilFunctions.Add(key, fanCoils);
+                DoipTableManager.Instance.DoipTable.fanCoilFunctions.Add(key, fanCoils);
                 mOInterface.mFans.Add(key, fanCoils);
             }
         }
@@ -1458,7 +1458,7 @@ namespace be.cyladex.belvevik.forms
         /// </summary>
         private void CreateVentilationFunctions(OutputInterface mOInterface, BusAdres busAddress)
         {
-            var keys = DoiTablepManager.Instance.DoipTable.GetNextFunctionAdresses((int)Functions.VENFNC, FrmList.FrmMain.mCentrale.mNr, 2);
+            var keys = DoipTableManager.Instance.DoipTable.GetNextFunctionAdresses((int)Functions.VENFNC, FrmList.FrmMain.mCentrale.mNr, 2);
 
             for (int i = 0; i < mOInterface.mFanCount; i++)
             {
@@ -1479,7 +1479,7 @@ namespace be.cyladex.belvevik.forms
                 load = mOInterface.mRelays[(i * 3) + 2].Load;
                 ventilatie.FunctionSetList.Add(1, new TTFncSet((byte)1, load, (byte)busAddress.CentralUnit, 0, 255, 0));
 
-                DoiTablepManager.Instance.DoipTable.ventfncs.Add(key, ventilatie);
+                DoipTableManager.Instance.DoipTable.ventfncs.Add(key, ventilatie);
                 mOInterface.mFans.Add(key, ventilatie);
             }
 
@@ -1487,7 +1487,7 @@ namespace be.cyladex.belvevik.forms
 
         private int[] GetNextLatch(int option)
         {
-            return DoiTablepManager.Instance.DoipTable.GetNextOLatch(option, (int)mCentrale.mNr);
+            return DoipTableManager.Instance.DoipTable.GetNextOLatch(option, (int)mCentrale.mNr);
         }
 
         /// <summary>
@@ -1524,7 +1524,7 @@ namespace be.cyladex.belvevik.forms
                         // with matching keys.
                         interfRelay.mRelays[tlDimmer.Key].Option = tlDimmer.Value.Option;
                     }
-                    DoiTablepManager.Instance.DoipTable.ointerfaces.Add(mKey + 1, interfRelay);
+                    DoipTableManager.Instance.DoipTable.ointerfaces.Add(mKey + 1, interfRelay);
                     break;
                 case Interfaces.NETWORK_TRIPLE_FAN_CONTROL:
                     for (int i = 1; i <= 3; i++)
@@ -1532,7 +1532,7 @@ namespace be.cyladex.belvevik.forms
                         // Each extra fan-control interface gets its own block of eight in the
                         // second start index. With mDimStart 17 they get 25, 33 and 41.
                         OutputInterface interf = new OutputInterface(mOInterface.Name, (int)Interfaces.NETWORK_TRIPLE_FAN_CONTROL, new BusAdres(mOInterface.Address.CentralUnit, mOInterface.Address.Autobus, mOInterface.Address.AutobusAddress + i), 0, mOInterface.mDimStart + (i * 8), 0, 0);
-                        DoiTablepManager.Instance.DoipTable.ointerfaces.Add(mKey + i, interf);
+                        DoipTableManager.Instance.DoipTable.ointerfaces.Add(mKey + i, interf);
                     }
                     break;
             }
@@ -1677,7 +1677,7 @@ namespace be.cyladex.belvevik.forms
             Graphics g = lsbDaliDimmers.CreateGraphics();
             foreach (var dimmer in mOInterface.mDimmers)
             {
-                string s = DoiTablepManager.Instance.DoipTable.GetDisplayString(dimmer.Value);
+                string s = DoipTableManager.Instance.DoipTable.GetDisplayString(dimmer.Value);
                 lsbDaliDimmers.Items.Add(new CmbObject(dimmer.Key, s));
                 globWidth = Math.Max(globWidth, (int)g.MeasureString(s, lsbDaliDimmers.Font).Width);
             }
@@ -1869,7 +1869,7 @@ namespace be.cyladex.belvevik.forms
         private void btnAddDimmer_Click(object sender, EventArgs e)
         {
             bool limitReached = false;
-            if (DoiTablepManager.Instance.DoipTable.OutputCount(mOInterface) + mOInterface.mDimmers.Count >= 504)
+            if (DoipTableManager.Instance.DoipTable.OutputCount(mOInterface) + mOInterface.mDimmers.Count >= 504)
                 limitReached = true;
             if (mCentrale.mType == 6 && mOInterface.mDimmers.Count >= 9)
                 limitReached = true;
@@ -2133,11 +2133,11 @@ namespace be.cyladex.belvevik.forms
             {
                 if (mOInterface.Kind == Interfaces.OUTX_FAN_CONTROL)
                 {
-                    removeMultiSpeedFunctions(DoiTablepManager.Instance.DoipTable.ventfncs);
+                    removeMultiSpeedFunctions(DoipTableManager.Instance.DoipTable.ventfncs);
                 }
                 else if (mOInterface.Kind == Interfaces.NETWORK_16A_FAN_COIL)
                 {
-                    removeMultiSpeedFunctions(DoiTablepManager.Instance.DoipTable.fanCoilFunctions);
+                    removeMultiSpeedFunctions(DoipTableManager.Instance.DoipTable.fanCoilFunctions);
                 }
             }
 

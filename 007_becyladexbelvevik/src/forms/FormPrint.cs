@@ -96,10 +96,10 @@ namespace be.cyladex.belvevik.forms
             }
             else
             {
-                for (int i = 0; i < DoiTablepManager.Instance.DoipTable.iinterfaces.Count; i++)
+                for (int i = 0; i < DoipTableManager.Instance.DoipTable.iinterfaces.Count; i++)
                 {
-                    String tekst = DoiTablepManager.Instance.DoipTable.MakeString(100, DoiTablepManager.Instance.DoipTable.iinterfaces.Keys[i], DoiTablepManager.Instance.DoipTable.iinterfaces.Values[i].Address.CentralUnit);
-                    clbLists.Items.Add(new CmbObject(DoiTablepManager.Instance.DoipTable.iinterfaces.Keys[i], tekst));
+                    String tekst = DoipTableManager.Instance.DoipTable.MakeString(100, DoipTableManager.Instance.DoipTable.iinterfaces.Keys[i], DoipTableManager.Instance.DoipTable.iinterfaces.Values[i].Address.CentralUnit);
+                    clbLists.Items.Add(new CmbObject(DoipTableManager.Instance.DoipTable.iinterfaces.Keys[i], tekst));
                 }
                 mLists = false;
             }
@@ -116,9 +116,9 @@ namespace be.cyladex.belvevik.forms
             mPrint.Clear();
             if (!list)
             {
-                for (int i = 0; i < DoiTablepManager.Instance.DoipTable.iinterfaces.Count; i++)
+                for (int i = 0; i < DoipTableManager.Instance.DoipTable.iinterfaces.Count; i++)
                 {
-                    mPrint.Add(DoiTablepManager.Instance.DoipTable.iinterfaces.Keys[i], false);
+                    mPrint.Add(DoipTableManager.Instance.DoipTable.iinterfaces.Keys[i], false);
                 }
             }
             for (int i = 0; i < clbLists.Items.Count; i++)
@@ -154,8 +154,8 @@ namespace be.cyladex.belvevik.forms
             // mPrint has to match what the list shows now, so it is rebuilt from mLists on every
             // print and every preview.
             FillPrintList(mLists);
-            PrintEngine Engine = new PrintEngine(DoiTablepManager.Instance.DoipTable, FrmMain.mFilename);
-            DoipTable table = DoiTablepManager.Instance.DoipTable;
+            PrintEngine Engine = new PrintEngine(DoipTableManager.Instance.DoipTable, FrmMain.mFilename);
+            DoipTable table = DoipTableManager.Instance.DoipTable;
             if (mLists)
             {
                 // Each block looks up its code with the indexer, which throws KeyNotFoundException
@@ -195,7 +195,7 @@ namespace be.cyladex.belvevik.forms
                 }
                 if (mPrint[213])
                 {
-                    for (int i = 0; i < DoiTablepManager.Instance.DoipTable.sensors.Count; i++)
+                    for (int i = 0; i < DoipTableManager.Instance.DoipTable.sensors.Count; i++)
                     {
                         for (int j = 0; j < table.sensors.Values[i].RequiredPages; j++)
                         {
@@ -244,17 +244,17 @@ namespace be.cyladex.belvevik.forms
                 }
                 if (mPrint[2])
                 {
-                    for (int c = 0; c < DoiTablepManager.Instance.DoipTable.centrales.Count; c++)
+                    for (int c = 0; c < DoipTableManager.Instance.DoipTable.centrales.Count; c++)
                     {
                         // Dimmers follow the relay numbering, using mDimStart, but no special
                         // interface filter applies. The last argument is true only for interfaces
                         // of kind OUTPUT_RELAYDIM.
                         SortedList<int, OutputInterface> MySortedList = new SortedList<int, OutputInterface>();
-                        for (int i = 0; i < DoiTablepManager.Instance.DoipTable.ointerfaces.Count; i++)
+                        for (int i = 0; i < DoipTableManager.Instance.DoipTable.ointerfaces.Count; i++)
                         {
-                            if ((DoiTablepManager.Instance.DoipTable.ointerfaces.Values[i].mDimCount > 0) && (DoiTablepManager.Instance.DoipTable.ointerfaces.Values[i].Address.CentralUnit == DoiTablepManager.Instance.DoipTable.centrales.Values[c].mNr))
+                            if ((DoipTableManager.Instance.DoipTable.ointerfaces.Values[i].mDimCount > 0) && (DoipTableManager.Instance.DoipTable.ointerfaces.Values[i].Address.CentralUnit == DoipTableManager.Instance.DoipTable.centrales.Values[c].mNr))
                             {
-                                MySortedList.Add(DoiTablepManager.Instance.DoipTable.ointerfaces.Values[i].mDimStart, (DoiTablepManager.Instance.DoipTable.ointerfaces.Values[i]));
+                                MySortedList.Add(DoipTableManager.Instance.DoipTable.ointerfaces.Values[i].mDimStart, (DoipTableManager.Instance.DoipTable.ointerfaces.Values[i]));
                             }
                         }
                         for (int i = 0; i < MySortedList.Count; i++)
@@ -271,16 +271,16 @@ namespace be.cyladex.belvevik.forms
                 }
                 if (mPrint[103])
                 {
-                    for (int c = 0; c < DoiTablepManager.Instance.DoipTable.centrales.Count; c++)
+                    for (int c = 0; c < DoipTableManager.Instance.DoipTable.centrales.Count; c++)
                     {
                         // Motor interfaces are those whose GetGroup() returns 4. Numbering and the
                         // duplicate start rule are as for relays, using mMotStart.
                         SortedList<int, OutputInterface> MySortedList = new SortedList<int, OutputInterface>();
-                        for (int i = 0; i < DoiTablepManager.Instance.DoipTable.ointerfaces.Count; i++)
+                        for (int i = 0; i < DoipTableManager.Instance.DoipTable.ointerfaces.Count; i++)
                         {
-                            if ((DoiTablepManager.Instance.DoipTable.ointerfaces.Values[i].GetGroup() == 4) && (DoiTablepManager.Instance.DoipTable.ointerfaces.Values[i].Address.CentralUnit == DoiTablepManager.Instance.DoipTable.centrales.Values[c].mNr))
+                            if ((DoipTableManager.Instance.DoipTable.ointerfaces.Values[i].GetGroup() == 4) && (DoipTableManager.Instance.DoipTable.ointerfaces.Values[i].Address.CentralUnit == DoipTableManager.Instance.DoipTable.centrales.Values[c].mNr))
                             {
-                                MySortedList.Add(DoiTablepManager.Instance.DoipTable.ointerfaces.Values[i].mMotStart, (DoiTablepManager.Instance.DoipTable.ointerfaces.Values[i]));
+                                MySortedList.Add(DoipTableManager.Instance.DoipTable.ointerfaces.Values[i].mMotStart, (DoipTableManager.Instance.DoipTable.ointerfaces.Values[i]));
                             }
                         }
                         for (int i = 0; i < MySortedList.Count; i++)

@@ -43,7 +43,7 @@ namespace be.cyladex.belvevik.forms
             TTFncSet[] sets = { mRGB.mRood, mRGB.mGroen, mRGB.mBlauw };
             for (int i = 0; i < mSelectors.Length; i++)
             {
-                mSelectors[i].setTables(DoiTablepManager.Instance.DoipTable);
+                mSelectors[i].setTables(DoipTableManager.Instance.DoipTable);
                 mSelectors[i].setParentFnc(FNC_RGB);
                 mSelectors[i].setParentIndex(i);
                 mSelectors[i].setFncSet(sets[i]);
@@ -59,7 +59,7 @@ namespace be.cyladex.belvevik.forms
             if (mNew)
             {
                 byte centrale = FrmList.FrmMain.mCentrale.mNr;
-                mKey = DoiTablepManager.Instance.DoipTable.GetNextFunctionAdress(FNC_RGB, centrale);
+                mKey = DoipTableManager.Instance.DoipTable.GetNextFunctionAdress(FNC_RGB, centrale);
                 if (mKey == -1)
                 {
                     throw new Exception("No free number is left for an RGB dimmer.");
@@ -68,7 +68,7 @@ namespace be.cyladex.belvevik.forms
             }
             else
             {
-                mRGB = (TTRGBDimmer)DoiTablepManager.Instance.DoipTable.rgbDimmers[mKey].Clone();
+                mRGB = (TTRGBDimmer)DoipTableManager.Instance.DoipTable.rgbDimmers[mKey].Clone();
             }
         }
 
@@ -85,25 +85,25 @@ namespace be.cyladex.belvevik.forms
         private void fncSelector_TableChanged(FncSelector sender)
         {
             foreach (FncSelector selector in mSelectors)
-                selector.setTables(DoiTablepManager.Instance.DoipTable);
+                selector.setTables(DoipTableManager.Instance.DoipTable);
         }
 
         private void fncSelector_New_Button_Clicked(FncSelector sender)
         {
-            FunctionSelectorButtonHandler.Handle_New_Press(DoiTablepManager.Instance.DoipTable, FrmList, sender.GetTTFncSet().mFnc);
+            FunctionSelectorButtonHandler.Handle_New_Press(DoipTableManager.Instance.DoipTable, FrmList, sender.GetTTFncSet().mFnc);
         }
 
         private void fncSelector_Edit_Button_Clicked(FncSelector sender)
         {
             TTFncSet fncSet = sender.GetTTFncSet();
-            FunctionSelectorButtonHandler.TryHandle_Edit_Press(DoiTablepManager.Instance.DoipTable, FrmList, fncSet.mFnc, fncSet.Load, fncSet.mCentrale);
+            FunctionSelectorButtonHandler.TryHandle_Edit_Press(DoipTableManager.Instance.DoipTable, FrmList, fncSet.mFnc, fncSet.Load, fncSet.mCentrale);
         }
 
         private void btnOK_Click(object sender, EventArgs e)
         {
             // Moving the focus lets the name box store a pending edit.
             okCancelPanel1.OKButton.Focus();
-            DoiTablepManager.Instance.DoipTable.rgbDimmers[mKey] = mRGB;
+            DoipTableManager.Instance.DoipTable.rgbDimmers[mKey] = mRGB;
             FrmList.FrmMain.SetSaved(false);
             FrmList.FillDataGrid(mKey);
             Close();

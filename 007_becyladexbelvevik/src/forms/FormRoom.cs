@@ -36,7 +36,7 @@ namespace be.cyladex.belvevik.forms
 			if	(mKey==-1)
 			{
 				mNew=true;
-				mKey = DoiTablepManager.Instance.DoipTable.RoomFree();
+				mKey = DoipTableManager.Instance.DoipTable.RoomFree();
 				// RoomFree returns -1 when no key is left, and the dialog is not built.
 				if (mKey==-1)
 					throw new Exception(_listFormResourceManager.GetString("msbText5"));
@@ -48,7 +48,7 @@ namespace be.cyladex.belvevik.forms
 			{
 				// Edits go to a clone, so the table stays unchanged until OK; Cancel just drops
 				// the copy.
-				mRoom = DoiTablepManager.Instance.DoipTable.rooms[mKey].Clone();
+				mRoom = DoipTableManager.Instance.DoipTable.rooms[mKey].Clone();
 			}
 			txbName.Text			= mRoom.Name;
 			fillAudioZones();
@@ -67,11 +67,11 @@ namespace be.cyladex.belvevik.forms
 			btnOK.Focus();	// Shortname indien leeg
 			if	(mNew)	// Nieuwe naar tabel
 			{
-				DoiTablepManager.Instance.DoipTable.rooms.Add( mKey, mRoom );
+				DoipTableManager.Instance.DoipTable.rooms.Add( mKey, mRoom );
 			}
 			else		// Oude naar tabel
 			{
-				DoiTablepManager.Instance.DoipTable.rooms[ mKey ] = mRoom;
+				DoipTableManager.Instance.DoipTable.rooms[ mKey ] = mRoom;
 			}
 
 			if	(FrmList != null)
@@ -114,7 +114,7 @@ namespace be.cyladex.belvevik.forms
 		private void fillAudioZones()
 		{
 			TTDeviceList<int, TTAudioZone> audiozones;
-			audiozones = DoiTablepManager.Instance.DoipTable.audiozones;
+			audiozones = DoipTableManager.Instance.DoipTable.audiozones;
 
 			// Index 0 stands for no audio zone.
 			cmbAudioZone.Items.Add(new CmbObject(0, _belvevikResourceManager.GetString("IDS_NoFnc")));
@@ -131,7 +131,7 @@ namespace be.cyladex.belvevik.forms
 		private void fillSensorZones(ComboBox cmbSens)
 		{
 			TTDeviceList<int, TTSensor> sensors;
-			sensors = DoiTablepManager.Instance.DoipTable.sensors;
+			sensors = DoipTableManager.Instance.DoipTable.sensors;
 
 			// Entry 0 is the "no function" choice, so a stored sensor zone of 0 selects it.
 			cmbSens.Items.Add(new CmbObject(0, _belvevikResourceManager.GetString("IDS_NoFnc")));

@@ -49,7 +49,7 @@ namespace be.cyladex.belvevik.forms
 
         private DoipTable Table
         {
-            get { return DoiTablepManager.Instance.DoipTable; }
+            get { return DoipTableManager.Instance.DoipTable; }
         }
 
         private void FormServus_Load(object sender, EventArgs e)

@@ -23,8 +23,8 @@ namespace be.cyladex.belvevik.forms
         {
             FrmMain = parent;
             InitializeComponent();
-            Fill(dgvTV, DoiTablepManager.Instance.DoipTable.tvs);
-            Fill(dgvRadio, DoiTablepManager.Instance.DoipTable.radios);
+            Fill(dgvTV, DoipTableManager.Instance.DoipTable.tvs);
+            Fill(dgvRadio, DoipTableManager.Instance.DoipTable.radios);
         }
 
         private static void Fill(DataGridView grid, TTStations stations)
@@ -57,8 +57,8 @@ namespace be.cyladex.belvevik.forms
 
         private void btnOK_Click(object sender, EventArgs e)
         {
-            Store(dgvTV, DoiTablepManager.Instance.DoipTable.tvs);
-            Store(dgvRadio, DoiTablepManager.Instance.DoipTable.radios);
+            Store(dgvTV, DoipTableManager.Instance.DoipTable.tvs);
+            Store(dgvRadio, DoipTableManager.Instance.DoipTable.radios);
             FrmMain.SetSaved(false);
             Close();
         }

@@ -204,10 +204,10 @@ namespace be.cyladex.belvevik.forms
 			cmbSetting0.Items.Clear();
 			cmbSetting1.Items.Clear();
             
-                fncSelector1.setTables(DoiTablepManager.Instance.DoipTable);
-                fncSelector2.setTables(DoiTablepManager.Instance.DoipTable);
-                fncSelector3.setTables(DoiTablepManager.Instance.DoipTable);
-                fncsLightSensor.setTables(DoiTablepManager.Instance.DoipTable);
+                fncSelector1.setTables(DoipTableManager.Instance.DoipTable);
+                fncSelector2.setTables(DoipTableManager.Instance.DoipTable);
+                fncSelector3.setTables(DoipTableManager.Instance.DoipTable);
+                fncsLightSensor.setTables(DoipTableManager.Instance.DoipTable);
 
                 fncSelector1.Changed+= new be.cyladex.nbtfile.usercontrols.FncSelectorHandler(fncSelector1_Changed);
                 fncSelector2.Changed+= new be.cyladex.nbtfile.usercontrols.FncSelectorHandler(fncSelector2_Changed);
@@ -266,7 +266,7 @@ namespace be.cyladex.belvevik.forms
                     {
                         fncSelector1.DelayVisible = true;
                         RoomIconVisible(true);
-                        FillCmbRooms(DoiTablepManager.Instance.DoipTable.rooms);
+                        FillCmbRooms(DoipTableManager.Instance.DoipTable.rooms);
                         cmbIcon.Enabled = true;
                         cmbRoom.Enabled = true;
                         //fill cmbIcon
@@ -395,7 +395,7 @@ namespace be.cyladex.belvevik.forms
                 // For a new function, the -1 key is replaced by the next free address for this
                 // type on the current controller. A result of -1 means none is free, and the
                 // dialog fails with the type-specific Error1 text.
-                mKey = DoiTablepManager.Instance.DoipTable.GetNextFunctionAdress(mType, FrmList.FrmMain.mCentrale.mNr);
+                mKey = DoipTableManager.Instance.DoipTable.GetNextFunctionAdress(mType, FrmList.FrmMain.mCentrale.mNr);
 				if (mKey==-1) {
 					throw new Exception(Error1);
 				}
@@ -407,32 +407,32 @@ namespace be.cyladex.belvevik.forms
 					// The default name is the short type prefix, a space and the key, e.g. key 12
 					// gives "<prefix> 12". The address is stored as a short.
 					mFunction=new TTTransFnc(FrmList.FrmMain.GlbVar.FncShort[mType]+" "+mKey,(short)mKey);
-					DoiTablepManager.Instance.DoipTable.transfncs.Add(mKey,(TTTransFnc)mFunction);
+					DoipTableManager.Instance.DoipTable.transfncs.Add(mKey,(TTTransFnc)mFunction);
 					break;
 
                     case ((int)FncTypes.FNC_LIGHTSENSOR):
                         mFunction = new TTMotionDetector(FrmList.FrmMain.GlbVar.FncShort[mType] + " " + mKey, (short)mKey);
-                        DoiTablepManager.Instance.DoipTable.motionDetectors.Add(mKey, (TTMotionDetector)mFunction);
+                        DoipTableManager.Instance.DoipTable.motionDetectors.Add(mKey, (TTMotionDetector)mFunction);
                     break;
                 
 				case (int)FncTypes.FNC_TIMED:
 					mFunction=new TTTimedFnc(FrmList.FrmMain.GlbVar.FncShort[mType]+" "+mKey,(short)mKey,0,0);
-					DoiTablepManager.Instance.DoipTable.timedfncs.Add(mKey,(TTTimedFnc)mFunction);
+					DoipTableManager.Instance.DoipTable.timedfncs.Add(mKey,(TTTimedFnc)mFunction);
 					break;
 
 				case (int)FncTypes.FNC_FAN:
 					mFunction=new TTFanFnc(FrmList.FrmMain.GlbVar.FncShort[mType]+" " +mKey,(short)mKey);
-					DoiTablepManager.Instance.DoipTable.fanfncs.Add(mKey,(TTFanFnc)mFunction);
+					DoipTableManager.Instance.DoipTable.fanfncs.Add(mKey,(TTFanFnc)mFunction);
 					break;
 
 				case (int)FncTypes.FNC_IFELSE:
 					mFunction=new TTIfElseFnc(FrmList.FrmMain.GlbVar.FncShort[mType]+" " +mKey,(short)mKey);
-					DoiTablepManager.Instance.DoipTable.ifelsefncs.Add(mKey,(TTIfElseFnc)mFunction);
+					DoipTableManager.Instance.DoipTable.ifelsefncs.Add(mKey,(TTIfElseFnc)mFunction);
 					break;
 
 				case (int)FncTypes.FNC_PROCES:
 					mFunction=new TTProcesFnc(FrmList.FrmMain.GlbVar.FncShort[mType]+" "+mKey,(short)mKey);
-					DoiTablepManager.Instance.DoipTable.procesfncs.Add(mKey,(TTProcesFnc)mFunction);
+					DoipTableManager.Instance.DoipTable.procesfncs.Add(mKey,(TTProcesFnc)mFunction);
 					break;
 				}
 			} else {
@@ -440,27 +440,27 @@ namespace be.cyladex.belvevik.forms
 				// OK writes the copy back. Cancel simply drops the copy.
 				switch (mType) {
 				case (int)FncTypes.FNC_OUTPUT:
-                        mFunction = (TTDevice)DoiTablepManager.Instance.DoipTable.transfncs[mKey].Clone();
+                        mFunction = (TTDevice)DoipTableManager.Instance.DoipTable.transfncs[mKey].Clone();
 					break;
 
                     case ((int)FncTypes.FNC_LIGHTSENSOR):
-                        mFunction = (TTDevice)DoiTablepManager.Instance.DoipTable.motionDetectors[mKey].Clone();
+                        mFunction = (TTDevice)DoipTableManager.Instance.DoipTable.motionDetectors[mKey].Clone();
                     break;
 
 				case (int)FncTypes.FNC_TIMED:
-                        mFunction = (TTDevice)DoiTablepManager.Instance.DoipTable.timedfncs[mKey].Clone();
+                        mFunction = (TTDevice)DoipTableManager.Instance.DoipTable.timedfncs[mKey].Clone();
 					break;
 
 				case (int)FncTypes.FNC_FAN:
-                        mFunction = (TTDevice)DoiTablepManager.Instance.DoipTable.fanfncs[mKey].Clone();
+                        mFunction = (TTDevice)DoipTableManager.Instance.DoipTable.fanfncs[mKey].Clone();
 					break;
 
 				case (int)FncTypes.FNC_IFELSE:
-                        mFunction = (TTDevice)DoiTablepManager.Instance.DoipTable.ifelsefncs[mKey].Clone();
+                        mFunction = (TTDevice)DoipTableManager.Instance.DoipTable.ifelsefncs[mKey].Clone();
 					break;
 
 				case (int)FncTypes.FNC_PROCES:
-                        mFunction = (TTDevice)DoiTablepManager.Instance.DoipTable.procesfncs[mKey].Clone();
+                        mFunction = (TTDevice)DoipTableManager.Instance.DoipTable.procesfncs[mKey].Clone();
 					break;
 				}
 			}
@@ -532,7 +532,7 @@ namespace be.cyladex.belvevik.forms
 				}
                 // This overwrites the table entry under mKey: the original for an edit, or the
                 // placeholder added when a new one was opened.
-                DoiTablepManager.Instance.DoipTable.fanfncs[mKey] = (TTFanFnc)mFunction;
+                DoipTableManager.Instance.DoipTable.fanfncs[mKey] = (TTFanFnc)mFunction;
 				break;
 
                 case (int)(FncTypes.FNC_LIGHTSENSOR):
@@ -548,7 +548,7 @@ namespace be.cyladex.belvevik.forms
                         ((TTMotionDetector)mFunction).Output = new TTFncSet();
                     }
 
-                    DoiTablepManager.Instance.DoipTable.motionDetectors[mKey] = (TTMotionDetector)mFunction;
+                    DoipTableManager.Instance.DoipTable.motionDetectors[mKey] = (TTMotionDetector)mFunction;
 
                     break;
 
@@ -564,7 +564,7 @@ namespace be.cyladex.belvevik.forms
 					((TTTimedFnc)mFunction).Icon=((CmbObject)cmbIcon.SelectedItem).Index;
 				}
 				
-                DoiTablepManager.Instance.DoipTable.timedfncs[mKey] = (TTTimedFnc)mFunction;
+                DoipTableManager.Instance.DoipTable.timedfncs[mKey] = (TTTimedFnc)mFunction;
 				break;
 
 			case (int)FncTypes.FNC_IFELSE:
@@ -577,7 +577,7 @@ namespace be.cyladex.belvevik.forms
 				if (fncSelector3.GetTTFncSet().Load==-1) {
 					((TTIfElseFnc)mFunction).mConfalse=new TTFncSet();
 				}
-                DoiTablepManager.Instance.DoipTable.ifelsefncs[mKey] = (TTIfElseFnc)mFunction;
+                DoipTableManager.Instance.DoipTable.ifelsefncs[mKey] = (TTIfElseFnc)mFunction;
 				break;
 
 			case (int)FncTypes.FNC_PROCES:
@@ -587,14 +587,14 @@ namespace be.cyladex.belvevik.forms
 				if (fncSelector2.GetTTFncSet().Load==-1) {
 					((TTProcesFnc)mFunction).mOutp=new TTFncSet();
 				}
-                DoiTablepManager.Instance.DoipTable.procesfncs[mKey] = (TTProcesFnc)mFunction;
+                DoipTableManager.Instance.DoipTable.procesfncs[mKey] = (TTProcesFnc)mFunction;
 				break;
 
 			case (int)FncTypes.FNC_OUTPUT: 
 				if (fncSelector1.GetTTFncSet().Load==-1) {
 					((TTTransFnc)mFunction).mOutput=new TTFncSet();
 				}
-                DoiTablepManager.Instance.DoipTable.transfncs[mKey] = (TTTransFnc)mFunction;
+                DoipTableManager.Instance.DoipTable.transfncs[mKey] = (TTTransFnc)mFunction;
 				break;
 
 			}
@@ -616,27 +616,27 @@ namespace be.cyladex.belvevik.forms
 			if (mNew) {
 				switch (mType) {
                 case (int)FncTypes.FNC_FAN:
-                    DoiTablepManager.Instance.DoipTable.fanfncs.Remove(mKey);
+                    DoipTableManager.Instance.DoipTable.fanfncs.Remove(mKey);
                     break;
 
                     case ((int)FncTypes.FNC_LIGHTSENSOR):
-                        DoiTablepManager.Instance.DoipTable.motionDetectors.Remove(mKey);
+                        DoipTableManager.Instance.DoipTable.motionDetectors.Remove(mKey);
                     break;
 
                 case (int)FncTypes.FNC_TIMED:
-                    DoiTablepManager.Instance.DoipTable.timedfncs.Remove(mKey);
+                    DoipTableManager.Instance.DoipTable.timedfncs.Remove(mKey);
                     break;
 
                 case (int)FncTypes.FNC_IFELSE:
-                    DoiTablepManager.Instance.DoipTable.ifelsefncs.Remove(mKey);
+                    DoipTableManager.Instance.DoipTable.ifelsefncs.Remove(mKey);
                     break;
 
                 case (int)FncTypes.FNC_PROCES:
-                    DoiTablepManager.Instance.DoipTable.procesfncs.Remove(mKey);
+                    DoipTableManager.Instance.DoipTable.procesfncs.Remove(mKey);
                     break;
 
                 case (int)FncTypes.FNC_OUTPUT:
-                    DoiTablepManager.Instance.DoipTable.transfncs.Remove(mKey);
+                    DoipTableManager.Instance.DoipTable.transfncs.Remove(mKey);
                     break;
 				}
 			}
@@ -712,10 +712,10 @@ namespace be.cyladex.belvevik.forms
 		/// functions.
 		/// </summary>
 		private void fncSelector_TableChanged(object sender) {
-            fncSelector1.setTables(DoiTablepManager.Instance.DoipTable);
-            fncSelector2.setTables(DoiTablepManager.Instance.DoipTable);
-            fncSelector3.setTables(DoiTablepManager.Instance.DoipTable);
-            fncsLightSensor.setTables(DoiTablepManager.Instance.DoipTable);
+            fncSelector1.setTables(DoipTableManager.Instance.DoipTable);
+            fncSelector2.setTables(DoipTableManager.Instance.DoipTable);
+            fncSelector3.setTables(DoipTableManager.Instance.DoipTable);
+            fncsLightSensor.setTables(DoipTableManager.Instance.DoipTable);
         
 		}
 
@@ -724,7 +724,7 @@ namespace be.cyladex.belvevik.forms
         /// </summary>
         private void fncSelector_New_Button_Clicked(be.cyladex.nbtfile.usercontrols.FncSelector sender)
 		{
-			FunctionSelectorButtonHandler.Handle_New_Press(DoiTablepManager.Instance.DoipTable, FrmList, sender.GetTTFncSet().mFnc);
+			FunctionSelectorButtonHandler.Handle_New_Press(DoipTableManager.Instance.DoipTable, FrmList, sender.GetTTFncSet().mFnc);
 		}
 
 		private void fncSelector_Edit_Button_Clicked(be.cyladex.nbtfile.usercontrols.FncSelector sender)
@@ -733,7 +733,7 @@ namespace be.cyladex.belvevik.forms
 			// call.
 			TTFncSet fncInfo = sender.GetTTFncSet();
 
-			FunctionSelectorButtonHandler.TryHandle_Edit_Press(DoiTablepManager.Instance.DoipTable, FrmList, fncInfo.mFnc, fncInfo.Load, fncInfo.mCentrale);
+			FunctionSelectorButtonHandler.TryHandle_Edit_Press(DoipTableManager.Instance.DoipTable, FrmList, fncInfo.mFnc, fncInfo.Load, fncInfo.mCentrale);
 		}
 
 		#endregion

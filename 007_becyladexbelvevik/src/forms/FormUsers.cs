@@ -78,7 +78,7 @@ namespace be.cyladex.belvevik.forms
         {
             InitializeComponent();
             mFrmMain = parent;
-            mUsers = DoiTablepManager.Instance.DoipTable.users;
+            mUsers = DoipTableManager.Instance.DoipTable.users;
             // A value of 1 means basic mode; any other value opens in advanced mode, which the
             // handler stores as 2.
             if (mUsers.PassWordManagement == 1)

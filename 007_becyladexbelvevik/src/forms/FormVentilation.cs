@@ -155,7 +155,7 @@ namespace be.cyladex.belvevik.forms
                 // -1 means the selector is not bound to any speed yet.
                 fnc.Value.Tag = -1; // index van het type in de tt-script
                 fnc.Value.setParentIndex(0);//zou 0 moeten zijn want 0 = ventilator
-                fnc.Value.setTables(DoiTablepManager.Instance.DoipTable);
+                fnc.Value.setTables(DoipTableManager.Instance.DoipTable);
                 fnc.Value.Changed += new FncSelectorHandler(fncSelector_Changed);
                 fnc.Value.Visible = false;
             }
@@ -174,7 +174,7 @@ namespace be.cyladex.belvevik.forms
             if (mIsNewFunction)
             {
                 // get next available address
-                mKey = DoiTablepManager.Instance.DoipTable.GetNextFunctionAdress(19, mParentForm.FrmMain.mCentrale.mNr);
+                mKey = DoipTableManager.Instance.DoipTable.GetNextFunctionAdress(19, mParentForm.FrmMain.mCentrale.mNr);
 
                 // With no free address the constructor throws, and nothing is added to the table.
                 if (mKey == -1)
@@ -184,7 +184,7 @@ namespace be.cyladex.belvevik.forms
 				this.mVentilationFunction = new TTVentilation("VenFct " + mKey, (short)this.mKey, 0, 11, this.mParentForm.FrmMain.mCentrale.mNr, FanControlType.STAND_ALONE, FanSupportedSpeeds.THREE_SPEED_FAN);
                 // The new record goes into the table before the user confirms, and btnCancel_Click
                 // removes it again.
-                DoiTablepManager.Instance.DoipTable.ventfncs.Add(this.mKey, this.mVentilationFunction);
+                DoipTableManager.Instance.DoipTable.ventfncs.Add(this.mKey, this.mVentilationFunction);
 
                 // move on to next state
                 forceReinitRelaisList = true;
@@ -192,7 +192,7 @@ namespace be.cyladex.belvevik.forms
             else
             {
                 // open form with parameters
-                this.mVentilationFunction = (TTVentilation)((TTDevice)DoiTablepManager.Instance.DoipTable.ventfncs[mKey]).Clone();
+                this.mVentilationFunction = (TTVentilation)((TTDevice)DoipTableManager.Instance.DoipTable.ventfncs[mKey]).Clone();
             }
         }
 
@@ -336,7 +336,7 @@ namespace be.cyladex.belvevik.forms
             this.okCancelPanel1.OKButton.Focus();
 
             // set changes
-            DoiTablepManager.Instance.DoipTable.ventfncs[mKey] = this.mVentilationFunction;
+            DoipTableManager.Instance.DoipTable.ventfncs[mKey] = this.mVentilationFunction;
 
             /* **** bijwerken array in FormList **** */
             if (this.mIsNewFunction)
@@ -361,7 +361,7 @@ namespace be.cyladex.belvevik.forms
             // An existing function needs no undo, because only its clone was edited.
             if (this.mIsNewFunction)
             {
-                DoiTablepManager.Instance.DoipTable.ventfncs.Remove(mKey);
+                DoipTableManager.Instance.DoipTable.ventfncs.Remove(mKey);
             }
 
             /* **** bijwerken array in FormList **** */

@@ -53,7 +53,7 @@ namespace be.cyladex.belvevik.usercontrols
             cmbIcon.SelectedKey = mFunction.Icon;
 
             cmbRoom.ClearItems();
-            ObjectList<int, Room> rooms = DoiTablepManager.Instance.DoipTable.rooms;
+            ObjectList<int, Room> rooms = DoipTableManager.Instance.DoipTable.rooms;
             foreach (KeyValuePair<int, Room> room in rooms)
                 cmbRoom.AddItem(room.Key, room.Value.Name);
             cmbRoom.SelectedKey = mFunction.Room;

@@ -89,7 +89,7 @@ namespace be.cyladex.belvevik.usercontrols
 
         private void fncSelector_TableChanged(FncSelector sender)
         {
-            sender.setTables(DoiTablepManager.Instance.DoipTable);
+            sender.setTables(DoipTableManager.Instance.DoipTable);
         }
 
         private void fncSelector_New_Button_Clicked(FncSelector sender)

@@ -257,10 +257,10 @@ namespace be.cyladex.belvevik.usercontrols
                 // A thermostat clock is drawn only when its output address is a known sensor.
                 // Otherwise it is skipped and never enters mDrawnClocks.
                 int adres = klok.mOutput.GetTTAdres().GetBasicHashCode();
-                if (DoiTablepManager.Instance.DoipTable.sensors.ContainsKey(adres))
+                if (DoipTableManager.Instance.DoipTable.sensors.ContainsKey(adres))
                 {
                     panel = new TIMESOFT_ThermostatClockPanel(klok, key, GetPreviousClock(klok), GetNextClock(klok), GetInterval(), Height,
-                        DoiTablepManager.Instance.DoipTable.sensors[adres],
+                        DoipTableManager.Instance.DoipTable.sensors[adres],
                         (int)mDate.DayOfWeek);
                 }
                 else
@@ -444,8 +444,8 @@ namespace be.cyladex.belvevik.usercontrols
                 {
                     // The new time is written to the shared table first, because the adjacency
                     // rebuild reads clock times from it.
-                    DoiTablepManager.Instance.DoipTable.clocks[mSelectedClock.Key].Date = dt;
-                    DoiTablepManager.Instance.DoipTable.clocks[mSelectedClock.Key].RecalToPast();
+                    DoipTableManager.Instance.DoipTable.clocks[mSelectedClock.Key].Date = dt;
+                    DoipTableManager.Instance.DoipTable.clocks[mSelectedClock.Key].RecalToPast();
                     UpdateAdjacentClocks();
                 }
                 else

@@ -33,7 +33,7 @@ namespace be.cyladex.belvevik.forms.cloud
             mCloudClient = cloudConnectionStatus;
             mFormMain = formMain;
 
-			mTable = DoiTablepManager.Instance.DoipTable;
+			mTable = DoipTableManager.Instance.DoipTable;
 
 			ShowWaitingUI();
 

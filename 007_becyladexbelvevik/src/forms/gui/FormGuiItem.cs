@@ -65,7 +65,7 @@ namespace be.cyladex.belvevik.forms.gui
             {
                 cmbTextLoc.Items.Add(Rsm.GetString(location));
             }
-            fncSelector.setTables(DoiTablepManager.Instance.DoipTable);
+            fncSelector.setTables(DoipTableManager.Instance.DoipTable);
 
             int kind = 0;
             if (button.mFncSet.mFnc == (byte)eISGUIFnc.Miscellaneous)

@@ -21,7 +21,7 @@ namespace be.cyladex.belvevik.forms.gui
         public FormLicence(FormMain parent)
         {
             InitializeComponent();
-            foreach (GuiLicense licence in DoiTablepManager.Instance.DoipTable.guilics)
+            foreach (GuiLicense licence in DoipTableManager.Instance.DoipTable.guilics)
             {
                 lsvLicences.Items.Add(new ListViewItem(new string[] { licence.mLicCode, licence.mPcCode, licence.mActCode, licence.mDeviceName }));
             }

@@ -14,7 +14,7 @@ using be.cyladex.resources.Resources;
 namespace be.cyladex.belvevik.forms.gui
 {
     /// <summary>
-    /// Dialog that works directly on the shared lists in DoiTablepManager.Instance.DoipTable.
+    /// Dialog that works directly on the shared lists in DoipTableManager.Instance.DoipTable.
     /// Imports and deletes take effect at once, so OK only closes the dialog.
     /// </summary>
     public class FormLicentie : Form
@@ -47,7 +47,7 @@ namespace be.cyladex.belvevik.forms.gui
 
             // The old GUI licence button is shown only while such licences exist. CheckOldGuiLic
             // hides it again once the last one is cleared.
-            if (DoiTablepManager.Instance.DoipTable.guilics.Count > 0)
+            if (DoipTableManager.Instance.DoipTable.guilics.Count > 0)
             {
                 btnOldGuiLics.Visible = true;
             }
@@ -66,12 +66,12 @@ namespace be.cyladex.belvevik.forms.gui
         private void FillLicenties()
         {
             lsvLicenties.Items.Clear();
-            for (int i = 0; i < DoiTablepManager.Instance.DoipTable.licenties.Count; i++)
+            for (int i = 0; i < DoipTableManager.Instance.DoipTable.licenties.Count; i++)
             {
-                TTLicense licentie = DoiTablepManager.Instance.DoipTable.licenties[i];
+                TTLicense licentie = DoipTableManager.Instance.DoipTable.licenties[i];
                 if (!licentie.CheckActivation())
                 {
-                    DoiTablepManager.Instance.DoipTable.licenties.Remove(licentie);
+                    DoipTableManager.Instance.DoipTable.licenties.Remove(licentie);
                     // Steps back so the element that shifted into slot i after the removal is
                     // still checked.
                     i--;
@@ -101,14 +101,14 @@ namespace be.cyladex.belvevik.forms.gui
                         // Duplicates are found with List.Contains, which relies on TTLicense
                         // equality. A duplicate only shows a message, and the loop moves on to the
                         // next file.
-                        if (!DoiTablepManager.Instance.DoipTable.licenties.Contains(licentie))
+                        if (!DoipTableManager.Instance.DoipTable.licenties.Contains(licentie))
                         {
                             lsvLicenties.Items.Add(new ListViewItem(new string[] { licentie.getType(), licentie.getLicCode(), licentie.getCentraleSn() }));
-                            DoiTablepManager.Instance.DoipTable.licenties.Add(licentie);
+                            DoipTableManager.Instance.DoipTable.licenties.Add(licentie);
                             bool foundCentrale = false;
-                            for (int j = 0; j < DoiTablepManager.Instance.DoipTable.centrales.Count; j++)
+                            for (int j = 0; j < DoipTableManager.Instance.DoipTable.centrales.Count; j++)
                             {
-                                if (DoiTablepManager.Instance.DoipTable.centrales.Values[j].mSerialNr.Equals(licentie.getCentraleSn()))
+                                if (DoipTableManager.Instance.DoipTable.centrales.Values[j].mSerialNr.Equals(licentie.getCentraleSn()))
                                 {
                                     foundCentrale = true;
                                     break;
@@ -119,11 +119,11 @@ namespace be.cyladex.belvevik.forms.gui
                             // is empty.
                             if (!foundCentrale)
                             {
-                                for (int j = 0; j < DoiTablepManager.Instance.DoipTable.centrales.Count; j++)
+                                for (int j = 0; j < DoipTableManager.Instance.DoipTable.centrales.Count; j++)
                                 {
-                                    if (DoiTablepManager.Instance.DoipTable.centrales.Values[j].mSerialNr.Equals(""))
+                                    if (DoipTableManager.Instance.DoipTable.centrales.Values[j].mSerialNr.Equals(""))
                                     {
-                                        DoiTablepManager.Instance.DoipTable.centrales.Values[j].mSerialNr = licentie.getCentraleSn();
+                                        DoipTableManager.Instance.DoipTable.centrales.Values[j].mSerialNr = licentie.getCentraleSn();
                                         break;
                                     }
                                 }
@@ -173,11 +173,11 @@ namespace be.cyladex.belvevik.forms.gui
                 string serie = lsvLicenties.SelectedItems[0].SubItems[2].Text;
                 // Matches on the three displayed texts and removes only the first hit. The break
                 // right after Remove stops the foreach before it enumerates the changed list.
-                foreach (TTLicense licentie in DoiTablepManager.Instance.DoipTable.licenties)
+                foreach (TTLicense licentie in DoipTableManager.Instance.DoipTable.licenties)
                 {
                     if (licentie.getType().Equals(type) && licentie.getLicCode().Equals(code) && licentie.getCentraleSn().Equals(serie))
                     {
-                        DoiTablepManager.Instance.DoipTable.licenties.Remove(licentie);
+                        DoipTableManager.Instance.DoipTable.licenties.Remove(licentie);
                         // Reloading also drops any licences that no longer pass activation.
                         FillLicenties();
                         break;
@@ -193,19 +193,19 @@ namespace be.cyladex.belvevik.forms.gui
         /// </summary>
         private void CheckOldGuiLic(TTLicense licentie)
         {
-            if (DoiTablepManager.Instance.DoipTable.guilics == null || DoiTablepManager.Instance.DoipTable.guilics.Count == 0)
+            if (DoipTableManager.Instance.DoipTable.guilics == null || DoipTableManager.Instance.DoipTable.guilics.Count == 0)
             {
                 return;
             }
-            for (int i = 0; i < DoiTablepManager.Instance.DoipTable.guilics.Count; i++)
+            for (int i = 0; i < DoipTableManager.Instance.DoipTable.guilics.Count; i++)
             {
-                GuiLicense gui = DoiTablepManager.Instance.DoipTable.guilics[i];
+                GuiLicense gui = DoipTableManager.Instance.DoipTable.guilics[i];
                 if (("15100-" + gui.mLicCode).Equals(licentie.getLicCode()))
                 {
-                    DoiTablepManager.Instance.DoipTable.guilics.Remove(gui);
+                    DoipTableManager.Instance.DoipTable.guilics.Remove(gui);
                     // Keeps the index on the element that moved into slot i after the removal.
                     i--;
-                    if (DoiTablepManager.Instance.DoipTable.guilics.Count == 0)
+                    if (DoipTableManager.Instance.DoipTable.guilics.Count == 0)
                     {
                         btnOldGuiLics.Visible = false;
                     }

@@ -99,11 +99,11 @@ namespace be.cyladex.belvevik.forms.gui
         {
             InitializeComponent();
             btnEdit0.Enabled = false;
-            if (DoiTablepManager.Instance != null)
+            if (DoipTableManager.Instance != null)
             {
                 // The rooms collection outlives this row, so the handler stays attached until
                 // disposal.
-                var rooms = DoiTablepManager.Instance.DoipTable.rooms;
+                var rooms = DoipTableManager.Instance.DoipTable.rooms;
                 rooms.CollectionChanged += Rooms_CollectionChanged;
                 Disposed += (s, e) => rooms.CollectionChanged -= Rooms_CollectionChanged;
                 // A synthetic Reset fills the room list with the rooms that already exist. Without
@@ -118,8 +118,8 @@ namespace be.cyladex.belvevik.forms.gui
         /// </summary>
         void IDisposable.Dispose()
         {
-            if (DoiTablepManager.Instance != null)
-                DoiTablepManager.Instance.DoipTable.rooms.CollectionChanged -= Rooms_CollectionChanged;
+            if (DoipTableManager.Instance != null)
+                DoipTableManager.Instance.DoipTable.rooms.CollectionChanged -= Rooms_CollectionChanged;
             base.Dispose();
         }
 
@@ -288,7 +288,7 @@ namespace be.cyladex.belvevik.forms.gui
                 // Stays true only while the dialog is open. A room added during that time is
                 // selected in this row alone, because every other row has the flag false.
                 _selectedLastAddedItem = true;
-                DoiTablepManager.Instance.DoipTable.RoomFree();
+                DoipTableManager.Instance.DoipTable.RoomFree();
                 FormRoom form = new FormRoom(null, Classes.Resources.ShortNames, Classes.Resources.ListFormRsm, Classes.Resources.BelveVikRsm, -1);
                 form.ShowDialog();
             }
@@ -324,7 +324,7 @@ namespace be.cyladex.belvevik.forms.gui
             {
                 cmbRoom0.Items.Clear();
                 cmbRoom0.Items.AddRange(
-                    DoiTablepManager.Instance.DoipTable.rooms.Select(x => new CmbObjectIdT<int, Room>(x.Key, x.Value.Name, x.Key, x.Value)).ToArray());
+                    DoipTableManager.Instance.DoipTable.rooms.Select(x => new CmbObjectIdT<int, Room>(x.Key, x.Value.Name, x.Key, x.Value)).ToArray());
                 SetRoom();
             }
             else if (e.Action == NotifyCollectionChangedAction.Add)

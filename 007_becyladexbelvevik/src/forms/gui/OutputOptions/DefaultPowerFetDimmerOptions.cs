@@ -179,7 +179,7 @@ namespace be.cyladex.belvevik.forms.gui.OutputOptions
         {
             cmbLampType.ClearItems();
             int i = 0;
-            foreach (LampType lampType in DoiTablepManager.Instance.LampTypeService.GetLampTypes())
+            foreach (LampType lampType in DoipTableManager.Instance.LampTypeService.GetLampTypes())
             {
                 cmbLampType.Items.Add(new ResourceCmbObjectT<LampType>(i, lampType.Description, lampType, LampTypeTranslationResource));
                 i++;
@@ -191,7 +191,7 @@ namespace be.cyladex.belvevik.forms.gui.OutputOptions
             cmbAdvCurveType.Items.Clear();
             int i = 0;
             // Curves are listed by their Order value, not by id.
-            foreach (CurveType curveType in DoiTablepManager.Instance.CurveTypeService.GetCurveTypes().OrderBy(x => x.Order))
+            foreach (CurveType curveType in DoipTableManager.Instance.CurveTypeService.GetCurveTypes().OrderBy(x => x.Order))
             {
                 cmbAdvCurveType.Items.Add(new ResourceCmbObjectT<CurveType>(i, curveType.Description, curveType, LampTypeTranslationResource));
                 i++;

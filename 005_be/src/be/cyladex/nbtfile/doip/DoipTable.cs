@@ -16,7 +16,7 @@ namespace be.cyladex.nbtfile.doip
 	/// The installation: its central units, the input and output interfaces on their buses, the
 	/// rooms, sensors, functions, clocks, touch-screen GUIs, users and cards, and the global
 	/// settings. Every editor, the file, the transmit and the diagnostics work on one table, which
-	/// DoiTablepManager hands out.
+	/// DoipTableManager hands out.
 	/// Interfaces are keyed by the hash code of their bus address. Most functions are keyed by
 	/// their function address (load); audio zones, audio sources and other devices by central
 	/// unit &lt;&lt; 24 | function &lt;&lt; 16 | load; sensors by central unit &lt;&lt; 12 | number;

@@ -224,11 +224,11 @@ namespace be.cyladex.belvevik.albenor
 					ucAudioOutput panel;
 					if (output is IPOutput)
 					{
-						panel = new ucIP((IPOutput)output, this, DoiTablepManager.Instance);
+						panel = new ucIP((IPOutput)output, this, DoipTableManager.Instance);
 					}
 					else
 					{
-						panel = new ucFlasher(output, this, DoiTablepManager.Instance);
+						panel = new ucFlasher(output, this, DoipTableManager.Instance);
 					}
 					flpOutputs.Controls.Add(panel);
 				}
@@ -425,7 +425,7 @@ namespace be.cyladex.belvevik.albenor
 		/// </summary>
 		public void tsmEditIrdb_Click()
 		{
-			FrmSelectDevice form = new FrmSelectDevice(null, 0, false, mConnections, DoiTablepManager.Instance);
+			FrmSelectDevice form = new FrmSelectDevice(null, 0, false, mConnections, DoipTableManager.Instance);
 			form.SaveIRDBNeeded += delegate { SaveIRDatabase(); };
 			form.RefreshOutputsNeeded += delegate { RefreshOutputs(true); };
 			form.SerialTypeDeleted += FrmSelectDevice_SerialTypeDeleted;

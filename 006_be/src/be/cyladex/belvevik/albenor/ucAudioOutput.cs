@@ -61,7 +61,7 @@ namespace be.cyladex.belvevik.albenor
         /// </summary>
         protected DialogResult ShowFormSelectDevice()
         {
-            FrmSelectDevice form = new FrmSelectDevice(mOutput, mOutput.mDevices.Count, true, formAV_Soft.getcomPort(), DoiTablepManager.Instance);
+            FrmSelectDevice form = new FrmSelectDevice(mOutput, mOutput.mDevices.Count, true, formAV_Soft.getcomPort(), DoipTableManager.Instance);
             form.SaveIRDBNeeded += new EventHandler(form_SaveIRDB);
             form.RefreshOutputsNeeded += new EventHandler(form_RefreshOutputs);
 

@@ -124,7 +124,7 @@ namespace be.cyladex.nbtfile.doip.interfaces.audio
                     if (zone.mInputs[i].mAvailable && zone.mInputs[i].mNr > 0)
                     {
                         // This reads the shared DoipTable instance rather than the tabel argument.
-                        TTAudioSource sour = DoiTablepManager.Instance.DoipTable.Audsources[TTAudioSource.GenerateLookUpKey((byte)zone.mInputs[i].mCentralNr, zone.mInputs[i].mNr)];
+                        TTAudioSource sour = DoipTableManager.Instance.DoipTable.Audsources[TTAudioSource.GenerateLookUpKey((byte)zone.mInputs[i].mCentralNr, zone.mInputs[i].mNr)];
                         inppart += sour.Load + "," + zone.mInputs[i].mAvailable + "," + sour.Centrale + ",";
                     }
                     else

@@ -20,7 +20,7 @@ using be.cyladex.nbtfile.interfaces;
 
 namespace be.cyladex.nbtfile.doip
 {
-    public class DoiTablepManager : IDoipTableManager, INotifyPropertyChanged, IDisposable
+    public class DoipTableManager : IDoipTableManager, INotifyPropertyChanged, IDisposable
     {
         private const byte AudioZoneGroup = 31;
         private const byte AudioSourceGroup = 119;
@@ -28,7 +28,7 @@ namespace be.cyladex.nbtfile.doip
 
         private DoipTable m_doipTable;
         private bool m_syncingPresetNames;
-        public static DoiTablepManager Instance = null;
+        public static DoipTableManager Instance = null;
 
         /// <summary>
         /// The actions with which a clock line selects a preset of a temperature sensor: the
@@ -84,7 +84,7 @@ namespace be.cyladex.nbtfile.doip
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public DoiTablepManager( ICurveTypeRepository curveTypeRespository, ILampTypeRepository lampTypeRepository, IHeatingSystemTypeRepository heatingSystemTypeRepo, ICoolingSystemTypeRepository coolingSystemTypeRepo)
+        public DoipTableManager( ICurveTypeRepository curveTypeRespository, ILampTypeRepository lampTypeRepository, IHeatingSystemTypeRepository heatingSystemTypeRepo, ICoolingSystemTypeRepository coolingSystemTypeRepo)
         {
 
             coolingSytemTypeService = new CoolingSystemTypeService(coolingSystemTypeRepo);
