@@ -1,4 +1,4 @@
-// The stand-in central unit's frame link, the other end of Tds_Port (008_be). A frame is STX (2),
+// The stand-in central unit's frame link, the other end of Tds_Port. A frame is STX (2),
 // a length byte (or 255 and a two-byte length for long ones), the command and its data, and a
 // checksum (the byte sum of all before it). On a new link the unit sends SERVER_TIMESTAMP: four
 // bytes whose XOR is the key that both ends XOR the command, data and checksum with from then on

@@ -1,5 +1,5 @@
 // Part of the stand-in central unit: the IR interfaces on its buses (the IR cookie, TDS 14065, a
-// device that can't be had here) as IRsoft's IrCommunicator (006_be) talks to them through
+// device that can't be had here) as IRsoft's IrCommunicator talks to them through
 // interface messages. A message to such a place is its command byte and data:
 //   2 and a code: "sends" the code and keeps it; answered SEND SUCCESS;
 //   1: record; answered RECORD SUCCESS (waiting for a code), then the code it was last sent,

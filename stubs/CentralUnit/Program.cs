@@ -1,7 +1,7 @@
 // Stand-in for the home-automation central unit that BELVEVIK configures (a device that can't be
 // had here). It listens on 127.0.0.1 only:
 //   - port P (the installation's central unit port, 55955 by default): the frames that Tds_Port
-//     (008_be) speaks: server timestamp and handshake, keep-alive, function get/set/group get/log,
+//     speaks: server timestamp and handshake, keep-alive, function get/set/group get/log,
 //     interface get, upgrade and interface messages, log messages, cloud status; all answered from
 //     a small in-memory state (UnitState);
 //   - port P+4: HTTP, serving the unit's httpdir (version.txt, as NbtVersionReader reads it);

@@ -1,6 +1,6 @@
 // Stand-in for the IR flasher that IRsoft records and tests infrared codes with (a device that
 // can't be had here). It sits on one end of a socat pseudo-terminal pair; the program opens the
-// other end as its IR port (ClsCom, 002_be). It answers the flasher commands that ClsCom sends
+// other end as its IR port (ClsCom). It answers the flasher commands that ClsCom sends
 // (Irtable.cs, ComCmd): a command byte and its data, answered OK or Error.
 //   Test (9): address, carrier, length, code: "sends" the code when the address is a flasher's
 //             (1 to 8) and keeps it; answers OK, else Error.

@@ -1,5 +1,5 @@
 // Stand-in for the USB-HID DALI interface and the DALI lamps behind it, which UcDaliAddressing
-// (004) drives through Hid, DeviceManagement and FileIo: a device that can't be had here.
+// drives through Hid, DeviceManagement and FileIo: a device that can't be had here.
 // The interface shows itself as a device file, a pseudo-terminal in raw mode (Linux), so the
 // program's own FileStream writes and reads its reports. Each output report is report ID 0, then
 // the two bytes of a DALI forward frame; for each query frame the interface sends an input report

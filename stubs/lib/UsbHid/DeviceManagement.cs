@@ -1,4 +1,4 @@
-// Stand-in for the device management helper class that UcDaliAddressing (004) uses to list the
+// Stand-in for the device management helper class that UcDaliAddressing uses to list the
 // HID devices and to follow their arrival and removal. The only HID device here is the DALI
 // interface of stubs/lib/UsbHid/DaliAdapter.cs; nothing here plugs or unplugs it.
 using System;

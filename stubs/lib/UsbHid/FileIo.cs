@@ -1,4 +1,4 @@
-// Stand-in for the file helper class that UcDaliAddressing (004) uses to open its USB DALI
+// Stand-in for the file helper class that UcDaliAddressing uses to open its USB DALI
 // interface. It opens the device file of stubs/lib/UsbHid/DaliAdapter.cs through the runtime's
 // own file calls, so the program's FileStream can read and write it.
 using System;

@@ -1,4 +1,4 @@
-// Stand-in for the HID helper class that UcDaliAddressing (004) uses to find and query its USB
+// Stand-in for the HID helper class that UcDaliAddressing uses to find and query its USB
 // DALI interface: the HID class GUID, the device's attributes and report sizes, its input report
 // queue. The only HID device here is the interface of DaliAdapter.cs (see there).
 using System;
