@@ -161,12 +161,10 @@ namespace Belvevik.Tests
 			}, () => Call(main, "newWorkClocktoolStripButton_Click", new ToolStripButton(), EventArgs.Empty));
 		}
 
-		// A thermostat zone (a controlled temperature sensor on the push-button interface) keeps
-		// its clock through Save and Open, and a second one at its time is refused.
-		[Fact]
-		public void ThermostatClockStaysInItsZoneAfterSaveAndOpen()
+		// The Timesoft window in its thermostat view on the table, with one clock at 06:30 for a
+		// thermostat zone (a controlled temperature sensor on the push-button interface).
+		private static FormMain ThermostatView(DoipTable table)
 		{
-			DoipTable table = Installation.Sample();
 			table.clocks.Clear();
 			InputInterface buttons = table.iinterfaces.Values.First();
 			TTSensor living = new TTSensor("Living", 1, (short)(buttons.mSensStart + 3));
@@ -176,6 +174,16 @@ namespace Belvevik.Tests
 			FormMain main = Timesoft(table);
 			Call(main, "SetViewMode", 1);
 			AddZoneClock(main);
+			return main;
+		}
+
+		// A thermostat zone (a controlled temperature sensor on the push-button interface) keeps
+		// its clock through Save and Open, and a second one at its time is refused.
+		[Fact]
+		public void ThermostatClockStaysInItsZoneAfterSaveAndOpen()
+		{
+			DoipTable table = Installation.Sample();
+			FormMain main = ThermostatView(table);
 			Assert.Single(table.clocks);
 
 			List<string> messages;
@@ -196,15 +204,7 @@ namespace Belvevik.Tests
 		public void ClickBeforeTheFirstThermostatClockOfADayPicksTheClockBefore()
 		{
 			DoipTable table = Installation.Sample();
-			table.clocks.Clear();
-			InputInterface buttons = table.iinterfaces.Values.First();
-			TTSensor living = new TTSensor("Living", 1, (short)(buttons.mSensStart + 3));
-			living.SetType(6);
-			table.sensors.Add(living.GetHashCode(), living);
-			buttons.AddSensor(living, 3);
-			FormMain main = Timesoft(table);
-			Call(main, "SetViewMode", 1);
-			AddZoneClock(main);
+			FormMain main = ThermostatView(table);
 			AddZoneClock(main, 18);
 			int evening = table.clocks.Single(c => c.Value.Date.Hour == 18).Key;
 
