@@ -207,16 +207,12 @@ namespace be.cyladex.nbtfile.doip
                            writtenOutputs.Add(outputIndex);
                        }
                    }
-                   // Only delays whose index is also the index of a written output are kept. The
-                   // loop covers all ten outputs, so if outputs 0 and 5 were written, delays 0
-                   // and 5 end up in the line.
+                   // Only the delays of the written outputs are kept, so if outputs 0 and 5 were
+                   // written, delays 0 and 5 end up in the line.
                    string delays = "";
-                   for (int delayIndex = 0; delayIndex < 10; delayIndex++)
+                   foreach (int delayIndex in writtenOutputs)
                    {
-                       if (writtenOutputs.Contains(delayIndex))
-                       {
-                           delays = delays + StringResources.Text2.GetString(24444) + timedMood.mDelay[delayIndex];
-                       }
+                       delays = delays + StringResources.Text2.GetString(24444) + timedMood.mDelay[delayIndex];
                    }
                    writer.WriteLine(StringResources.Text2.GetString(32442) + timedMood.Room + StringResources.Text2.GetString(24444) + timedMood.Icon + delays);
                }
@@ -343,12 +339,9 @@ namespace be.cyladex.nbtfile.doip
                    string logicLine = StringResources.Text2.GetString(8594);
                    // This uses the same index rule as the timed mood delays: a logic value is
                    // written only when its index is among the written output indices.
-                   for (int logicIndex = 0; logicIndex < 5; logicIndex++)
+                   foreach (int logicIndex in writtenConditionOutputs)
                    {
-                       if (writtenConditionOutputs.Contains(logicIndex))
-                       {
-                           logicLine = logicLine + StringResources.Text2.GetString(24444) + condition.GetLogic(logicIndex);
-                       }
+                       logicLine = logicLine + StringResources.Text2.GetString(24444) + condition.GetLogic(logicIndex);
                    }
                    writer.WriteLine(logicLine);
                }
