@@ -565,7 +565,6 @@ namespace be.cyladex.belvevik.forms
 				{
 					mFilename = name;
 					this.Text = System.Windows.Forms.Application.ProductName + " - " + mFilename;
-					Saved = true;
 				}
 			}
 			//to catch cancelclosing
