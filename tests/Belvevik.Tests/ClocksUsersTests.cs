@@ -1,9 +1,12 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Runtime.Serialization.Formatters.Binary;
 using System.Windows.Forms;
 using be.cyladex.belvevik.cardsoft;
+using be.cyladex.belvevik.classes;
 using be.cyladex.belvevik.forms;
 using be.cyladex.belvevik.usercontrols;
 using be.cyladex.nbtbase.classes;
@@ -370,5 +373,57 @@ namespace Belvevik.Tests
 			Assert.Equal(new[] { "Ann" }, table.users.Users.Select(u => u.Name));
 			main.Dispose();
 		}
+
+		// A card file of the old Cardsoft: the header ('C', 'R', 'T', version 1, header size 16),
+		// then what it holds, binary serialized.
+		private static string CardFile(object cards)
+		{
+			string file = Installation.NewFolder() + "cards.crt";
+			using (FileStream stream = File.Create(file))
+			{
+				stream.Write(new byte[] { (byte)'C', (byte)'R', (byte)'T', 1, 16 }, 0, 5);
+				new BinaryFormatter().Serialize(stream, cards);
+			}
+			return file;
+		}
+
+		// Cardsoft's File > Import cards (a hidden menu item), the file chosen in the open dialog;
+		// the texts of the message boxes it shows come back.
+		private static List<string> ImportCards(FormMain main, string file)
+		{
+			List<string> messages = new List<string>();
+			Field<OpenFileDialog>(main, "DlgOpen").FileName = file;
+			Answering<Form>(main, form =>
+			{
+				if (form.GetType().Name == "DialogForm")
+				{
+					form.AcceptButton.PerformClick();
+				}
+				else
+				{
+					messages.Add(Installation.MessageOf(form));
+					form.Close();
+				}
+			}, () => Call(main, "importCardsToolStripMenuItem_Click", null, EventArgs.Empty));
+			return messages;
+		}
+
+		// A card file that holds something else than cards: what it holds is refused by its type,
+		// before it is built.
+		[Fact]
+		public void CardFileHoldingAnotherTypeIsRefusedByItsType()
+		{
+			DoipTable table = WithReaders();
+			FormMain main = Timesoft(table);
+			Call(main, "tsbCardsoft_Click", null, EventArgs.Empty);
+
+			List<string> messages = ImportCards(main, CardFile(new System.Drawing.Point(3, 4)));
+
+			Assert.Equal(2, messages.Count);
+			Assert.Contains("System.Drawing.Point", messages[0]);
+			Assert.Empty(table.cards);
+			main.Dispose();
+		}
+
 	}
 }

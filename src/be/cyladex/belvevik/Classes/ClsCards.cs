@@ -24,8 +24,10 @@ namespace be.cyladex.belvevik.classes
     }
 
     /// <summary>
-    /// Reads card files of version 0, which an older build of the program wrote: the card classes
-    /// are found in this assembly, whatever assembly name or version the file gives them.
+    /// Reads card files, also those of version 0, which an older build of the program wrote: the
+    /// card classes are found in this assembly, whatever assembly name or version the file gives
+    /// them. Of other types only those that the cards' list is made of are read; any other type
+    /// is refused.
     /// </summary>
     public class Vers0ToVers1Bind : SerializationBinder
     {
@@ -35,7 +37,13 @@ namespace be.cyladex.belvevik.classes
             {
                 return typeof(ClsCards);
             }
-            return Type.GetType(String.Format("{0}, {1}", typeName, assemblyName));
+            Type type = Type.GetType(String.Format("{0}, {1}", typeName, assemblyName));
+            SortedList<uint, string> cards = new SortedList<uint, string>();
+            if (type == cards.GetType() || type == cards.Keys.GetType() || type == cards.Values.GetType() || type == Comparer<uint>.Default.GetType())
+            {
+                return type;
+            }
+            throw new SerializationException(String.Format("A card file holds no {0}.", typeName));
         }
     }
 }

@@ -600,7 +600,7 @@ namespace be.cyladex.belvevik.forms
                 try
                 {
                     System.IO.Stream StrmRead = System.IO.File.Open(Filename, System.IO.FileMode.Open, System.IO.FileAccess.Read);
-                    System.Runtime.Serialization.IFormatter FrmtInen = new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter();
+                    System.Runtime.Serialization.IFormatter FrmtInen = new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter { Binder = new Vers0ToVers1Bind() };
                     Byte One = (Byte)StrmRead.ReadByte();
                     Byte Zero = (Byte)StrmRead.ReadByte();
 
