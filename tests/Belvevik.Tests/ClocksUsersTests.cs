@@ -408,6 +408,23 @@ namespace Belvevik.Tests
 			return messages;
 		}
 
+		[Fact]
+		public void CardsImportedFromACardFileJoinTheCardsOfTheInstallation()
+		{
+			DoipTable table = WithReaders();
+			table.cards.Add(new TTCard("Ann", 7));
+			FormMain main = Timesoft(table);
+			Call(main, "tsbCardsoft_Click", null, EventArgs.Empty);
+			ClsCards cards = new ClsCards();
+			cards.mCards.Add(12345, "Bob");
+			cards.mCards.Add(7, "Ann");
+
+			Assert.Empty(ImportCards(main, CardFile(cards)));
+
+			Assert.Equal(new[] { "Ann 7", "Bob 12345" }, table.cards.Select(c => c.Name + " " + c.mNumber));
+			main.Dispose();
+		}
+
 		// A card file that holds something else than cards: what it holds is refused by its type,
 		// before it is built.
 		[Fact]

@@ -662,7 +662,15 @@ namespace be.cyladex.belvevik.forms
 
                 try
                 {
-                    DoipTableManager.Instance.DoipTable.cards.Clear();                    
+                    // Each card of the file joins the table's cards, once.
+                    foreach (KeyValuePair<uint, string> card in CardsToImport.mCards)
+                    {
+                        TTCard ttcard = new TTCard(card.Value, card.Key);
+                        if (!DoipTableManager.Instance.DoipTable.cards.Contains(ttcard))
+                        {
+                            DoipTableManager.Instance.DoipTable.cards.Add(ttcard);
+                        }
+                    }
                 }
                 catch (NullReferenceException)
                 { ;}
