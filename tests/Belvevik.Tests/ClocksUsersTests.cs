@@ -442,5 +442,19 @@ namespace Belvevik.Tests
 			main.Dispose();
 		}
 
+		// Basic password management: the password box passed through on the way to OK leaves
+		// the password of the default group as it was.
+		[Fact]
+		public void PasswordBoxLeftUntouchedKeepsTheBasicPassword()
+		{
+			DoipTable table = WithReaders();
+			table.users.SetPassWordForGroup(Group.DEFAULT_GROUP, "2468");
+			FormMain main = Timesoft(table);
+
+			Users(main, (form, model) => Field<TextBox>(form, "txbPassword").Focus());
+
+			Assert.Equal(UserTable.GetEncrypted("2468"), table.users.GetMasterCode());
+			main.Dispose();
+		}
 	}
 }

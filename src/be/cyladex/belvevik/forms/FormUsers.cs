@@ -84,7 +84,6 @@ namespace be.cyladex.belvevik.forms
             if (mUsers.PassWordManagement == 1)
             {
                 rdbBasic.Checked = true;
-                txbPassword.Text = "11111";     // test
             }
             else
                 rdbAdvanced.Checked = true;
@@ -249,8 +248,8 @@ namespace be.cyladex.belvevik.forms
 
         private void txbPassword_Leave(object sender, EventArgs e)
         {
-            //Verify if it is a password for basic use
-            if (!btnCancel.Focused)
+            //Verify if it is a password for basic use; only one the user typed is stored
+            if (!btnCancel.Focused && txbPassword.Modified)
             {
                 // The flag is cleared on each attempt and stays true only while the last entered
                 // password is rejected.
