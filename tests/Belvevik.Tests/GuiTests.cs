@@ -11,6 +11,7 @@ using System.Xml;
 using System.Drawing.Imaging;
 using be.cyladex.belvevik.forms;
 using be.cyladex.belvevik.forms.gui;
+using be.cyladex.guitable.guilibrary;
 using be.cyladex.guitable.guitable;
 using be.cyladex.nbtbase.classes;
 using be.cyladex.nbtbase.constants;
@@ -470,6 +471,48 @@ namespace Belvevik.Tests
 			Assert.Equal(new[] { "FormLicentie", "DialogForm", "MessageBoxForm" }, dialogs);
 			Assert.Empty(DoipTableManager.Instance.DoipTable.licenties);
 			Assert.Equal("", DoipTableManager.Instance.DoipTable.centrales[1].mSerialNr);
+		}
+
+		// File > Import GUI images (gif) > Lights: a picture that can't be put in the icon library
+		// (its folder can't be made: a file stands in its place) is told to the user.
+		[Fact]
+		public void GuiImageNotAddedToTheLibraryIsReported()
+		{
+			FormMain main = null;
+			Answering(() => main = Main(), form => form.Close());
+			string pictures = Installation.NewFolder();
+			new Bitmap(8, 8).Save(pictures + "Lamp-on.gif", ImageFormat.Gif);
+			new Bitmap(8, 8).Save(pictures + "Lamp-off.gif", ImageFormat.Gif);
+			string settings = Installation.NewFolder();
+			Directory.CreateDirectory(settings + "BELVEVIK");
+			File.WriteAllText(Path.Combine(settings, "BELVEVIK", "GUI Icons"), "");
+			string config = Environment.GetEnvironmentVariable("XDG_CONFIG_HOME");
+			List<string> messages = new List<string>();
+			List<string> dialogs;
+			try
+			{
+				Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", settings);
+				Assert.StartsWith(settings, GuiImageLibrary.GetLibraryPathForIcon("Lights"));
+				dialogs = Answering(() => Handler(main, "lightsToolStripMenuItem_Click"), form =>
+				{
+					if (IsMessageBox(form))
+					{
+						messages.Add(Installation.MessageOf(form));
+						form.DialogResult = DialogResult.OK;
+					}
+					else
+					{
+						Find(form, c => c is ComboBox && c.Visible && !(c.Parent is ToolStrip) && ((ComboBox)c).DropDownStyle == ComboBoxStyle.DropDown).Text = pictures + "Lamp-on.gif";
+						Click(form, "Open");
+					}
+				});
+			}
+			finally
+			{
+				Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", config);
+			}
+			Assert.Equal(new[] { "DialogForm", "MessageBoxForm" }, dialogs);
+			Assert.Equal(new[] { "The file could not be read." }, messages);
 		}
 	}
 }

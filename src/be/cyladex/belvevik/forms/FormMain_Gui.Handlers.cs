@@ -79,6 +79,10 @@ namespace be.cyladex.belvevik.forms
                         }
                     }
                 }
+                if (!succes)
+                {
+                    MessageBox.Show(RsmText.GetString("FILE_ERROR"), "CYLADEX " + RsmPro.GetString("Domotic_System"), MessageBoxButtons.OK, MessageBoxIcon.Error);
+                }
                 // Duplicates gathered during the import are shown together once all files are
                 // handled.
                 if (!mDuplicateGuiIcons.IsEmty())
