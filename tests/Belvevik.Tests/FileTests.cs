@@ -178,5 +178,33 @@ namespace Belvevik.Tests
 			Assert.Equal(new[] { 1, 17, 1 }, new[] { read.icons[1, 0].fnc[4], read.icons[1, 0].load[4], read.icons[1, 0].mCen[4] });
 			Assert.Equal(40, read.mSettings[5]);
 		}
+
+		// An installation with a Servus screen opens with it: the Servus file lies among the
+		// interface files when the reader takes them. (The archive picks these files by names the
+		// shipped build hides, so the .dat files Save wrote are put where Open unpacks.)
+		[Fact]
+		public void ServusScreenComesBackWhenTheInstallationOpens()
+		{
+			DoipTable table = Installation.Sample();
+			int key = table.iinterfaces.Keys[0];
+			Servus servus = new Servus();
+			servus.rooms.fnc[2] = 8;
+			table.servussen.Add(key, servus);
+			string file = Installation.Save(table);
+			string data = Installation.NewFolder();
+			foreach (string dat in Directory.GetFiles(Path.GetDirectoryName(file) + "/data/", "*.dat"))
+			{
+				File.Copy(dat, data + Path.GetFileName(dat));
+			}
+
+			nbtLezer lezer = new nbtLezer(data);
+			DoipTable opened = null;
+			List<string> messages = Installation.AnsweringMessageBoxes(() =>
+				opened = lezer.readTables(file, null, Installation.Manager.CoolingSystemTypeService, Installation.Manager.HeatingSystemTypeService));
+
+			Assert.Empty(messages);
+			Assert.NotNull(opened);
+			Assert.Equal(8, opened.servussen[key].rooms.fnc[2]);
+		}
 	}
 }

@@ -319,13 +319,13 @@ namespace be.cyladex.nbtfile.doip
                             foreach (string f in fs)
                             {
                                 FileInfo finfo = new FileInfo(f);
-                                if (finfo.Extension.Equals(".dat"))
+                                if (finfo.Extension.Equals(".dat") && finfo.Name.StartsWith("Interface"))
                                 {
-                                    // Every .dat file is treated as an interface file. The
-                                    // characters from position 9 up to the first dot are parsed as
-                                    // its index, for example "abcdefghi12.dat" gives 12. A name
-                                    // whose first dot comes before position 9 throws and ends the
-                                    // import with null.
+                                    // Only the files Interface.WriteInterfaceData names
+                                    // Interface<key>.dat are interface files; the Servus files
+                                    // beside them are read below. The characters from position 9
+                                    // up to the first dot are parsed as its index, for example
+                                    // "Interface12.dat" gives 12.
                                     int index = int.Parse(finfo.Name.Substring(9, finfo.Name.IndexOf('.') - 9));
                                     LoadInterfaceFile(table, index, f);
                                 }
