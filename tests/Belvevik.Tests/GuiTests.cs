@@ -394,6 +394,25 @@ namespace Belvevik.Tests
 				new[] { "text", "x", "y", "fnc", "ld", "img" }.Select(item.GetAttribute));
 		}
 
+		// gui.tmpl beside gui.nbt holds the same XML in plain text, readable as XML.
+		[Fact]
+		public void GuiTemplateIsTheXmlOfTheGui()
+		{
+			DoipTable table = Installation.NewTable();
+			DoipGuiTable gui = new DoipGuiTable();
+			gui.TDS = 15100;
+			gui.SetName("Hall panel");
+			gui.mPath = Installation.NewFolder().TrimEnd(Path.DirectorySeparatorChar);
+			gui.mPages.Add(new GuiPage("Ground floor", 1));
+			table.AddGUI(gui);
+
+			Assert.Empty(Answering(() => new IniWriter(Installation.NewFolder()).WriteGui(gui, 2, table), form => form.Close()));
+			XmlDocument xml = new XmlDocument();
+			xml.Load(Path.Combine(gui.mPath, "Hall panel_doip", "gui.tmpl"));
+			Assert.Equal("Hall panel", xml.DocumentElement.GetAttribute("NAME"));
+			Assert.Equal("Ground floor", ((XmlElement)xml.SelectSingleNode("//PAGE")).GetAttribute("NAME"));
+		}
+
 		// Communication > Create the GUI files: no licence covers the GUI, so it is made only when
 		// the user says it is for testing; the files land in <folder>/<GUI name>_doip.
 		[Fact]

@@ -727,7 +727,7 @@ namespace be.cyladex.nbtfile.doip
             {
                 ms.Position = 0;
 
-                File.WriteAllText(pa + @"\" + ss + @"\gui.tmpl", System.Text.Encoding.ASCII.GetString(ms.ToArray()));
+                File.WriteAllBytes(pa + @"\" + ss + @"\gui.tmpl", ms.ToArray());
 
                 FileStream outFs = new FileStream(pa + @"\" + ss + @"\gui.nbt", FileMode.Create);
                 for (int i = 0; i < ms.Length; i++)
