@@ -413,6 +413,27 @@ namespace Belvevik.Tests
 			Assert.Equal("Ground floor", ((XmlElement)xml.SelectSingleNode("//PAGE")).GetAttribute("NAME"));
 		}
 
+		// Written for the central unit a second time, a GUI's file in unlocked.nbt is replaced by
+		// the new one.
+		[Fact]
+		public void GuiWrittenAgainForTheCentralUnitReplacesItsFile()
+		{
+			DoipTable table = Installation.NewTable();
+			DoipGuiTable gui = new DoipGuiTable();
+			gui.TDS = DoipGuiTable.TDS_SW5;
+			gui.SetName("Hall panel");
+			gui.mPages.Add(new GuiPage("Ground floor", 1));
+			table.AddGUI(gui);
+			string data = Installation.NewFolder();
+			IniWriter writer = new IniWriter(data);
+
+			Assert.Empty(Answering(() => writer.WriteGui(gui, 3, table), form => form.Close()));
+			gui.mPages[0].mName = "First floor";
+			Assert.Empty(Answering(() => writer.WriteGui(gui, 3, table), form => form.Close()));
+			Assert.Equal(File.ReadAllBytes(Path.Combine(data, "Hall panel_doip", "gui.nbt")),
+				File.ReadAllBytes(Path.Combine(data, "unlocked.nbt", "doip_Hall panel.nbt")));
+		}
+
 		// Communication > Create the GUI files: no licence covers the GUI, so it is made only when
 		// the user says it is for testing; the files land in <folder>/<GUI name>_doip.
 		[Fact]

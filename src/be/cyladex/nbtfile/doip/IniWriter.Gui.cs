@@ -768,13 +768,13 @@ namespace be.cyladex.nbtfile.doip
                         {
                             if (!Directory.Exists(EnsureDataDirectory() + @"\unlocked.nbt"))
                                 Directory.CreateDirectory(EnsureDataDirectory() + @"\unlocked.nbt");
-                            File.Copy(pa + @"\" + ss + @"\gui.nbt", EnsureDataDirectory() + @"\unlocked.nbt" + @"\doip_" + gt.GetName() + ".nbt");
+                            File.Copy(pa + @"\" + ss + @"\gui.nbt", EnsureDataDirectory() + @"\unlocked.nbt" + @"\doip_" + gt.GetName() + ".nbt", true);
                         }
                         else
                         {
                             if (!Directory.Exists(EnsureDataDirectory() + @"\locked.nbt"))
                                 Directory.CreateDirectory(EnsureDataDirectory() + @"\locked.nbt");
-                            File.Copy(pa + @"\" + ss + @"\gui.nbt", EnsureDataDirectory() + @"\locked.nbt" + @"\doip_" + gt.GetName() + ".nbt");
+                            File.Copy(pa + @"\" + ss + @"\gui.nbt", EnsureDataDirectory() + @"\locked.nbt" + @"\doip_" + gt.GetName() + ".nbt", true);
                         }
                     }
                     else if (gt.TDS == 15105)
