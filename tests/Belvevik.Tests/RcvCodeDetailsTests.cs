@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using System.Text;
+using System.Threading;
 using System.Windows.Forms;
 using be.cyladex.belvevik.albenor.albenor;
 using be.cyladex.irtable.irtable;
@@ -74,6 +75,34 @@ namespace Belvevik.Tests
 			Assert.Equal((byte)'R', edited.GetPwrCodebytes()[2]);
 			Assert.Equal(Encoding.ASCII.GetBytes("02"), edited.GetPwrCodebytes().Skip(10).ToArray());
 			Assert.Equal((byte)'1', created.GetPwrCodebytes()[11]);
+		}
+
+		[Fact]
+		public void AnIpPowerTableOfEveryByteValueShowsItsCodes()
+		{
+			byte[] table = Enumerable.Repeat(byte.MaxValue, 256).ToArray();
+			table[0x30] = 0;
+			table[0x31] = 1;
+			SerialReceiveCode code = new SerialReceiveCode("power", "Power", "", "0", "", "", "", "", "", "", "", "256", table);
+			string shown = null;
+			Exception error = null;
+			Thread thread = new Thread(() =>
+			{
+				try
+				{
+					Edit(code, new SerialTypeAmplifier("Amp", CarrierType.IP), form => shown = Find<TextBox>(form, "txtPowerOff").Text + "/" + Find<TextBox>(form, "txtPowerOn").Text);
+				}
+				catch (Exception ex)
+				{
+					error = ex;
+				}
+			});
+			thread.IsBackground = true;
+			thread.SetApartmentState(ApartmentState.STA);
+			thread.Start();
+			Assert.True(thread.Join(30000), "the dialog does not open");
+			Assert.Null(error);
+			Assert.Equal("0/1", shown);
 		}
 	}
 }

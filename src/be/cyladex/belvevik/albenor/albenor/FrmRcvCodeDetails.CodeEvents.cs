@@ -691,17 +691,17 @@ namespace be.cyladex.belvevik.albenor.albenor
 					else if (serialType.CarrierType == CarrierType.IP)
 					{
 						bool offCodeFound = false;
-						for (byte index = 0; index < ReceiveCodeStore.GetPwrLength(); index = (byte)(index + 1))
+						for (int index = 0; index < ReceiveCodeStore.GetPwrLength(); index++)
 						{
 							if (ReceiveCodeStore.GetPwrCodebytes()[index] == 1)
 							{
-								txtPowerOn.Text = FormatCodeByte(index);
+								txtPowerOn.Text = FormatCodeByte((byte)index);
 							}
 							else if (ReceiveCodeStore.GetPwrCodebytes()[index] == 0)
 							{
 								if (!offCodeFound)
 								{
-									txtPowerOff.Text = FormatCodeByte(index);
+									txtPowerOff.Text = FormatCodeByte((byte)index);
 									offCodeFound = true;
 								}
 								else if (offCodeFound)
