@@ -81,12 +81,12 @@ namespace TelnetComms
         /// <summary>
         /// Reads and writes mShortStart.
         /// </summary>
-        public bool GetAutoReconnect()
+        public bool GetAddCarriageReturn()
         {
             return mShortStart;
         }
 
-        public void SetAutoReconnect(bool value)
+        public void SetAddCarriageReturn(bool value)
         {
             mShortStart = value;
         }
@@ -303,7 +303,7 @@ namespace TelnetComms
         override internal void SendSerialCode(SerialCode Code, CarrierType Carrier)
         {
             // A non-empty reply is treated as an error text and shown to the user.
-            String strReply = Code.TestCodeOnIP(GetTcpClient(), GetAutoReconnect(), GetAppendLineBreak(), StInfoCallBack, GetHexOutput());
+            String strReply = Code.TestCodeOnIP(GetTcpClient(), GetAddCarriageReturn(), GetAppendLineBreak(), StInfoCallBack, GetHexOutput());
             if (strReply != "")
             {
                 TTMessageBox.Show(strReply, MessageBoxButtons.OK, MessageBoxIcon.Error, MessageBoxDefaultButton.Button1);

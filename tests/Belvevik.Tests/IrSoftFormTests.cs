@@ -4,6 +4,8 @@ using System.Diagnostics;
 using System.Drawing;
 using System.IO;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
 using System.Reflection;
 using System.Text;
 using System.Windows.Forms;
@@ -561,6 +563,41 @@ namespace Belvevik.Tests
 			}
 			Assert.Equal(2, amp.mQuerryCount);
 			Assert.Equal(new[] { "Poll2", "Poll3" }, amp.mSerialCodes.Select(c => c.mName));
+		}
+
+		// FrmRecord's test panel for an IP device (FrmRecord itself binds its port box to a hidden
+		// property name, so it is driven as FrmRecord drives it): with only "add a carriage
+		// return" ticked, a tested code goes out to the device with a CR after it.
+		[Fact]
+		public void AnIpCodeTestedOnTheTelnetPanelEndsWithTheTickedCarriageReturn()
+		{
+			TcpListener device = new TcpListener(IPAddress.Loopback, 0);
+			device.Start();
+			SerialTypeAmplifier amp = new SerialTypeAmplifier("AV-9", CarrierType.IP);
+			amp.IPPortNr = ((IPEndPoint)device.LocalEndpoint).Port.ToString();
+			SerialCode code = amp.AddSerialCode("PWON", DeviceTypeNames.Amplifier, "1");
+			code.AddSerialCodePart(SerialOutputType.IP, ProtocolDirection.OUTPUT, 1, Encoding.ASCII.GetBytes("PWON"), false);
+			byte[] buffer = new byte[64];
+			int count = 0;
+			using (ucTelnetDisplay panel = new ucTelnetDisplay())
+			{
+				panel.Initialize("127.0.0.1", amp, true);
+				using (TcpClient client = device.AcceptTcpClient())
+				{
+					for (int i = 0; i < 100 && ((TelnetComms.AudioIpSession)panel.Communicator).GetConnStatus() != AudioIpConnStatus.CONNECTED; i++)
+					{
+						System.Threading.Thread.Sleep(50);
+					}
+					panel.AddCarriageReturn = true;
+					panel.AddLineFeed = false;
+					panel.Communicator.SendSerialCode(code, CarrierType.IP);
+					client.ReceiveTimeout = 5000;
+					count = client.GetStream().Read(buffer, 0, buffer.Length);
+				}
+				panel.Communicator.UnsubscribeFromPorts();
+			}
+			device.Stop();
+			Assert.Equal(Encoding.ASCII.GetBytes("PWON\r"), buffer.Take(count).ToArray());
 		}
 	}
 }

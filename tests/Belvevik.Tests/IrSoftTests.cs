@@ -223,6 +223,7 @@ namespace Belvevik.Tests
 				AudioIpSession session = new AudioIpSession();
 				session.IpAddress = "127.0.0.1";
 				session.SetSerialType(type);
+				session.SetAddCarriageReturn(true);
 				session.SetAppendLineBreak(true);
 				List<string> changed = new List<string>();
 				session.PropertyChanged += (sender, args) => changed.Add(args.PropertyName);

@@ -428,11 +428,11 @@ namespace be.cyladex.irtable.irtable
 		}
 
 		/// <summary>
-		/// Sends the parts on the connected TCP client, each followed by CR LF when appendLineBreak
-		/// is set, and shows what was sent through the callback (hex or text). Gives "" when sent,
-		/// else the error. Reconnecting (autoReconnect) is the session's job.
+		/// Sends the parts on the connected TCP client, each followed by a CR when carriageReturn
+		/// is set and an LF when lineFeed is set, and shows what was sent through the callback (hex
+		/// or text). Gives "" when sent, else the error.
 		/// </summary>
-		public string TestCodeOnIP(TcpClient client, bool autoReconnect, bool appendLineBreak, SetTelnetConsoleCallback callback, bool hexOutput)
+		public string TestCodeOnIP(TcpClient client, bool carriageReturn, bool lineFeed, SetTelnetConsoleCallback callback, bool hexOutput)
 		{
 			if (client == null || !client.Connected)
 			{
@@ -449,9 +449,12 @@ namespace be.cyladex.irtable.irtable
 						continue;
 					}
 					List<byte> data = new List<byte>(part.GetCodeBytes() ?? new byte[0]);
-					if (appendLineBreak)
+					if (carriageReturn)
 					{
 						data.Add(13);
+					}
+					if (lineFeed)
+					{
 						data.Add(10);
 					}
 					stream.Write(data.ToArray(), 0, data.Count);

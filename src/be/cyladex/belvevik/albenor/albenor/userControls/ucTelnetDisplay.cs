@@ -124,8 +124,8 @@ namespace be.cyladex.belvevik.albenor.albenor.userControls
 
         public bool AddCarriageReturn
         {
-            get { return (Communicator as AudioIpSession).GetAutoReconnect(); }
-            set { (Communicator as AudioIpSession).SetAutoReconnect(value); }
+            get { return (Communicator as AudioIpSession).GetAddCarriageReturn(); }
+            set { (Communicator as AudioIpSession).SetAddCarriageReturn(value); }
         }
 
         public bool AddLineFeed
