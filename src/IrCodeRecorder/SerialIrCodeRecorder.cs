@@ -200,6 +200,26 @@ namespace IrCodeRecorder
             }
         }
 
+        public string GetPortName()
+        {
+            return mClsCom.ComLib.PortName;
+        }
+
+        /// <summary>
+        /// The port that the next test or recording opens; a name the port refuses (an empty one)
+        /// leaves the port as it was.
+        /// </summary>
+        public void SetPortName(string value)
+        {
+            try
+            {
+                mClsCom.ComLib.PortName = value;
+            }
+            catch (Exception e)
+            {
+            }
+        }
+
         public byte GetFlasherAddress()
         {
             return mComNr;

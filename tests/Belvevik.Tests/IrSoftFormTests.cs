@@ -599,5 +599,50 @@ namespace Belvevik.Tests
 			device.Stop();
 			Assert.Equal(Encoding.ASCII.GetBytes("PWON\r"), buffer.Take(count).ToArray());
 		}
+
+		// FrmRecord's flasher panel, wired as FrmRecord wires it, with the stand-in flasher on a
+		// pseudo-terminal: the port picked in the panel's selector is the one Test and Record use.
+		[Fact]
+		public void TheFlasherPanelTestsAndRecordsOnThePortPickedInItsSelector()
+		{
+			string port = Path.Combine(Path.GetTempPath(), "irport-" + Path.GetRandomFileName());
+			using (IrSoftTests.PtyPair pair = new IrSoftTests.PtyPair(port, port + "-flasher"))
+			using (FileStream end = new FileStream(pair.B, FileMode.Open, FileAccess.Read, FileShare.ReadWrite, 1))
+			using (FileStream answers = new FileStream(pair.B, FileMode.Open, FileAccess.Write, FileShare.ReadWrite, 1))
+			using (Form host = new Form())
+			{
+				System.Threading.Thread flasher = new System.Threading.Thread(() =>
+				{
+					try
+					{
+						new IrFlasherStandIn.Flasher(end, answers).Run();
+					}
+					catch (Exception)
+					{
+					}
+				});
+				flasher.IsBackground = true;
+				flasher.Start();
+				SerialCode play = new SerialCode("PLAY", "", DeviceTypeNames.GenericAudioSource, "1");
+				play.AddSerialCodePart(SerialOutputType.IR_TDS14042, ProtocolDirection.OUTPUT, 1, play.GetIRCodeFromHexString(IrLibraryTests.PRONTO).ToArray(), false);
+				ucTestTDS14042 panel = new ucTestTDS14042();
+				host.Controls.Add(panel);
+				List<IRCommandResults> replies = new List<IRCommandResults>();
+				byte[] recorded = null;
+				panel.Communicator.InterfaceReplyReceived += (sender, args) => replies.Add(args.Result);
+				panel.Communicator.CodeRecorded += (sender, code) => recorded = code;
+				panel.ButtonTest_Clicked += sender => sender.Communicator.SendSerialCode(play, CarrierType.IR_36_TDS14042);
+				panel.ButtonRecord_Clicked += sender => sender.Communicator.RecordIr(CarrierType.IR_36_TDS14042);
+				Run(host, () =>
+				{
+					Field<ComboBox>(Field<ucComPortSelector>(panel, "comPortSelector"), "cmbPort").Text = port;
+					Field<Button>(panel, "btnTest").PerformClick();
+					Field<Button>(panel, "btnRecord").PerformClick();
+					host.Close();
+				});
+				Assert.Equal(new[] { IRCommandResults.WAITING_FOR_CODE }, replies.ToArray());
+				Assert.Equal(play.GetBytesForSerialCodePart(1), recorded);
+			}
+		}
 	}
 }

@@ -35,6 +35,14 @@ namespace be.cyladex.belvevik.albenor.albenor.userControls
 			return cmbPort.Text.Trim();
 		}
 
+		/// <summary>
+		/// Shows the given port name as the choice, listed or not.
+		/// </summary>
+		public void SelectPort(string name)
+		{
+			cmbPort.Text = name;
+		}
+
 		private void FillPorts()
 		{
 			cmbPort.Items.Clear();

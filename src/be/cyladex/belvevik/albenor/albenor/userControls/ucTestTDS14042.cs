@@ -38,6 +38,9 @@ namespace be.cyladex.belvevik.albenor.albenor.userControls
         {
             this.InitializeComponent();
             base.Communicator = new SerialIrCodeRecorder();
+            // The selector starts on the port of the settings, which the recorder opens until
+            // another is picked.
+            this.comPortSelector.SelectPort(((SerialIrCodeRecorder)base.Communicator).GetPortName());
             base.Communicator.ActionFinished += this.Communicator_ActionFinished;
             base.Communicator.ActionStarting += this.Communicator_ActionStarting;
         }
@@ -58,15 +61,17 @@ namespace be.cyladex.belvevik.albenor.albenor.userControls
 
         private void btnRecord_Click(object e, System.EventArgs f)
         {
+            ((SerialIrCodeRecorder)base.Communicator).SetPortName(this.comPortSelector.AynbfoKGUE());
             base.RaiseButtonRecord_ClickedEvent(e, f);
         }
 
         /// <summary>
-        /// The address is set before the test event is raised; the byte cast is lossless because
-        /// the spinner only holds whole values 1 to 8.
+        /// The port and the address are set before the test event is raised; the byte cast is
+        /// lossless because the spinner only holds whole values 1 to 8.
         /// </summary>
         private void btnTest_Click(object e, System.EventArgs f)
         {
+            ((SerialIrCodeRecorder)base.Communicator).SetPortName(this.comPortSelector.AynbfoKGUE());
             ((SerialIrCodeRecorder)base.Communicator).SetFlasherAddress((byte)this.nudFlasherAddress.Value);
             base.RaiseButtonTest_ClickedEvent(e, f);
         }
