@@ -644,5 +644,59 @@ namespace Belvevik.Tests
 				Assert.Equal(play.GetBytesForSerialCodePart(1), recorded);
 			}
 		}
+
+		// Batch record from FrmRecord on the bus IR interface, started on the second code while
+		// the first has two parts: each recorded code lands in its own code, the first untouched.
+		[Fact]
+		public void BatchRecordInFrmRecordStoresEachCodeInItsOwnCode()
+		{
+			using (UnitLink unit = new UnitLink())
+			{
+				File.AppendAllText(Path.Combine(unit.State.Root, "cyladex/config/interfaces"), "0 110 12 14065 0 240\n");
+				SortedList<int, TdsPortWrapper> connections = new SortedList<int, TdsPortWrapper>();
+				connections.Add(1, new TdsPortWrapper() { TdsPort = unit.Port });
+				SerialTypeOther tv = new SerialTypeOther("TV-1", CarrierType.IR);
+				SerialCode first = tv.AddSerialCode("OTHER 1", DeviceTypeNames.Other, "1");
+				first.AddSerialCodePart(SerialOutputType.IR, ProtocolDirection.OUTPUT, 1, new byte[] { 0x26, 1 }, false);
+				first.AddSerialCodePart(SerialOutputType.IR, ProtocolDirection.OUTPUT, 2, new byte[] { 0x26, 2 }, false);
+				using (FrmRecord form = new FrmRecord(tv, new SerialBrand("Nordhav"), false, null, connections))
+				{
+					Run(form, () =>
+					{
+						ucTestIR panel = Field<ucTestIR>(form, "ucTestIRGeneral");
+						DataGridView grid = (DataGridView)Field<TabControl>(form, "dgwCodes").SelectedTab.Controls[0];
+						ComboBox interfaces = Field<ComboBox>(panel, "comboBoxSelectedInterface");
+						for (int i = 0; i < 100 && interfaces.Items.Count == 0; i++)
+						{
+							Application.DoEvents();
+							System.Threading.Thread.Sleep(50);
+						}
+						// the row of OTHER 2, below the two parts of OTHER 1
+						grid.CurrentCell = grid[2, 2];
+						MethodInfo key = typeof(Control).GetMethod("OnPreviewKeyDown", BindingFlags.NonPublic | BindingFlags.Instance);
+						WhenShown<FormBatchRecord>(batch =>
+						{
+							foreach (byte b in new byte[] { 0x11, 0x12 })
+							{
+								int count = batch.RecordedCodes.Count;
+								panel.Communicator.SendSerialCode(Code("X", new byte[] { 0x26, b }), CarrierType.IR);
+								key.Invoke(batch, new object[] { new PreviewKeyDownEventArgs(Keys.Space) });
+								for (int i = 0; i < 100 && batch.RecordedCodes.Count == count; i++)
+								{
+									Application.DoEvents();
+									System.Threading.Thread.Sleep(50);
+								}
+							}
+							batch.Close();
+						});
+						Field<Button>(panel, "button2").PerformClick();
+						form.AcceptButton.PerformClick();
+					});
+				}
+				Assert.Equal(new byte[] { 0x26, 2 }, first.GetBytesForSerialCodePart(2));
+				Assert.Equal(new byte[] { 0x26, 0x11 }, tv.GetSerialCode("OTHER 2", 1, false).GetBytesForSerialCodePart(1));
+				Assert.Equal(new byte[] { 0x26, 0x12 }, tv.GetSerialCode("OTHER 3", 1, false).GetBytesForSerialCodePart(1));
+			}
+		}
 	}
 }

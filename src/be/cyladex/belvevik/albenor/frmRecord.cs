@@ -328,18 +328,24 @@ namespace be.cyladex.belvevik.albenor
             if (codesList == null)
                 return;
 
-            int selectedCodeIndex = GetIndexOfSelectedRowFrom();
-            // Recorded codes are written to consecutive rows starting at selectedCodeIndex. Rows
-            // past the end give a null code and are skipped.
+            // Recorded codes are written to consecutive codes starting at the selected one, each
+            // to its first row: a code has a row for each of its parts, so the next code starts
+            // at the next row of part 1. Rows past the end give a null code and are skipped.
+            int row = GetCurrentRow().Index - GetCodePartFromCurrentRow() + 1;
             for (int i = 0; i < codesList.Count; i++)
             {
-                SerialCode serialCode = GetSerialCodeFromSelectedRow(selectedCodeIndex + i);
+                SerialCode serialCode = GetSerialCodeFromSelectedRow(row);
                 if (serialCode != null)
                 {
-                    int codepart = GetCodePartFromCurrentRow(selectedCodeIndex + i);
+                    int codepart = GetCodePartFromCurrentRow(row);
                     serialCode.SetCodeBytesForSerialCodePart(codepart, codesList[i]);
-                    API_GetActiveTab().Rows[selectedCodeIndex + i].Cells[2].Value = "" + serialCode.GetTimeForSerialCodePart(codepart) + "ms";
+                    API_GetActiveTab().Rows[row].Cells[2].Value = "" + serialCode.GetTimeForSerialCodePart(codepart) + "ms";
                 }
+                do
+                {
+                    row++;
+                }
+                while (GetCodePartFromCurrentRow(row) > 1);
             }
         }
 
