@@ -1310,6 +1310,10 @@ namespace be.cyladex.belvevik.albenor
 
         #region Context Menus Handlers
 
+        /// <summary>
+        /// Removes the clicked part of a code that has several: the parts below it are copied up
+        /// one row.
+        /// </summary>
         private void CopyCodesToPreviousRow(object sender, EventArgs e)
         {
             DeleteCodePart(dgvRowToCopyFrom);
@@ -1426,8 +1430,9 @@ namespace be.cyladex.belvevik.albenor
             if (e.RowIndex > 0) //We are not the first in the list, there must be a code above.
                 codePartAbove = (int) clickedDataGridView.Rows[e.RowIndex - 1].HeaderCell.Tag;
 
-            // Copy-up is offered only when a neighbouring row is the adjacent code part of the
-            // same code, that is, its part number is one lower above or one higher below.
+            // Copy-up (removing the part) is offered only when a neighbouring row is the adjacent
+            // code part of the same code, that is, its part number is one lower above or one
+            // higher below: the code has more than one part.
             if ((rowCodePart - 1 == codePartAbove) || (rowCodePart + 1 == codePartBelow))
             {
                 if (contextMenu.MenuItems.Count > 0)
