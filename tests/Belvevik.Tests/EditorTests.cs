@@ -238,6 +238,27 @@ namespace Belvevik.Tests
 			Assert.Equal("Flag 1", flag);
 		}
 
+		// Functions > Timed functions > New (FormTwoFnc) closed by the title-bar box: the function
+		// that the dialog added on opening leaves the table again; one kept by OK, and then edited
+		// and closed so, stays.
+		[Fact]
+		public void NewTimedFunctionClosedByTheTitleBarBoxIsNotKept()
+		{
+			int[] counts = null;
+			OnWindowThread(() =>
+			{
+				FormList list = List(206);
+				DoipTable table = DoipTableManager.Instance.DoipTable;
+				WhenShown<FormTwoFnc>(form => form.Close(), () => new FormTwoFnc(-1, list, 5).ShowDialog());
+				int closed = table.timedfncs.Count;
+				WhenShown<FormTwoFnc>(form => Click(form, "btnOK_Click"), () => new FormTwoFnc(-1, list, 5).ShowDialog());
+				WhenShown<FormTwoFnc>(form => form.Close(), () => new FormTwoFnc(table.timedfncs.Keys[0], list, 5).ShowDialog());
+				counts = new[] { closed, table.timedfncs.Count };
+			});
+
+			Assert.Equal(new[] { 0, 1 }, counts);
+		}
+
 		// Functions > Messages > New (FormMessage): a message shown on a doorphone GUI keeps that
 		// GUI ticked on OK, under the GUI's key, and when it is edited again.
 		[Fact]

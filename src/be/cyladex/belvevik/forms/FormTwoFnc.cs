@@ -113,6 +113,7 @@ namespace be.cyladex.belvevik.forms
 
 			okCancelPanel1.OKButton.Click+=new EventHandler(btnOK_Click);
 			okCancelPanel1.CancelButton.Click+=new EventHandler(btnCancel_Click);
+			FormClosing+=new FormClosingEventHandler(FormTwoFnc_FormClosing);
 
             Rsm = new ResourceManager("be.cyladex.resources.Resources.TwoFunctionForm", typeof(BelvevikNames).Assembly);
 
@@ -400,8 +401,8 @@ namespace be.cyladex.belvevik.forms
 					throw new Exception(Error1);
 				}
 
-				// A new function is added to the table as soon as the dialog opens, so Cancel has
-				// to remove it again under the same mKey.
+				// A new function is added to the table as soon as the dialog opens, so Cancel, or
+				// any other close without OK, has to remove it again under the same mKey.
 				switch (mType) {
 				case (int)FncTypes.FNC_OUTPUT:
 					// The default name is the short type prefix, a space and the key, e.g. key 12
@@ -604,6 +605,7 @@ namespace be.cyladex.belvevik.forms
 			FrmList.FillDataGrid(mKey);
 			FrmList.FrmMain.SetSaved(false);
 			
+			DialogResult=DialogResult.OK;
 			Close();
 			Dispose();
 		}
@@ -643,6 +645,16 @@ namespace be.cyladex.belvevik.forms
 			FrmList.FillDataGrid();
 			Close();
 			Dispose();
+		}
+
+		/// <summary>
+		/// A close without OK, by Cancel, the title-bar box or Alt+F4, takes a new function out of
+		/// the table again.
+		/// </summary>
+		private void FormTwoFnc_FormClosing(object sender, FormClosingEventArgs e) {
+			if (mNew && DialogResult!=DialogResult.OK && DoipTableManager.Instance.DoipTable.DeleteFunction(mType, mKey)) {
+				FrmList.FillDataGrid();
+			}
 		}
 
 		private void fncsLightSensor_Changed(be.cyladex.nbtfile.usercontrols.FncSelector sender) {
