@@ -259,6 +259,26 @@ namespace Belvevik.Tests
 			Assert.Equal(new[] { 0, 1 }, counts);
 		}
 
+		// Functions > Ventilation functions > New (FormVentilation) closed by the title-bar box:
+		// the function that the dialog added on opening leaves the table again; an existing one
+		// edited and closed so stays.
+		[Fact]
+		public void NewVentilationFunctionClosedByTheTitleBarBoxIsNotKept()
+		{
+			int[] counts = null;
+			OnWindowThread(() =>
+			{
+				FormList list = List(206);
+				DoipTable table = DoipTableManager.Instance.DoipTable;
+				table.ventfncs.Add(1, new TTVentilation("Hall fan", 1, 0, 11, 1, FanControlType.STAND_ALONE, FanSupportedSpeeds.THREE_SPEED_FAN));
+				WhenShown<FormVentilation>(form => form.Close(), () => new FormVentilation(-1, list).ShowDialog());
+				WhenShown<FormVentilation>(form => form.Close(), () => new FormVentilation(1, list).ShowDialog());
+				counts = table.ventfncs.Keys.ToArray();
+			});
+
+			Assert.Equal(new[] { 1 }, counts);
+		}
+
 		// Functions > Messages > New (FormMessage): a message shown on a doorphone GUI keeps that
 		// GUI ticked on OK, under the GUI's key, and when it is edited again.
 		[Fact]

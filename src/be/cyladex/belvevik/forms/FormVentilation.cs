@@ -121,6 +121,7 @@ namespace be.cyladex.belvevik.forms
             this.CancelButton = this.okCancelPanel1.CancelButton;
             this.okCancelPanel1.OKButton.Click += new EventHandler(btnOk_Click);
             this.okCancelPanel1.CancelButton.Click += new EventHandler(btnCancel_Click);
+            this.FormClosing += new FormClosingEventHandler(FormVentilation_FormClosing);
             //zorg dat het juiste type gekozen wordt uit de cmb
             cmbFanType.SelectedKey = (int)mVentilationFunction.VentilationControlType;
         }
@@ -182,8 +183,8 @@ namespace be.cyladex.belvevik.forms
 
                 // open the form with no parameters
 				this.mVentilationFunction = new TTVentilation("VenFct " + mKey, (short)this.mKey, 0, 11, this.mParentForm.FrmMain.mCentrale.mNr, FanControlType.STAND_ALONE, FanSupportedSpeeds.THREE_SPEED_FAN);
-                // The new record goes into the table before the user confirms, and btnCancel_Click
-                // removes it again.
+                // The new record goes into the table before the user confirms, and a close
+                // without OK removes it again.
                 DoipTableManager.Instance.DoipTable.ventfncs.Add(this.mKey, this.mVentilationFunction);
 
                 // move on to next state
@@ -352,6 +353,7 @@ namespace be.cyladex.belvevik.forms
             // Marks the installation as changed so that it gets saved.
             mParentForm.FrmMain.SetSaved(false);
             // close form
+            this.DialogResult = DialogResult.OK;
             this.Close();
             this.Dispose();
         }
@@ -368,6 +370,18 @@ namespace be.cyladex.belvevik.forms
             mParentForm.FillDataGrid();
             this.Close();
             this.Dispose();
+        }
+
+        /// <summary>
+        /// A close without OK, by Cancel, the title-bar box or Alt+F4, takes a new function out of
+        /// the table again.
+        /// </summary>
+        private void FormVentilation_FormClosing(object sender, FormClosingEventArgs e)
+        {
+            if (this.mIsNewFunction && this.DialogResult != DialogResult.OK && DoipTableManager.Instance.DoipTable.ventfncs.Remove(mKey))
+            {
+                mParentForm.FillDataGrid();
+            }
         }
 
         /// <summary>
