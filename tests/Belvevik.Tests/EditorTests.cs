@@ -279,6 +279,26 @@ namespace Belvevik.Tests
 			Assert.Equal(new[] { 1 }, counts);
 		}
 
+		// Functions > Local moods > New (FormLMD) closed by the title-bar box: the mood that the
+		// dialog added on opening leaves the table again; an existing one edited and closed so
+		// stays.
+		[Fact]
+		public void NewLocalMoodClosedByTheTitleBarBoxIsNotKept()
+		{
+			int[] counts = null;
+			OnWindowThread(() =>
+			{
+				FormList list = List(206);
+				DoipTable table = DoipTableManager.Instance.DoipTable;
+				table.localmoods.Add(1, new TTLocalMood("Evening", 1, 8));
+				WhenShown<FormLMD>(form => form.Close(), () => new FormLMD(-1, list, 8).ShowDialog());
+				WhenShown<FormLMD>(form => form.Close(), () => new FormLMD(1, list, 8).ShowDialog());
+				counts = table.localmoods.Keys.ToArray();
+			});
+
+			Assert.Equal(new[] { 1 }, counts);
+		}
+
 		// Functions > Messages > New (FormMessage): a message shown on a doorphone GUI keeps that
 		// GUI ticked on OK, under the GUI's key, and when it is edited again.
 		[Fact]

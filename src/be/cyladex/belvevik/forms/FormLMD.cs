@@ -113,6 +113,7 @@ namespace be.cyladex.belvevik.forms
 
             AcceptButton = btnOK;
             CancelButton = btnCancel;
+            FormClosing += FormLMD_FormClosing;
 
             RsmName = new ResourceManager("be.cyladex.resources.Resources.BelvevikNames", typeof(BelvevikNames).Assembly);
             RsmLM = new ResourceManager("be.cyladex.resources.Resources.LMDForm", typeof(BelvevikNames).Assembly);
@@ -253,6 +254,7 @@ namespace be.cyladex.belvevik.forms
             FrmList.FrmMain.SetSaved(false);
 
             // Closed before it is disposed: Mono enables the list again only when its dialog closes.
+            DialogResult = DialogResult.OK;
             Close();
             Dispose();
         }
@@ -292,6 +294,18 @@ namespace be.cyladex.belvevik.forms
             FrmList.FillDataGrid();
             Close();
             Dispose();
+        }
+
+        /// <summary>
+        /// A close without OK, by Cancel, the title-bar box or Alt+F4, takes a new entry out of the
+        /// table again.
+        /// </summary>
+        private void FormLMD_FormClosing(object sender, FormClosingEventArgs e)
+        {
+            if (mNew && DialogResult != DialogResult.OK && DoipTableManager.Instance.DoipTable.DeleteFunction(mOption, mKey))
+            {
+                FrmList.FillDataGrid();
+            }
         }
 
         /// <summary>
@@ -418,7 +432,7 @@ namespace be.cyladex.belvevik.forms
                     if (mNew)
                     {
                         // A new mood is added to the table at once, so its key counts as taken.
-                        // btnCancel_Click removes it again.
+                        // A close without OK removes it again.
                         mLMD = new TTLocalMood("LMD " + mKey, (short)mKey, 8);
                         DoipTableManager.Instance.DoipTable.localmoods.Add(mKey, mLMD);
                     }
