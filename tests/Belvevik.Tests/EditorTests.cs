@@ -299,6 +299,22 @@ namespace Belvevik.Tests
 			Assert.Equal(new[] { 1 }, counts);
 		}
 
+		// Functions > General moods > New (FormGMD) closed by the title-bar box: the mood that the
+		// dialog added on opening leaves the table again.
+		[Fact]
+		public void NewGeneralMoodClosedByTheTitleBarBoxIsNotKept()
+		{
+			int count = -1;
+			OnWindowThread(() =>
+			{
+				FormList list = List(206);
+				WhenShown<FormGMD>(form => form.Close(), () => new FormGMD(-1, list).ShowDialog());
+				count = DoipTableManager.Instance.DoipTable.generalmoods.Count;
+			});
+
+			Assert.Equal(0, count);
+		}
+
 		// Functions > Messages > New (FormMessage): a message shown on a doorphone GUI keeps that
 		// GUI ticked on OK, under the GUI's key, and when it is edited again.
 		[Fact]

@@ -161,6 +161,7 @@ namespace be.cyladex.belvevik.forms
             }
             // Marks the project as changed.
             this.FrmList.FrmMain.SetSaved(false);
+            base.DialogResult = DialogResult.OK;
             base.Close();
             base.Dispose();
         }
@@ -737,6 +738,18 @@ namespace be.cyladex.belvevik.forms
             this.dtgRList.Refresh();
         }
 
+        /// <summary>
+        /// A close without OK, by Cancel, the title-bar box or Alt+F4, takes a new mood out of the
+        /// table again.
+        /// </summary>
+        private void FormGMD_FormClosing(object sender, FormClosingEventArgs e)
+        {
+            if (this.mNew && (base.DialogResult != DialogResult.OK) && DoipTableManager.Instance.DoipTable.generalmoods.Remove(this.mKey))
+            {
+                this.FrmList.FillDataGrid();
+            }
+        }
+
         private void fncsel_Changed(object sender)
         {
             // The selector's Tag picks which of the five extra function slots is overwritten.
@@ -782,6 +795,7 @@ namespace be.cyladex.belvevik.forms
             this.fncSelector5.LevelVisible = true;
             base.AcceptButton = this.btnOK;
             base.CancelButton = this.btnCancel;
+            base.FormClosing += new FormClosingEventHandler(this.FormGMD_FormClosing);
             // The level column gets 15 % of the grid width, e.g. 60 pixels of a 400 pixel grid;
             // the name column fills the rest.
             this.dtgDList.Columns[0].Width = (int) (this.dtgDList.Width * 0.15);
@@ -1143,8 +1157,8 @@ namespace be.cyladex.belvevik.forms
                 // Default name is the short function name plus the key, e.g. key 5 gives the short
                 // name followed by " 5".
                 this.mGMD = new TTGeneralMood(this.FrmList.FrmMain.GlbVar.FncShort[10] + " " + this.mKey, this.FrmList.FrmMain.mCentrale.mNr, (short) this.mKey, false);
-                // Added at once so the key counts as taken while the dialog is open;
-                // btnCancel_Click removes it.
+                // Added at once so the key counts as taken while the dialog is open; a close
+                // without OK removes it.
                 DoipTableManager.Instance.DoipTable.generalmoods.Add(this.mKey, this.mGMD);
             }
             else
