@@ -315,6 +315,28 @@ namespace Belvevik.Tests
 			Assert.Equal(0, count);
 		}
 
+		// Functions > General moods > New (FormGMD), dimmers: a dimmer left uncoupled is coupled
+		// again by unticking its box, which sets it ON.
+		[Fact]
+		public void DimmerCoupledAgainInAGeneralMoodIsOn()
+		{
+			int level = -1;
+			OnWindowThread(() =>
+			{
+				FormList list = List(206);
+				TTDimmer spots = Installation.AddOutput(DoipTableManager.Instance.DoipTable, Interfaces.AURUS_TSM).mDimmers.Values.First();
+				spots.Name = "Spots";
+				FormGMD form = new FormGMD(-1, list);
+				form.Show();
+				Get<DataGridView>(form, "dtgDList").Rows[0].Selected = true;
+				Get<CheckBox>(form, "chbDUncoupled").Checked = false;
+				level = Get<TTGeneralMood>(form, "mGMD").GetDlvl(spots.Load, 1);
+				form.Close();
+			});
+
+			Assert.Equal(100, level);
+		}
+
 		// Functions > Messages > New (FormMessage): a message shown on a doorphone GUI keeps that
 		// GUI ticked on OK, under the GUI's key, and when it is edited again.
 		[Fact]

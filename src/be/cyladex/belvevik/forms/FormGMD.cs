@@ -195,8 +195,8 @@ namespace be.cyladex.belvevik.forms
             if (!this.mEventStarted)
             {
                 int num;
-                // Checking selects level 3, the uncoupled value, which in turn updates the
-                // selected rows through the level handler.
+                // Checking selects level 3, the uncoupled value, and unchecking ON (100), which
+                // in turn updates the selected rows through the level handler.
                 if (this.chbDUncoupled.Checked)
                 {
                     for (num = 0; num < this.dudDLevel.Items.Count; num++)
@@ -211,7 +211,7 @@ namespace be.cyladex.belvevik.forms
                 }
                 for (num = 0; num < this.dudDLevel.Items.Count; num++)
                 {
-                    if (((CmbObject)this.dudDLevel.Items[num]).Index == 0xff)
+                    if (((CmbObject)this.dudDLevel.Items[num]).Index == 100)
                     {
                         this.dudDLevel.SelectedIndex = num;
                         return;
