@@ -337,6 +337,34 @@ namespace Belvevik.Tests
 			Assert.Equal(100, level);
 		}
 
+		// Functions > General moods > Edit (FormGMD): each relay row chosen in turn shows its own
+		// level.
+		[Fact]
+		public void GeneralMoodShowsTheLevelOfTheRowChosen()
+		{
+			object[] shown = null;
+			OnWindowThread(() =>
+			{
+				FormList list = List(206);
+				DoipTable table = DoipTableManager.Instance.DoipTable;
+				TTRelay[] relays = Installation.AddOutput(table, Interfaces.AURUS_TUA4).mRelays.Values.Take(2).ToArray();
+				relays[0].Name = "Lamp";
+				relays[1].Name = "Heater";
+				TTGeneralMood evening = new TTGeneralMood("Evening", 1, 1, false);
+				evening.SetRlvl(relays[1].Load, 0, 1);
+				table.generalmoods.Add(1, evening);
+				FormGMD form = new FormGMD(1, list);
+				DataGridView rows = Get<DataGridView>(form, "dtgRList");
+				DomainUpDown level = Get<DomainUpDown>(form, "dudRLevel");
+				rows.CurrentCell = rows.Rows[1].Cells[1];
+				object heater = ((CmbObject)level.SelectedItem).Index;
+				rows.CurrentCell = rows.Rows[0].Cells[1];
+				shown = new object[] { heater, ((CmbObject)level.SelectedItem).Index };
+			});
+
+			Assert.Equal(new object[] { 0, 3 }, shown);
+		}
+
 		// Functions > Messages > New (FormMessage): a message shown on a doorphone GUI keeps that
 		// GUI ticked on OK, under the GUI's key, and when it is edited again.
 		[Fact]

@@ -337,6 +337,9 @@ namespace be.cyladex.belvevik.forms
 
         private void dtgDimmer_SelectionChanged(object sender, EventArgs e)
         {
+            // The level box lets go of its item before its list is emptied; under Mono it would
+            // otherwise look that item up in the empty list and throw.
+            this.dudDLevel.SelectedIndex = -1;
             // mEventStarted stays raised while the level box and checkbox are set from code, so
             // their change handlers do not write levels back into the selected rows.
             this.mEventStarted = true;
@@ -392,6 +395,8 @@ namespace be.cyladex.belvevik.forms
 
         private void dtgRList_SelectionChanged(object sender, EventArgs e)
         {
+            // As for dimmers, the level box lets go of its item before its list is emptied.
+            this.dudRLevel.SelectedIndex = -1;
             this.mEventStarted = true;
             DataGridViewSelectedRowCollection selectedRows = this.dtgRList.SelectedRows;
             if (selectedRows.Count == 0)
