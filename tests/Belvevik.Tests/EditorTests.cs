@@ -365,6 +365,37 @@ namespace Belvevik.Tests
 			Assert.Equal(new object[] { 0, 3 }, shown);
 		}
 
+		// Functions > General moods > Edit (FormGMD), dimmers: a percentage typed into the level
+		// box of two dimmers at different levels is given to both when the box is left.
+		[Fact]
+		public void PercentageTypedForDimmersInAGeneralMoodIsKept()
+		{
+			int[] levels = null;
+			OnWindowThread(() =>
+			{
+				FormList list = List(206);
+				TTDimmer[] dimmers = Installation.AddOutput(DoipTableManager.Instance.DoipTable, Interfaces.AURUS_TSM).mDimmers.Values.Take(2).ToArray();
+				dimmers[0].Name = "Spots";
+				dimmers[1].Name = "Wall";
+				TTGeneralMood evening = new TTGeneralMood("Evening", 1, 1, false);
+				evening.SetDlvl(dimmers[0].Load, 50, 1);
+				DoipTableManager.Instance.DoipTable.generalmoods.Add(1, evening);
+				FormGMD form = new FormGMD(1, list);
+				form.Show();
+				foreach (DataGridViewRow row in Get<DataGridView>(form, "dtgDList").Rows)
+				{
+					row.Selected = true;
+				}
+				Get<DomainUpDown>(form, "dudDLevel").Text = "40";
+				Click(form, "dudDLevel_Leave");
+				TTGeneralMood mood = Get<TTGeneralMood>(form, "mGMD");
+				levels = dimmers.Select(d => mood.GetDlvl(d.Load, 1)).ToArray();
+				form.Close();
+			});
+
+			Assert.Equal(new[] { 40, 40 }, levels);
+		}
+
 		// Functions > Messages > New (FormMessage): a message shown on a doorphone GUI keeps that
 		// GUI ticked on OK, under the GUI's key, and when it is edited again.
 		[Fact]

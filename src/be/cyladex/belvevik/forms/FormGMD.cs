@@ -460,9 +460,9 @@ namespace be.cyladex.belvevik.forms
                     // typed value.
                     if ((num >= 0) && (num <= 100))
                     {
-                        // The typed value goes through PrcTo256 before the list lookup and is then
-                        // applied to the selected rows as if picked from the list.
-                        num = DoipTableManager.Instance.DoipTable.PrcTo256[num];
+                        // The typed percentage is looked up in the list, whose levels are
+                        // percentages too, and is then applied to the selected rows as if picked
+                        // from the list.
                         this.FillDudDLevel(num);
                         this.dudDLevel_SelectedItemChanged(sender, e);
                     }
