@@ -396,6 +396,25 @@ namespace Belvevik.Tests
 			Assert.Equal(new[] { 40, 40 }, levels);
 		}
 
+		// Functions > General moods > New (FormGMD): Edit beside the room opens the room, and on
+		// coming back the room box lists each room once and keeps the room chosen.
+		[Fact]
+		public void RoomsAreListedOnceAfterEditingTheRoomOfAGeneralMood()
+		{
+			string[] rooms = null;
+			OnWindowThread(() =>
+			{
+				FormList list = List(206);
+				FormGMD form = new FormGMD(-1, list);
+				ComboBox box = Get<ComboBox>(form, "cmbRooms");
+				box.SelectedIndex = box.Items.Cast<CmbObject>().ToList().FindIndex(room => room.Index == 2);
+				WhenShown<FormRoom>(room => room.Close(), () => Click(form, "btnEdit_Click"));
+				rooms = box.Items.Cast<CmbObject>().Select(room => room.ToString()).Concat(new[] { box.SelectedItem.ToString() }).ToArray();
+			});
+
+			Assert.Equal(new[] { "-", "Kitchen", "Hall", "Hall" }, rooms);
+		}
+
 		// Functions > Messages > New (FormMessage): a message shown on a doorphone GUI keeps that
 		// GUI ticked on OK, under the GUI's key, and when it is edited again.
 		[Fact]

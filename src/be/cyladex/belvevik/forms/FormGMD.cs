@@ -548,6 +548,7 @@ namespace be.cyladex.belvevik.forms
 
         private void FillcmbRooms()
         {
+            this.cmbRooms.Items.Clear();
             ObjectList<int, Room> rooms = DoipTableManager.Instance.DoipTable.rooms;
             if (rooms == null)
             {
