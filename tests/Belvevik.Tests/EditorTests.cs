@@ -415,6 +415,32 @@ namespace Belvevik.Tests
 			Assert.Equal(new[] { "-", "Kitchen", "Hall", "Hall" }, rooms);
 		}
 
+		// Functions > Local moods and General moods > Edit (FormLMD, FormGMD) on a mood whose room
+		// is gone: no room is chosen, so Edit beside the room box can't be pressed.
+		[Fact]
+		public void MoodWithoutAKnownRoomOffersNoRoomToEdit()
+		{
+			bool[] canEdit = null;
+			OnWindowThread(() =>
+			{
+				FormList list = List(206);
+				DoipTable table = DoipTableManager.Instance.DoipTable;
+				table.localmoods.Add(1, new TTLocalMood("Evening", 1, 8) { Room = 7 });
+				table.generalmoods.Add(1, new TTGeneralMood("Away", 1, 1, false) { Room = 7 });
+				Form[] forms = { new FormLMD(1, list, 8), new FormGMD(1, list) };
+				canEdit = forms.Select(form =>
+				{
+					form.Show();
+					Button edit = Get<Button>(form, "btnEdit");
+					edit.PerformClick();
+					form.Close();
+					return edit.Enabled;
+				}).ToArray();
+			});
+
+			Assert.Equal(new[] { false, false }, canEdit);
+		}
+
 		// Functions > Messages > New (FormMessage): a message shown on a doorphone GUI keeps that
 		// GUI ticked on OK, under the GUI's key, and when it is edited again.
 		[Fact]

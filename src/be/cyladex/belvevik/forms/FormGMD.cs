@@ -923,6 +923,7 @@ namespace be.cyladex.belvevik.forms
             manager.ApplyResources(this.grbGMD, "grbGMD");
             this.grbGMD.Name = "grbGMD";
             this.grbGMD.TabStop = false;
+            this.btnEdit.Enabled = false;
             manager.ApplyResources(this.btnEdit, "btnEdit");
             this.btnEdit.Name = "btnEdit";
             this.btnEdit.Tag = "0";

@@ -752,6 +752,7 @@ namespace be.cyladex.belvevik.forms
             // 
             // btnEdit
             // 
+            this.btnEdit.Enabled = false;
             resources.ApplyResources(this.btnEdit, "btnEdit");
             this.btnEdit.Name = "btnEdit";
             this.btnEdit.Tag = "0";
