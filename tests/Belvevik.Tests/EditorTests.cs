@@ -261,7 +261,7 @@ namespace Belvevik.Tests
 
 		// Functions > Ventilation functions > New (FormVentilation) closed by the title-bar box:
 		// the function that the dialog added on opening leaves the table again; an existing one
-		// edited and closed so stays.
+		// edited and closed so stays. A new motor function (FormMotors) closed so leaves too.
 		[Fact]
 		public void NewVentilationFunctionClosedByTheTitleBarBoxIsNotKept()
 		{
@@ -273,10 +273,11 @@ namespace Belvevik.Tests
 				table.ventfncs.Add(1, new TTVentilation("Hall fan", 1, 0, 11, 1, FanControlType.STAND_ALONE, FanSupportedSpeeds.THREE_SPEED_FAN));
 				WhenShown<FormVentilation>(form => form.Close(), () => new FormVentilation(-1, list).ShowDialog());
 				WhenShown<FormVentilation>(form => form.Close(), () => new FormVentilation(1, list).ShowDialog());
-				counts = table.ventfncs.Keys.ToArray();
+				WhenShown<FormMotors>(form => form.Close(), () => new FormMotors(-1, list).ShowDialog());
+				counts = table.ventfncs.Keys.Concat(new[] { table.motorfncs.Count }).ToArray();
 			});
 
-			Assert.Equal(new[] { 1 }, counts);
+			Assert.Equal(new[] { 1, 0 }, counts);
 		}
 
 		// Functions > Local moods > New (FormLMD) closed by the title-bar box: the mood that the

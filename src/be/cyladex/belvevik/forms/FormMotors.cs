@@ -47,6 +47,7 @@ namespace be.cyladex.belvevik.forms {
 
             this.okCancelPanel1.OKButton.Click += this.OKButton_Click;
             this.okCancelPanel1.CancelButton.Click += this.CancelButton_Click;
+            this.FormClosing += this.FormMotors_FormClosing;
             this.Rsm = new ResourceManager("be.cyladex.resources.Resources.TwoFunctionForm", typeof(BelvevikNames).Assembly);
 
             // This has to be set before MakeTmpFunction, which either reserves a new key or clones
@@ -92,8 +93,8 @@ namespace be.cyladex.belvevik.forms {
         }
 
         /// <summary>
-        /// A new function goes into the table straight away, so Cancel has to remove it. An
-        /// existing one is edited as a clone, so the table is left alone until OK.
+        /// A new function goes into the table straight away, so a close without OK has to remove
+        /// it. An existing one is edited as a clone, so the table is left alone until OK.
         /// </summary>
         private void MakeTmpFunction() {
             if (this.mNew)
@@ -109,8 +110,8 @@ namespace be.cyladex.belvevik.forms {
                 // The default name is the short name plus the low 16 bits of the key. For example,
                 // key 0x1002A gives suffix 42.
                 this.mFunction = new TTMotorFnc(this.FrmList.FrmMain.GlbVar.FncShort[6] + " " + (this.mKey & 0xFFFF), 0, 0, this.FrmList.FrmMain.mCentrale.mNr, (short)this.mKey, 0, 0, 60);
-                // Stored under the hash code, but Cancel removes it by mKey, so the two must
-                // match.
+                // Stored under the hash code, but a close without OK removes it by mKey, so the two
+                // must match.
                 DoipTableManager.Instance.DoipTable.motorfncs.Add(this.mFunction.GetHashCode(), this.mFunction);
             } else
             {
@@ -211,8 +212,21 @@ namespace be.cyladex.belvevik.forms {
             this.FrmList.FillDataGrid(this.mKey);
             // Marks the configuration as having unsaved changes.
             this.FrmList.FrmMain.SetSaved(false);
+            this.DialogResult = DialogResult.OK;
             this.Close();
             this.Dispose();
+        }
+
+        /// <summary>
+        /// A close without OK, by Cancel, the title-bar box or Alt+F4, takes a new function out of
+        /// the table again.
+        /// </summary>
+        private void FormMotors_FormClosing(object sender, FormClosingEventArgs e)
+        {
+            if (this.mNew && this.DialogResult != DialogResult.OK && DoipTableManager.Instance.DoipTable.motorfncs.Remove(this.mKey))
+            {
+                this.FrmList.FillDataGrid();
+            }
         }
 
         private void ttComboBox1_SelectedIndexChanged(object sender, EventArgs e)
