@@ -238,32 +238,11 @@ namespace Belvevik.Tests
 			Assert.Equal("Flag 1", flag);
 		}
 
-		// Functions > Timed functions > New (FormTwoFnc) closed by the title-bar box: the function
-		// that the dialog added on opening leaves the table again; one kept by OK, and then edited
-		// and closed so, stays.
+		// Functions > New, closed by the title-bar box: the function or mood that the dialog added
+		// on opening leaves the table again (timed function, ventilation, motor, local and general
+		// mood); one kept by OK, and an existing one edited and closed so, stay.
 		[Fact]
-		public void NewTimedFunctionClosedByTheTitleBarBoxIsNotKept()
-		{
-			int[] counts = null;
-			OnWindowThread(() =>
-			{
-				FormList list = List(206);
-				DoipTable table = DoipTableManager.Instance.DoipTable;
-				WhenShown<FormTwoFnc>(form => form.Close(), () => new FormTwoFnc(-1, list, 5).ShowDialog());
-				int closed = table.timedfncs.Count;
-				WhenShown<FormTwoFnc>(form => Click(form, "btnOK_Click"), () => new FormTwoFnc(-1, list, 5).ShowDialog());
-				WhenShown<FormTwoFnc>(form => form.Close(), () => new FormTwoFnc(table.timedfncs.Keys[0], list, 5).ShowDialog());
-				counts = new[] { closed, table.timedfncs.Count };
-			});
-
-			Assert.Equal(new[] { 0, 1 }, counts);
-		}
-
-		// Functions > Ventilation functions > New (FormVentilation) closed by the title-bar box:
-		// the function that the dialog added on opening leaves the table again; an existing one
-		// edited and closed so stays. A new motor function (FormMotors) closed so leaves too.
-		[Fact]
-		public void NewVentilationFunctionClosedByTheTitleBarBoxIsNotKept()
+		public void NewFunctionClosedByTheTitleBarBoxIsNotKept()
 		{
 			int[] counts = null;
 			OnWindowThread(() =>
@@ -271,49 +250,21 @@ namespace Belvevik.Tests
 				FormList list = List(206);
 				DoipTable table = DoipTableManager.Instance.DoipTable;
 				table.ventfncs.Add(1, new TTVentilation("Hall fan", 1, 0, 11, 1, FanControlType.STAND_ALONE, FanSupportedSpeeds.THREE_SPEED_FAN));
+				table.localmoods.Add(1, new TTLocalMood("Evening", 1, 8));
+				WhenShown<FormTwoFnc>(form => form.Close(), () => new FormTwoFnc(-1, list, 5).ShowDialog());
+				int closed = table.timedfncs.Count;
+				WhenShown<FormTwoFnc>(form => Click(form, "btnOK_Click"), () => new FormTwoFnc(-1, list, 5).ShowDialog());
+				WhenShown<FormTwoFnc>(form => form.Close(), () => new FormTwoFnc(table.timedfncs.Keys[0], list, 5).ShowDialog());
 				WhenShown<FormVentilation>(form => form.Close(), () => new FormVentilation(-1, list).ShowDialog());
 				WhenShown<FormVentilation>(form => form.Close(), () => new FormVentilation(1, list).ShowDialog());
 				WhenShown<FormMotors>(form => form.Close(), () => new FormMotors(-1, list).ShowDialog());
-				counts = table.ventfncs.Keys.Concat(new[] { table.motorfncs.Count }).ToArray();
-			});
-
-			Assert.Equal(new[] { 1, 0 }, counts);
-		}
-
-		// Functions > Local moods > New (FormLMD) closed by the title-bar box: the mood that the
-		// dialog added on opening leaves the table again; an existing one edited and closed so
-		// stays.
-		[Fact]
-		public void NewLocalMoodClosedByTheTitleBarBoxIsNotKept()
-		{
-			int[] counts = null;
-			OnWindowThread(() =>
-			{
-				FormList list = List(206);
-				DoipTable table = DoipTableManager.Instance.DoipTable;
-				table.localmoods.Add(1, new TTLocalMood("Evening", 1, 8));
 				WhenShown<FormLMD>(form => form.Close(), () => new FormLMD(-1, list, 8).ShowDialog());
 				WhenShown<FormLMD>(form => form.Close(), () => new FormLMD(1, list, 8).ShowDialog());
-				counts = table.localmoods.Keys.ToArray();
-			});
-
-			Assert.Equal(new[] { 1 }, counts);
-		}
-
-		// Functions > General moods > New (FormGMD) closed by the title-bar box: the mood that the
-		// dialog added on opening leaves the table again.
-		[Fact]
-		public void NewGeneralMoodClosedByTheTitleBarBoxIsNotKept()
-		{
-			int count = -1;
-			OnWindowThread(() =>
-			{
-				FormList list = List(206);
 				WhenShown<FormGMD>(form => form.Close(), () => new FormGMD(-1, list).ShowDialog());
-				count = DoipTableManager.Instance.DoipTable.generalmoods.Count;
+				counts = new[] { closed, table.timedfncs.Count, table.ventfncs.Count, table.motorfncs.Count, table.localmoods.Count, table.generalmoods.Count };
 			});
 
-			Assert.Equal(0, count);
+			Assert.Equal(new[] { 0, 1, 1, 0, 1, 0 }, counts);
 		}
 
 		// Functions > General moods > New (FormGMD), dimmers: a dimmer left uncoupled is coupled
